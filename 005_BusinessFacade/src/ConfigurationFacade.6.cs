@@ -5,7 +5,6 @@ namespace BusinessFacade
     using System.Data.SqlClient;
     using System.Linq;
     using Microsoft.Practices.EnterpriseLibrary.Data;
-    using DataAccessLayer.DBConnection.Connection;
     using System.Diagnostics;
     using System.Configuration;
 

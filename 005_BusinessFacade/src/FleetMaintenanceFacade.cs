@@ -8,9 +8,6 @@ using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
 using System.Data.SqlClient;
 using System.Collections.Generic;
 using System.IO;
-using BusinessLogic;
-using BusinessLogic.Reports;
-using DataAccessLayer.Reports;
 
 namespace BusinessFacade
 {

@@ -6,7 +6,6 @@ using System.Configuration;
 using System.Data.Common;
 using System.Security.Cryptography;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using Microsoft.Practices.EnterpriseLibrary.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
 using System.Data.SqlClient;
 using System.Collections;

@@ -5,16 +5,8 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using DevExpress.XtraPrinting;
 using System.Xml.Serialization;
-using DevExpress.XtraReports.UI;
-using DevExpress.XtraCharts;
-using DevExpress.XtraGrid;
-using DevExpress.Web.ASPxGridView;
-using DevExpress.DashboardWeb;
 using BusinessFacade;
-using DevExpress.XtraReports.Parameters;
-using DevExpress.XtraReports.Parameters.Native;
 using System.ServiceModel;
 
 [System.Diagnostics.DebuggerStepThroughAttribute()]
