@@ -1,5 +1,35 @@
 #!/bin/bash
-# Builds the site into web/bin.
+# Builds the site and brings up, on this machine: MariaDB (loading db/ when the database is
+# empty), the SQL Server stand-in, fastcgi-mono-server4 and nginx on 127.0.0.1:8080.
 set -e
 cd "$(dirname "$0")"
+ROOT="$(pwd)"
+mkdir -p run
+export MONO_IOMAP=all
+
 dotnet build FleetTracking.csproj -nologo -v q
+dotnet build stubs/SqlServer -c Release -nologo -v q
+
+if ! mariadb-admin -u root status >/dev/null 2>&1; then
+    service mariadb start >/dev/null || (mysqld_safe >run/mariadb.log 2>&1 &)
+    for i in $(seq 30); do mariadb-admin -u root status >/dev/null 2>&1 && break; sleep 1; done
+fi
+if ! mariadb -u root -e "SELECT 1 FROM fleet.Users LIMIT 1" >/dev/null 2>&1; then
+    bash db/load.sh
+fi
+
+pkill -f "stubs/SqlServer/bin/Release" || true
+nohup dotnet stubs/SqlServer/bin/Release/net10.0/SqlServer.dll \
+    --mysql "Server=127.0.0.1;User ID=fleet;Password=fleet;Database=fleet" >run/sqlserver.log 2>&1 &
+
+pkill -f fastcgi-mono-server4 || true
+nohup fastcgi-mono-server4 /applications=/:"$ROOT/web" /socket=tcp:127.0.0.1:9000 >run/fastcgi.log 2>&1 &
+if [ -f run/nginx.pid ]; then nginx -p "$ROOT/" -c "$ROOT/nginx.conf" -s stop 2>/dev/null || true; sleep 1; fi
+nginx -p "$ROOT/" -c "$ROOT/nginx.conf"
+
+for i in $(seq 60); do
+    curl -s -o /dev/null http://127.0.0.1:8080/Login.aspx && break
+    sleep 1
+done
+echo "Fleet tracking is up: http://127.0.0.1:8080/Login.aspx"
+echo "User: admin  Password: Admin@123"

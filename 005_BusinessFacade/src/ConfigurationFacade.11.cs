@@ -114,7 +114,7 @@ namespace BusinessFacade
                 return objDB.ExecuteDataSet(objCMD);
             }
 
-            public static void LoadLoginDetails(string UserID, out DataTable dtUserLoginDetails)
+            public static void LoadLoginDetails(string UserID, ref DataTable dtUserLoginDetails)
             {
                 // This builds its own SqlDatabase from sqlConnection instead of using objDB, so it
                 // does not touch the shared objCMD.
