@@ -23,7 +23,7 @@ INSERT INTO Vehicles (BoxId, FleetId, VehicleDescription, CustomerName) VALUES (
 INSERT INTO AlarmLevels (AlarmLevelId, AlarmLevelName)
 VALUES (1, 'Information'), (2, 'Warning'), (3, 'Electrical Trip'), (4, 'Shutdown');
 INSERT INTO Alarms (BoxId, AlarmLevelId, AlarmDesc, DateTimeCreated)
-VALUES (1001, 2, 'Over speed', '2026-12-01 08:30:00');
+VALUES (1001, 2, 'Over speed', '2026-12-01 08:30:00'), (1001, 4, 'Engine shutdown', '2026-12-02 10:00:00');
 INSERT INTO AuditTA_Tables (TableId, TableName) VALUES (1, 'Users'), (2, 'Vehicles');
 INSERT INTO AuditTA_Columns (ColumnId, TableId, ColumnName)
 VALUES (1, 1, 'UserName'), (2, 1, 'Password'), (3, 2, 'VehicleDescription'), (4, 2, 'FleetId');

@@ -1,0 +1,30 @@
+using System.Diagnostics;
+using System.IO;
+using Xunit;
+
+/// <summary>
+/// Reloads the database from db/ (schema, procedures, seed) once before the tests that use it;
+/// MariaDB and the SQL Server stand-in must be running (start.sh).
+/// </summary>
+public class FleetDatabase
+{
+    public FleetDatabase()
+    {
+        string loader = Path.Combine(RepositoryRoot, "db", "load.sh");
+        using (Process process = Process.Start(new ProcessStartInfo("bash", loader) { UseShellExecute = false }))
+        {
+            process.WaitForExit();
+            Assert.Equal(0, process.ExitCode);
+        }
+    }
+
+    public static string RepositoryRoot
+    {
+        get { return Path.GetFullPath(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "../../../..")); }
+    }
+}
+
+[CollectionDefinition("Database")]
+public class DatabaseCollection : ICollectionFixture<FleetDatabase>
+{
+}
