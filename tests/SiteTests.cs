@@ -46,12 +46,25 @@ public class SiteTests
     }
 
     [Fact]
-    public void AWrongPasswordIsToldAndThePageStays()
+    public void TheLoginTellsAWrongPasswordAndWhyTheUserIsBack()
     {
         HttpResponseMessage login = LogIn("admin", "admin@123");
 
         Assert.Equal(HttpStatusCode.OK, login.StatusCode);
         Assert.Contains("Invalid user name or password.", login.Content.ReadAsStringAsync().Result);
+        Assert.Contains("You have been logged out.", browser.GetStringAsync("Login.aspx?Logout=true").Result);
+        Assert.Contains("Your session has expired.", browser.GetStringAsync("Login.aspx?Logout=false").Result);
+    }
+
+    [Fact]
+    public void ASecondLoginWithTheSameCredentialsClosesTheFirstSession()
+    {
+        LogIn("admin", "Admin@123");
+        Assert.DoesNotContain("another live session", Open("Forms/RoutePanel.aspx").Content.ReadAsStringAsync().Result);
+
+        new SiteTests().LogIn("admin", "Admin@123");
+
+        Assert.Contains("another live session", Open("Forms/RoutePanel.aspx").Content.ReadAsStringAsync().Result);
     }
 
     [Fact]
