@@ -15,7 +15,7 @@ public class ExportCookieTests
         public string[] SetCookie(string userId, string pageName)
         {
             // The facade reads its settings before System.Web takes over the configuration.
-            ConfigurationFacade.Decrypt(ConfigurationFacade.EncryptSring(pageName));
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(ConfigurationFacade).TypeHandle);
             AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
             AppDomain.CurrentDomain.SetData(".appVPath", "/");
             HttpContext.Current = new HttpContext(new HttpRequest("", "http://127.0.0.1/Forms/AlertsPage.aspx", ""), new HttpResponse(new StringWriter()));

@@ -15,9 +15,8 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
 
         public string ConnectionString { get; private set; }
 
-        protected abstract DbConnection CreateConnection();
-
-        protected abstract DbDataAdapter CreateDataAdapter(DbCommand command);
+        /// <summary>Makes the provider's connections, commands and data adapters.</summary>
+        protected abstract DbProviderFactory Factory { get; }
 
         protected virtual string BuildParameterName(string name)
         {
@@ -26,7 +25,7 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
 
         public DbCommand GetStoredProcCommand(string storedProcedureName)
         {
-            DbCommand command = CreateConnection().CreateCommand();
+            DbCommand command = Factory.CreateCommand();
             command.CommandType = CommandType.StoredProcedure;
             command.CommandText = storedProcedureName;
             return command;
@@ -45,9 +44,10 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
         public DataSet ExecuteDataSet(DbCommand command)
         {
             DataSet dataSet = new DataSet();
-            using (DbConnection connection = Open(command))
-            using (DbDataAdapter adapter = CreateDataAdapter(command))
+            using (Open(command))
+            using (DbDataAdapter adapter = Factory.CreateDataAdapter())
             {
+                adapter.SelectCommand = command;
                 adapter.Fill(dataSet);
             }
             return dataSet;
@@ -92,7 +92,8 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
 
         private DbConnection Open(DbCommand command)
         {
-            DbConnection connection = CreateConnection();
+            DbConnection connection = Factory.CreateConnection();
+            connection.ConnectionString = ConnectionString;
             connection.Open();
             command.Connection = connection;
             return connection;

@@ -11,14 +11,9 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data.Sql
         {
         }
 
-        protected override DbConnection CreateConnection()
+        protected override DbProviderFactory Factory
         {
-            return new SqlConnection(ConnectionString);
-        }
-
-        protected override DbDataAdapter CreateDataAdapter(DbCommand command)
-        {
-            return new SqlDataAdapter((SqlCommand)command);
+            get { return SqlClientFactory.Instance; }
         }
 
         /// <summary>SQL Server parameter names start with '@'.</summary>
