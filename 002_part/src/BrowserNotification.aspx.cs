@@ -5,8 +5,6 @@ using System.Web.Security;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using AzUtilities;
-using SYRETIAServices.Web;
 using System.Security.Cryptography;
 using System.Xml.XPath;
 using System.Web.Services;

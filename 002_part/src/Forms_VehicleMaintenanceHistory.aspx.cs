@@ -10,15 +10,11 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Xml.Linq;
 using System.IO;
-using BusinessLite;
 using log4net;
 using System.Globalization;
-using System.Web.UI.DataVisualization.Charting;
 using DevExpress.Web;
 using DevExpress.XtraPrinting;
-using DevExpress.XtraPrinting.Export;
 using DevExpress.XtraPrintingLinks;
-using DevExpress.XtraExport;
 using System.Resources;
 using System.Reflection;
 
@@ -91,7 +87,7 @@ public partial class Forms_VehicleMaintenanceHistory : System.Web.UI.Page, Syste
     // Function to security checks.
     private void ImplementUserPrivileges()
     {
-        DataTable dtUserPrivileges = UserGroupPrivilegeManip.GetUserRights("29", Session.SessionID);
+        DataTable dtUserPrivileges = UserGroupPrivileges.GetUserRights("29", Session.SessionID);
 
         ibtnNearingMaintenance.Visible = dtUserPrivileges.Select("OperationTypeID in (130)").Length > 0;
         ibtnAdhocServices.Visible = dtUserPrivileges.Select("OperationTypeID in (129)").Length > 0;

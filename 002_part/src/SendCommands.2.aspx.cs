@@ -6,9 +6,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using DevExpress.Web;
-using DevExpress.Web.Data;
 using System.IO.Ports;
-using Fenrora_BusinessFacade;
 public partial class Forms_SendCommands : System.Web.UI.Page
 {
 

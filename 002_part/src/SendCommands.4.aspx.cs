@@ -1,13 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Web.UI;
-using BusinessFacade.CrudCalls;
 using BusinessFacade;
 using DevExpress.Web;
 using DevExpress.Data;
-using DevExpress.Data.Filtering;
-using DevExpress.Data.Linq;
-using DevExpress.Data.Linq.Helpers;
 using System.Data.SqlClient;
 using System.Net.Mail;
 

@@ -24,7 +24,7 @@ public partial class Forms_SendCommands : System.Web.UI.Page
     {
         //Command Privileges
 
-        DataTable userprivileges = UserGroupPrivilegeManip.GetUserRights("22", Session.SessionID);
+        DataTable userprivileges = UserGroupPrivileges.GetUserRights("22", Session.SessionID);
 
         if (userprivileges.Select("OperationTypeID = 175").Length > 0)
             trTemp1.Visible = true;
@@ -42,7 +42,7 @@ public partial class Forms_SendCommands : System.Web.UI.Page
             trFuel.Visible = false;
         //Result Privileges
 
-        userprivileges = UserGroupPrivilegeManip.GetUserRights("26", Session.SessionID);
+        userprivileges = UserGroupPrivileges.GetUserRights("26", Session.SessionID);
 
         // The driver name is shown only when the user has operation 193 and the page was opened
         // with pageName "M".

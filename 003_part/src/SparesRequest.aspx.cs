@@ -19,9 +19,7 @@ using System.Net.Mail;
 using System.IO;
 using System.Web.UI.WebControls.Expressions;
 using BusinessFacade;
-using DevExpress;
 using DevExpress.Data;
-using DevExpress.Export;
 using DevExpress.XtraPrinting;
 using DevExpress.Web;
 using DevExpress.XtraPrintingLinks;
@@ -195,7 +193,7 @@ public partial class Forms_SparesRequest : System.Web.UI.Page
         {
             DataSet equipmentsds = new DataSet();
 
-            equipmentsds = MakcontrolsFacade.GetMakDevices_MngEquip(ViewState["OrganizationID"] == null ? "0" : ViewState["OrganizationID"].ToString(), ViewState["UserId"] == null ? "0" : ViewState["UserId"].ToString(), "0", 0L, "0", CustomerID);
+            equipmentsds = MakcontrolsFacade.GetBriteroDevices_MngEquip(ViewState["OrganizationID"] == null ? "0" : ViewState["OrganizationID"].ToString(), ViewState["UserId"] == null ? "0" : ViewState["UserId"].ToString(), "0", 0L, "0", CustomerID);
 
             ddlDevice.Items.Clear();
 
@@ -318,7 +316,7 @@ public partial class Forms_SparesRequest : System.Web.UI.Page
 
     public void ImplementUserPrivileges()
     {
-        DataTable dt = UserGroupPrivilegeManip.GetUserRights("51", Session.SessionID);
+        DataTable dt = UserGroupPrivileges.GetUserRights("51", Session.SessionID);
 
         if (dt.Select("ModuleId=51 AND OperationTypeID IN (354)").Length > 0)
         {

@@ -523,7 +523,7 @@ public partial class Forms_AlertsPage : System.Web.UI.Page
 
     private void ImplementUserPrivileges()
     {
-        DataTable dtUserRights = UserGroupPrivilegeManip.GetUserRights("4", Session.SessionID);
+        DataTable dtUserRights = UserGroupPrivileges.GetUserRights("4", Session.SessionID);
 
         if (System.Configuration.ConfigurationManager.AppSettings["ApplnIsServer"] == "Server02")
         {
@@ -548,7 +548,7 @@ public partial class Forms_AlertsPage : System.Web.UI.Page
             }
         }
 
-        dtUserRights = UserGroupPrivilegeManip.GetUserRights("28", Session.SessionID);
+        dtUserRights = UserGroupPrivileges.GetUserRights("28", Session.SessionID);
     }
 
     private void BindData()

@@ -9,7 +9,6 @@ using System.Web.UI.WebControls.WebParts;
 using DevExpress.Web;
 using System.Resources;
 using System.Reflection;
-using DevExpress.Web.Internal;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraPrintingLinks;
 using System.IO;

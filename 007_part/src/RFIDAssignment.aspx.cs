@@ -15,7 +15,6 @@ using System.Diagnostics;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraPrintingLinks;
 using DevExpress.Web;
-using DevExpress.Web.Data;
 public partial class Forms_RFIDAssignment : System.Web.UI.Page
 {
     private static readonly log4net.ILog log = log4net.LogManager.GetLogger("FormLog");
@@ -354,7 +353,7 @@ public partial class Forms_RFIDAssignment : System.Web.UI.Page
     */
     private void ImplementUserPrivileges()
     {
-        DataTable dtOperationTypes = UserGroupPrivilegeManip.GetUserRights("27", Session.SessionID);
+        DataTable dtOperationTypes = UserGroupPrivileges.GetUserRights("27", Session.SessionID);
         // The manage button is visible only if the user holds operation type 20 or 21.
         ibtManageGeozones.Visible = dtOperationTypes.Select("OperationTypeID IN (20,21)").Length > 0;
     }
@@ -865,7 +864,7 @@ public partial class Forms_RFIDAssignment : System.Web.UI.Page
     public void LoadLoginDetailsInViewState()
     {
         DataTable data = new DataTable();
-        BusinessFacade.ConfigurationFacade.LoadLoginDetails(Session.SessionID, out data);
+        BusinessFacade.ConfigurationFacade.LoadLoginDetails(Session.SessionID, ref data);
 
         if (data.Rows.Count > 0)
         {
