@@ -123,10 +123,18 @@ CREATE TABLE AuditTA_AuditRecords (
 );
 
 -- Tables first needed by CommandsFacade.cs and MakcontrolsFacade.cs
--- How a device is reached (ip:port), which system it runs, and its APN/provider setting.
+-- A device (box) is a Vehicles row: how it is reached (ip:port), the system it runs, its APN setting,
+-- and for Makcontrols devices their serial number, customer, product, location and compactor body.
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS CommAddressValue VARCHAR(50) NULL;
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS SystemInstalled VARCHAR(50) NULL;
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS CommModeId BIGINT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS CustomerId BIGINT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS Sno VARCHAR(50) NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS ProductId BIGINT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS SubProductId BIGINT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS LocationId BIGINT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS CompactorType VARCHAR(50) NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS CompactorCapacityM3 DECIMAL(8,2) NULL;
 
 -- The allowed ranges of a device's temperature (T1..T5) and pressure (P1..P6) inputs.
 CREATE TABLE ParamRanges (
@@ -139,15 +147,37 @@ CREATE TABLE ParamRanges (
     P5_Min VARCHAR(10), P5_Max VARCHAR(10), P6_Min VARCHAR(10), P6_Max VARCHAR(10)
 );
 
--- The commands a device understands, with their default scheduling properties.
-CREATE TABLE Commands (
-    CommandCode VARCHAR(20) PRIMARY KEY,
-    CommandName VARCHAR(100) NOT NULL,
-    PacketInfo VARCHAR(200) NULL,
-    ExecutionType INT NOT NULL DEFAULT 1,
-    NoofRetries INT NOT NULL DEFAULT 3,
-    IsGarmin BOOLEAN NOT NULL DEFAULT 0
+-- The commands a device understands (CommandCode is the code the pages send), with their default
+-- scheduling properties; and every command sent to a device.
+CREATE TABLE IF NOT EXISTS CommandTypes (
+    BoxCmdOutTypeCode INT PRIMARY KEY,
+    BoxcmdTypeDesc VARCHAR(100) NOT NULL,
+    IsOTA BOOLEAN NOT NULL DEFAULT 0,
+    IsAdminOnly BOOLEAN NOT NULL DEFAULT 0
 );
+ALTER TABLE CommandTypes ADD COLUMN IF NOT EXISTS CommandCode VARCHAR(20) NULL;
+ALTER TABLE CommandTypes ADD COLUMN IF NOT EXISTS PacketInfo VARCHAR(200) NULL;
+ALTER TABLE CommandTypes ADD COLUMN IF NOT EXISTS ExecutionType INT NULL;
+ALTER TABLE CommandTypes ADD COLUMN IF NOT EXISTS NoofRetries INT NULL;
+ALTER TABLE CommandTypes ADD COLUMN IF NOT EXISTS IsGarmin BOOLEAN NOT NULL DEFAULT 0;
+
+CREATE TABLE IF NOT EXISTS SentCommands (
+    MessageId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    BoxId BIGINT NOT NULL,
+    BoxCmdOutTypeCode INT NOT NULL,
+    CommandText VARCHAR(500) NULL,
+    UserId BIGINT NULL,
+    DateTimeSent DATETIME NOT NULL,
+    DateTimeAck DATETIME NULL,
+    AckText VARCHAR(500) NULL
+);
+ALTER TABLE SentCommands ADD COLUMN IF NOT EXISTS CommandCode VARCHAR(20) NULL;
+ALTER TABLE SentCommands ADD COLUMN IF NOT EXISTS Priority INT NULL;
+ALTER TABLE SentCommands ADD COLUMN IF NOT EXISTS CommInfo1 VARCHAR(50) NULL;
+ALTER TABLE SentCommands ADD COLUMN IF NOT EXISTS CommInfo2 VARCHAR(50) NULL;
+ALTER TABLE SentCommands ADD COLUMN IF NOT EXISTS SequenceNum BIGINT NULL;
+ALTER TABLE SentCommands ADD COLUMN IF NOT EXISTS IsScheduled BOOLEAN NOT NULL DEFAULT 0;
+ALTER TABLE SentCommands ADD COLUMN IF NOT EXISTS SchedulingId BIGINT NULL;
 
 -- Commands scheduled for a vehicle (or a fleet), with the VI curve settings where given.
 CREATE TABLE CommandSchedules (
@@ -174,22 +204,6 @@ CREATE TABLE CommandSchedules (
 CREATE TABLE VICurves (
     VICurveId INT PRIMARY KEY,
     VICurveName VARCHAR(50) NOT NULL
-);
-
--- Every command sent to a device.
-CREATE TABLE CommandsSent (
-    CommandSentId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    BoxId BIGINT NOT NULL,
-    CommandCode VARCHAR(20) NOT NULL,
-    DateTimeSent DATETIME NOT NULL,
-    UserId BIGINT NULL,
-    Priority INT NOT NULL DEFAULT 0,
-    CommInfo1 VARCHAR(50) NULL,
-    CommInfo2 VARCHAR(50) NULL,
-    CustomProp VARCHAR(500) NULL,
-    SequenceNum BIGINT NULL,
-    IsScheduled BOOLEAN NOT NULL DEFAULT 0,
-    SchedulingId BIGINT NULL
 );
 
 -- The last MDT message id handed out per vehicle.
@@ -235,14 +249,17 @@ CREATE TABLE MDTFormMessages (
     CreatedBy BIGINT NULL
 );
 
--- RFID (iButton) drivers; BoxId is the vehicle the driver is assigned to, NULL when unassigned.
-CREATE TABLE RFIDDrivers (
+-- RFID cards (iButtons) of the drivers, and the vehicles each is assigned to.
+CREATE TABLE IF NOT EXISTS RFIDDrivers (
     IButtonId BIGINT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
-    DriverName VARCHAR(100) NOT NULL,
-    BoxId BIGINT NULL,
-    AssignedBy BIGINT NULL,
-    DateTimeAssigned DATETIME NULL
+    DriverName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS VehicleRFIDDrivers (
+    BoxId BIGINT NOT NULL,
+    IButtonId BIGINT NOT NULL,
+    PRIMARY KEY (BoxId, IButtonId)
 );
 
 -- Mobile providers' APN settings (CommModeId is what Vehicles.CommModeId points at).
@@ -261,7 +278,7 @@ CREATE TABLE APNSettings (
     TotalChunks VARCHAR(10) NULL
 );
 
--- Customers of an organisation and their sites.
+-- Customers of an organisation (Vehicles.CustomerId) and their sites.
 CREATE TABLE Customers (
     CustomerId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
@@ -274,7 +291,7 @@ CREATE TABLE Sites (
     SiteName VARCHAR(100) NOT NULL
 );
 
--- Products, their sub-products, and the locations equipment of a product may stand at.
+-- Products a device may be, their sub-products, and the locations a device of a product may stand at.
 CREATE TABLE Products (
     ProductId BIGINT PRIMARY KEY,
     ProductName VARCHAR(100) NOT NULL
@@ -292,73 +309,79 @@ CREATE TABLE EquipmentLocations (
     LocationName VARCHAR(100) NOT NULL
 );
 
--- Makcontrols devices (equipment): serial number, the box that reports for it, its customer,
--- product and location, and its energy figures.
-CREATE TABLE Equipment (
-    EquipmentId BIGINT AUTO_INCREMENT PRIMARY KEY,
+-- Equipment (item types), with its energy figures, and the devices each is assigned to.
+CREATE TABLE IF NOT EXISTS ItemTypes (
+    ItemTypeId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
-    CustomerId BIGINT NULL,
-    FleetId BIGINT NULL,
-    BoxId BIGINT NULL,
-    Sno VARCHAR(50) NOT NULL,
-    EquipmentName VARCHAR(100) NOT NULL,
-    ProductId BIGINT NULL,
-    SubProductId BIGINT NULL,
-    LocationId BIGINT NULL,
-    RatedPower DECIMAL(12,2) NULL,
-    TariffPerUnit DECIMAL(12,2) NULL,
-    CreatedBy BIGINT NULL,
-    DateTimeCreated DATETIME NOT NULL
+    ItemTypeName VARCHAR(100) NOT NULL,
+    Image MEDIUMTEXT NULL
+);
+ALTER TABLE ItemTypes ADD COLUMN IF NOT EXISTS RatedPower DECIMAL(12,2) NULL;
+ALTER TABLE ItemTypes ADD COLUMN IF NOT EXISTS TariffPerUnit DECIMAL(12,2) NULL;
+
+CREATE TABLE IF NOT EXISTS EquipmentAssignments (
+    BoxId BIGINT NOT NULL,
+    ItemTypeId BIGINT NOT NULL,
+    AssignedBy BIGINT NULL,
+    DateTimeAssigned DATETIME NULL,
+    PRIMARY KEY (BoxId, ItemTypeId)
 );
 
--- Who is notified about a device (from the notification list saved with it).
-CREATE TABLE EquipmentNotifications (
-    EquipmentId BIGINT NOT NULL,
-    UserName VARCHAR(100) NOT NULL,
-    Email VARCHAR(100) NOT NULL,
-    Mobile VARCHAR(30) NULL
+-- Who is told about a thing (OwnerType 'Device': OwnerId is the device's BoxId).
+CREATE TABLE IF NOT EXISTS Notifications (
+    NotificationId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OwnerType VARCHAR(20) NOT NULL,
+    OwnerId BIGINT NOT NULL,
+    UserId BIGINT NULL,
+    Email VARCHAR(200) NULL,
+    MobileNo VARCHAR(50) NULL
 );
 
--- The shifts of a device, used for its energy consumption.
-CREATE TABLE EquipmentShifts (
-    ShiftRowId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    EquipmentId BIGINT NOT NULL,
-    ShiftName VARCHAR(50) NOT NULL,
-    ShiftInTime VARCHAR(5) NOT NULL,
-    ShiftOutTime VARCHAR(5) NOT NULL
+-- Shifts; those of one piece of equipment (ItemTypeId) price its energy consumption.
+CREATE TABLE IF NOT EXISTS Shifts (
+    ShiftId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    ShiftName VARCHAR(100) NOT NULL,
+    StartTime TIME NOT NULL,
+    EndTime TIME NOT NULL
 );
+ALTER TABLE Shifts ADD COLUMN IF NOT EXISTS ItemTypeId BIGINT NULL;
+
+-- The controllers of a box, the parameters each reports, and their values (MessageInId: the
+-- incoming message that carried the value); IsSnapshot marks those a snapshot shows.
+CREATE TABLE IF NOT EXISTS Controllers (
+    ControllerId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    BoxId BIGINT NOT NULL,
+    ControllerName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS TrendParams (
+    ParamId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    ControllerId BIGINT NOT NULL,
+    ParamName VARCHAR(100) NOT NULL,
+    Units VARCHAR(20) NULL
+);
+ALTER TABLE TrendParams ADD COLUMN IF NOT EXISTS IsSnapshot BOOLEAN NOT NULL DEFAULT 0;
+
+CREATE TABLE IF NOT EXISTS TrendValues (
+    TrendValueId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    ParamId BIGINT NOT NULL,
+    DateTimeGps DATETIME NOT NULL,
+    ParamValue DECIMAL(12,3) NOT NULL
+);
+ALTER TABLE TrendValues ADD COLUMN IF NOT EXISTS MessageInId BIGINT NULL;
 
 -- The alarm limits configured for a device's parameters.
 CREATE TABLE AlarmConfigs (
-    AlarmConfigId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    EquipmentId BIGINT NOT NULL,
-    ParameterId BIGINT NOT NULL,
-    MinLimit DECIMAL(12,2) NULL,
-    MaxLimit DECIMAL(12,2) NULL,
+    ParamId BIGINT PRIMARY KEY,
+    MinLimit DECIMAL(12,3) NULL,
+    MaxLimit DECIMAL(12,3) NULL,
     AlarmLevelId INT NULL,
     UpdatedBy BIGINT NULL
 );
 
--- The parameters a device reports, and the values received in each incoming message.
-CREATE TABLE Parameters (
-    ParameterId BIGINT PRIMARY KEY,
-    OrganizationId BIGINT NULL,
-    ParameterName VARCHAR(100) NOT NULL,
-    Unit VARCHAR(20) NULL,
-    IsSnapshot BOOLEAN NOT NULL DEFAULT 0
-);
-
-CREATE TABLE ParameterValues (
-    MessageInId BIGINT NOT NULL,
-    BoxId BIGINT NOT NULL,
-    ParameterId BIGINT NOT NULL,
-    ParamValue VARCHAR(50) NULL,
-    DateTimeReceived DATETIME NOT NULL,
-    PRIMARY KEY (MessageInId, ParameterId)
-);
-
 -- Work cycles a device ran (start, end, energy used).
-CREATE TABLE EquipmentCycles (
+CREATE TABLE WorkCycles (
     CycleId BIGINT AUTO_INCREMENT PRIMARY KEY,
     BoxId BIGINT NOT NULL,
     StartTime DATETIME NOT NULL,
@@ -366,35 +389,50 @@ CREATE TABLE EquipmentCycles (
     EnergyKWh DECIMAL(12,2) NULL
 );
 
--- Compactor bodies fitted on vehicles.
-CREATE TABLE Compactors (
-    BoxId BIGINT PRIMARY KEY,
-    CompactorType VARCHAR(50) NOT NULL,
-    CapacityM3 DECIMAL(8,2) NULL,
-    CyclesPerLoad INT NULL
+-- Spare requests (orders) and what each asks for: the device, the equipment and the items.
+CREATE TABLE IF NOT EXISTS SparesRequests (
+    RequestID BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    RequestBy BIGINT NULL,
+    RequestDate DATETIME NULL,
+    Status VARCHAR(20) NOT NULL DEFAULT 'Requested'
 );
 
--- Spare parts ordered for a device, and the field service reports (service log) of devices.
-CREATE TABLE SpareOrders (
-    OrderId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    OrganizationId BIGINT NOT NULL,
-    EquipmentId BIGINT NOT NULL,
-    PartName VARCHAR(100) NOT NULL,
-    Quantity INT NOT NULL,
-    Remarks VARCHAR(500) NULL,
-    OrderedBy BIGINT NULL,
-    DateTimeOrdered DATETIME NOT NULL
+CREATE TABLE IF NOT EXISTS SparesRequestItems (
+    RequestID BIGINT NOT NULL,
+    DeviceID BIGINT NOT NULL,
+    EquipmentID BIGINT NOT NULL,
+    ItemsID VARCHAR(1000) NOT NULL,
+    TotalQty VARCHAR(1000) NULL
 );
 
-CREATE TABLE ServiceLogs (
-    FSRID BIGINT AUTO_INCREMENT PRIMARY KEY,
-    OrganizationId BIGINT NOT NULL,
-    EquipmentId BIGINT NOT NULL,
-    ServiceDate DATETIME NOT NULL,
-    Engineer VARCHAR(100) NULL,
-    Remarks VARCHAR(500) NULL,
-    CreatedBy BIGINT NULL
+-- Services done on a vehicle or device; a field service report (service log) is one, with the
+-- engineer who did it.
+CREATE TABLE IF NOT EXISTS VehicleServices (
+    ServiceDetailsId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    BoxId BIGINT NOT NULL,
+    VehiclePlanId BIGINT NULL,
+    PlanId BIGINT NULL,
+    ServiceCategoryId BIGINT NULL,
+    ServiceType TINYINT NOT NULL DEFAULT 1,
+    Status TINYINT NOT NULL DEFAULT 1,
+    ScheduledFromDate DATETIME NULL,
+    DueOnDate DATETIME NULL,
+    StartReading BIGINT NULL,
+    DueOnReading BIGINT NULL,
+    ExecutionOnDate DATETIME NULL,
+    CurrentReading BIGINT NULL,
+    TotalPlannedCost DECIMAL(18,2) NULL,
+    TotalActualCost DECIMAL(18,2) NULL,
+    Comments VARCHAR(500) NULL,
+    RescheduledDate DATETIME NULL,
+    Image1 VARCHAR(500) NULL,
+    Image2 VARCHAR(500) NULL,
+    ServicedBy INT NULL,
+    ModifiedBy BIGINT NULL,
+    ModifiedDateTime DATETIME NULL
 );
+ALTER TABLE VehicleServices ADD COLUMN IF NOT EXISTS Engineer VARCHAR(100) NULL;
 
 -- Gateways of an organisation (id and password).
 CREATE TABLE Gateways (

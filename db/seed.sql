@@ -29,20 +29,26 @@ INSERT INTO AuditTA_Columns (ColumnId, TableId, ColumnName)
 VALUES (1, 1, 'UserName'), (2, 1, 'Password'), (3, 2, 'VehicleDescription'), (4, 2, 'FleetId');
 -- Rows for CommandsFacade.cs and MakcontrolsFacade.cs
 INSERT INTO Fleets (FleetId, OrganizationId, FleetName) VALUES (17001, 1, 'Compactor Fleet');
-INSERT INTO Vehicles (BoxId, FleetId, VehicleDescription, CustomerName, CommAddressValue, SystemInstalled)
-VALUES (17001, 17001, 'Compactor 17', 'Demo Customer', '10.0.0.17:5017', 'DCL17'),
-       (17002, 17001, 'Compactor 18', 'Demo Customer', '10.0.0.18:5018', 'DCL17');
+INSERT INTO Customers (CustomerId, OrganizationId, CustomerName) VALUES (17001, 1, 'City Waste');
+INSERT INTO Sites (SiteId, CustomerId, SiteName) VALUES (17001, 17001, 'North Depot');
+INSERT INTO Products (ProductId, ProductName) VALUES (17001, 'Compactor');
+INSERT INTO SubProducts (SubProductId, ProductId, SubProductName) VALUES (17001, 17001, 'Rear loader'), (17002, 17001, 'Side loader');
+INSERT INTO EquipmentLocations (LocationId, ProductId, LocationName) VALUES (17001, 17001, 'Yard A');
+INSERT INTO Vehicles (BoxId, FleetId, VehicleDescription, CustomerName, CommAddressValue, SystemInstalled, CustomerId,
+       Sno, ProductId, SubProductId, LocationId, CompactorType, CompactorCapacityM3)
+VALUES (17001, 17001, 'Compactor 17', 'City Waste', '10.0.0.17:5017', 'DCL17', 17001, 'SN-17001', 17001, 17001, 17001, 'Rear loader', 16.00),
+       (17002, 17001, 'Compactor 18', 'City Waste', '10.0.0.18:5018', 'DCL17', NULL, NULL, NULL, NULL, NULL, NULL, NULL);
 INSERT INTO ParamRanges (BoxId, T1_Min, T1_Max, P1_Min, P1_Max) VALUES (17001, '12.5', '85.0', '35', '120');
-INSERT INTO Commands (CommandCode, CommandName, PacketInfo, ExecutionType, NoofRetries, IsGarmin)
-VALUES ('n', 'Reset device', NULL, 1, 3, 0), ('OTA', 'Firmware update', NULL, 1, 1, 0),
-       ('W38', 'Write RFID list', '37', 2, 3, 0), ('VIC', 'Set VI curve', NULL, 2, 3, 0),
-       ('GTXT', 'Garmin text message', NULL, 1, 3, 1);
+INSERT INTO CommandTypes (BoxCmdOutTypeCode, BoxcmdTypeDesc, CommandCode, PacketInfo, ExecutionType, NoofRetries, IsGarmin)
+VALUES (17001, 'Reset device', 'n', NULL, 1, 3, 0), (17002, 'Firmware update', 'OTA', NULL, 1, 1, 0),
+       (17003, 'Write RFID list', 'W38', '37', 2, 3, 0), (17004, 'Set VI curve', 'VIC', NULL, 2, 3, 0),
+       (17005, 'Garmin text message', 'GTXT', NULL, 1, 3, 1);
 INSERT INTO VICurves (VICurveId, VICurveName) VALUES (1, 'Linear'), (2, 'Quadratic'), (3, 'Energy saving');
 INSERT INTO CommandSchedules (SchedulingId, OrganizationId, CommandCode, EffectiveFrom, EffectiveTo, ExecutionType,
        NoofRetries, ExecutionOn, BoxId, CreatedBy, DateTimeCreated)
 VALUES (17001, 1, 'n', '2026-12-01 06:00:00', '2026-12-01 07:00:00', 2, 3, 'Daily', 17001, 1, '2026-11-30 12:00:00');
-INSERT INTO CommandsSent (BoxId, CommandCode, DateTimeSent, UserId, IsScheduled, SchedulingId)
-VALUES (17001, 'n', '2026-12-01 06:00:05', 1, 1, 17001);
+INSERT INTO SentCommands (MessageId, BoxId, BoxCmdOutTypeCode, CommandCode, UserId, DateTimeSent, IsScheduled, SchedulingId)
+VALUES (17001, 17001, 17001, 'n', 1, '2026-12-01 06:00:05', 1, 17001);
 INSERT INTO PreCannedMessages (CannedId, OrganizationId, MsgType, Message, IsGarmin)
 VALUES (17001, 1, 1, 'Return to depot', 0), (17002, 1, 1, 'Call the office', 0), (17003, 1, 1, 'Stop at next fuel station', 1);
 INSERT INTO VehiclePreCannedMessages (BoxId, CannedId) VALUES (17001, 17001);
@@ -51,25 +57,18 @@ VALUES (17001, 1, 17001, 'DRV17', 'Driver Seventeen', 'pw17');
 INSERT INTO RFIDDrivers (IButtonId, OrganizationId, DriverName) VALUES (17001, 1, 'Anna'), (17002, 1, 'Ben'), (17003, 1, 'Carl');
 INSERT INTO APNSettings (CommModeId, ProviderName, DisplayName, APNName, SystemInstalled, TotalChunks)
 VALUES (17001, 'Demo Mobile', 'Demo Mobile APN', 'internet.demo', 'DCL17', '2');
-INSERT INTO Customers (CustomerId, OrganizationId, CustomerName) VALUES (17001, 1, 'City Waste');
-INSERT INTO Sites (SiteId, CustomerId, SiteName) VALUES (17001, 17001, 'North Depot');
-INSERT INTO Products (ProductId, ProductName) VALUES (17001, 'Compactor');
-INSERT INTO SubProducts (SubProductId, ProductId, SubProductName) VALUES (17001, 17001, 'Rear loader'), (17002, 17001, 'Side loader');
-INSERT INTO EquipmentLocations (LocationId, ProductId, LocationName) VALUES (17001, 17001, 'Yard A');
-INSERT INTO Equipment (EquipmentId, OrganizationId, CustomerId, FleetId, BoxId, Sno, EquipmentName, ProductId,
-       SubProductId, LocationId, CreatedBy, DateTimeCreated)
-VALUES (17001, 1, 17001, 17001, 17001, 'SN-17001', 'Compactor unit 17', 17001, 17001, 17001, 1, '2026-12-01 00:00:00'),
-       (17002, 1, 17001, 17001, NULL, 'SN-17002', 'Spare compactor unit', 17001, 17002, 17001, 1, '2026-12-01 00:00:00');
-INSERT INTO Parameters (ParameterId, OrganizationId, ParameterName, Unit, IsSnapshot)
-VALUES (17001, NULL, 'Oil temperature', 'C', 1), (17002, NULL, 'Hydraulic pressure', 'bar', 0);
-INSERT INTO ParameterValues (MessageInId, BoxId, ParameterId, ParamValue, DateTimeReceived)
-VALUES (17001, 17001, 17001, '61.5', '2026-12-01 08:00:00'), (17001, 17001, 17002, '110', '2026-12-01 08:00:00'),
-       (17002, 17001, 17001, '64.0', '2026-12-01 09:00:00');
-INSERT INTO EquipmentCycles (BoxId, StartTime, EndTime, EnergyKWh)
+INSERT INTO ItemTypes (ItemTypeId, OrganizationId, ItemTypeName) VALUES (17001, 1, 'Hydraulic pump'), (17002, 1, 'Conveyor');
+INSERT INTO EquipmentAssignments (BoxId, ItemTypeId, AssignedBy, DateTimeAssigned) VALUES (17001, 17001, 1, '2026-12-01 00:00:00');
+INSERT INTO Controllers (ControllerId, BoxId, ControllerName) VALUES (17001, 17001, 'Main controller');
+INSERT INTO TrendParams (ParamId, ControllerId, ParamName, Units, IsSnapshot)
+VALUES (17001, 17001, 'Oil temperature', 'C', 1), (17002, 17001, 'Hydraulic pressure', 'bar', 0);
+INSERT INTO TrendValues (ParamId, DateTimeGps, ParamValue, MessageInId)
+VALUES (17001, '2026-12-01 08:00:00', 61.5, 17001), (17002, '2026-12-01 08:00:00', 110, 17001),
+       (17001, '2026-12-01 09:00:00', 64.0, 17002);
+INSERT INTO WorkCycles (BoxId, StartTime, EndTime, EnergyKWh)
 VALUES (17001, '2026-12-01 08:00:00', '2026-12-01 08:20:00', 1.50), (17001, '2026-12-01 09:00:00', '2026-12-01 09:10:00', 0.75);
-INSERT INTO Compactors (BoxId, CompactorType, CapacityM3, CyclesPerLoad) VALUES (17001, 'Rear loader', 16.00, 40);
-INSERT INTO SpareOrders (OrderId, OrganizationId, EquipmentId, PartName, Quantity, OrderedBy, DateTimeOrdered)
-VALUES (17001, 1, 17001, 'Hydraulic hose', 2, 1, '2026-12-02 10:00:00');
-INSERT INTO ServiceLogs (FSRID, OrganizationId, EquipmentId, ServiceDate, Engineer, Remarks, CreatedBy)
-VALUES (17001, 1, 17001, '2026-12-03 00:00:00', 'Eva', 'Replaced filter', 1);
+INSERT INTO SparesRequests (RequestID, OrganizationId, RequestBy, RequestDate) VALUES (17001, 1, 1, '2026-12-02 10:00:00');
+INSERT INTO SparesRequestItems (RequestID, DeviceID, EquipmentID, ItemsID, TotalQty) VALUES (17001, 17001, 17001, '17001,17002', '2,1');
+INSERT INTO VehicleServices (ServiceDetailsId, BoxId, ExecutionOnDate, Engineer, Comments, ModifiedBy)
+VALUES (17001, 17001, '2026-12-03 00:00:00', 'Eva', 'Replaced filter', 1);
 INSERT INTO Gateways (GatewayMasterId, OrganizationId, GatewayId, GatewayPassword, CreatedBy) VALUES (17001, 1, 'GW-17', 'gw', 1);

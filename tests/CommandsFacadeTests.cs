@@ -70,7 +70,8 @@ public class CommandsFacadeTests
 
         CommandsFacade.InsertCommandSent("17002", "W38", "0", "0", "37,1,1,17001", 1, "1", null, false);
         DataRow sent = CommandsFacade.GetHistoryOut(17002, null, "", "", 1, 1).Tables[0].Rows[0];
-        Assert.Equal("37,1,1,17001", sent["CustomProp"]);
+        Assert.Equal("37,1,1,17001", sent["CommandText"]);
+        Assert.Equal("W38", sent["CommandCode"]);
         Assert.Equal("admin", sent["UserName"]);
         Assert.Equal(false, sent["IsScheduled"]);
 
@@ -126,10 +127,9 @@ public class CommandsFacadeTests
         Assert.Equal("North Depot", CommandsFacade.FilterOperation("17001", "0", 1, 1, 1, "S", false).Tables[0].Rows[0]["Name"]);
 
         CommandsFacade.SaveRFIDDrivers(1, 17002, 1, 1, "17002,17003:0");
-        Assert.Equal(17002L, Scalar("SELECT BoxId FROM RFIDDrivers WHERE IButtonId = 17003"));
+        Assert.Equal("17002,17003", Scalar("SELECT GROUP_CONCAT(IButtonId ORDER BY IButtonId) FROM VehicleRFIDDrivers WHERE BoxId = 17002"));
         CommandsFacade.SaveRFIDDrivers(1, 17002, 1, 2, "17003:0");
-        Assert.Equal(DBNull.Value, Scalar("SELECT BoxId FROM RFIDDrivers WHERE IButtonId = 17003"));
-        Assert.Equal(17002L, Scalar("SELECT BoxId FROM RFIDDrivers WHERE IButtonId = 17002"));
+        Assert.Equal("17002", Scalar("SELECT GROUP_CONCAT(IButtonId ORDER BY IButtonId) FROM VehicleRFIDDrivers WHERE BoxId = 17002"));
     }
 
     [Fact]

@@ -33,34 +33,47 @@ public class MakcontrolsFacadeTests
     }
 
     [Fact]
-    public void ADeviceIsSavedWithItsNotificationsEnergyAndShiftsAndFoundAsDuplicate()
+    public void ADeviceIsSavedWithItsNotificationsAndFoundAsDuplicate()
     {
         Assert.False(MakcontrolsFacade.CheckDuplicate("SN-17003", null, 1, null));
-        MakcontrolsFacade.Save_UpdateDevices(Keys("@EquipmentID", "0", "@Sno", "SN-17003", "@bigboxid", "17002", "@EquipmentName", "Press 3",
+        MakcontrolsFacade.Save_UpdateDevices(Keys("@bigboxid", "17003", "@Sno", "SN-17003", "@EquipmentName", "Press 3",
             "@CustomerID", "17001", "@bigFleetId", "17001", "@ProductId", "17001"),
-            Table(new[] { "UserName", "Email", "Mobile" }, new[] { "Anna", "anna@example.com", "555-17" }, new[] { "Ben", "ben@example.com", null }), null, null);
+            Table(new[] { "UserId", "Email", "MobileNo" }, new[] { "1", "anna@example.com", "555-17" }, new[] { "", "ben@example.com", null }), null, null);
         DataSet found = MakcontrolsFacade.GetBriteroDevices("1", "1", "0", 0, "SN-17003");
         DataRow device = found.Tables[0].Rows[0];
+        Assert.Equal(17003L, device["BoxId"]);
         Assert.Equal("Press 3", device["EquipmentName"]);
-        Assert.Equal("Compactor 18", device["VehicleDescription"]);
+        Assert.Equal("City Waste", device["CustomerName"]);
         Assert.Equal(new object[] { "anna@example.com", "ben@example.com" }, Rows(found.Tables[1]).Select(r => r["Email"]));
+        Assert.Equal("admin", found.Tables[1].Rows[0]["UserName"]);
         Assert.True(MakcontrolsFacade.CheckDuplicate("SN-17003", null, 1, null));
-        Assert.True(MakcontrolsFacade.CheckDuplicate(null, "17001", 1, null));
+        Assert.True(MakcontrolsFacade.CheckDuplicate(null, null, 1, "Compactor 17"));
         Assert.False(MakcontrolsFacade.CheckDuplicate("SN-17003", null, 2, null));
 
-        string id = device["EquipmentID"].ToString();
-        MakcontrolsFacade.Save_Energyconsumption(new Hashtable { { "@EquipmentID", id }, { "@RatedPower", "7.5" }, { "@TariffPerUnit", "0.12" } },
-            Table(new[] { "ShiftName", "ShiftInTime", "ShiftOutTime" }, new[] { "Morning", "06:00", "14:00" }, new[] { "Evening", "14:00", "22:00" }));
-        Assert.Equal(new object[] { "Morning", "Evening" }, Rows(MakcontrolsFacade.GetShiftDetails(id).Tables[0]).Select(r => r["ShiftName"]));
-        Assert.Equal(7.5m, MakcontrolsFacade.GetBriteroDevicesForSystemConfig("1", "1", id, 0, "0", "0", "Edit").Tables[0].Rows[0]["RatedPower"]);
-        Assert.Empty(Rows(MakcontrolsFacade.GetBriteroDevicesForSystemConfig("1", "1", id, 0, "0", "0", "New").Tables[0]));
-
-        MakcontrolsFacade.Save_UpdateDevices(Keys("@EquipmentID", id, "@Sno", "SN-17003", "@EquipmentName", "Press 3b", "@CustomerID", "17001"),
-            Table(new[] { "UserName", "Email" }), null, null);
-        DataSet changed = MakcontrolsFacade.GetBriteroDevices_MngEquip("1", "1", id, 0, "0", "17001");
+        MakcontrolsFacade.Save_UpdateDevices(Keys("@bigboxid", "17003", "@Sno", "SN-17003", "@EquipmentName", "Press 3b"), Table(new[] { "UserId", "Email" }), null, null);
+        DataSet changed = MakcontrolsFacade.GetBriteroDevices_MngEquip("1", "1", "0", 0, "SN-17003", "0");
         Assert.Equal("Press 3b", changed.Tables[0].Rows[0]["EquipmentName"]);
         Assert.Empty(Rows(changed.Tables[1]));
-        Assert.Equal("Compactor unit 17", MakcontrolsFacade.GetBriteroDevices("1", "1", "17001", 0, "0").Tables[0].Rows[0]["EquipmentName"]);
+        Assert.Equal("Compactor 17", MakcontrolsFacade.GetBriteroDevices("1", "1", "0", 0, "SN-17001").Tables[0].Rows[0]["EquipmentName"]);
+        Assert.Empty(Rows(MakcontrolsFacade.GetBriteroDevices_MngEquip("1", "1", "0", 0, "SN-17003", "17001").Tables[0]));
+    }
+
+    [Fact]
+    public void EquipmentEnergyAndShiftsAreStoredAndSelectDevicesForSystemConfig()
+    {
+        MakcontrolsFacade.Save_Energyconsumption(new Hashtable { { "@EquipmentID", "17001" }, { "@RatedPower", "7.5" }, { "@TariffPerUnit", "0.12" } },
+            Table(new[] { "ShiftName", "StartTime", "EndTime" }, new[] { "Morning", "06:00", "14:00" }, new[] { "Evening", "14:00", "22:00" }));
+        DataTable shifts = MakcontrolsFacade.GetShiftDetails("17001").Tables[0];
+        Assert.Equal(new object[] { "Morning", "Evening" }, Rows(shifts).Select(r => r["ShiftName"]));
+        Assert.Equal("14:00", shifts.Rows[0]["ShiftOutTime"]);
+        MakcontrolsFacade.Save_Energyconsumption(new Hashtable { { "@EquipmentID", "17001" }, { "@RatedPower", "8" }, { "@TariffPerUnit", "0.12" } }, null);
+        DataTable kept = MakcontrolsFacade.GetShiftDetails("17001").Tables[0];
+        Assert.Equal(2, kept.Rows.Count);
+        Assert.Equal(8m, kept.Rows[0]["RatedPower"]);
+        Assert.Empty(Rows(MakcontrolsFacade.GetShiftDetails("17002").Tables[0]));
+
+        Assert.Equal("Compactor 17", MakcontrolsFacade.GetBriteroDevicesForSystemConfig("1", "1", "17001", 0, "0", "0", "Edit").Tables[0].Rows[0]["EquipmentName"]);
+        Assert.DoesNotContain("SN-17001", Rows(MakcontrolsFacade.GetBriteroDevicesForSystemConfig("1", "1", "0", 0, "0", "0", "New").Tables[0]).Select(r => r["Sno"]));
     }
 
     [Fact]
@@ -71,13 +84,14 @@ public class MakcontrolsFacadeTests
         Assert.Equal(0, MakcontrolsFacade.CheckCustomerName(Keys("@Operation", "Check", "@CustomerName", "City Waste", "@CustomerId", "17001")).Tables[0].Rows[0]["Result"]);
         Assert.Contains("Harbour Works", Rows(MakcontrolsFacade.CheckCustomerName(Keys("@Operation", "Save", "@CustomerName", "Harbour Works")).Tables[0]).Select(r => r["CustomerName"]));
 
-        Dictionary<string, string> limits = new Dictionary<string, string> { { "@Operation", "Save" }, { "@EquipmentID", "17001" },
-            { "@ParameterId", "17001" }, { "@MinLimit", "10" }, { "@MaxLimit", "90" }, { "@AlarmLevelId", "2" }, { "@UserID", "1" } };
+        Dictionary<string, string> limits = new Dictionary<string, string> { { "@Operation", "Save" }, { "@bigboxid", "17001" },
+            { "@ParamId", "17001" }, { "@MinLimit", "10" }, { "@MaxLimit", "90" }, { "@AlarmLevelId", "2" }, { "@UserID", "1" } };
         MakcontrolsFacade.SaveorUpdateAlarmConfig(limits, "rvlf_sp_SaveAlarmConfig");
         limits["@MaxLimit"] = "95";
         DataRow limit = MakcontrolsFacade.SaveorUpdateAlarmConfig(limits, "rvlf_sp_SaveAlarmConfig").Tables[0].Rows.Cast<DataRow>().Single();
         Assert.Equal(95m, limit["MaxLimit"]);
         Assert.Equal("Warning", limit["AlarmLevelName"]);
+        Assert.Equal("Oil temperature", limit["ParamName"]);
     }
 
     [Fact]
@@ -86,9 +100,8 @@ public class MakcontrolsFacadeTests
         Assert.Equal(new object[] { "Rear loader", "Side loader" }, Rows(MakcontrolsFacade.GetSubProduct("17001").Tables[0]).Select(r => r["SubProductName"]));
         Assert.Empty(Rows(MakcontrolsFacade.GetSubProduct("99").Tables[0]));
         Assert.Equal("Yard A", MakcontrolsFacade.GetEquipmentLocation("17001").Tables[0].Rows[0]["LocationName"]);
-        Assert.Contains("SN-17002", Rows(MakcontrolsFacade.GetUnassignedEquipIds("1", "1").Tables[0]).Select(r => r["Sno"]));
-        Assert.DoesNotContain("SN-17001", Rows(MakcontrolsFacade.GetUnassignedEquipIds("1", "1").Tables[0]).Select(r => r["Sno"]));
-        Assert.Contains("SN-17001", Rows(MakcontrolsFacade.GetProductSno("1", "17001", 17001).Tables[0]).Select(r => r["Sno"]));
+        Assert.Equal(new object[] { "Conveyor" }, Rows(MakcontrolsFacade.GetUnassignedEquipIds("1", "1").Tables[0]).Select(r => r["EquipmentName"]));
+        Assert.Equal(new object[] { "SN-17001" }, Rows(MakcontrolsFacade.GetProductSno("1", "17001", 17001).Tables[0]).Select(r => r["Sno"]));
 
         Assert.False(MakcontrolsFacade.CheckDuplicates(null, "GW-18", 1, "Check"));
         DataTable gateways = MakcontrolsFacade.SaveGatewayID(0, "GW-18", "pw18", "1", "1", "Save").Tables[0];
@@ -100,16 +113,17 @@ public class MakcontrolsFacadeTests
     [Fact]
     public void SpareOrdersAndServiceReportsAreSavedUpdatedAndDeleted()
     {
-        MakcontrolsFacade.Save_Orderspares(Keys("@OrderId", "0", "@EquipmentID", "17001", "@PartName", "Filter", "@Quantity", "4", "@Remarks", "urgent"));
+        MakcontrolsFacade.Save_Orderspares(Keys("@OrderId", "0", "@DeviceID", "17001", "@EquipmentID", "17001", "@ItemsID", "5,6", "@TotalQty", "4,1"));
         DataRow order = MakcontrolsFacade.GetOrderedSpares("1", "1", 0).Tables[0].Rows[0];
-        Assert.Equal("Filter", order["PartName"]);
-        Assert.Equal("admin", order["OrderedBy"]);
+        Assert.Equal("5,6", order["ItemsID"]);
+        Assert.Equal("Hydraulic pump", order["EquipmentName"]);
+        Assert.Equal("admin", order["RequestBy"]);
         MakcontrolsFacade.DeleteSpareOrders("1", "1", Convert.ToInt64(order["OrderId"]));
-        Assert.Equal(new object[] { "Hydraulic hose" }, Rows(MakcontrolsFacade.GetOrderedSpares("1", "1", 0).Tables[0]).Select(r => r["PartName"]));
+        Assert.Equal(new object[] { 17001L }, Rows(MakcontrolsFacade.GetOrderedSpares("1", "1", 0).Tables[0]).Select(r => r["OrderId"]));
 
-        MakcontrolsFacade.SaveUpdateServiceLog(Keys("@FSRID", "0", "@EquipmentID", "17001", "@ServiceDate", "12/10/2026 00:00:00", "@Engineer", "Finn", "@Remarks", "Checked"));
+        MakcontrolsFacade.SaveUpdateServiceLog(Keys("@FSRID", "0", "@DeviceID", "17001", "@ServiceDate", "12/10/2026 00:00:00", "@Engineer", "Finn", "@Remarks", "Checked"));
         long report = Convert.ToInt64(MakcontrolsFacade.GetServiceLog("1", "1", 0).Tables[0].Rows[0]["FSRID"]);
-        MakcontrolsFacade.SaveUpdateServiceLog(Keys("@FSRID", report.ToString(), "@EquipmentID", "17001", "@ServiceDate", "12/11/2026 00:00:00", "@Engineer", "Finn", "@Remarks", "Fixed"));
+        MakcontrolsFacade.SaveUpdateServiceLog(Keys("@FSRID", report.ToString(), "@DeviceID", "17001", "@ServiceDate", "12/11/2026 00:00:00", "@Engineer", "Finn", "@Remarks", "Fixed"));
         DataRow updated = MakcontrolsFacade.GetServiceLog("1", "1", report).Tables[0].Rows[0];
         Assert.Equal("Fixed", updated["Remarks"]);
         Assert.Equal(new DateTime(2026, 12, 11), updated["ServiceDate"]);
@@ -123,8 +137,8 @@ public class MakcontrolsFacadeTests
     {
         DataSet parameters = MakcontrolsFacade.GetParam("1");
         Assert.Equal(2, parameters.Tables[0].Rows.Count);
-        Assert.Equal("64.0", Rows(parameters.Tables[1]).Single(r => r["ParameterName"].Equals("Oil temperature"))["ParamValue"]);
-        Assert.Equal(new object[] { "64.0", "61.5" }, Rows(MakcontrolsFacade.GetParametersList_BRITERO(null, "17001", "17001").Tables[0]).Select(r => r["ParamValue"]));
+        Assert.Equal(64m, Rows(parameters.Tables[1]).Single(r => r["ParamName"].Equals("Oil temperature"))["ParamValue"]);
+        Assert.Equal(new object[] { 64m, 61.5m }, Rows(MakcontrolsFacade.GetParametersList_BRITERO(null, "17001", "17001").Tables[0]).Select(r => r["ParamValue"]));
         Assert.Equal(2, MakcontrolsFacade.GetParametersList_BRITERO("17001", null, null).Tables[0].Rows.Count);
 
         DataSet cycles = MakcontrolsFacade.GetCycleSummary(new Hashtable { { "@VehicleId", "17001" }, { "@FromDate", "12/01/2026 00:00:00" }, { "@ToDate", "12/02/2026 00:00:00" } });
@@ -132,7 +146,7 @@ public class MakcontrolsFacadeTests
         Assert.Equal(30, Convert.ToInt32(cycles.Tables[1].Rows[0]["TotalMinutes"]));
         Assert.Equal(0, Convert.ToInt32(MakcontrolsFacade.GetCycleSummary(new Hashtable { { "@VehicleId", "17002" } }).Tables[1].Rows[0]["CycleCount"]));
 
-        Assert.Equal("64.0", MakcontrolsFacade.GetSnapshotParam(new Hashtable { { "@VehicleId", "17001" } }).Tables[0].Rows[0]["ParamValue"]);
+        Assert.Equal(64m, MakcontrolsFacade.GetSnapshotParam(new Hashtable { { "@VehicleId", "17001" } }).Tables[0].Rows[0]["ParamValue"]);
         Assert.Equal("Rear loader", MakcontrolsFacade.GetCompactorDetails("17001").Tables[0].Rows[0]["CompactorType"]);
     }
 

@@ -20,9 +20,9 @@ END //
 -- The default scheduling properties of a command, with the device's address when a box is given.
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetSchedulingOfCommandMaster(commandCode VARCHAR(20), boxId BIGINT)
 BEGIN
-    SELECT c.CommandCode, c.CommandName, c.PacketInfo, c.ExecutionType, c.NoofRetries, c.IsGarmin,
-           v.BoxId, v.CommAddressValue
-    FROM Commands c
+    SELECT c.CommandCode, c.BoxCmdOutTypeCode, c.BoxcmdTypeDesc AS CommandName, c.PacketInfo, c.ExecutionType,
+           c.NoofRetries, c.IsGarmin, v.BoxId, v.CommAddressValue
+    FROM CommandTypes c
     LEFT JOIN Vehicles v ON v.BoxId = NULLIF(boxId, 0)
     WHERE c.CommandCode = commandCode;
 END //
@@ -87,11 +87,11 @@ CREATE OR REPLACE PROCEDURE rvlf_sp_AssignRFIDDriversToVehicles(bigVehicleID BIG
     bigOrganizationID BIGINT, bigQueryingUser BIGINT, operation INT, IsCmdPage BOOLEAN)
 BEGIN
     IF operation = 1 THEN
-        UPDATE RFIDDrivers SET BoxId = bigVehicleID, AssignedBy = bigQueryingUser, DateTimeAssigned = NOW()
-        WHERE OrganizationId = bigOrganizationID AND FIND_IN_SET(IButtonId, bigIButtonIDs);
+        INSERT IGNORE INTO VehicleRFIDDrivers (BoxId, IButtonId)
+        SELECT bigVehicleID, d.IButtonId FROM RFIDDrivers d
+        WHERE d.OrganizationId = bigOrganizationID AND FIND_IN_SET(d.IButtonId, bigIButtonIDs);
     ELSE
-        UPDATE RFIDDrivers SET BoxId = NULL, AssignedBy = bigQueryingUser, DateTimeAssigned = NULL
-        WHERE OrganizationId = bigOrganizationID AND BoxId = bigVehicleID AND FIND_IN_SET(IButtonId, bigIButtonIDs);
+        DELETE FROM VehicleRFIDDrivers WHERE BoxId = bigVehicleID AND FIND_IN_SET(IButtonId, bigIButtonIDs);
     END IF;
 END //
 
@@ -181,11 +181,11 @@ END //
 -- The organisation's command schedules, newest first (one when bigSchedulingId is given).
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetSchedulingOfCommands(bigSchedulingId BIGINT, bigOrganizationId BIGINT)
 BEGIN
-    SELECT s.SchedulingId, s.CommandCode, c.CommandName, s.PacketInfo, s.EffectiveFrom, s.EffectiveTo,
+    SELECT s.SchedulingId, s.CommandCode, c.BoxcmdTypeDesc AS CommandName, s.PacketInfo, s.EffectiveFrom, s.EffectiveTo,
            s.ExecutionType, s.NoofRetries, s.ExecutionOn, s.BoxId, v.VehicleDescription, s.FleetId,
            f.FleetName, s.VICurveValue, s.Percent, s.Count, s.ControllerID
     FROM CommandSchedules s
-    LEFT JOIN Commands c ON c.CommandCode = s.CommandCode
+    LEFT JOIN CommandTypes c ON c.CommandCode = s.CommandCode
     LEFT JOIN Vehicles v ON v.BoxId = s.BoxId
     LEFT JOIN Fleets f ON f.FleetId = s.FleetId
     WHERE s.OrganizationId = bigOrganizationId
@@ -203,10 +203,10 @@ END //
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetSchedulingDetails(bigVehicleId BIGINT, bigFleetId BIGINT,
     dtFromdateTime DATETIME, dtTodateTime DATETIME, bigOrganizationId BIGINT, bigQueryingUser BIGINT)
 BEGIN
-    SELECT s.SchedulingId, s.CommandCode, c.CommandName, s.PacketInfo, s.EffectiveFrom, s.EffectiveTo,
+    SELECT s.SchedulingId, s.CommandCode, c.BoxcmdTypeDesc AS CommandName, s.PacketInfo, s.EffectiveFrom, s.EffectiveTo,
            s.ExecutionType, s.NoofRetries, s.ExecutionOn, s.BoxId, v.VehicleDescription, s.FleetId
     FROM CommandSchedules s
-    LEFT JOIN Commands c ON c.CommandCode = s.CommandCode
+    LEFT JOIN CommandTypes c ON c.CommandCode = s.CommandCode
     LEFT JOIN Vehicles v ON v.BoxId = s.BoxId
     WHERE s.OrganizationId = bigOrganizationId
       AND (NULLIF(bigVehicleId, 0) IS NULL OR s.BoxId = bigVehicleId)
@@ -220,12 +220,12 @@ END //
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetScheduledHistory(bigVehicleId BIGINT, bigFleetId BIGINT,
     dtFromdateTime DATETIME, dtTodateTime DATETIME, bigOrganizationId BIGINT, bigQueryingUser BIGINT)
 BEGIN
-    SELECT c.CommandSentId, c.BoxId, v.VehicleDescription, c.CommandCode, m.CommandName, c.DateTimeSent,
-           c.CustomProp, c.SchedulingId, u.UserName
-    FROM CommandsSent c
+    SELECT c.MessageId, c.BoxId, v.VehicleDescription, IFNULL(c.CommandCode, m.CommandCode) AS CommandCode,
+           m.BoxcmdTypeDesc AS CommandName, c.DateTimeSent, c.CommandText, c.SchedulingId, u.UserName
+    FROM SentCommands c
     JOIN Vehicles v ON v.BoxId = c.BoxId
     JOIN Fleets f ON f.FleetId = v.FleetId
-    LEFT JOIN Commands m ON m.CommandCode = c.CommandCode
+    LEFT JOIN CommandTypes m ON m.BoxCmdOutTypeCode = c.BoxCmdOutTypeCode
     LEFT JOIN Users u ON u.UserId = c.UserId
     WHERE f.OrganizationId = bigOrganizationId AND c.IsScheduled = 1
       AND (NULLIF(bigVehicleId, 0) IS NULL OR c.BoxId = bigVehicleId)
@@ -239,12 +239,13 @@ END //
 CREATE OR REPLACE PROCEDURE rvlf_SP_GetHistoryOut(bigVehicleId BIGINT, bigFleetId BIGINT,
     dtFromdateTime DATETIME, dtTodateTime DATETIME, bigOrganizationId BIGINT, bigQueryingUser BIGINT)
 BEGIN
-    SELECT c.CommandSentId, c.BoxId, v.VehicleDescription, c.CommandCode, m.CommandName, c.DateTimeSent,
-           c.CustomProp, c.IsScheduled, u.UserName
-    FROM CommandsSent c
+    SELECT c.MessageId, c.BoxId, v.VehicleDescription, IFNULL(c.CommandCode, m.CommandCode) AS CommandCode,
+           m.BoxcmdTypeDesc AS CommandName, c.DateTimeSent, c.CommandText, c.IsScheduled, c.DateTimeAck, c.AckText,
+           u.UserName
+    FROM SentCommands c
     JOIN Vehicles v ON v.BoxId = c.BoxId
     JOIN Fleets f ON f.FleetId = v.FleetId
-    LEFT JOIN Commands m ON m.CommandCode = c.CommandCode
+    LEFT JOIN CommandTypes m ON m.BoxCmdOutTypeCode = c.BoxCmdOutTypeCode
     LEFT JOIN Users u ON u.UserId = c.UserId
     WHERE f.OrganizationId = bigOrganizationId
       AND (NULLIF(bigVehicleId, 0) IS NULL OR c.BoxId = bigVehicleId)
@@ -307,7 +308,8 @@ END //
 -- The commands a Garmin unit understands.
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetGarminCommands()
 BEGIN
-    SELECT CommandCode, CommandName, PacketInfo FROM Commands WHERE IsGarmin = 1 ORDER BY CommandName;
+    SELECT CommandCode, BoxCmdOutTypeCode, BoxcmdTypeDesc AS CommandName, PacketInfo FROM CommandTypes
+    WHERE IsGarmin = 1 ORDER BY BoxcmdTypeDesc;
 END //
 
 -- Moves a schedule's window to start now, keeping its length, so it does not expire unsent.
@@ -319,15 +321,18 @@ BEGIN
     WHERE SchedulingId = ScheduleID;
 END //
 
--- Records a command sent to a device.
+-- Records a command sent to a device (its type found by the code the page sends, or the code itself
+-- when numeric).
 CREATE OR REPLACE PROCEDURE rvlf_sp_UpdateCommandSent(intBoxID BIGINT, dtSentDateTime DATETIME, bigUserId BIGINT,
     tiPriority INT, tiBoxMsgOutCmdTypeId VARCHAR(20), vcCommInfo1 VARCHAR(50), siCommInfo2 VARCHAR(50),
     vcCustomProp VARCHAR(500), bigSequenceNum BIGINT, bitScheduled BOOLEAN)
 BEGIN
-    INSERT INTO CommandsSent (BoxId, CommandCode, DateTimeSent, UserId, Priority, CommInfo1, CommInfo2,
-           CustomProp, SequenceNum, IsScheduled)
-    VALUES (intBoxID, tiBoxMsgOutCmdTypeId, dtSentDateTime, NULLIF(bigUserId, 0), IFNULL(tiPriority, 0),
-           vcCommInfo1, siCommInfo2, vcCustomProp, bigSequenceNum, IFNULL(bitScheduled, 0));
+    INSERT INTO SentCommands (BoxId, BoxCmdOutTypeCode, CommandCode, CommandText, UserId, DateTimeSent, Priority,
+           CommInfo1, CommInfo2, SequenceNum, IsScheduled)
+    VALUES (intBoxID, COALESCE((SELECT t.BoxCmdOutTypeCode FROM CommandTypes t WHERE t.CommandCode = tiBoxMsgOutCmdTypeId LIMIT 1),
+                               IF(tiBoxMsgOutCmdTypeId REGEXP '^[0-9]+$', CAST(tiBoxMsgOutCmdTypeId AS INT), 0)),
+           tiBoxMsgOutCmdTypeId, vcCustomProp, NULLIF(bigUserId, 0), dtSentDateTime, IFNULL(tiPriority, 0),
+           vcCommInfo1, siCommInfo2, bigSequenceNum, IFNULL(bitScheduled, 0));
 END //
 
 -- APN (provider) settings: IntFlag 1 adds one, 2 updates BigIntCommModeId, 3 returns it, 4 returns

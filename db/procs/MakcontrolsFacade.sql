@@ -1,68 +1,71 @@
 -- Procedures called by MakcontrolsFacade.cs.
+-- A device is a Vehicles row (bigboxid, DeviceID: its BoxId; sno: its serial number); equipment is an
+-- ItemTypes row (EquipmentID) assigned to devices through EquipmentAssignments.
 DELIMITER //
 
--- Adds a device (no EquipmentID) or updates one, and replaces its notification list with the rows
--- of the XML the facade writes (<DocumentElement><Notification><UserName/><Email/><Mobile/>...).
-CREATE OR REPLACE PROCEDURE rvlf_sp_SaveDeviceMgmt(EquipmentID BIGINT, Sno VARCHAR(50), bigboxid BIGINT,
-    EquipmentName VARCHAR(100), CustomerID BIGINT, bigFleetId BIGINT, ProductId BIGINT, SubProductId BIGINT,
-    LocationId BIGINT, OrgId BIGINT, UserID BIGINT, tblNotificationsList LONGTEXT)
+-- Adds the device bigboxid to a fleet of the organisation, or updates it, and replaces who is notified
+-- about it with the rows of the XML the facade writes (<DocumentElement><Notification><UserId/>
+-- <Email/><MobileNo/>...).
+CREATE OR REPLACE PROCEDURE rvlf_sp_SaveDeviceMgmt(bigboxid BIGINT, Sno VARCHAR(50), EquipmentName VARCHAR(100),
+    CustomerID BIGINT, bigFleetId BIGINT, ProductId BIGINT, SubProductId BIGINT, LocationId BIGINT,
+    OrgId BIGINT, UserID BIGINT, tblNotificationsList LONGTEXT)
 BEGIN
-    DECLARE id BIGINT DEFAULT NULLIF(EquipmentID, 0);
     DECLARE n INT;
     DECLARE i INT DEFAULT 1;
-    IF id IS NULL THEN
-        INSERT INTO Equipment (OrganizationId, CustomerId, FleetId, BoxId, Sno, EquipmentName, ProductId,
-               SubProductId, LocationId, CreatedBy, DateTimeCreated)
-        VALUES (OrgId, NULLIF(CustomerID, 0), NULLIF(bigFleetId, 0), NULLIF(bigboxid, 0), Sno, EquipmentName,
-               NULLIF(ProductId, 0), NULLIF(SubProductId, 0), NULLIF(LocationId, 0), UserID, NOW());
-        SET id = LAST_INSERT_ID();
+    IF EXISTS (SELECT 1 FROM Vehicles v WHERE v.BoxId = bigboxid) THEN
+        UPDATE Vehicles v JOIN Fleets f ON f.FleetId = v.FleetId
+        SET v.Sno = Sno, v.VehicleDescription = EquipmentName, v.CustomerId = NULLIF(CustomerID, 0),
+            v.FleetId = IFNULL(NULLIF(bigFleetId, 0), v.FleetId), v.ProductId = NULLIF(ProductId, 0),
+            v.SubProductId = NULLIF(SubProductId, 0), v.LocationId = NULLIF(LocationId, 0)
+        WHERE v.BoxId = bigboxid AND f.OrganizationId = OrgId;
     ELSE
-        UPDATE Equipment e SET e.CustomerId = NULLIF(CustomerID, 0), e.FleetId = NULLIF(bigFleetId, 0),
-               e.BoxId = NULLIF(bigboxid, 0), e.Sno = Sno, e.EquipmentName = EquipmentName,
-               e.ProductId = NULLIF(ProductId, 0), e.SubProductId = NULLIF(SubProductId, 0),
-               e.LocationId = NULLIF(LocationId, 0)
-        WHERE e.EquipmentId = id AND e.OrganizationId = OrgId;
+        INSERT INTO Vehicles (BoxId, FleetId, VehicleDescription, CustomerId, Sno, ProductId, SubProductId, LocationId)
+        SELECT bigboxid, f.FleetId, EquipmentName, NULLIF(CustomerID, 0), Sno, NULLIF(ProductId, 0),
+               NULLIF(SubProductId, 0), NULLIF(LocationId, 0)
+        FROM Fleets f WHERE f.FleetId = bigFleetId AND f.OrganizationId = OrgId;
     END IF;
-    DELETE FROM EquipmentNotifications WHERE EquipmentNotifications.EquipmentId = id;
+    DELETE FROM Notifications WHERE OwnerType = 'Device' AND OwnerId = bigboxid;
     SET n = IFNULL(ExtractValue(tblNotificationsList, 'count(/DocumentElement/Notification)'), 0);
     WHILE i <= n DO
-        INSERT INTO EquipmentNotifications (EquipmentId, UserName, Email, Mobile)
-        VALUES (id, ExtractValue(tblNotificationsList, CONCAT('/DocumentElement/Notification[', i, ']/UserName')),
+        INSERT INTO Notifications (OwnerType, OwnerId, UserId, Email, MobileNo)
+        VALUES ('Device', bigboxid,
+                NULLIF(ExtractValue(tblNotificationsList, CONCAT('/DocumentElement/Notification[', i, ']/UserId')), ''),
                 ExtractValue(tblNotificationsList, CONCAT('/DocumentElement/Notification[', i, ']/Email')),
-                NULLIF(ExtractValue(tblNotificationsList, CONCAT('/DocumentElement/Notification[', i, ']/Mobile')), ''));
+                NULLIF(ExtractValue(tblNotificationsList, CONCAT('/DocumentElement/Notification[', i, ']/MobileNo')), ''));
         SET i = i + 1;
     END WHILE;
 END //
 
--- Stores a device's rated power and tariff, and replaces its shifts with the rows of the XML
--- (<DocumentElement><Shift><ShiftName/><ShiftInTime/><ShiftOutTime/>...) when one is sent.
+-- Stores a piece of equipment's rated power and tariff, and replaces its shifts with the rows of the
+-- XML (<DocumentElement><Shift><ShiftName/><StartTime/><EndTime/>...) when one is sent.
 CREATE OR REPLACE PROCEDURE rvlf_sp_SaveEnergyConsumption(EquipmentID BIGINT, RatedPower DECIMAL(12,2),
     TariffPerUnit DECIMAL(12,2), tblShift LONGTEXT)
 BEGIN
     DECLARE n INT;
     DECLARE i INT DEFAULT 1;
-    UPDATE Equipment e SET e.RatedPower = RatedPower, e.TariffPerUnit = TariffPerUnit WHERE e.EquipmentId = EquipmentID;
+    UPDATE ItemTypes t SET t.RatedPower = RatedPower, t.TariffPerUnit = TariffPerUnit WHERE t.ItemTypeId = EquipmentID;
     IF IFNULL(tblShift, '') <> '' THEN
-        DELETE FROM EquipmentShifts WHERE EquipmentShifts.EquipmentId = EquipmentID;
+        DELETE FROM Shifts WHERE Shifts.ItemTypeId = EquipmentID;
         SET n = ExtractValue(tblShift, 'count(/DocumentElement/Shift)');
         WHILE i <= n DO
-            INSERT INTO EquipmentShifts (EquipmentId, ShiftName, ShiftInTime, ShiftOutTime)
-            VALUES (EquipmentID, ExtractValue(tblShift, CONCAT('/DocumentElement/Shift[', i, ']/ShiftName')),
-                    ExtractValue(tblShift, CONCAT('/DocumentElement/Shift[', i, ']/ShiftInTime')),
-                    ExtractValue(tblShift, CONCAT('/DocumentElement/Shift[', i, ']/ShiftOutTime')));
+            INSERT INTO Shifts (OrganizationId, ShiftName, StartTime, EndTime, ItemTypeId)
+            SELECT t.OrganizationId, ExtractValue(tblShift, CONCAT('/DocumentElement/Shift[', i, ']/ShiftName')),
+                   ExtractValue(tblShift, CONCAT('/DocumentElement/Shift[', i, ']/StartTime')),
+                   ExtractValue(tblShift, CONCAT('/DocumentElement/Shift[', i, ']/EndTime')), t.ItemTypeId
+            FROM ItemTypes t WHERE t.ItemTypeId = EquipmentID;
             SET i = i + 1;
         END WHILE;
     END IF;
 END //
 
--- Result: how many devices of the organisation already have this serial number, box or name
+-- Result: how many devices of the organisation already have this serial number, box id or name
 -- (0 when none, or when nothing is given).
 CREATE OR REPLACE PROCEDURE rvlf_sp_CheckDeviceInfo(Sno VARCHAR(50), bigboxid BIGINT, vcEquipDescription VARCHAR(100),
     bigOrganizationID BIGINT)
 BEGIN
-    SELECT COUNT(*) AS Result FROM Equipment e
-    WHERE e.OrganizationId = bigOrganizationID
-      AND (e.Sno = Sno OR e.BoxId = NULLIF(bigboxid, 0) OR e.EquipmentName = vcEquipDescription);
+    SELECT COUNT(*) AS Result FROM Vehicles v JOIN Fleets f ON f.FleetId = v.FleetId
+    WHERE f.OrganizationId = bigOrganizationID
+      AND (v.Sno = Sno OR v.BoxId = bigboxid OR v.VehicleDescription = vcEquipDescription);
 END //
 
 -- Customers of an organisation: Operation Select lists them, Check returns in Result how many others
@@ -87,92 +90,94 @@ BEGIN
 END //
 
 -- Alarm limits of a device's parameters (called by name through SaveorUpdateAlarmConfig): Operation
--- Save stores the limits of ParameterId; then the device's configured limits.
-CREATE OR REPLACE PROCEDURE rvlf_sp_SaveAlarmConfig(Operation VARCHAR(10), EquipmentID BIGINT, ParameterId BIGINT,
-    MinLimit DECIMAL(12,2), MaxLimit DECIMAL(12,2), AlarmLevelId INT, UserID BIGINT)
+-- Save stores the limits of ParamId; then the limits configured on the device bigboxid.
+CREATE OR REPLACE PROCEDURE rvlf_sp_SaveAlarmConfig(Operation VARCHAR(10), bigboxid BIGINT, ParamId BIGINT,
+    MinLimit DECIMAL(12,3), MaxLimit DECIMAL(12,3), AlarmLevelId INT, UserID BIGINT)
 BEGIN
     IF Operation = 'Save' THEN
-        DELETE FROM AlarmConfigs WHERE AlarmConfigs.EquipmentId = EquipmentID AND AlarmConfigs.ParameterId = ParameterId;
-        INSERT INTO AlarmConfigs (EquipmentId, ParameterId, MinLimit, MaxLimit, AlarmLevelId, UpdatedBy)
-        VALUES (EquipmentID, ParameterId, MinLimit, MaxLimit, AlarmLevelId, UserID);
+        REPLACE INTO AlarmConfigs (ParamId, MinLimit, MaxLimit, AlarmLevelId, UpdatedBy)
+        VALUES (ParamId, MinLimit, MaxLimit, AlarmLevelId, UserID);
     END IF;
-    SELECT a.AlarmConfigId, a.EquipmentId, a.ParameterId, p.ParameterName, a.MinLimit, a.MaxLimit,
-           a.AlarmLevelId, l.AlarmLevelName
+    SELECT a.ParamId, p.ParamName, c.BoxId, a.MinLimit, a.MaxLimit, a.AlarmLevelId, l.AlarmLevelName
     FROM AlarmConfigs a
-    JOIN Parameters p ON p.ParameterId = a.ParameterId
+    JOIN TrendParams p ON p.ParamId = a.ParamId
+    JOIN Controllers c ON c.ControllerId = p.ControllerId
     LEFT JOIN AlarmLevels l ON l.AlarmLevelId = a.AlarmLevelId
-    WHERE a.EquipmentId = EquipmentID
-    ORDER BY p.ParameterName;
+    WHERE c.BoxId = bigboxid
+    ORDER BY p.ParamName;
 END //
 
--- The devices of an organisation by serial number, device, customer, fleet (any left NULL: all),
--- and configured state (NewEdit New: no energy settings yet, Edit: with them, else both); then who
--- is notified about each.
-CREATE OR REPLACE PROCEDURE EquipmentList(sno VARCHAR(50), EquipmentID BIGINT, OrgId BIGINT, CustomerID BIGINT,
+-- The organisation's devices (those with a serial number) by serial number, equipment assigned,
+-- customer and fleet (any left NULL: all) and, for NewEdit New, those with no equipment yet, Edit
+-- those with; then who is notified about each.
+CREATE OR REPLACE PROCEDURE DeviceList(sno VARCHAR(50), EquipmentID BIGINT, OrgId BIGINT, CustomerID BIGINT,
     bigFleetId BIGINT, NewEdit VARCHAR(10))
 BEGIN
-    CREATE OR REPLACE TEMPORARY TABLE tmpEquipment AS
-    SELECT e.EquipmentId AS EquipmentID, e.EquipmentName, e.Sno, e.BoxId, v.VehicleDescription,
-           e.CustomerId, c.CustomerName, e.FleetId, f.FleetName, e.ProductId, p.ProductName,
-           e.SubProductId, s.SubProductName, e.LocationId, l.LocationName, e.RatedPower, e.TariffPerUnit
-    FROM Equipment e
-    LEFT JOIN Vehicles v ON v.BoxId = e.BoxId
-    LEFT JOIN Customers c ON c.CustomerId = e.CustomerId
-    LEFT JOIN Fleets f ON f.FleetId = e.FleetId
-    LEFT JOIN Products p ON p.ProductId = e.ProductId
-    LEFT JOIN SubProducts s ON s.SubProductId = e.SubProductId
-    LEFT JOIN EquipmentLocations l ON l.LocationId = e.LocationId
-    WHERE e.OrganizationId = OrgId
-      AND (sno IS NULL OR e.Sno = sno)
-      AND (NULLIF(EquipmentID, 0) IS NULL OR e.EquipmentId = EquipmentID)
-      AND (NULLIF(CustomerID, 0) IS NULL OR e.CustomerId = CustomerID)
-      AND (NULLIF(bigFleetId, 0) IS NULL OR e.FleetId = bigFleetId)
-      AND (IFNULL(NewEdit, '') NOT IN ('New', 'Edit') OR (NewEdit = 'New') = (e.RatedPower IS NULL))
-    ORDER BY e.EquipmentName;
-    SELECT * FROM tmpEquipment;
-    SELECT n.EquipmentId AS EquipmentID, n.UserName, n.Email, n.Mobile
-    FROM EquipmentNotifications n JOIN tmpEquipment t ON t.EquipmentID = n.EquipmentId
-    ORDER BY n.EquipmentId, n.UserName;
-    DROP TEMPORARY TABLE tmpEquipment;
+    CREATE OR REPLACE TEMPORARY TABLE tmpDevices AS
+    SELECT v.BoxId, v.VehicleDescription AS EquipmentName, v.Sno, v.CustomerId, c.CustomerName, v.FleetId,
+           f.FleetName, v.ProductId, p.ProductName, v.SubProductId, s.SubProductName, v.LocationId, l.LocationName,
+           (SELECT GROUP_CONCAT(t.ItemTypeName ORDER BY t.ItemTypeName) FROM EquipmentAssignments a
+            JOIN ItemTypes t ON t.ItemTypeId = a.ItemTypeId WHERE a.BoxId = v.BoxId) AS Equipment
+    FROM Vehicles v
+    JOIN Fleets f ON f.FleetId = v.FleetId
+    LEFT JOIN Customers c ON c.CustomerId = v.CustomerId
+    LEFT JOIN Products p ON p.ProductId = v.ProductId
+    LEFT JOIN SubProducts s ON s.SubProductId = v.SubProductId
+    LEFT JOIN EquipmentLocations l ON l.LocationId = v.LocationId
+    WHERE f.OrganizationId = OrgId AND v.Sno IS NOT NULL
+      AND (sno IS NULL OR v.Sno = sno)
+      AND (NULLIF(EquipmentID, 0) IS NULL
+           OR EXISTS (SELECT 1 FROM EquipmentAssignments a WHERE a.BoxId = v.BoxId AND a.ItemTypeId = EquipmentID))
+      AND (NULLIF(CustomerID, 0) IS NULL OR v.CustomerId = CustomerID)
+      AND (NULLIF(bigFleetId, 0) IS NULL OR v.FleetId = bigFleetId)
+      AND (IFNULL(NewEdit, '') NOT IN ('New', 'Edit')
+           OR (NewEdit = 'Edit') = EXISTS (SELECT 1 FROM EquipmentAssignments a WHERE a.BoxId = v.BoxId))
+    ORDER BY v.VehicleDescription;
+    SELECT * FROM tmpDevices;
+    SELECT n.OwnerId AS BoxId, n.UserId, u.UserName, n.Email, n.MobileNo
+    FROM Notifications n JOIN tmpDevices d ON d.BoxId = n.OwnerId LEFT JOIN Users u ON u.UserId = n.UserId
+    WHERE n.OwnerType = 'Device'
+    ORDER BY n.OwnerId, n.NotificationId;
+    DROP TEMPORARY TABLE tmpDevices;
 END //
 
--- The organisation's devices (see EquipmentList) by serial number, device and fleet.
+-- The organisation's devices (see DeviceList) by serial number, equipment and fleet.
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetBriteroDevices(sno VARCHAR(50), EquipmentID BIGINT, UserID BIGINT,
     OrgId BIGINT, bigFleetId BIGINT)
 BEGIN
-    CALL EquipmentList(sno, EquipmentID, OrgId, NULL, bigFleetId, NULL);
+    CALL DeviceList(sno, EquipmentID, OrgId, NULL, bigFleetId, NULL);
 END //
 
 -- The same for equipment management, also by customer.
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetBriteroDevices_MngEquip(sno VARCHAR(50), EquipmentID BIGINT, UserID BIGINT,
     OrgId BIGINT, CustomerID BIGINT, bigFleetId BIGINT)
 BEGIN
-    CALL EquipmentList(sno, EquipmentID, OrgId, CustomerID, bigFleetId, NULL);
+    CALL DeviceList(sno, EquipmentID, OrgId, CustomerID, bigFleetId, NULL);
 END //
 
--- The same for system configuration: NewEdit New the devices not configured yet, Edit the others.
+-- The same for system configuration: NewEdit New the devices with no equipment yet, Edit the others.
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetBriteroDevicesForSystemConfig(sno VARCHAR(50), EquipmentID BIGINT,
     UserID BIGINT, OrgId BIGINT, CustomerID BIGINT, bigFleetId BIGINT, NewEdit VARCHAR(10))
 BEGIN
-    CALL EquipmentList(sno, EquipmentID, OrgId, CustomerID, bigFleetId, NewEdit);
+    CALL DeviceList(sno, EquipmentID, OrgId, CustomerID, bigFleetId, NewEdit);
 END //
 
--- The parameters the organisation's devices report, then the latest value of each parameter of
--- each of its vehicles.
+-- The parameters the organisation's devices report, then the latest value of each.
 CREATE OR REPLACE PROCEDURE rvlf_sp_Getparam(bigOrganizationID BIGINT)
 BEGIN
-    SELECT p.ParameterId, p.ParameterName, p.Unit FROM Parameters p
-    WHERE p.OrganizationId IS NULL OR p.OrganizationId = bigOrganizationID
-    ORDER BY p.ParameterName;
-    SELECT pv.BoxId, v.VehicleDescription, pv.ParameterId, p.ParameterName, pv.ParamValue, p.Unit, pv.DateTimeReceived
-    FROM ParameterValues pv
-    JOIN Parameters p ON p.ParameterId = pv.ParameterId
-    JOIN Vehicles v ON v.BoxId = pv.BoxId
+    CREATE OR REPLACE TEMPORARY TABLE tmpParams AS
+    SELECT p.ParamId, p.ParamName, p.Units, c.BoxId, v.VehicleDescription
+    FROM TrendParams p
+    JOIN Controllers c ON c.ControllerId = p.ControllerId
+    JOIN Vehicles v ON v.BoxId = c.BoxId
     JOIN Fleets f ON f.FleetId = v.FleetId
-    WHERE f.OrganizationId = bigOrganizationID
-      AND pv.DateTimeReceived = (SELECT MAX(x.DateTimeReceived) FROM ParameterValues x
-                                 WHERE x.BoxId = pv.BoxId AND x.ParameterId = pv.ParameterId)
-    ORDER BY pv.BoxId, p.ParameterName;
+    WHERE f.OrganizationId = bigOrganizationID;
+    SELECT ParamId, ParamName, Units, BoxId FROM tmpParams ORDER BY BoxId, ParamName;
+    SELECT t.BoxId, t.VehicleDescription, t.ParamId, t.ParamName, tv.ParamValue, t.Units, tv.DateTimeGps
+    FROM tmpParams t JOIN TrendValues tv ON tv.ParamId = t.ParamId
+    WHERE tv.DateTimeGps = (SELECT MAX(x.DateTimeGps) FROM TrendValues x WHERE x.ParamId = t.ParamId)
+    ORDER BY t.BoxId, t.ParamName;
+    DROP TEMPORARY TABLE tmpParams;
 END //
 
 -- The sub-products (of one product when given).
@@ -183,7 +188,7 @@ BEGIN
     ORDER BY s.SubProductName;
 END //
 
--- The locations equipment may stand at (for one product when given).
+-- The locations a device may stand at (for one product when given).
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetEquipmentLocation(ProductId BIGINT)
 BEGIN
     SELECT l.LocationId, l.LocationName, l.ProductId FROM EquipmentLocations l
@@ -191,138 +196,152 @@ BEGIN
     ORDER BY l.LocationName;
 END //
 
--- The organisation's devices that no box (vehicle) reports for yet.
+-- The organisation's equipment not assigned to any device.
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetUnassignedEquipIds(bigUserId BIGINT, bigOrganizationId BIGINT)
 BEGIN
-    SELECT e.EquipmentId AS EquipmentID, e.EquipmentName, e.Sno FROM Equipment e
-    WHERE e.OrganizationId = bigOrganizationId AND e.BoxId IS NULL
-    ORDER BY e.EquipmentName;
+    SELECT t.ItemTypeId AS EquipmentID, t.ItemTypeName AS EquipmentName FROM ItemTypes t
+    WHERE t.OrganizationId = bigOrganizationId
+      AND NOT EXISTS (SELECT 1 FROM EquipmentAssignments a WHERE a.ItemTypeId = t.ItemTypeId)
+    ORDER BY t.ItemTypeName;
 END //
 
 -- The serial numbers of the organisation's devices (of a product and fleet when given).
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetProductSNo(OrgID BIGINT, ProductId BIGINT, BigFleetID BIGINT)
 BEGIN
-    SELECT e.EquipmentId AS EquipmentID, e.Sno, e.EquipmentName, e.BoxId FROM Equipment e
-    WHERE e.OrganizationId = OrgID
-      AND (ProductId IS NULL OR e.ProductId = ProductId)
-      AND (BigFleetID IS NULL OR e.FleetId = BigFleetID)
-    ORDER BY e.Sno;
+    SELECT v.BoxId, v.Sno, v.VehicleDescription AS EquipmentName FROM Vehicles v JOIN Fleets f ON f.FleetId = v.FleetId
+    WHERE f.OrganizationId = OrgID AND v.Sno IS NOT NULL
+      AND (ProductId IS NULL OR v.ProductId = ProductId)
+      AND (BigFleetID IS NULL OR v.FleetId = BigFleetID)
+    ORDER BY v.Sno;
 END //
 
--- Adds a spare order (no OrderId) or updates one.
+-- Adds a spare order (no OrderId): what it asks for goes in SparesRequestItems; or updates one.
 CREATE OR REPLACE PROCEDURE rvlf_sp_SaveUpdateOrderSpares(OrderId BIGINT, OrgId BIGINT, UserID BIGINT,
-    EquipmentID BIGINT, PartName VARCHAR(100), Quantity INT, Remarks VARCHAR(500))
+    DeviceID BIGINT, EquipmentID BIGINT, ItemsID VARCHAR(1000), TotalQty VARCHAR(1000))
 BEGIN
     IF NULLIF(OrderId, 0) IS NULL THEN
-        INSERT INTO SpareOrders (OrganizationId, EquipmentId, PartName, Quantity, Remarks, OrderedBy, DateTimeOrdered)
-        VALUES (OrgId, EquipmentID, PartName, Quantity, Remarks, UserID, NOW());
+        INSERT INTO SparesRequests (OrganizationId, RequestBy, RequestDate) VALUES (OrgId, UserID, NOW());
+        INSERT INTO SparesRequestItems (RequestID, DeviceID, EquipmentID, ItemsID, TotalQty)
+        VALUES (LAST_INSERT_ID(), DeviceID, EquipmentID, ItemsID, TotalQty);
     ELSE
-        UPDATE SpareOrders o SET o.EquipmentId = EquipmentID, o.PartName = PartName, o.Quantity = Quantity,
-               o.Remarks = Remarks
-        WHERE o.OrderId = OrderId AND o.OrganizationId = OrgId;
+        UPDATE SparesRequestItems i JOIN SparesRequests r ON r.RequestID = i.RequestID
+        SET i.DeviceID = DeviceID, i.EquipmentID = EquipmentID, i.ItemsID = ItemsID, i.TotalQty = TotalQty
+        WHERE r.RequestID = OrderId AND r.OrganizationId = OrgId;
     END IF;
 END //
 
 -- The organisation's spare orders (one when OrderId is given), newest first.
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetOrderedSpares(OrderId BIGINT, UserID BIGINT, OrgId BIGINT)
 BEGIN
-    SELECT o.OrderId, o.EquipmentId AS EquipmentID, e.EquipmentName, e.Sno, o.PartName, o.Quantity, o.Remarks,
-           u.UserName AS OrderedBy, o.DateTimeOrdered
-    FROM SpareOrders o
-    JOIN Equipment e ON e.EquipmentId = o.EquipmentId
-    LEFT JOIN Users u ON u.UserId = o.OrderedBy
-    WHERE o.OrganizationId = OrgId AND (OrderId IS NULL OR o.OrderId = OrderId)
-    ORDER BY o.OrderId DESC;
+    SELECT r.RequestID AS OrderId, i.DeviceID, v.VehicleDescription AS DeviceName, i.EquipmentID,
+           t.ItemTypeName AS EquipmentName, i.ItemsID, i.TotalQty, r.Status, u.UserName AS RequestBy, r.RequestDate
+    FROM SparesRequests r
+    JOIN SparesRequestItems i ON i.RequestID = r.RequestID
+    LEFT JOIN Vehicles v ON v.BoxId = i.DeviceID
+    LEFT JOIN ItemTypes t ON t.ItemTypeId = i.EquipmentID
+    LEFT JOIN Users u ON u.UserId = r.RequestBy
+    WHERE r.OrganizationId = OrgId AND (OrderId IS NULL OR r.RequestID = OrderId)
+    ORDER BY r.RequestID DESC;
 END //
 
--- Removes a spare order of the organisation.
+-- Removes a spare order of the organisation with what it asked for.
 CREATE OR REPLACE PROCEDURE rvlf_sp_DeleteSpareOrders(OrderId BIGINT, UserId BIGINT, Orgid BIGINT)
 BEGIN
-    DELETE FROM SpareOrders WHERE SpareOrders.OrderId = OrderId AND OrganizationId = Orgid;
+    DELETE i FROM SparesRequestItems i JOIN SparesRequests r ON r.RequestID = i.RequestID
+    WHERE r.RequestID = OrderId AND r.OrganizationId = Orgid;
+    DELETE FROM SparesRequests WHERE RequestID = OrderId AND OrganizationId = Orgid;
 END //
 
--- Adds a service report (no FSRID) or updates one.
+-- Adds a field service report on a device of the organisation (no FSRID) or updates one.
 CREATE OR REPLACE PROCEDURE rvlf_sp_SaveUpdateServiceLog(FSRID BIGINT, OrgId BIGINT, UserID BIGINT,
-    EquipmentID BIGINT, ServiceDate DATETIME, Engineer VARCHAR(100), Remarks VARCHAR(500))
+    DeviceID BIGINT, ServiceDate DATETIME, Engineer VARCHAR(100), Remarks VARCHAR(500))
 BEGIN
     IF NULLIF(FSRID, 0) IS NULL THEN
-        INSERT INTO ServiceLogs (OrganizationId, EquipmentId, ServiceDate, Engineer, Remarks, CreatedBy)
-        VALUES (OrgId, EquipmentID, ServiceDate, Engineer, Remarks, UserID);
+        INSERT INTO VehicleServices (BoxId, ExecutionOnDate, Engineer, Comments, ModifiedBy, ModifiedDateTime)
+        SELECT v.BoxId, ServiceDate, Engineer, Remarks, UserID, NOW()
+        FROM Vehicles v JOIN Fleets f ON f.FleetId = v.FleetId WHERE v.BoxId = DeviceID AND f.OrganizationId = OrgId;
     ELSE
-        UPDATE ServiceLogs s SET s.EquipmentId = EquipmentID, s.ServiceDate = ServiceDate, s.Engineer = Engineer,
-               s.Remarks = Remarks
-        WHERE s.FSRID = FSRID AND s.OrganizationId = OrgId;
+        UPDATE VehicleServices s JOIN Vehicles v ON v.BoxId = s.BoxId JOIN Fleets f ON f.FleetId = v.FleetId
+        SET s.ExecutionOnDate = ServiceDate, s.Engineer = Engineer, s.Comments = Remarks, s.ModifiedBy = UserID,
+            s.ModifiedDateTime = NOW()
+        WHERE s.ServiceDetailsId = FSRID AND f.OrganizationId = OrgId;
     END IF;
 END //
 
--- The organisation's service reports (one when FSRID is given), latest service first.
+-- The service reports of the organisation's devices (one when FSRID is given), latest first.
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetServiceLog(FSRID BIGINT, UserID BIGINT, OrgId BIGINT)
 BEGIN
-    SELECT s.FSRID, s.EquipmentId AS EquipmentID, e.EquipmentName, e.Sno, s.ServiceDate, s.Engineer, s.Remarks
-    FROM ServiceLogs s JOIN Equipment e ON e.EquipmentId = s.EquipmentId
-    WHERE s.OrganizationId = OrgId AND (FSRID IS NULL OR s.FSRID = FSRID)
-    ORDER BY s.ServiceDate DESC, s.FSRID DESC;
+    SELECT s.ServiceDetailsId AS FSRID, s.BoxId AS DeviceID, v.VehicleDescription AS DeviceName, v.Sno,
+           s.ExecutionOnDate AS ServiceDate, s.Engineer, s.Comments AS Remarks
+    FROM VehicleServices s JOIN Vehicles v ON v.BoxId = s.BoxId JOIN Fleets f ON f.FleetId = v.FleetId
+    WHERE f.OrganizationId = OrgId AND (FSRID IS NULL OR s.ServiceDetailsId = FSRID)
+    ORDER BY s.ExecutionOnDate DESC, s.ServiceDetailsId DESC;
 END //
 
--- Removes a service report of the organisation.
+-- Removes a service report on a device of the organisation.
 CREATE OR REPLACE PROCEDURE rvlf_sp_DeleteServiceLog(FSRID BIGINT, UserID BIGINT, OrgId BIGINT)
 BEGIN
-    DELETE FROM ServiceLogs WHERE ServiceLogs.FSRID = FSRID AND OrganizationId = OrgId;
+    DELETE s FROM VehicleServices s JOIN Vehicles v ON v.BoxId = s.BoxId JOIN Fleets f ON f.FleetId = v.FleetId
+    WHERE s.ServiceDetailsId = FSRID AND f.OrganizationId = OrgId;
 END //
 
--- The parameter values of an incoming message or of a vehicle, of the parameters in the comma list
--- selectedVal when given, latest first.
+-- The parameter values carried by an incoming message or reported by a vehicle, of the parameters in
+-- the comma list selectedVal when given, latest first.
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetParamValueList(MessageInID BIGINT, selectedVal VARCHAR(4000), intVehID BIGINT)
 BEGIN
-    SELECT pv.MessageInId, pv.BoxId, pv.ParameterId, p.ParameterName, pv.ParamValue, p.Unit, pv.DateTimeReceived
-    FROM ParameterValues pv JOIN Parameters p ON p.ParameterId = pv.ParameterId
-    WHERE (MessageInID IS NULL OR pv.MessageInId = MessageInID)
-      AND (intVehID IS NULL OR pv.BoxId = intVehID)
-      AND (selectedVal IS NULL OR FIND_IN_SET(pv.ParameterId, selectedVal))
-    ORDER BY pv.DateTimeReceived DESC, p.ParameterName;
+    SELECT tv.MessageInId, c.BoxId, p.ParamId, p.ParamName, tv.ParamValue, p.Units, tv.DateTimeGps
+    FROM TrendValues tv
+    JOIN TrendParams p ON p.ParamId = tv.ParamId
+    JOIN Controllers c ON c.ControllerId = p.ControllerId
+    WHERE (MessageInID IS NULL OR tv.MessageInId = MessageInID)
+      AND (intVehID IS NULL OR c.BoxId = intVehID)
+      AND (selectedVal IS NULL OR FIND_IN_SET(p.ParamId, selectedVal))
+    ORDER BY tv.DateTimeGps DESC, p.ParamName;
 END //
 
--- The work cycles of a vehicle's device in the period, then their count, minutes and energy.
+-- The work cycles of a device in the period, then their count, minutes and energy.
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetAdvHistoryCycle(VehicleId BIGINT, FromDate DATETIME, ToDate DATETIME)
 BEGIN
     SELECT c.CycleId, c.BoxId, c.StartTime, c.EndTime, TIMESTAMPDIFF(MINUTE, c.StartTime, c.EndTime) AS DurationMinutes,
            c.EnergyKWh
-    FROM EquipmentCycles c
+    FROM WorkCycles c
     WHERE c.BoxId = VehicleId AND (FromDate IS NULL OR c.StartTime >= FromDate) AND (ToDate IS NULL OR c.StartTime <= ToDate)
     ORDER BY c.StartTime;
     SELECT COUNT(*) AS CycleCount, IFNULL(SUM(TIMESTAMPDIFF(MINUTE, c.StartTime, c.EndTime)), 0) AS TotalMinutes,
            IFNULL(SUM(c.EnergyKWh), 0) AS TotalEnergyKWh
-    FROM EquipmentCycles c
+    FROM WorkCycles c
     WHERE c.BoxId = VehicleId AND (FromDate IS NULL OR c.StartTime >= FromDate) AND (ToDate IS NULL OR c.StartTime <= ToDate);
 END //
 
--- The snapshot parameters with the vehicle's latest value of each.
+-- The device's snapshot parameters with the latest value of each.
 CREATE OR REPLACE PROCEDURE RVLF_SP_GetSnapshotCMDList(VehicleId BIGINT)
 BEGIN
-    SELECT p.ParameterId, p.ParameterName, p.Unit,
-           (SELECT pv.ParamValue FROM ParameterValues pv WHERE pv.BoxId = VehicleId AND pv.ParameterId = p.ParameterId
-            ORDER BY pv.DateTimeReceived DESC LIMIT 1) AS ParamValue,
-           (SELECT MAX(pv.DateTimeReceived) FROM ParameterValues pv
-            WHERE pv.BoxId = VehicleId AND pv.ParameterId = p.ParameterId) AS DateTimeReceived
-    FROM Parameters p WHERE p.IsSnapshot = 1
-    ORDER BY p.ParameterName;
+    SELECT p.ParamId, p.ParamName, p.Units,
+           (SELECT tv.ParamValue FROM TrendValues tv WHERE tv.ParamId = p.ParamId ORDER BY tv.DateTimeGps DESC LIMIT 1) AS ParamValue,
+           (SELECT MAX(tv.DateTimeGps) FROM TrendValues tv WHERE tv.ParamId = p.ParamId) AS DateTimeGps
+    FROM TrendParams p JOIN Controllers c ON c.ControllerId = p.ControllerId
+    WHERE c.BoxId = VehicleId AND p.IsSnapshot = 1
+    ORDER BY p.ParamName;
 END //
 
--- The shifts of a device (all devices' when none is given).
+-- The shifts of a piece of equipment (of all equipment when none is given), with its rated power and
+-- tariff.
 CREATE OR REPLACE PROCEDURE rvlf_sp_getShiftDetails(EquipmentID BIGINT)
 BEGIN
-    SELECT s.EquipmentId AS EquipmentID, s.ShiftName, s.ShiftInTime, s.ShiftOutTime FROM EquipmentShifts s
-    WHERE EquipmentID IS NULL OR s.EquipmentId = EquipmentID
-    ORDER BY s.EquipmentId, s.ShiftInTime;
+    SELECT s.ShiftId, s.ItemTypeId AS EquipmentID, s.ShiftName, TIME_FORMAT(s.StartTime, '%H:%i') AS ShiftInTime,
+           TIME_FORMAT(s.EndTime, '%H:%i') AS ShiftOutTime, t.RatedPower, t.TariffPerUnit
+    FROM Shifts s JOIN ItemTypes t ON t.ItemTypeId = s.ItemTypeId
+    WHERE s.ItemTypeId IS NOT NULL AND (EquipmentID IS NULL OR s.ItemTypeId = EquipmentID)
+    ORDER BY s.ItemTypeId, s.StartTime;
 END //
 
--- The compactor body of a vehicle (of all vehicles when none is given).
+-- The compactor body of a vehicle (of all vehicles that have one when none is given).
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetCompactorDetails(VehicleId BIGINT)
 BEGIN
-    SELECT c.BoxId, v.VehicleDescription, c.CompactorType, c.CapacityM3, c.CyclesPerLoad
-    FROM Compactors c JOIN Vehicles v ON v.BoxId = c.BoxId
-    WHERE VehicleId IS NULL OR c.BoxId = VehicleId
-    ORDER BY c.BoxId;
+    SELECT v.BoxId, v.VehicleDescription, v.CompactorType, v.CompactorCapacityM3
+    FROM Vehicles v
+    WHERE v.CompactorType IS NOT NULL AND (VehicleId IS NULL OR v.BoxId = VehicleId)
+    ORDER BY v.BoxId;
 END //
 
 -- Gateways of an organisation: Operation Check returns how many others have GatewayId (0: none);
