@@ -1,7 +1,7 @@
 -- Procedures called by MakcontrolsFacade.cs.
+DELIMITER //
 -- A device is a Vehicles row (bigboxid, DeviceID: its BoxId; sno: its serial number); equipment is an
 -- ItemTypes row (EquipmentID) assigned to devices through EquipmentAssignments.
-DELIMITER //
 
 -- Adds the device bigboxid to a fleet of the organisation, or updates it, and replaces who is notified
 -- about it with the rows of the XML the facade writes (<DocumentElement><Notification><UserId/>
@@ -15,12 +15,15 @@ BEGIN
     IF EXISTS (SELECT 1 FROM Vehicles v WHERE v.BoxId = bigboxid) THEN
         UPDATE Vehicles v JOIN Fleets f ON f.FleetId = v.FleetId
         SET v.Sno = Sno, v.VehicleDescription = EquipmentName, v.CustomerId = NULLIF(CustomerID, 0),
+            v.CustomerName = (SELECT c.CustomerName FROM Customers c WHERE c.CustomerId = CustomerID),
             v.FleetId = IFNULL(NULLIF(bigFleetId, 0), v.FleetId), v.ProductId = NULLIF(ProductId, 0),
             v.SubProductId = NULLIF(SubProductId, 0), v.LocationId = NULLIF(LocationId, 0)
         WHERE v.BoxId = bigboxid AND f.OrganizationId = OrgId;
     ELSE
-        INSERT INTO Vehicles (BoxId, FleetId, VehicleDescription, CustomerId, Sno, ProductId, SubProductId, LocationId)
-        SELECT bigboxid, f.FleetId, EquipmentName, NULLIF(CustomerID, 0), Sno, NULLIF(ProductId, 0),
+        INSERT INTO Vehicles (BoxId, FleetId, VehicleDescription, CustomerId, CustomerName, Sno, ProductId, SubProductId,
+               LocationId)
+        SELECT bigboxid, f.FleetId, EquipmentName, NULLIF(CustomerID, 0),
+               (SELECT c.CustomerName FROM Customers c WHERE c.CustomerId = CustomerID), Sno, NULLIF(ProductId, 0),
                NULLIF(SubProductId, 0), NULLIF(LocationId, 0)
         FROM Fleets f WHERE f.FleetId = bigFleetId AND f.OrganizationId = OrgId;
     END IF;
