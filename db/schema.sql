@@ -121,3 +121,324 @@ CREATE TABLE AuditTA_AuditRecords (
     ChangedBy BIGINT NULL,
     DateTimeChanged DATETIME NOT NULL
 );
+
+-- Tables first needed by CommandsFacade.cs and MakcontrolsFacade.cs
+-- A device (box) is a Vehicles row: how it is reached (ip:port), the system it runs, its APN setting,
+-- and for Makcontrols devices their serial number, customer, product, location and compactor body.
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS CommAddressValue VARCHAR(50) NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS SystemInstalled VARCHAR(50) NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS CommModeId BIGINT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS CustomerId BIGINT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS Sno VARCHAR(50) NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS ProductId BIGINT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS SubProductId BIGINT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS LocationId BIGINT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS CompactorType VARCHAR(50) NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS CompactorCapacityM3 DECIMAL(8,2) NULL;
+
+-- The allowed ranges of a device's temperature (T1..T5) and pressure (P1..P6) inputs.
+CREATE TABLE ParamRanges (
+    BoxId BIGINT PRIMARY KEY,
+    T1_Min VARCHAR(10), T1_Max VARCHAR(10), T2_Min VARCHAR(10), T2_Max VARCHAR(10),
+    T3_Min VARCHAR(10), T3_Max VARCHAR(10), T4_Min VARCHAR(10), T4_Max VARCHAR(10),
+    T5_Min VARCHAR(10), T5_Max VARCHAR(10),
+    P1_Min VARCHAR(10), P1_Max VARCHAR(10), P2_Min VARCHAR(10), P2_Max VARCHAR(10),
+    P3_Min VARCHAR(10), P3_Max VARCHAR(10), P4_Min VARCHAR(10), P4_Max VARCHAR(10),
+    P5_Min VARCHAR(10), P5_Max VARCHAR(10), P6_Min VARCHAR(10), P6_Max VARCHAR(10)
+);
+
+-- The commands a device understands (CommandCode is the code the pages send), with their default
+-- scheduling properties; and every command sent to a device.
+CREATE TABLE IF NOT EXISTS CommandTypes (
+    BoxCmdOutTypeCode INT PRIMARY KEY,
+    BoxcmdTypeDesc VARCHAR(100) NOT NULL,
+    IsOTA BOOLEAN NOT NULL DEFAULT 0,
+    IsAdminOnly BOOLEAN NOT NULL DEFAULT 0
+);
+ALTER TABLE CommandTypes ADD COLUMN IF NOT EXISTS CommandCode VARCHAR(20) NULL;
+ALTER TABLE CommandTypes ADD COLUMN IF NOT EXISTS PacketInfo VARCHAR(200) NULL;
+ALTER TABLE CommandTypes ADD COLUMN IF NOT EXISTS ExecutionType INT NULL;
+ALTER TABLE CommandTypes ADD COLUMN IF NOT EXISTS NoofRetries INT NULL;
+ALTER TABLE CommandTypes ADD COLUMN IF NOT EXISTS IsGarmin BOOLEAN NOT NULL DEFAULT 0;
+
+CREATE TABLE IF NOT EXISTS SentCommands (
+    MessageId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    BoxId BIGINT NOT NULL,
+    BoxCmdOutTypeCode INT NOT NULL,
+    CommandText VARCHAR(500) NULL,
+    UserId BIGINT NULL,
+    DateTimeSent DATETIME NOT NULL,
+    DateTimeAck DATETIME NULL,
+    AckText VARCHAR(500) NULL
+);
+ALTER TABLE SentCommands ADD COLUMN IF NOT EXISTS CommandCode VARCHAR(20) NULL;
+ALTER TABLE SentCommands ADD COLUMN IF NOT EXISTS Priority INT NULL;
+ALTER TABLE SentCommands ADD COLUMN IF NOT EXISTS CommInfo1 VARCHAR(50) NULL;
+ALTER TABLE SentCommands ADD COLUMN IF NOT EXISTS CommInfo2 VARCHAR(50) NULL;
+ALTER TABLE SentCommands ADD COLUMN IF NOT EXISTS SequenceNum BIGINT NULL;
+ALTER TABLE SentCommands ADD COLUMN IF NOT EXISTS IsScheduled BOOLEAN NOT NULL DEFAULT 0;
+ALTER TABLE SentCommands ADD COLUMN IF NOT EXISTS SchedulingId BIGINT NULL;
+
+-- Commands scheduled for a vehicle (or a fleet), with the VI curve settings where given.
+CREATE TABLE CommandSchedules (
+    SchedulingId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    CommandCode VARCHAR(20) NOT NULL,
+    PacketInfo VARCHAR(200) NULL,
+    EffectiveFrom DATETIME NULL,
+    EffectiveTo DATETIME NULL,
+    ExecutionType INT NULL,
+    NoofRetries INT NULL,
+    ExecutionOn VARCHAR(100) NULL,
+    BoxId BIGINT NULL,
+    FleetId BIGINT NULL,
+    VICurveValue INT NULL,
+    Percent INT NULL,
+    Count INT NULL,
+    ControllerID INT NULL,
+    CreatedBy BIGINT NULL,
+    DateTimeCreated DATETIME NOT NULL
+);
+
+-- The VI curves a command may carry.
+CREATE TABLE VICurves (
+    VICurveId INT PRIMARY KEY,
+    VICurveName VARCHAR(50) NOT NULL
+);
+
+-- The last MDT message id handed out per vehicle.
+CREATE TABLE MDTMessageIds (
+    BoxId BIGINT PRIMARY KEY,
+    LastMsgId BIGINT NOT NULL
+);
+
+-- Precanned messages (and Garmin ones) of an organisation, and the vehicles they are assigned to.
+CREATE TABLE PreCannedMessages (
+    CannedId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    MsgType INT NOT NULL DEFAULT 1,
+    Message VARCHAR(500) NOT NULL,
+    IsGarmin BOOLEAN NOT NULL DEFAULT 0
+);
+
+CREATE TABLE VehiclePreCannedMessages (
+    BoxId BIGINT NOT NULL,
+    CannedId BIGINT NOT NULL,
+    PRIMARY KEY (BoxId, CannedId)
+);
+
+-- Users who log in on a vehicle's MDT (mobile data terminal).
+CREATE TABLE MDTUsers (
+    MDTUserRowId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    BoxId BIGINT NULL,
+    MDTUserId VARCHAR(50) NOT NULL,
+    MDTUserName VARCHAR(100) NOT NULL,
+    MDTUserPassword VARCHAR(100) NOT NULL
+);
+
+-- The forms shown on a vehicle's MDT.
+CREATE TABLE MDTFormMessages (
+    FormMessageId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    BoxId BIGINT NULL,
+    Title VARCHAR(100) NOT NULL,
+    MsgCode INT NOT NULL,
+    MsgName VARCHAR(200) NOT NULL,
+    TypeId INT NOT NULL,
+    CreatedBy BIGINT NULL
+);
+
+-- RFID cards (iButtons) of the drivers, and the vehicles each is assigned to.
+CREATE TABLE IF NOT EXISTS RFIDDrivers (
+    IButtonId BIGINT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    DriverName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS VehicleRFIDDrivers (
+    BoxId BIGINT NOT NULL,
+    IButtonId BIGINT NOT NULL,
+    PRIMARY KEY (BoxId, IButtonId)
+);
+
+-- Mobile providers' APN settings (CommModeId is what Vehicles.CommModeId points at).
+CREATE TABLE APNSettings (
+    CommModeId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    ProviderName VARCHAR(100) NOT NULL,
+    DisplayName VARCHAR(100) NULL,
+    Description VARCHAR(200) NULL,
+    APNName VARCHAR(100) NULL,
+    APNHex VARCHAR(200) NULL,
+    APNUser VARCHAR(100) NULL,
+    APNUserHex VARCHAR(200) NULL,
+    APNPassword VARCHAR(100) NULL,
+    APNPasswordHex VARCHAR(200) NULL,
+    SystemInstalled VARCHAR(50) NULL,
+    TotalChunks VARCHAR(10) NULL
+);
+
+-- Customers of an organisation (Vehicles.CustomerId) and their sites.
+CREATE TABLE Customers (
+    CustomerId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    CustomerName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE Sites (
+    SiteId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    CustomerId BIGINT NOT NULL,
+    SiteName VARCHAR(100) NOT NULL
+);
+
+-- Products a device may be, their sub-products, and the locations a device of a product may stand at.
+CREATE TABLE Products (
+    ProductId BIGINT PRIMARY KEY,
+    ProductName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE SubProducts (
+    SubProductId BIGINT PRIMARY KEY,
+    ProductId BIGINT NOT NULL,
+    SubProductName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE EquipmentLocations (
+    LocationId BIGINT PRIMARY KEY,
+    ProductId BIGINT NOT NULL,
+    LocationName VARCHAR(100) NOT NULL
+);
+
+-- Equipment (item types), with its energy figures, and the devices each is assigned to.
+CREATE TABLE IF NOT EXISTS ItemTypes (
+    ItemTypeId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    ItemTypeName VARCHAR(100) NOT NULL,
+    Image MEDIUMTEXT NULL
+);
+ALTER TABLE ItemTypes ADD COLUMN IF NOT EXISTS RatedPower DECIMAL(12,2) NULL;
+ALTER TABLE ItemTypes ADD COLUMN IF NOT EXISTS TariffPerUnit DECIMAL(12,2) NULL;
+
+CREATE TABLE IF NOT EXISTS EquipmentAssignments (
+    BoxId BIGINT NOT NULL,
+    ItemTypeId BIGINT NOT NULL,
+    AssignedBy BIGINT NULL,
+    DateTimeAssigned DATETIME NULL,
+    PRIMARY KEY (BoxId, ItemTypeId)
+);
+
+-- Who is told about a thing (OwnerType 'Device': OwnerId is the device's BoxId).
+CREATE TABLE IF NOT EXISTS Notifications (
+    NotificationId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OwnerType VARCHAR(20) NOT NULL,
+    OwnerId BIGINT NOT NULL,
+    UserId BIGINT NULL,
+    Email VARCHAR(200) NULL,
+    MobileNo VARCHAR(50) NULL
+);
+
+-- Shifts; those of one piece of equipment (ItemTypeId) price its energy consumption.
+CREATE TABLE IF NOT EXISTS Shifts (
+    ShiftId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    ShiftName VARCHAR(100) NOT NULL,
+    StartTime TIME NOT NULL,
+    EndTime TIME NOT NULL
+);
+ALTER TABLE Shifts ADD COLUMN IF NOT EXISTS ItemTypeId BIGINT NULL;
+
+-- The controllers of a box, the parameters each reports, and their values (MessageInId: the
+-- incoming message that carried the value); IsSnapshot marks those a snapshot shows.
+CREATE TABLE IF NOT EXISTS Controllers (
+    ControllerId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    BoxId BIGINT NOT NULL,
+    ControllerName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS TrendParams (
+    ParamId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    ControllerId BIGINT NOT NULL,
+    ParamName VARCHAR(100) NOT NULL,
+    Units VARCHAR(20) NULL
+);
+ALTER TABLE TrendParams ADD COLUMN IF NOT EXISTS IsSnapshot BOOLEAN NOT NULL DEFAULT 0;
+
+CREATE TABLE IF NOT EXISTS TrendValues (
+    TrendValueId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    ParamId BIGINT NOT NULL,
+    DateTimeGps DATETIME NOT NULL,
+    ParamValue DECIMAL(12,3) NOT NULL
+);
+ALTER TABLE TrendValues ADD COLUMN IF NOT EXISTS MessageInId BIGINT NULL;
+
+-- The alarm limits configured for a device's parameters.
+CREATE TABLE AlarmConfigs (
+    ParamId BIGINT PRIMARY KEY,
+    MinLimit DECIMAL(12,3) NULL,
+    MaxLimit DECIMAL(12,3) NULL,
+    AlarmLevelId INT NULL,
+    UpdatedBy BIGINT NULL
+);
+
+-- Work cycles a device ran (start, end, energy used).
+CREATE TABLE WorkCycles (
+    CycleId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    BoxId BIGINT NOT NULL,
+    StartTime DATETIME NOT NULL,
+    EndTime DATETIME NOT NULL,
+    EnergyKWh DECIMAL(12,2) NULL
+);
+
+-- Spare requests (orders) and what each asks for: the device, the equipment and the items.
+CREATE TABLE IF NOT EXISTS SparesRequests (
+    RequestID BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    RequestBy BIGINT NULL,
+    RequestDate DATETIME NULL,
+    Status VARCHAR(20) NOT NULL DEFAULT 'Requested'
+);
+
+CREATE TABLE IF NOT EXISTS SparesRequestItems (
+    RequestID BIGINT NOT NULL,
+    DeviceID BIGINT NOT NULL,
+    EquipmentID BIGINT NOT NULL,
+    ItemsID VARCHAR(1000) NOT NULL,
+    TotalQty VARCHAR(1000) NULL
+);
+
+-- Services done on a vehicle or device; a field service report (service log) is one, with the
+-- engineer who did it.
+CREATE TABLE IF NOT EXISTS VehicleServices (
+    ServiceDetailsId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    BoxId BIGINT NOT NULL,
+    VehiclePlanId BIGINT NULL,
+    PlanId BIGINT NULL,
+    ServiceCategoryId BIGINT NULL,
+    ServiceType TINYINT NOT NULL DEFAULT 1,
+    Status TINYINT NOT NULL DEFAULT 1,
+    ScheduledFromDate DATETIME NULL,
+    DueOnDate DATETIME NULL,
+    StartReading BIGINT NULL,
+    DueOnReading BIGINT NULL,
+    ExecutionOnDate DATETIME NULL,
+    CurrentReading BIGINT NULL,
+    TotalPlannedCost DECIMAL(18,2) NULL,
+    TotalActualCost DECIMAL(18,2) NULL,
+    Comments VARCHAR(500) NULL,
+    RescheduledDate DATETIME NULL,
+    Image1 VARCHAR(500) NULL,
+    Image2 VARCHAR(500) NULL,
+    ServicedBy INT NULL,
+    ModifiedBy BIGINT NULL,
+    ModifiedDateTime DATETIME NULL
+);
+ALTER TABLE VehicleServices ADD COLUMN IF NOT EXISTS Engineer VARCHAR(100) NULL;
+
+-- Gateways of an organisation (id and password).
+CREATE TABLE Gateways (
+    GatewayMasterId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    GatewayId VARCHAR(50) NOT NULL,
+    GatewayPassword VARCHAR(100) NULL,
+    CreatedBy BIGINT NULL
+);
