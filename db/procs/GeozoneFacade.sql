@@ -62,7 +62,7 @@ CREATE OR REPLACE PROCEDURE rvlt_sp_Addgeozone(
     dir INT, Severity INT, `desc` VARCHAR(500), Email VARCHAR(1000), dayLight INT, notify INT,
     warning INT, critical INT, autoAdjust INT, Timezone INT, SMS VARCHAR(1000),
     tblNotificaitonList LONGTEXT, categoryId BIGINT, bigUserId BIGINT, LandmarkID BIGINT,
-    Radius DECIMAL(12,2), tblGeozoneSet LONGTEXT)
+    Radius VARCHAR(20), tblGeozoneSet LONGTEXT)
 BEGIN
     DECLARE no BIGINT DEFAULT COALESCE(NULLIF(geozoneNo, 0), NULLIF(GeozoneId, 0));
     DECLARE i INT DEFAULT 1;
@@ -73,14 +73,14 @@ BEGIN
             Radius, CreatedBy, DateTimeCreated)
         VALUES (orgId, GeozoneName, GeozoneType, dir, NULLIF(Severity, 0), `desc`, Email, SMS, dayLight,
             notify, warning, critical, autoAdjust, NULLIF(Timezone, 0), NULLIF(categoryId, 0),
-            NULLIF(LandmarkID, 0), Radius, NULLIF(bigUserId, 0), UTC_TIMESTAMP());
+            NULLIF(LandmarkID, 0), NULLIF(Radius, ''), NULLIF(bigUserId, 0), UTC_TIMESTAMP());
         SET no = LAST_INSERT_ID();
     ELSE
         UPDATE Geozones g SET g.GeozoneName = GeozoneName, g.GeozoneType = GeozoneType, g.Direction = dir,
             g.SeverityId = NULLIF(Severity, 0), g.Description = `desc`, g.Email = Email, g.SMS = SMS,
             g.DayLight = dayLight, g.Notify = notify, g.Warning = warning, g.Critical = critical,
             g.AutoAdjust = autoAdjust, g.TimeZoneId = NULLIF(Timezone, 0), g.CategoryId = NULLIF(categoryId, 0),
-            g.LandmarkId = NULLIF(LandmarkID, 0), g.Radius = Radius
+            g.LandmarkId = NULLIF(LandmarkID, 0), g.Radius = NULLIF(Radius, '')
         WHERE g.GeozoneNo = no AND g.OrganizationId = orgId;
     END IF;
     CALL SaveNotificationList('Geozone', no, tblNotificaitonList);
@@ -97,9 +97,9 @@ END //
 -- or by name when the number is 0) with its count of corners.
 CREATE OR REPLACE PROCEDURE RVLT_SP_AddGeozone_coordinates(
     geozoneNo BIGINT, geoName VARCHAR(100), geodesc VARCHAR(500), number INT,
-    latitude DECIMAL(10,6), longitude DECIMAL(10,6))
+    latitude VARCHAR(20), longitude VARCHAR(20))
 BEGIN
-    IF geozoneNo > 0 AND latitude IS NOT NULL AND longitude IS NOT NULL THEN
+    IF geozoneNo > 0 AND latitude <> '' AND longitude <> '' THEN
         DELETE FROM GeozoneCoordinates WHERE GeozoneCoordinates.GeozoneNo = geozoneNo AND GeozoneCoordinates.Number = number;
         INSERT INTO GeozoneCoordinates (GeozoneNo, Number, Latitude, Longitude) VALUES (geozoneNo, number, latitude, longitude);
     END IF;
