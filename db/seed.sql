@@ -51,7 +51,7 @@ VALUES (18001, 1, 'Fuel Stations', 'Where the vans refuel', 'fuel.png');
 INSERT INTO Landmarks (LandmarkId, OrganizationId, LandmarkName, Latitude, Longitude, Radius, StreetAddress, CategoryId, DateTimeCreated)
 VALUES (18001, 1, 'Zayed Fuel Station', 25.205000, 55.271000, 500, 'Sheikh Zayed Road', 18001, '2026-12-01 00:00:00');
 INSERT INTO Alarms (BoxId, AlarmLevelId, AlarmDesc, DateTimeCreated)
-VALUES (18001, 3, 'Geozone exit', '2026-12-05 09:00:00'), (18002, 2, 'Over speed', '2026-12-06 11:00:00');
+VALUES (18001, 3, 'Geozone exit', '2026-11-20 09:00:00'), (18002, 2, 'Over speed', '2026-11-21 11:00:00');
 INSERT INTO ReportCategoryTypes (CategoryTypesId, CategoryTypeName) VALUES (1, 'Alarms'), (2, 'Trips');
 INSERT INTO ReportTypes (ReportTypesId, CategoryTypesId, ReportTypeName, IsTalmelinAdminOnly)
 VALUES (1, 1, 'Alarm Summary', 0), (2, 2, 'Trip Details', 0), (3, 1, 'System Audit', 1);
