@@ -123,30 +123,28 @@ CREATE TABLE AuditTA_AuditRecords (
 );
 
 -- Tables first needed by GeozoneFacade.cs, LandMarkFacade.cs, ReportsFacade.cs and DashboardFacade.cs
--- A vehicle's last known position, plate, type and how many geozones it may hold.
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS LicensePlate VARCHAR(20) NULL;
+-- (IF NOT EXISTS: Positions is HistoryFacade.cs's table, and others copy these; whichever block comes first).
+-- A vehicle's plate, type and how many geozones it may hold.
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS LicensePlate VARCHAR(50) NULL;
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS VehicleTypeId BIGINT NULL;
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS MaxGeozones INT NOT NULL DEFAULT 10;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS Latitude DECIMAL(10,6) NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS Longitude DECIMAL(10,6) NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS StreetAddress VARCHAR(200) NULL;
 -- Whether an alarm has been seen (RVLT_SP_UpdateAlarmsByID).
 ALTER TABLE Alarms ADD COLUMN IF NOT EXISTS IsViewed INT NOT NULL DEFAULT 0;
 
-CREATE TABLE TimeZones (
+CREATE TABLE IF NOT EXISTS TimeZones (
     TimeZoneId INT PRIMARY KEY,
     TimeZoneName VARCHAR(100) NOT NULL,
     UtcOffsetMinutes INT NOT NULL
 );
 
-CREATE TABLE GeozoneCategories (
+CREATE TABLE IF NOT EXISTS GeozoneCategories (
     CategoryId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
     CategoryName VARCHAR(100) NOT NULL,
     CategoryDescription VARCHAR(500) NULL
 );
 
-CREATE TABLE Geozones (
+CREATE TABLE IF NOT EXISTS Geozones (
     GeozoneNo BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
     GeozoneName VARCHAR(100) NOT NULL,
@@ -170,7 +168,7 @@ CREATE TABLE Geozones (
 );
 
 -- The corners of a geozone, in order.
-CREATE TABLE GeozoneCoordinates (
+CREATE TABLE IF NOT EXISTS GeozoneCoordinates (
     GeozoneNo BIGINT NOT NULL,
     Number INT NOT NULL,
     Latitude DECIMAL(10,6) NOT NULL,
@@ -179,7 +177,7 @@ CREATE TABLE GeozoneCoordinates (
 );
 
 -- The geozones assigned to a vehicle, restricted or not, and when they apply.
-CREATE TABLE GeozoneVehicles (
+CREATE TABLE IF NOT EXISTS GeozoneVehicles (
     BoxId BIGINT NOT NULL,
     GeozoneNo BIGINT NOT NULL,
     IsRestricted BOOLEAN NOT NULL DEFAULT 0,
@@ -194,7 +192,7 @@ CREATE TABLE GeozoneVehicles (
 );
 
 -- When a vehicle is due at a geozone on each trip; a mail goes out once it is late.
-CREATE TABLE GeozoneDelayNotifications (
+CREATE TABLE IF NOT EXISTS GeozoneDelayNotifications (
     BoxId BIGINT NOT NULL,
     GeozoneNo BIGINT NOT NULL,
     TripNo INT NOT NULL,
@@ -208,7 +206,7 @@ CREATE TABLE GeozoneDelayNotifications (
 );
 
 -- Who is told about a geozone, landmark or scheduled report (OwnerType names which).
-CREATE TABLE Notifications (
+CREATE TABLE IF NOT EXISTS Notifications (
     NotificationId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OwnerType VARCHAR(20) NOT NULL,
     OwnerId BIGINT NOT NULL,
@@ -218,20 +216,20 @@ CREATE TABLE Notifications (
 );
 
 -- RFID cards (iButtons) of the drivers, and the vehicles each is assigned to.
-CREATE TABLE RFIDDrivers (
+CREATE TABLE IF NOT EXISTS RFIDDrivers (
     IButtonId BIGINT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
     DriverName VARCHAR(100) NOT NULL
 );
 
-CREATE TABLE VehicleRFIDDrivers (
+CREATE TABLE IF NOT EXISTS VehicleRFIDDrivers (
     BoxId BIGINT NOT NULL,
     IButtonId BIGINT NOT NULL,
     PRIMARY KEY (BoxId, IButtonId)
 );
 
 -- The kinds of message a device sends, and the messages received (a command's reply among them).
-CREATE TABLE BoxMessageTypes (
+CREATE TABLE IF NOT EXISTS BoxMessageTypes (
     BoxMsgInTypeId INT PRIMARY KEY,
     BoxProtocolTypeId INT NOT NULL,
     BoxMsgInTypeName VARCHAR(100) NOT NULL,
@@ -239,7 +237,7 @@ CREATE TABLE BoxMessageTypes (
     CanSetSeverity BOOLEAN NOT NULL DEFAULT 0
 );
 
-CREATE TABLE BoxMessagesIn (
+CREATE TABLE IF NOT EXISTS BoxMessagesIn (
     MessageInId BIGINT AUTO_INCREMENT PRIMARY KEY,
     BoxId BIGINT NOT NULL,
     BoxMsgInTypeId INT NULL,
@@ -251,7 +249,7 @@ CREATE TABLE BoxMessagesIn (
     IsRead BOOLEAN NOT NULL DEFAULT 0
 );
 
-CREATE TABLE LandmarkCategories (
+CREATE TABLE IF NOT EXISTS LandmarkCategories (
     CategoryId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
     CategoryName VARCHAR(100) NOT NULL,
@@ -259,7 +257,7 @@ CREATE TABLE LandmarkCategories (
     ImagePath VARCHAR(200) NULL
 );
 
-CREATE TABLE Landmarks (
+CREATE TABLE IF NOT EXISTS Landmarks (
     LandmarkId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
     LandmarkName VARCHAR(100) NOT NULL,
@@ -282,19 +280,19 @@ CREATE TABLE Landmarks (
     DateTimeModified DATETIME NULL
 );
 
-CREATE TABLE ReportCategoryTypes (
+CREATE TABLE IF NOT EXISTS ReportCategoryTypes (
     CategoryTypesId BIGINT PRIMARY KEY,
     CategoryTypeName VARCHAR(100) NOT NULL
 );
 
-CREATE TABLE ReportTypes (
+CREATE TABLE IF NOT EXISTS ReportTypes (
     ReportTypesId BIGINT PRIMARY KEY,
     CategoryTypesId BIGINT NOT NULL,
     ReportTypeName VARCHAR(100) NOT NULL,
     IsTalmelinAdminOnly BOOLEAN NOT NULL DEFAULT 0
 );
 
-CREATE TABLE ScheduledReports (
+CREATE TABLE IF NOT EXISTS ScheduledReports (
     ReportScheduleId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
     ReportTypesId BIGINT NOT NULL,
@@ -330,7 +328,7 @@ CREATE TABLE ScheduledReports (
 );
 
 -- Each run of a scheduled report.
-CREATE TABLE ScheduledReportLog (
+CREATE TABLE IF NOT EXISTS ScheduledReportLog (
     LogId BIGINT AUTO_INCREMENT PRIMARY KEY,
     ReportScheduleId BIGINT NOT NULL,
     ReportRef VARCHAR(36) NOT NULL,
@@ -340,7 +338,7 @@ CREATE TABLE ScheduledReportLog (
 );
 
 -- Driving events (over speed, harsh braking, ...) and the distance each vehicle drove per day.
-CREATE TABLE DrivingEvents (
+CREATE TABLE IF NOT EXISTS DrivingEvents (
     EventId BIGINT AUTO_INCREMENT PRIMARY KEY,
     BoxId BIGINT NOT NULL,
     EventType VARCHAR(50) NOT NULL,
@@ -348,7 +346,7 @@ CREATE TABLE DrivingEvents (
     DateTimeEvent DATETIME NOT NULL
 );
 
-CREATE TABLE VehicleDailyDistance (
+CREATE TABLE IF NOT EXISTS VehicleDailyDistance (
     BoxId BIGINT NOT NULL,
     DistanceDate DATE NOT NULL,
     DistanceKm DECIMAL(12,2) NOT NULL,
@@ -356,9 +354,32 @@ CREATE TABLE VehicleDailyDistance (
 );
 
 -- Where each chart sits on a user's dashboard (UserId NULL: the organisation's default).
-CREATE TABLE DashboardChartPositions (
+CREATE TABLE IF NOT EXISTS DashboardChartPositions (
     OrganizationId BIGINT NOT NULL,
     UserId BIGINT NULL,
     ChartName VARCHAR(50) NOT NULL,
     Position INT NOT NULL
+);
+
+-- Every position a device sent (a vehicle is where its latest one is).
+CREATE TABLE IF NOT EXISTS Positions (
+    PositionId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    MessageInId CHAR(36) NOT NULL UNIQUE,
+    BoxId BIGINT NOT NULL,
+    MessageInTypeId INT NOT NULL DEFAULT 1,
+    DateTimeGps DATETIME NOT NULL,
+    Latitude DECIMAL(10,6) NOT NULL,
+    Longitude DECIMAL(10,6) NOT NULL,
+    Speed DECIMAL(8,2) NOT NULL DEFAULT 0,
+    Direction INT NOT NULL DEFAULT 0,
+    Ignition BOOLEAN NOT NULL DEFAULT 0,
+    ValidGps BOOLEAN NOT NULL DEFAULT 1,
+    Odometer DECIMAL(12,2) NOT NULL DEFAULT 0,
+    Temperature DECIMAL(6,2) NULL,
+    MessageText VARCHAR(500) NULL,
+    SensorDetails VARCHAR(500) NULL,
+    StreetAddress VARCHAR(300) NULL,
+    NearestLandmark VARCHAR(200) NULL,
+    Weather VARCHAR(100) NULL,
+    KEY (BoxId, DateTimeGps)
 );

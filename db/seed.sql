@@ -29,9 +29,13 @@ INSERT INTO AuditTA_Columns (ColumnId, TableId, ColumnName)
 VALUES (1, 1, 'UserName'), (2, 1, 'Password'), (3, 2, 'VehicleDescription'), (4, 2, 'FleetId');
 -- Rows for GeozoneFacade.cs, LandMarkFacade.cs, ReportsFacade.cs and DashboardFacade.cs
 INSERT INTO Fleets (FleetId, OrganizationId, FleetName) VALUES (18001, 1, 'Delivery Fleet');
-INSERT INTO Vehicles (BoxId, FleetId, VehicleDescription, CustomerName, LicensePlate, VehicleTypeId, MaxGeozones, Latitude, Longitude, StreetAddress)
-VALUES (18001, 18001, 'Van 18', 'Demo Customer', 'DXB 1801', 1, 2, 25.204800, 55.270800, 'Sheikh Zayed Road'),
-       (18002, 18001, 'Van 19', 'Other Customer', 'DXB 1802', 2, 10, 25.300000, 55.400000, 'Airport Road');
+INSERT INTO Vehicles (BoxId, FleetId, VehicleDescription, CustomerName, LicensePlate, VehicleTypeId, MaxGeozones)
+VALUES (18001, 18001, 'Van 18', 'Demo Customer', 'DXB 1801', 1, 2),
+       (18002, 18001, 'Van 19', 'Other Customer', 'DXB 1802', 2, 10);
+INSERT INTO Positions (MessageInId, BoxId, DateTimeGps, Latitude, Longitude, StreetAddress)
+VALUES ('00018001-0000-0000-0000-000000000001', 18001, '2026-12-09 07:00:00', 25.100000, 55.100000, 'Al Khail Road'),
+       ('00018001-0000-0000-0000-000000000002', 18001, '2026-12-10 07:00:00', 25.204800, 55.270800, 'Sheikh Zayed Road'),
+       ('00018002-0000-0000-0000-000000000001', 18002, '2026-12-10 07:00:00', 25.300000, 55.400000, 'Airport Road');
 INSERT INTO TimeZones (TimeZoneId, TimeZoneName, UtcOffsetMinutes)
 VALUES (1, 'UTC', 0), (4, 'Gulf Standard Time', 240), (5, 'India Standard Time', 330);
 INSERT INTO GeozoneCategories (CategoryId, OrganizationId, CategoryName, CategoryDescription)

@@ -70,5 +70,6 @@ public class LandMarkFacadeTests
         Assert.Equal(new[] { "Van 18" }, nearZayed.Rows.Cast<DataRow>().Select(row => (string)row["VehicleDescription"]));
         Assert.Equal("Van 19", LandmarkFacade.SearchVehicleByCriteria(0, "", "", "", "", "1802", "1").Tables[0].Rows.Cast<DataRow>().Single()["VehicleDescription"]);
         Assert.Empty(LandmarkFacade.SearchVehicleByCriteria(18001, "Truck", "", "", "", "", "1").Tables[0].Rows);
+        Assert.Empty(LandmarkFacade.SearchVehicleByCriteria(18001, "", "Al Khail", "", "", "", "1").Tables[0].Rows);
     }
 }

@@ -77,25 +77,28 @@ BEGIN
     ORDER BY l.LandmarkName;
 END //
 
--- The user's vehicles (of one fleet, or all with fleetID 0) whose description, address, box,
--- plate contain the given texts, and that stand within the radius of a landmark named like lndName.
+-- The user's vehicles (of one fleet, or all with fleetID 0) whose description, box and plate, and
+-- whose latest position's address, contain the given texts, and that stand within the radius of
+-- a landmark named like lndName.
 CREATE OR REPLACE PROCEDURE RVLT_SP_SearchVehicleByCriteria(fleetID BIGINT, VehDesc VARCHAR(100),
     stAddr VARCHAR(200), BoxID VARCHAR(20), lndName VARCHAR(100), licPlate VARCHAR(20), bigQueryingUser BIGINT)
 BEGIN
-    SELECT v.BoxId, v.VehicleDescription, v.LicensePlate, v.StreetAddress, v.Latitude, v.Longitude,
-           f.FleetId, f.FleetName
+    SELECT v.BoxId, v.VehicleDescription, v.LicensePlate, p.StreetAddress, p.Latitude, p.Longitude,
+           p.DateTimeGps, f.FleetId, f.FleetName
     FROM Vehicles v
     JOIN Fleets f ON f.FleetId = v.FleetId
     JOIN Users u ON u.UserId = bigQueryingUser AND u.OrganizationId = f.OrganizationId
+    LEFT JOIN Positions p ON p.PositionId = (SELECT q.PositionId FROM Positions q WHERE q.BoxId = v.BoxId
+                                             ORDER BY q.DateTimeGps DESC, q.PositionId DESC LIMIT 1)
     WHERE (COALESCE(fleetID, 0) = 0 OR v.FleetId = fleetID)
       AND (COALESCE(VehDesc, '') = '' OR v.VehicleDescription LIKE CONCAT('%', VehDesc, '%'))
-      AND (COALESCE(stAddr, '') = '' OR v.StreetAddress LIKE CONCAT('%', stAddr, '%'))
+      AND (COALESCE(stAddr, '') = '' OR p.StreetAddress LIKE CONCAT('%', stAddr, '%'))
       AND (COALESCE(BoxID, '') = '' OR CAST(v.BoxId AS CHAR) LIKE CONCAT('%', BoxID, '%'))
       AND (COALESCE(licPlate, '') = '' OR v.LicensePlate LIKE CONCAT('%', licPlate, '%'))
       AND (COALESCE(lndName, '') = '' OR EXISTS (
             SELECT 1 FROM Landmarks l
             WHERE l.OrganizationId = f.OrganizationId AND l.LandmarkName LIKE CONCAT('%', lndName, '%')
-              AND ST_Distance_Sphere(POINT(l.Longitude, l.Latitude), POINT(v.Longitude, v.Latitude)) <= l.Radius))
+              AND ST_Distance_Sphere(POINT(l.Longitude, l.Latitude), POINT(p.Longitude, p.Latitude)) <= l.Radius))
     ORDER BY v.VehicleDescription;
 END //
 
@@ -139,12 +142,15 @@ BEGIN
     SELECT id AS CategoryId;
 END //
 
--- The organisation's landmarks with the selected vehicle's distance to each, nearest first.
+-- The organisation's landmarks with the distance to each from the selected vehicle's latest
+-- position, nearest first.
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetLandmarksForSelectedVehicles(OrganizationId BIGINT, vehId BIGINT)
 BEGIN
     SELECT l.LandmarkId, l.LandmarkName, l.Latitude, l.Longitude, l.Radius, v.BoxId, v.VehicleDescription,
-           ROUND(ST_Distance_Sphere(POINT(l.Longitude, l.Latitude), POINT(v.Longitude, v.Latitude)) / 1000, 2) AS DistanceKm
+           ROUND(ST_Distance_Sphere(POINT(l.Longitude, l.Latitude), POINT(p.Longitude, p.Latitude)) / 1000, 2) AS DistanceKm
     FROM Landmarks l JOIN Vehicles v ON v.BoxId = vehId
+    LEFT JOIN Positions p ON p.PositionId = (SELECT q.PositionId FROM Positions q WHERE q.BoxId = v.BoxId
+                                             ORDER BY q.DateTimeGps DESC, q.PositionId DESC LIMIT 1)
     WHERE l.OrganizationId = OrganizationId
     ORDER BY DistanceKm, l.LandmarkName;
 END //
