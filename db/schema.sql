@@ -121,3 +121,178 @@ CREATE TABLE AuditTA_AuditRecords (
     ChangedBy BIGINT NULL,
     DateTimeChanged DATETIME NOT NULL
 );
+
+-- Tables first needed by ConfigurationFacade.2.cs and ConfigurationFacade.3.cs
+ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS Description VARCHAR(500) NULL;
+ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS TimeZoneId INT NULL;
+ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS CreatedBy BIGINT NULL;
+ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS DateTimeCreated DATETIME NULL;
+-- A vehicle outside every fleet has FleetId 0; its organisation is then OrganizationId.
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS OrganizationId BIGINT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS DisplayName VARCHAR(100) NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS InternalNo VARCHAR(50) NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS Vin VARCHAR(50) NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS LicensePlate VARCHAR(50) NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS VehicleTypeId INT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS MakeId INT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS ModelId INT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS ModelYear INT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS Color VARCHAR(50) NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS Email VARCHAR(500) NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS TimeZoneId INT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS IsNotify BOOLEAN NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS IsWarning BOOLEAN NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS IsCritical BOOLEAN NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS Location VARCHAR(100) NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS Category VARCHAR(100) NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS InsuranceExpired DATETIME NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS PermitExpired DATETIME NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS FcExpired DATETIME NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS PurchasedDate DATETIME NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS InstalledDate DATETIME NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS OpeningEngineHrs INT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS FuelTankCapacity INT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS FuelTankCapacityUnit INT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS VehicleOwnership INT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS CapacityValue BIGINT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS CapacityUnit INT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS LifeSpan INT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS InsuranceExpiryDate DATETIME NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS LeaseExpiryDate DATETIME NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS IsUnderWarranty INT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS WarrantyExpiryDate DATETIME NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS IsDocumentsUploaded BOOLEAN NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS ProcessedBy BIGINT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS DateTimeProcessed DATETIME NULL;
+ALTER TABLE Users ADD COLUMN IF NOT EXISTS IsActive BOOLEAN NOT NULL DEFAULT 1;
+ALTER TABLE Users ADD COLUMN IF NOT EXISTS IsLocked BOOLEAN NOT NULL DEFAULT 0;
+ALTER TABLE Users ADD COLUMN IF NOT EXISTS IsSMSBasedActive BOOLEAN NOT NULL DEFAULT 0;
+ALTER TABLE Users ADD COLUMN IF NOT EXISTS LandingModuleId INT NULL;
+
+-- Who is told of a fleet's (FleetId) or a vehicle's (BoxId) alerts, and of which levels.
+CREATE TABLE Notifications (
+    NotificationId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    FleetId BIGINT NULL,
+    BoxId BIGINT NULL,
+    Email VARCHAR(500) NULL,
+    SMS VARCHAR(200) NULL,
+    IsNotify BOOLEAN NOT NULL DEFAULT 0,
+    IsWarning BOOLEAN NOT NULL DEFAULT 0,
+    IsCritical BOOLEAN NOT NULL DEFAULT 0
+);
+
+-- Users linked to a fleet.
+CREATE TABLE FleetUsers (
+    FleetId BIGINT NOT NULL,
+    UserId BIGINT NOT NULL,
+    AssignedBy BIGINT NULL,
+    DateTimeAssigned DATETIME NULL,
+    PRIMARY KEY (FleetId, UserId)
+);
+
+CREATE TABLE CostTypes (
+    CostTypeId INT PRIMARY KEY,
+    CostTypeName VARCHAR(100) NOT NULL
+);
+
+-- Running costs (ROI) an organisation defines.
+CREATE TABLE Costs (
+    CostId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    CostName VARCHAR(100) NOT NULL,
+    CostDesc VARCHAR(500) NULL,
+    CostTypeId INT NOT NULL,
+    IsDeleted BOOLEAN NOT NULL DEFAULT 0,
+    CreatedBy BIGINT NULL
+);
+
+-- The amount of each cost for a vehicle.
+CREATE TABLE VehicleCosts (
+    BoxId BIGINT NOT NULL,
+    CostId BIGINT NOT NULL,
+    FleetId BIGINT NULL,
+    Amount DECIMAL(14,2) NULL,
+    ProcessedBy BIGINT NULL,
+    PRIMARY KEY (BoxId, CostId)
+);
+
+CREATE TABLE VehicleTypes (
+    VehicleTypeId INT PRIMARY KEY,
+    VehicleTypeName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE VehicleDocuments (
+    DocumentId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    BoxId BIGINT NOT NULL,
+    DocumentName VARCHAR(200) NOT NULL,
+    DocumentPath VARCHAR(500) NULL,
+    ProcessedBy BIGINT NULL,
+    DateTimeProcessed DATETIME NULL
+);
+
+-- The named inputs (sensors) and outputs of a box.
+CREATE TABLE Sensors (
+    BoxId BIGINT NOT NULL,
+    SensorId INT NOT NULL,
+    SensorName VARCHAR(100) NOT NULL,
+    PRIMARY KEY (BoxId, SensorId)
+);
+
+CREATE TABLE Outputs (
+    BoxId BIGINT NOT NULL,
+    OutputId INT NOT NULL,
+    OutputName VARCHAR(100) NOT NULL,
+    PRIMARY KEY (BoxId, OutputId)
+);
+
+CREATE TABLE Titles (
+    TitleId INT PRIMARY KEY,
+    TitleName VARCHAR(50) NOT NULL
+);
+
+-- Kinds of equipment (item types) and the items each holds.
+CREATE TABLE ItemTypes (
+    ItemTypeId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    ItemTypeName VARCHAR(100) NOT NULL,
+    Image MEDIUMTEXT NULL
+);
+
+CREATE TABLE Items (
+    ItemId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    ItemTypeId BIGINT NOT NULL,
+    ItemName VARCHAR(100) NOT NULL
+);
+
+-- Equipment fitted to a box, and which of its items the box holds.
+CREATE TABLE EquipmentAssignments (
+    BoxId BIGINT NOT NULL,
+    ItemTypeId BIGINT NOT NULL,
+    AssignedBy BIGINT NULL,
+    DateTimeAssigned DATETIME NULL,
+    PRIMARY KEY (BoxId, ItemTypeId)
+);
+
+CREATE TABLE EquipmentItems (
+    BoxId BIGINT NOT NULL,
+    ItemId BIGINT NOT NULL,
+    Remarks VARCHAR(500) NULL,
+    UpdatedBy BIGINT NULL,
+    PRIMARY KEY (BoxId, ItemId)
+);
+
+-- Students riding a vehicle (BoxId NULL: none), and their boarding (In) and alighting (Out).
+CREATE TABLE Students (
+    StudentId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    StudentName VARCHAR(100) NOT NULL,
+    BoxId BIGINT NULL
+);
+
+CREATE TABLE StudentEvents (
+    EventId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    StudentId BIGINT NOT NULL,
+    BoxId BIGINT NOT NULL,
+    EventType VARCHAR(10) NOT NULL,
+    DateTimeEvent DATETIME NOT NULL
+);

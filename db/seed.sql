@@ -27,3 +27,34 @@ VALUES (1001, 2, 'Over speed', '2026-12-01 08:30:00'), (1001, 4, 'Engine shutdow
 INSERT INTO AuditTA_Tables (TableId, TableName) VALUES (1, 'Users'), (2, 'Vehicles');
 INSERT INTO AuditTA_Columns (ColumnId, TableId, ColumnName)
 VALUES (1, 1, 'UserName'), (2, 1, 'Password'), (3, 2, 'VehicleDescription'), (4, 2, 'FleetId');
+-- Rows for ConfigurationFacade.2.cs and ConfigurationFacade.3.cs
+INSERT INTO UserGroups (UserGroupId, OrganizationId, UserGroupName) VALUES (20001, 1, 'Drivers');
+INSERT INTO UserGroupPrivileges (UserGroupId, ModuleId, OperationTypeId) VALUES (20001, 4, 15), (20001, 7, 15);
+INSERT INTO Users (UserId, OrganizationId, UserName, Password, FirstName, LastName, UserGroupId, LandingModuleId)
+VALUES (20001, 1, 'driver20', 'Driver@20', 'Dana', 'Driver', 20001, 7),
+       (20002, 1, 'clerk20', 'Clerk@20', 'Carl', 'Clerk', 1, NULL);
+INSERT INTO Fleets (FleetId, OrganizationId, FleetName, Description) VALUES
+    (20001, 1, 'North Fleet', 'Buses of the north depot'), (20002, 1, 'South Fleet', 'Vans of the south depot');
+INSERT INTO VehicleTypes (VehicleTypeId, VehicleTypeName) VALUES (20001, 'Bus'), (20002, 'Van');
+INSERT INTO Vehicles (BoxId, FleetId, VehicleDescription, CustomerName, OrganizationId, Vin, LicensePlate, VehicleTypeId)
+VALUES (20001, 20001, 'Bus 20001', 'School Board', 1, 'VIN20001', 'DXB-20001', 20001),
+       (20002, 0, 'Van 20002', NULL, 1, 'VIN20002', 'DXB-20002', 20002);
+INSERT INTO Notifications (FleetId, Email, SMS, IsNotify, IsWarning, IsCritical)
+VALUES (20001, 'north@fleet.test', '0500020001', 1, 1, 0);
+INSERT INTO FleetUsers (FleetId, UserId, AssignedBy, DateTimeAssigned) VALUES (20001, 20001, 1, '2026-12-01 08:00:00');
+INSERT INTO CostTypes (CostTypeId, CostTypeName) VALUES (20001, 'Fixed'), (20002, 'Variable');
+INSERT INTO Costs (CostId, OrganizationId, CostName, CostDesc, CostTypeId, CreatedBy)
+VALUES (20001, 1, 'Insurance', 'Yearly insurance', 20001, 1), (20002, 1, 'Fuel', 'Diesel', 20002, 1);
+INSERT INTO VehicleCosts (BoxId, CostId, FleetId, Amount, ProcessedBy) VALUES (20001, 20001, 20001, 1200.00, 1);
+INSERT INTO Sensors (BoxId, SensorId, SensorName) VALUES (20001, 1, 'Door'), (20001, 2, 'Ignition');
+INSERT INTO Outputs (BoxId, OutputId, OutputName) VALUES (20001, 1, 'Buzzer'), (20001, 2, 'Immobiliser');
+INSERT INTO Titles (TitleId, TitleName) VALUES (20001, 'Mr'), (20002, 'Ms');
+INSERT INTO ItemTypes (ItemTypeId, OrganizationId, ItemTypeName) VALUES (20001, 1, 'First Aid Kit'), (20002, 1, 'Fire Extinguisher');
+INSERT INTO Items (ItemId, ItemTypeId, ItemName) VALUES (20001, 20001, 'Bandage'), (20002, 20001, 'Scissors'), (20003, 20002, 'Extinguisher 2kg');
+INSERT INTO EquipmentAssignments (BoxId, ItemTypeId, AssignedBy, DateTimeAssigned) VALUES (20001, 20001, 1, '2026-12-01 08:00:00');
+INSERT INTO EquipmentItems (BoxId, ItemId, Remarks, UpdatedBy) VALUES (20001, 20001, 'Checked', 1);
+INSERT INTO Students (StudentId, OrganizationId, StudentName, BoxId)
+VALUES (20001, 1, 'Amal', 20001), (20002, 1, 'Bilal', 20001), (20003, 1, 'Carla', NULL);
+INSERT INTO StudentEvents (StudentId, BoxId, EventType, DateTimeEvent) VALUES
+    (20001, 20001, 'In', '2026-12-01 07:10:00'), (20001, 20001, 'Out', '2026-12-01 07:50:00'),
+    (20002, 20001, 'In', '2026-12-01 07:15:00'), (20002, 20001, 'Out', '2026-12-01 07:55:00');
