@@ -32,13 +32,15 @@ INSERT INTO UserGroups (UserGroupId, OrganizationId, UserGroupName) VALUES (2000
 INSERT INTO UserGroupPrivileges (UserGroupId, ModuleId, OperationTypeId) VALUES (20001, 4, 15), (20001, 7, 15);
 INSERT INTO Users (UserId, OrganizationId, UserName, Password, FirstName, LastName, UserGroupId, LandingModuleId)
 VALUES (20001, 1, 'driver20', 'Driver@20', 'Dana', 'Driver', 20001, 7),
-       (20002, 1, 'clerk20', 'Clerk@20', 'Carl', 'Clerk', 1, NULL);
+       (20002, 1, 'clerk20', 'Clerk@20', 'Carl', 'Clerk', 1, NULL),
+       (20003, 1, 'guard20', 'Guard@20', 'Gina', 'Guard', 1, NULL);
 INSERT INTO Fleets (FleetId, OrganizationId, FleetName, Description) VALUES
     (20001, 1, 'North Fleet', 'Buses of the north depot'), (20002, 1, 'South Fleet', 'Vans of the south depot');
 INSERT INTO VehicleTypes (VehicleTypeId, VehicleTypeName) VALUES (20001, 'Bus'), (20002, 'Van');
 INSERT INTO Vehicles (BoxId, FleetId, VehicleDescription, CustomerName, OrganizationId, Vin, LicensePlate, VehicleTypeId)
 VALUES (20001, 20001, 'Bus 20001', 'School Board', 1, 'VIN20001', 'DXB-20001', 20001),
-       (20002, 0, 'Van 20002', NULL, 1, 'VIN20002', 'DXB-20002', 20002);
+       (20002, 0, 'Van 20002', NULL, 1, 'VIN20002', 'DXB-20002', 20002),
+       (20004, 0, 'Van 20004', NULL, 1, 'VIN20004', 'DXB-20004', 20002);
 INSERT INTO Notifications (FleetId, Email, SMS, IsNotify, IsWarning, IsCritical)
 VALUES (20001, 'north@fleet.test', '0500020001', 1, 1, 0);
 INSERT INTO FleetUsers (FleetId, UserId, AssignedBy, DateTimeAssigned) VALUES (20001, 20001, 1, '2026-12-01 08:00:00');

@@ -173,11 +173,12 @@ BEGIN
     END IF;
 END //
 
--- The users of the organisation in (bitIsAssigned 1) or outside (0) the user group.
+-- The users of the organisation in (bitIsAssigned 1) or outside (0) the user group, with their status.
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetUserGroupAssignments(intUserGroupId BIGINT, bitIsAssigned BOOLEAN,
     bigOrganizationID BIGINT, intUserid BIGINT)
 BEGIN
-    SELECT u.UserId, u.UserName, u.FirstName, u.LastName, u.UserGroupId, g.UserGroupName
+    SELECT u.UserId, u.UserName, u.FirstName, u.LastName, u.UserGroupId, g.UserGroupName, u.IsActive, u.IsLocked,
+           u.IsSMSBasedActive
     FROM Users u LEFT JOIN UserGroups g ON g.UserGroupId = u.UserGroupId
     WHERE u.OrganizationId = bigOrganizationID AND (u.UserGroupId = intUserGroupId) = IFNULL(bitIsAssigned, 1)
     ORDER BY u.UserName;
