@@ -123,17 +123,26 @@ CREATE TABLE AuditTA_AuditRecords (
 );
 
 -- Tables first needed by ConfigurationFacade.2.cs and ConfigurationFacade.3.cs
-ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS Description VARCHAR(500) NULL;
-ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS TimeZoneId INT NULL;
-ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS CreatedBy BIGINT NULL;
-ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS DateTimeCreated DATETIME NULL;
+-- (Fleets columns, FleetUsers, Titles, VehicleDocuments, VehicleTypes, Notifications, ItemTypes, Items,
+-- EquipmentAssignments and rvlfStudentMaster as the other facades define them)
+ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS Description VARCHAR(200) NULL;
+ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS TimeZone INT NULL;
+ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS IsNotify BOOLEAN NOT NULL DEFAULT 0;
+ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS IsWarning BOOLEAN NOT NULL DEFAULT 0;
+ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS IsCritical BOOLEAN NOT NULL DEFAULT 0;
+ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS PowerplantRating VARCHAR(50) NULL;
+ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS RatingOfHVREquip VARCHAR(50) NULL;
+ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS ControllerType SMALLINT NULL;
+ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS ProcessedBy BIGINT NULL;
+ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS DateTimeProcessed DATETIME NULL;
 -- A vehicle outside every fleet has FleetId 0; its organisation is then OrganizationId.
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS CustomerId BIGINT NULL;
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS OrganizationId BIGINT NULL;
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS DisplayName VARCHAR(100) NULL;
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS InternalNo VARCHAR(50) NULL;
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS Vin VARCHAR(50) NULL;
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS LicensePlate VARCHAR(50) NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS VehicleTypeId INT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS VehicleTypeId BIGINT NULL;
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS MakeId INT NULL;
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS ModelId INT NULL;
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS ModelYear INT NULL;
@@ -169,20 +178,18 @@ ALTER TABLE Users ADD COLUMN IF NOT EXISTS IsLocked BOOLEAN NOT NULL DEFAULT 0;
 ALTER TABLE Users ADD COLUMN IF NOT EXISTS IsSMSBasedActive BOOLEAN NOT NULL DEFAULT 0;
 ALTER TABLE Users ADD COLUMN IF NOT EXISTS LandingModuleId INT NULL;
 
--- Who is told of a fleet's (FleetId) or a vehicle's (BoxId) alerts, and of which levels.
-CREATE TABLE Notifications (
+-- Alert recipients of a fleet (OwnerType 'Fleet') or vehicle ('Vehicle'): e-mails and mobile numbers.
+CREATE TABLE IF NOT EXISTS Notifications (
     NotificationId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    FleetId BIGINT NULL,
-    BoxId BIGINT NULL,
-    Email VARCHAR(500) NULL,
-    SMS VARCHAR(200) NULL,
-    IsNotify BOOLEAN NOT NULL DEFAULT 0,
-    IsWarning BOOLEAN NOT NULL DEFAULT 0,
-    IsCritical BOOLEAN NOT NULL DEFAULT 0
+    OwnerType VARCHAR(20) NOT NULL,
+    OwnerId BIGINT NOT NULL,
+    UserId BIGINT NULL,
+    Email VARCHAR(200) NULL,
+    MobileNo VARCHAR(50) NULL
 );
 
 -- Users linked to a fleet.
-CREATE TABLE FleetUsers (
+CREATE TABLE IF NOT EXISTS FleetUsers (
     FleetId BIGINT NOT NULL,
     UserId BIGINT NOT NULL,
     AssignedBy BIGINT NULL,
@@ -216,18 +223,18 @@ CREATE TABLE VehicleCosts (
     PRIMARY KEY (BoxId, CostId)
 );
 
-CREATE TABLE VehicleTypes (
-    VehicleTypeId INT PRIMARY KEY,
+CREATE TABLE IF NOT EXISTS VehicleTypes (
+    VehicleTypeId BIGINT AUTO_INCREMENT PRIMARY KEY,
     VehicleTypeName VARCHAR(100) NOT NULL
 );
 
-CREATE TABLE VehicleDocuments (
+CREATE TABLE IF NOT EXISTS VehicleDocuments (
     DocumentId BIGINT AUTO_INCREMENT PRIMARY KEY,
     BoxId BIGINT NOT NULL,
     DocumentName VARCHAR(200) NOT NULL,
-    DocumentPath VARCHAR(500) NULL,
-    ProcessedBy BIGINT NULL,
-    DateTimeProcessed DATETIME NULL
+    FilePath VARCHAR(300) NOT NULL,
+    UploadedBy BIGINT NULL,
+    DateTimeUploaded DATETIME NOT NULL
 );
 
 -- The named inputs (sensors) and outputs of a box.
@@ -245,27 +252,27 @@ CREATE TABLE Outputs (
     PRIMARY KEY (BoxId, OutputId)
 );
 
-CREATE TABLE Titles (
+CREATE TABLE IF NOT EXISTS Titles (
     TitleId INT PRIMARY KEY,
-    TitleName VARCHAR(50) NOT NULL
+    TitleName VARCHAR(20) NOT NULL
 );
 
 -- Kinds of equipment (item types) and the items each holds.
-CREATE TABLE ItemTypes (
+CREATE TABLE IF NOT EXISTS ItemTypes (
     ItemTypeId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
     ItemTypeName VARCHAR(100) NOT NULL,
     Image MEDIUMTEXT NULL
 );
 
-CREATE TABLE Items (
+CREATE TABLE IF NOT EXISTS Items (
     ItemId BIGINT AUTO_INCREMENT PRIMARY KEY,
     ItemTypeId BIGINT NOT NULL,
     ItemName VARCHAR(100) NOT NULL
 );
 
 -- Equipment fitted to a box, and which of its items the box holds.
-CREATE TABLE EquipmentAssignments (
+CREATE TABLE IF NOT EXISTS EquipmentAssignments (
     BoxId BIGINT NOT NULL,
     ItemTypeId BIGINT NOT NULL,
     AssignedBy BIGINT NULL,
@@ -281,17 +288,44 @@ CREATE TABLE EquipmentItems (
     PRIMARY KEY (BoxId, ItemId)
 );
 
--- Students riding a vehicle (BoxId NULL: none), and their boarding (In) and alighting (Out).
-CREATE TABLE Students (
-    StudentId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    OrganizationId BIGINT NOT NULL,
-    StudentName VARCHAR(100) NOT NULL,
-    BoxId BIGINT NULL
+-- Students; BoxId is the vehicle a student rides (NULL: none).
+CREATE TABLE IF NOT EXISTS rvlfStudentMaster (
+    StudentMasterID BIGINT PRIMARY KEY,
+    StudentID VARCHAR(50) NOT NULL,
+    StudentFirstName VARCHAR(100) NOT NULL,
+    StudentMiddleName VARCHAR(100) NULL,
+    StudentLastName VARCHAR(100) NULL,
+    FleetName VARCHAR(100) NULL,
+    SchoolID BIGINT NULL,
+    StationID BIGINT NULL,
+    Grade VARCHAR(20) NULL,
+    Gender VARCHAR(10) NULL,
+    GuardianFirstName VARCHAR(100) NULL,
+    Relationship VARCHAR(50) NULL,
+    ContactNo VARCHAR(50) NULL,
+    AlternateContactNo VARCHAR(50) NULL,
+    EmailAddress VARCHAR(100) NULL,
+    LandmarkName VARCHAR(100) NULL,
+    PickupTime VARCHAR(20) NULL,
+    DropOffTime VARCHAR(20) NULL,
+    AddressLine1 VARCHAR(200) NULL,
+    AddressLine2 VARCHAR(200) NULL,
+    Street VARCHAR(100) NULL,
+    City VARCHAR(100) NULL,
+    Region VARCHAR(100) NULL,
+    Country VARCHAR(100) NULL,
+    RFID VARCHAR(50) NULL,
+    OrganizationID BIGINT NOT NULL,
+    Active BOOLEAN NOT NULL DEFAULT 1,
+    ParentUserId BIGINT NULL,
+    AllowmobAccess BOOLEAN NOT NULL DEFAULT 0
 );
+ALTER TABLE rvlfStudentMaster ADD COLUMN IF NOT EXISTS BoxId BIGINT NULL;
 
+-- A student's boarding (In) and alighting (Out) of a vehicle.
 CREATE TABLE StudentEvents (
     EventId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    StudentId BIGINT NOT NULL,
+    StudentMasterID BIGINT NOT NULL,
     BoxId BIGINT NOT NULL,
     EventType VARCHAR(10) NOT NULL,
     DateTimeEvent DATETIME NOT NULL

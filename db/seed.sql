@@ -34,15 +34,14 @@ INSERT INTO Users (UserId, OrganizationId, UserName, Password, FirstName, LastNa
 VALUES (20001, 1, 'driver20', 'Driver@20', 'Dana', 'Driver', 20001, 7),
        (20002, 1, 'clerk20', 'Clerk@20', 'Carl', 'Clerk', 1, NULL),
        (20003, 1, 'guard20', 'Guard@20', 'Gina', 'Guard', 1, NULL);
-INSERT INTO Fleets (FleetId, OrganizationId, FleetName, Description) VALUES
-    (20001, 1, 'North Fleet', 'Buses of the north depot'), (20002, 1, 'South Fleet', 'Vans of the south depot');
+INSERT INTO Fleets (FleetId, OrganizationId, FleetName, Description, IsNotify, IsWarning) VALUES
+    (20001, 1, 'North Fleet', 'Buses of the north depot', 1, 1), (20002, 1, 'South Fleet', 'Vans of the south depot', 0, 0);
 INSERT INTO VehicleTypes (VehicleTypeId, VehicleTypeName) VALUES (20001, 'Bus'), (20002, 'Van');
 INSERT INTO Vehicles (BoxId, FleetId, VehicleDescription, CustomerName, OrganizationId, Vin, LicensePlate, VehicleTypeId)
 VALUES (20001, 20001, 'Bus 20001', 'School Board', 1, 'VIN20001', 'DXB-20001', 20001),
        (20002, 0, 'Van 20002', NULL, 1, 'VIN20002', 'DXB-20002', 20002),
        (20004, 0, 'Van 20004', NULL, 1, 'VIN20004', 'DXB-20004', 20002);
-INSERT INTO Notifications (FleetId, Email, SMS, IsNotify, IsWarning, IsCritical)
-VALUES (20001, 'north@fleet.test', '0500020001', 1, 1, 0);
+INSERT INTO Notifications (OwnerType, OwnerId, Email, MobileNo) VALUES ('Fleet', 20001, 'north@fleet.test', '0500020001');
 INSERT INTO FleetUsers (FleetId, UserId, AssignedBy, DateTimeAssigned) VALUES (20001, 20001, 1, '2026-12-01 08:00:00');
 INSERT INTO CostTypes (CostTypeId, CostTypeName) VALUES (20001, 'Fixed'), (20002, 'Variable');
 INSERT INTO Costs (CostId, OrganizationId, CostName, CostDesc, CostTypeId, CreatedBy)
@@ -55,8 +54,9 @@ INSERT INTO ItemTypes (ItemTypeId, OrganizationId, ItemTypeName) VALUES (20001, 
 INSERT INTO Items (ItemId, ItemTypeId, ItemName) VALUES (20001, 20001, 'Bandage'), (20002, 20001, 'Scissors'), (20003, 20002, 'Extinguisher 2kg');
 INSERT INTO EquipmentAssignments (BoxId, ItemTypeId, AssignedBy, DateTimeAssigned) VALUES (20001, 20001, 1, '2026-12-01 08:00:00');
 INSERT INTO EquipmentItems (BoxId, ItemId, Remarks, UpdatedBy) VALUES (20001, 20001, 'Checked', 1);
-INSERT INTO Students (StudentId, OrganizationId, StudentName, BoxId)
-VALUES (20001, 1, 'Amal', 20001), (20002, 1, 'Bilal', 20001), (20003, 1, 'Carla', NULL);
-INSERT INTO StudentEvents (StudentId, BoxId, EventType, DateTimeEvent) VALUES
+INSERT INTO rvlfStudentMaster (StudentMasterID, StudentID, StudentFirstName, StudentLastName, OrganizationID, BoxId)
+VALUES (20001, 'S-20001', 'Amal', 'Aziz', 1, 20001), (20002, 'S-20002', 'Bilal', 'Bakr', 1, 20001),
+       (20003, 'S-20003', 'Carla', 'Cruz', 1, NULL);
+INSERT INTO StudentEvents (StudentMasterID, BoxId, EventType, DateTimeEvent) VALUES
     (20001, 20001, 'In', '2026-12-01 07:10:00'), (20001, 20001, 'Out', '2026-12-01 07:50:00'),
     (20002, 20001, 'In', '2026-12-01 07:15:00'), (20002, 20001, 'Out', '2026-12-01 07:55:00');

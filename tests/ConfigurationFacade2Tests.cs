@@ -114,7 +114,7 @@ public class ConfigurationFacade2Tests
 
         DataTable recipients = new DataTable();
         recipients.Columns.Add("Email");
-        recipients.Columns.Add("SMS");
+        recipients.Columns.Add("MobileNo");
         recipients.Rows.Add("bus@fleet.test", "0500021111");
         DataTable saved = ConfigurationFacade.SaveVehicleInformation(20001, 20001, 20001, "Bus 20001", 1, "INT-1", "VIN20001", 2,
             "DXB-20001", 2023, "Yellow", true, true, false, 1, new DateTime(2026, 12, 13), 1, recipients, "Bus One", "Depot", "School",

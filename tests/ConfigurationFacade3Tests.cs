@@ -60,8 +60,8 @@ public class ConfigurationFacade3Tests
         DataRow item = ConfigurationFacade.GetEquipmentItemList("S", "20002", "20001", "", "1", 1, "").Tables[0].Rows[0];
         Assert.Equal("Full", item["Remarks"]);
 
-        Assert.Equal(new[] { "Amal", "Bilal" }, Column(ConfigurationFacade.GetStudentAssignments(20001, true, 1, 1).Tables[0], "StudentName"));
-        Assert.Equal(new[] { "Carla" }, Column(ConfigurationFacade.GetStudentAssignments(20001, false, 1, 1).Tables[0], "StudentName"));
+        Assert.Equal(new[] { "Amal Aziz", "Bilal Bakr" }, Column(ConfigurationFacade.GetStudentAssignments(20001, true, 1, 1).Tables[0], "StudentName"));
+        Assert.Equal(new[] { "Carla Cruz" }, Column(ConfigurationFacade.GetStudentAssignments(20001, false, 1, 1).Tables[0], "StudentName"));
         DataTable history = ConfigurationFacade.GetStudentHistory(20001, 1, new DateTime(2026, 12, 1), new DateTime(2026, 12, 1, 7, 30, 0), 1).Tables[0];
         Assert.Equal(new[] { "In", "In" }, Column(history, "EventType"));
         DataRow amal = ConfigurationFacade.GetStudentAttendance(20001, 1, new DateTime(2026, 12, 1), new DateTime(2026, 12, 2), 1).Tables[0].Rows[0];

@@ -1,42 +1,50 @@
 -- Procedures called by ConfigurationFacade.2.cs.
 DELIMITER //
 
--- Removes the alert notification settings (recipients and levels) of one fleet.
+-- Removes the alert recipients of one fleet and turns its alert levels off.
 CREATE OR REPLACE PROCEDURE rvlf_sp_DeleteFleetNotification(FleetID BIGINT)
 BEGIN
-    DELETE FROM Notifications WHERE Notifications.FleetId = FleetID AND Notifications.BoxId IS NULL;
+    DELETE FROM Notifications WHERE Notifications.OwnerType = 'Fleet' AND Notifications.OwnerId = FleetID;
+    UPDATE Fleets f SET f.IsNotify = 0, f.IsWarning = 0, f.IsCritical = 0 WHERE f.FleetId = FleetID;
 END //
 
--- Sets a fleet's alert recipients (e-mail, SMS) and levels, adding the setting if it has none.
-CREATE OR REPLACE PROCEDURE rvlf_sp_UpdateEmailNotification(FleetID BIGINT, Email VARCHAR(500), SMS VARCHAR(200),
+-- Sets a fleet's alert recipients (the e-mail list and SMS number) and alert levels.
+CREATE OR REPLACE PROCEDURE rvlf_sp_UpdateEmailNotification(FleetID BIGINT, Email VARCHAR(200), SMS VARCHAR(50),
     Notify BOOLEAN, Warning BOOLEAN, Critical BOOLEAN)
 BEGIN
-    IF EXISTS (SELECT 1 FROM Notifications n WHERE n.FleetId = FleetID AND n.BoxId IS NULL) THEN
-        UPDATE Notifications n SET n.Email = Email, n.SMS = SMS, n.IsNotify = IFNULL(Notify, 0),
-            n.IsWarning = IFNULL(Warning, 0), n.IsCritical = IFNULL(Critical, 0)
-        WHERE n.FleetId = FleetID AND n.BoxId IS NULL;
-    ELSE
-        INSERT INTO Notifications (FleetId, Email, SMS, IsNotify, IsWarning, IsCritical)
-        VALUES (FleetID, Email, SMS, IFNULL(Notify, 0), IFNULL(Warning, 0), IFNULL(Critical, 0));
-    END IF;
+    UPDATE Fleets f SET f.IsNotify = IFNULL(Notify, 0), f.IsWarning = IFNULL(Warning, 0), f.IsCritical = IFNULL(Critical, 0)
+    WHERE f.FleetId = FleetID;
+    DELETE FROM Notifications WHERE Notifications.OwnerType = 'Fleet' AND Notifications.OwnerId = FleetID;
+    INSERT INTO Notifications (OwnerType, OwnerId, Email, MobileNo) VALUES ('Fleet', FleetID, Email, SMS);
 END //
 
--- The notification settings: the one with this id, or all of them for 0 or none.
+-- The alert recipients of fleets and vehicles with their alert levels: the one with this id, or
+-- all of them for 0 or none.
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetNotifications(NotificationId BIGINT)
 BEGIN
-    SELECT n.NotificationId, n.FleetId AS FleetID, f.FleetName, n.BoxId, n.Email, n.SMS,
-           n.IsNotify AS Notify, n.IsWarning AS Warning, n.IsCritical AS Critical
-    FROM Notifications n LEFT JOIN Fleets f ON f.FleetId = n.FleetId
-    WHERE IFNULL(NotificationId, 0) = 0 OR n.NotificationId = NotificationId
-    ORDER BY n.NotificationId;
+    CREATE OR REPLACE TEMPORARY TABLE tmpNotifications (NotificationId BIGINT, OwnerType VARCHAR(20), FleetID BIGINT,
+        FleetName VARCHAR(100), BoxId BIGINT, Email VARCHAR(200), SMS VARCHAR(50), Notify BOOLEAN, Warning BOOLEAN,
+        Critical BOOLEAN);
+    INSERT INTO tmpNotifications
+    SELECT n.NotificationId, n.OwnerType, f.FleetId, f.FleetName, NULL, n.Email, n.MobileNo, f.IsNotify, f.IsWarning,
+           f.IsCritical
+    FROM Notifications n JOIN Fleets f ON f.FleetId = n.OwnerId WHERE n.OwnerType = 'Fleet'
+    UNION ALL
+    SELECT n.NotificationId, n.OwnerType, v.FleetId, NULL, v.BoxId, n.Email, n.MobileNo, v.IsNotify, v.IsWarning,
+           v.IsCritical
+    FROM Notifications n JOIN Vehicles v ON v.BoxId = n.OwnerId WHERE n.OwnerType = 'Vehicle';
+    SELECT * FROM tmpNotifications t WHERE IFNULL(NotificationId, 0) = 0 OR t.NotificationId = NotificationId
+    ORDER BY t.NotificationId;
+    DROP TEMPORARY TABLE tmpNotifications;
 END //
 
 -- Every fleet, or the one with this id; narrowed to an organisation and to a user's fleets when
 -- those are sent.
 CREATE OR REPLACE PROCEDURE RVLT_SP_SelectAllFleets(FleetID BIGINT, bigOrganizationId BIGINT, bigUserId BIGINT)
 BEGIN
-    SELECT f.FleetId AS FleetID, f.FleetName, f.Description, f.OrganizationId, f.TimeZoneId
-    FROM Fleets f
+    SELECT f.FleetId AS FleetID, f.FleetName, f.Description, f.OrganizationId, o.OrganizationName,
+           f.IsNotify, f.IsWarning, f.IsCritical, f.PowerplantRating, f.RatingOfHVREquip, f.ControllerType
+    FROM Fleets f JOIN Organizations o ON o.OrganizationId = f.OrganizationId
     WHERE (IFNULL(FleetID, 0) = 0 OR f.FleetId = FleetID)
       AND (IFNULL(bigOrganizationId, 0) = 0 OR f.OrganizationId = bigOrganizationId)
       AND (bigUserId IS NULL OR f.FleetId IN (SELECT fu.FleetId FROM FleetUsers fu WHERE fu.UserId = bigUserId))
@@ -116,14 +124,14 @@ BEGIN
     ORDER BY f.FleetName;
 END //
 
--- The same, limited to fleets holding a vehicle of this customer (none or empty: any).
-CREATE OR REPLACE PROCEDURE rvlf_sp_GetFleetByUser_Customer(UserId BIGINT, CustomerID VARCHAR(100))
+-- The same, limited to fleets holding a vehicle of this customer (none or 0: any).
+CREATE OR REPLACE PROCEDURE rvlf_sp_GetFleetByUser_Customer(UserId BIGINT, CustomerID BIGINT)
 BEGIN
     SELECT f.FleetId AS FleetID, f.FleetName FROM Fleets f
     WHERE (f.FleetId IN (SELECT fu.FleetId FROM FleetUsers fu WHERE fu.UserId = UserId)
            OR f.FleetId = (SELECT u.DefaultFleetId FROM Users u WHERE u.UserId = UserId))
-      AND (IFNULL(CustomerID, '') = ''
-           OR EXISTS (SELECT 1 FROM Vehicles v WHERE v.FleetId = f.FleetId AND v.CustomerName = CustomerID))
+      AND (IFNULL(CustomerID, 0) = 0
+           OR EXISTS (SELECT 1 FROM Vehicles v WHERE v.FleetId = f.FleetId AND v.CustomerId = CustomerID))
     ORDER BY f.FleetName;
 END //
 
@@ -173,22 +181,25 @@ BEGIN
 END //
 
 -- Adds a fleet (FleetID empty or 0) or changes it, with its alert recipients and levels.
-CREATE OR REPLACE PROCEDURE rvlf_sp_SaveFleetName(FleetID BIGINT, FleetName VARCHAR(100), Description VARCHAR(500),
-    Notify BOOLEAN, Warning BOOLEAN, Critical BOOLEAN, Emails VARCHAR(500), SMS VARCHAR(200), OrgnID BIGINT,
+CREATE OR REPLACE PROCEDURE rvlf_sp_SaveFleetName(FleetID BIGINT, FleetName VARCHAR(100), Description VARCHAR(200),
+    Notify BOOLEAN, Warning BOOLEAN, Critical BOOLEAN, Emails VARCHAR(200), SMS VARCHAR(50), OrgnID BIGINT,
     CreatedBy BIGINT, Date DATETIME, intTimeZomeID INT)
 BEGIN
     DECLARE nFleetId BIGINT DEFAULT FleetID;
     IF IFNULL(nFleetId, 0) = 0 THEN
-        INSERT INTO Fleets (OrganizationId, FleetName, Description, TimeZoneId, CreatedBy, DateTimeCreated)
-        VALUES (OrgnID, FleetName, Description, intTimeZomeID, CreatedBy, Date);
+        INSERT INTO Fleets (OrganizationId, FleetName, Description, TimeZone, IsNotify, IsWarning, IsCritical,
+                            ProcessedBy, DateTimeProcessed)
+        VALUES (OrgnID, FleetName, Description, intTimeZomeID, IFNULL(Notify, 0), IFNULL(Warning, 0),
+                IFNULL(Critical, 0), CreatedBy, Date);
         SET nFleetId = LAST_INSERT_ID();
     ELSE
-        UPDATE Fleets f SET f.FleetName = FleetName, f.Description = Description, f.TimeZoneId = intTimeZomeID
+        UPDATE Fleets f SET f.FleetName = FleetName, f.Description = Description, f.TimeZone = intTimeZomeID,
+            f.IsNotify = IFNULL(Notify, 0), f.IsWarning = IFNULL(Warning, 0), f.IsCritical = IFNULL(Critical, 0),
+            f.ProcessedBy = CreatedBy, f.DateTimeProcessed = Date
         WHERE f.FleetId = nFleetId;
     END IF;
-    DELETE FROM Notifications WHERE Notifications.FleetId = nFleetId AND Notifications.BoxId IS NULL;
-    INSERT INTO Notifications (FleetId, Email, SMS, IsNotify, IsWarning, IsCritical)
-    VALUES (nFleetId, Emails, SMS, IFNULL(Notify, 0), IFNULL(Warning, 0), IFNULL(Critical, 0));
+    DELETE FROM Notifications WHERE Notifications.OwnerType = 'Fleet' AND Notifications.OwnerId = nFleetId;
+    INSERT INTO Notifications (OwnerType, OwnerId, Email, MobileNo) VALUES ('Fleet', nFleetId, Emails, SMS);
 END //
 
 -- Every organisation.
@@ -243,13 +254,13 @@ BEGIN
     VALUES (FleetID, UserId, AssignedBy, UTC_TIMESTAMP());
 END //
 
--- Deletes a fleet with its user links and alert settings; its vehicles are left without fleet.
+-- Deletes a fleet with its user links and alert recipients; its vehicles are left without fleet.
 CREATE OR REPLACE PROCEDURE rvlf_sp_DeleteFleets(FleetID BIGINT)
 BEGIN
     UPDATE Vehicles v JOIN Fleets f ON f.FleetId = v.FleetId
     SET v.OrganizationId = f.OrganizationId, v.FleetId = 0 WHERE v.FleetId = FleetID;
     DELETE FROM FleetUsers WHERE FleetUsers.FleetId = FleetID;
-    DELETE FROM Notifications WHERE Notifications.FleetId = FleetID;
+    DELETE FROM Notifications WHERE Notifications.OwnerType = 'Fleet' AND Notifications.OwnerId = FleetID;
     DELETE FROM Fleets WHERE Fleets.FleetId = FleetID;
 END //
 
@@ -262,9 +273,9 @@ BEGIN
 END //
 
 -- Adds a fleet to the (first) organisation and returns its id and name.
-CREATE OR REPLACE PROCEDURE RVLT_SP_InsertFleetsgso(FleetName VARCHAR(100), Description VARCHAR(500))
+CREATE OR REPLACE PROCEDURE RVLT_SP_InsertFleetsgso(FleetName VARCHAR(100), Description VARCHAR(200))
 BEGIN
-    INSERT INTO Fleets (OrganizationId, FleetName, Description, DateTimeCreated)
+    INSERT INTO Fleets (OrganizationId, FleetName, Description, DateTimeProcessed)
     SELECT MIN(o.OrganizationId), FleetName, Description, UTC_TIMESTAMP() FROM Organizations o;
     SELECT f.FleetId AS FleetID, f.FleetName, f.Description FROM Fleets f WHERE f.FleetId = LAST_INSERT_ID();
 END //
@@ -276,7 +287,7 @@ BEGIN
 END //
 
 -- Changes a fleet's name and description.
-CREATE OR REPLACE PROCEDURE RVLT_SP_UpdateFleetgso(FleetID BIGINT, FleetName VARCHAR(100), Description VARCHAR(500))
+CREATE OR REPLACE PROCEDURE RVLT_SP_UpdateFleetgso(FleetID BIGINT, FleetName VARCHAR(100), Description VARCHAR(200))
 BEGIN
     UPDATE Fleets f SET f.FleetName = FleetName, f.Description = Description WHERE f.FleetId = FleetID;
 END //
@@ -284,29 +295,30 @@ END //
 -- Every fleet with its alert recipients and levels.
 CREATE OR REPLACE PROCEDURE RVLT_SP_selectEmailinFleetgso()
 BEGIN
-    SELECT f.FleetId AS FleetID, f.FleetName, n.Email, n.SMS, n.IsNotify AS Notify, n.IsWarning AS Warning,
-           n.IsCritical AS Critical
-    FROM Fleets f LEFT JOIN Notifications n ON n.FleetId = f.FleetId AND n.BoxId IS NULL
-    ORDER BY f.FleetName;
+    SELECT f.FleetId AS FleetID, f.FleetName, GROUP_CONCAT(n.Email) AS Email, GROUP_CONCAT(n.MobileNo) AS SMS,
+           f.IsNotify AS Notify, f.IsWarning AS Warning, f.IsCritical AS Critical
+    FROM Fleets f LEFT JOIN Notifications n ON n.OwnerType = 'Fleet' AND n.OwnerId = f.FleetId
+    GROUP BY f.FleetId ORDER BY f.FleetName;
 END //
 
 -- Changes a fleet's name and its alert recipients and levels.
-CREATE OR REPLACE PROCEDURE RVLT_SP_UpdateEmailinFleetgso(FleetID BIGINT, FleetName VARCHAR(100), Email VARCHAR(500),
-    Notify BOOLEAN, Warning BOOLEAN, Critical BOOLEAN, sms VARCHAR(200))
+CREATE OR REPLACE PROCEDURE RVLT_SP_UpdateEmailinFleetgso(FleetID BIGINT, FleetName VARCHAR(100), Email VARCHAR(200),
+    Notify BOOLEAN, Warning BOOLEAN, Critical BOOLEAN, sms VARCHAR(50))
 BEGIN
-    UPDATE Fleets f SET f.FleetName = FleetName WHERE f.FleetId = FleetID;
-    DELETE FROM Notifications WHERE Notifications.FleetId = FleetID AND Notifications.BoxId IS NULL;
-    INSERT INTO Notifications (FleetId, Email, SMS, IsNotify, IsWarning, IsCritical)
-    VALUES (FleetID, Email, sms, IFNULL(Notify, 0), IFNULL(Warning, 0), IFNULL(Critical, 0));
+    UPDATE Fleets f SET f.FleetName = FleetName, f.IsNotify = IFNULL(Notify, 0), f.IsWarning = IFNULL(Warning, 0),
+        f.IsCritical = IFNULL(Critical, 0)
+    WHERE f.FleetId = FleetID;
+    DELETE FROM Notifications WHERE Notifications.OwnerType = 'Fleet' AND Notifications.OwnerId = FleetID;
+    INSERT INTO Notifications (OwnerType, OwnerId, Email, MobileNo) VALUES ('Fleet', FleetID, Email, sms);
 END //
 
 -- One fleet's alert recipients and levels, for editing.
 CREATE OR REPLACE PROCEDURE RVLT_SP_seltoeditEmailinFleetgso(FleetID BIGINT)
 BEGIN
-    SELECT f.FleetId AS FleetID, f.FleetName, n.Email, n.SMS, n.IsNotify AS Notify, n.IsWarning AS Warning,
-           n.IsCritical AS Critical
-    FROM Fleets f LEFT JOIN Notifications n ON n.FleetId = f.FleetId AND n.BoxId IS NULL
-    WHERE f.FleetId = FleetID;
+    SELECT f.FleetId AS FleetID, f.FleetName, GROUP_CONCAT(n.Email) AS Email, GROUP_CONCAT(n.MobileNo) AS SMS,
+           f.IsNotify AS Notify, f.IsWarning AS Warning, f.IsCritical AS Critical
+    FROM Fleets f LEFT JOIN Notifications n ON n.OwnerType = 'Fleet' AND n.OwnerId = f.FleetId
+    WHERE f.FleetId = FleetID GROUP BY f.FleetId;
 END //
 
 -- Every vehicle type.
@@ -343,7 +355,7 @@ END //
 -- The vehicles of a fleet (0: of every fleet of the user's organisation), narrowed to one customer
 -- or vehicle when sent.
 CREATE OR REPLACE PROCEDURE RVLT_SP_GetVehicleByFleetID(FleetId BIGINT, bigQueryingUser BIGINT, Status VARCHAR(20),
-    CustomerID VARCHAR(100), bigVehicleID BIGINT)
+    CustomerID BIGINT, bigVehicleID BIGINT)
 BEGIN
     SELECT v.BoxId AS VehicleId, v.BoxId, v.VehicleDescription, v.CustomerName, v.LicensePlate,
            v.FleetId AS FleetID, f.FleetName
@@ -351,7 +363,7 @@ BEGIN
     WHERE (IFNULL(FleetId, 0) = 0 OR v.FleetId = FleetId)
       AND (bigQueryingUser IS NULL
            OR f.OrganizationId = (SELECT u.OrganizationId FROM Users u WHERE u.UserId = bigQueryingUser))
-      AND (IFNULL(CustomerID, '') = '' OR v.CustomerName = CustomerID)
+      AND (IFNULL(CustomerID, 0) = 0 OR v.CustomerId = CustomerID)
       AND (IFNULL(bigVehicleID, 0) = 0 OR v.BoxId = bigVehicleID)
     ORDER BY v.VehicleDescription;
 END //

@@ -2,7 +2,7 @@
 DELIMITER //
 
 -- Saves a vehicle's information, by bigVehicleId or (new or known) intBoxId, with its alert
--- recipients (<Notification> rows with Email and SMS); returns the vehicle's id.
+-- recipients (<Notification> rows with UserId, Email, MobileNo); returns the vehicle's id.
 CREATE OR REPLACE PROCEDURE rvlf_sp_SaveVehicleInfo_New(bigVehicleId BIGINT, intBoxId BIGINT, tiVehicleTypeID INT,
     vcVehicleName VARCHAR(100), siMakeID INT, vcIntNo VARCHAR(50), vcVIN VARCHAR(50), siModelID INT,
     vcLicensePlate VARCHAR(50), siYear INT, bigTimeZoneId INT, vcColor VARCHAR(50), bitNotify BOOLEAN,
@@ -35,23 +35,24 @@ BEGIN
         v.IsUnderWarranty = bitIsUnderWarranty, v.WarrantyExpiryDate = dtWarrantyExpiryDate,
         v.IsDocumentsUploaded = IsDocumentsUploaded
     WHERE v.BoxId = nBoxId;
-    DELETE FROM Notifications WHERE Notifications.BoxId = nBoxId;
+    DELETE FROM Notifications WHERE Notifications.OwnerType = 'Vehicle' AND Notifications.OwnerId = nBoxId;
     WHILE i <= n DO
-        INSERT INTO Notifications (BoxId, Email, SMS, IsNotify, IsWarning, IsCritical)
-        VALUES (nBoxId, NULLIF(ExtractValue(tblNotificationsList, '//Notification[$i]/Email'), ''),
-                NULLIF(ExtractValue(tblNotificationsList, '//Notification[$i]/SMS'), ''),
-                IFNULL(bitNotify, 0), IFNULL(bitWarning, 0), IFNULL(bitCritical, 0));
+        INSERT INTO Notifications (OwnerType, OwnerId, UserId, Email, MobileNo)
+        VALUES ('Vehicle', nBoxId, NULLIF(ExtractValue(tblNotificationsList, '//Notification[$i]/UserId'), ''),
+                NULLIF(ExtractValue(tblNotificationsList, '//Notification[$i]/Email'), ''),
+                NULLIF(ExtractValue(tblNotificationsList, '//Notification[$i]/MobileNo'), ''));
         SET i = i + 1;
     END WHILE;
     SELECT v.BoxId AS VehicleId, v.BoxId, v.VehicleDescription AS VehicleName FROM Vehicles v WHERE v.BoxId = nBoxId;
 END //
 
--- Stores one document record of a vehicle.
+-- Stores one document record of a vehicle (path '' when none is sent).
 CREATE OR REPLACE PROCEDURE rvlf_sp_SaveVehicleDocuments(bigVehicleId BIGINT, vcDocumentName VARCHAR(200),
-    vcDocumentPath VARCHAR(500), bigProcessedBy BIGINT, dtProcessedDateTime DATETIME)
+    vcDocumentPath VARCHAR(300), bigProcessedBy BIGINT, dtProcessedDateTime DATETIME)
 BEGIN
-    INSERT INTO VehicleDocuments (BoxId, DocumentName, DocumentPath, ProcessedBy, DateTimeProcessed)
-    VALUES (bigVehicleId, vcDocumentName, vcDocumentPath, bigProcessedBy, dtProcessedDateTime);
+    INSERT INTO VehicleDocuments (BoxId, DocumentName, FilePath, UploadedBy, DateTimeUploaded)
+    VALUES (bigVehicleId, vcDocumentName, IFNULL(vcDocumentPath, ''), bigProcessedBy,
+            IFNULL(dtProcessedDateTime, UTC_TIMESTAMP()));
 END //
 
 -- Result: how many other sensors of the box have this name (0: none).
@@ -234,10 +235,11 @@ END //
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetStudentAssignments(intVehicleId BIGINT, bitIsAssigned BOOLEAN,
     bigOrganizationID BIGINT, intUserid BIGINT)
 BEGIN
-    SELECT s.StudentId, s.StudentName, s.BoxId AS VehicleId FROM Students s
-    WHERE s.OrganizationId = bigOrganizationID
+    SELECT s.StudentMasterID AS StudentId, CONCAT_WS(' ', s.StudentFirstName, s.StudentLastName) AS StudentName,
+           s.BoxId AS VehicleId FROM rvlfStudentMaster s
+    WHERE s.OrganizationID = bigOrganizationID AND s.Active = 1
       AND IF(IFNULL(bitIsAssigned, 1) = 1, s.BoxId = intVehicleId, s.BoxId IS NULL)
-    ORDER BY s.StudentName;
+    ORDER BY StudentName;
 END //
 
 -- The boardings (In) and alightings (Out) of students on the vehicle (0: any of the
@@ -245,10 +247,11 @@ END //
 CREATE OR REPLACE PROCEDURE rvlf_SP_GetStudentHistory(intVehicleId BIGINT, bigOrganizationID BIGINT,
     dtStartDate DATETIME, dtEndDate DATETIME, intUserid BIGINT)
 BEGIN
-    SELECT s.StudentId, s.StudentName, e.BoxId AS VehicleId, v.VehicleDescription, e.EventType, e.DateTimeEvent
-    FROM StudentEvents e JOIN Students s ON s.StudentId = e.StudentId
+    SELECT s.StudentMasterID AS StudentId, CONCAT_WS(' ', s.StudentFirstName, s.StudentLastName) AS StudentName,
+           e.BoxId AS VehicleId, v.VehicleDescription, e.EventType, e.DateTimeEvent
+    FROM StudentEvents e JOIN rvlfStudentMaster s ON s.StudentMasterID = e.StudentMasterID
     JOIN Vehicles v ON v.BoxId = e.BoxId
-    WHERE s.OrganizationId = bigOrganizationID AND (IFNULL(intVehicleId, 0) = 0 OR e.BoxId = intVehicleId)
+    WHERE s.OrganizationID = bigOrganizationID AND (IFNULL(intVehicleId, 0) = 0 OR e.BoxId = intVehicleId)
       AND e.DateTimeEvent BETWEEN dtStartDate AND dtEndDate
     ORDER BY e.DateTimeEvent;
 END //
@@ -257,14 +260,15 @@ END //
 CREATE OR REPLACE PROCEDURE rvlf_SP_GetStudentAttendance(intVehicleId BIGINT, bigOrganizationID BIGINT,
     dtStartDate DATETIME, dtEndDate DATETIME, intUserid BIGINT)
 BEGIN
-    SELECT s.StudentId, s.StudentName, DATE(e.DateTimeEvent) AS AttendanceDate,
+    SELECT s.StudentMasterID AS StudentId, CONCAT_WS(' ', s.StudentFirstName, s.StudentLastName) AS StudentName,
+           DATE(e.DateTimeEvent) AS AttendanceDate,
            MIN(IF(e.EventType = 'In', e.DateTimeEvent, NULL)) AS InTime,
            MAX(IF(e.EventType = 'Out', e.DateTimeEvent, NULL)) AS OutTime
-    FROM StudentEvents e JOIN Students s ON s.StudentId = e.StudentId
-    WHERE s.OrganizationId = bigOrganizationID AND (IFNULL(intVehicleId, 0) = 0 OR e.BoxId = intVehicleId)
+    FROM StudentEvents e JOIN rvlfStudentMaster s ON s.StudentMasterID = e.StudentMasterID
+    WHERE s.OrganizationID = bigOrganizationID AND (IFNULL(intVehicleId, 0) = 0 OR e.BoxId = intVehicleId)
       AND e.DateTimeEvent BETWEEN dtStartDate AND dtEndDate
-    GROUP BY s.StudentId, s.StudentName, DATE(e.DateTimeEvent)
-    ORDER BY AttendanceDate, s.StudentName;
+    GROUP BY s.StudentMasterID, DATE(e.DateTimeEvent)
+    ORDER BY AttendanceDate, StudentName;
 END //
 
 -- Puts the users of the comma list vcUserIDs (of the organisation) in the user group.
