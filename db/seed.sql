@@ -37,10 +37,10 @@ VALUES (20001, 1, 'driver20', 'Driver@20', 'Dana', 'Driver', 20001, 7),
 INSERT INTO Fleets (FleetId, OrganizationId, FleetName, Description, IsNotify, IsWarning) VALUES
     (20001, 1, 'North Fleet', 'Buses of the north depot', 1, 1), (20002, 1, 'South Fleet', 'Vans of the south depot', 0, 0);
 INSERT INTO VehicleTypes (VehicleTypeId, VehicleTypeName) VALUES (20001, 'Bus'), (20002, 'Van');
-INSERT INTO Vehicles (BoxId, FleetId, VehicleDescription, CustomerName, OrganizationId, Vin, LicensePlate, VehicleTypeId)
-VALUES (20001, 20001, 'Bus 20001', 'School Board', 1, 'VIN20001', 'DXB-20001', 20001),
-       (20002, 0, 'Van 20002', NULL, 1, 'VIN20002', 'DXB-20002', 20002),
-       (20004, 0, 'Van 20004', NULL, 1, 'VIN20004', 'DXB-20004', 20002);
+INSERT INTO Vehicles (BoxId, FleetId, VehicleDescription, CustomerName, CustomerId, OrganizationId, Vin, LicensePlate, VehicleTypeId)
+VALUES (20001, 20001, 'Bus 20001', 'School Board', 20001, 1, 'VIN20001', 'DXB-20001', 20001),
+       (20002, 0, 'Van 20002', NULL, NULL, 1, 'VIN20002', 'DXB-20002', 20002),
+       (20004, 0, 'Van 20004', NULL, NULL, 1, 'VIN20004', 'DXB-20004', 20002);
 INSERT INTO Notifications (OwnerType, OwnerId, Email, MobileNo) VALUES ('Fleet', 20001, 'north@fleet.test', '0500020001');
 INSERT INTO FleetUsers (FleetId, UserId, AssignedBy, DateTimeAssigned) VALUES (20001, 20001, 1, '2026-12-01 08:00:00');
 INSERT INTO CostTypes (CostTypeId, CostTypeName) VALUES (20001, 'Fixed'), (20002, 'Variable');
