@@ -121,3 +121,185 @@ CREATE TABLE AuditTA_AuditRecords (
     ChangedBy BIGINT NULL,
     DateTimeChanged DATETIME NOT NULL
 );
+
+-- Tables first needed by ConfigurationFacade.7.cs and configurationFacade.8.cs (employee transport:
+-- employees, their shifts, localities, zones, routes, offices, requisitions, leave and trip sheets).
+-- A branch (bigBranchId) is an organisation.
+CREATE TABLE Shifts (
+    ShiftId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    ShiftName VARCHAR(100) NOT NULL,
+    ShiftInTime TIME NOT NULL,
+    ShiftOutTime TIME NOT NULL
+);
+
+CREATE TABLE Zones (
+    ZoneId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    ZoneName VARCHAR(100) NOT NULL
+);
+
+-- Routes of a branch, each run by a vendor once assigned.
+CREATE TABLE Routes (
+    RouteId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    RouteName VARCHAR(100) NOT NULL,
+    DisplayName VARCHAR(100) NULL,
+    Description VARCHAR(500) NULL,
+    VendorId BIGINT NULL
+);
+
+-- Localities (pick-up areas) of a branch, grouped into zones and assigned to routes.
+CREATE TABLE Localities (
+    LocalityId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    LocalityName VARCHAR(100) NOT NULL,
+    DisplayName VARCHAR(100) NULL,
+    Latitude DOUBLE NULL,
+    Longitude DOUBLE NULL,
+    ZoneId BIGINT NULL,
+    RouteId BIGINT NULL
+);
+
+CREATE TABLE OfficeLocations (
+    OfficeLocationId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    OfficeName VARCHAR(100) NOT NULL,
+    Address VARCHAR(500) NULL,
+    Latitude DOUBLE NULL,
+    Longitude DOUBLE NULL
+);
+
+-- Employees who travel by the company's transport; they log in with their own user name.
+CREATE TABLE Employees (
+    EmployeeId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    EmployeeCode VARCHAR(50) NULL,
+    TitleId BIGINT NULL,
+    FirstName VARCHAR(50) NOT NULL,
+    LastName VARCHAR(50) NULL,
+    DisplayName VARCHAR(100) NULL,
+    DateOfBirth DATETIME NULL,
+    Sex BOOLEAN NULL,
+    MobileNumber VARCHAR(30) NULL,
+    PhoneNumber VARCHAR(30) NULL,
+    Address VARCHAR(500) NULL,
+    LandmarkId BIGINT NULL,
+    Latitude DOUBLE NULL,
+    Longitude DOUBLE NULL,
+    LocalityId BIGINT NULL,
+    ZoneId BIGINT NULL,
+    OfficeLocationId BIGINT NULL,
+    DateOfJoin DATETIME NULL,
+    Available BOOLEAN NOT NULL DEFAULT 1,
+    DivisionId BIGINT NULL,
+    DepartmentId BIGINT NULL,
+    ShiftId BIGINT NULL,
+    EmailId VARCHAR(100) NULL,
+    ReportTo BIGINT NULL,
+    ContactName VARCHAR(100) NULL,
+    ContactName1 VARCHAR(100) NULL,
+    ContactPhoneNo VARCHAR(30) NULL,
+    ContactPhoneNo1 VARCHAR(30) NULL,
+    ContactRelation VARCHAR(50) NULL,
+    ContactRelation1 VARCHAR(50) NULL,
+    ContactMobileNo VARCHAR(30) NULL,
+    ContactMobileNo1 VARCHAR(30) NULL,
+    UserName VARCHAR(50) NULL,
+    Password VARCHAR(100) NULL,
+    UserGroupId BIGINT NULL,
+    CubicleNumber VARCHAR(30) NULL,
+    ExtentionNumber VARCHAR(30) NULL,
+    Building VARCHAR(100) NULL,
+    CreatedOn DATETIME NULL,
+    CreatedBy BIGINT NULL
+);
+
+-- Leave an employee takes, and days on which the employee works other hours than the shift's.
+CREATE TABLE EmployeeLeaves (
+    LeaveId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    EmployeeId BIGINT NOT NULL,
+    LeaveFromDate DATE NOT NULL,
+    LeaveToDate DATE NOT NULL,
+    Status VARCHAR(50) NULL
+);
+
+CREATE TABLE ExceptionDays (
+    EmployeeId BIGINT NOT NULL,
+    ExceptionDate DATE NOT NULL,
+    ShiftInTime TIME NOT NULL,
+    ShiftOutTime TIME NOT NULL,
+    PRIMARY KEY (EmployeeId, ExceptionDate)
+);
+
+-- Requests for a vehicle: scheduled ones cover a period (pick-up, drop or both every day),
+-- unscheduled ones a single trip. Actions: P pending, A approved, R rejected.
+CREATE TABLE VehicleRequisitions (
+    RequisitionId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    EmployeeId BIGINT NOT NULL,
+    IsScheduled BOOLEAN NOT NULL,
+    RequisitionDate DATE NOT NULL,
+    RequisitionToDate DATE NULL,
+    RequisitionService VARCHAR(50) NULL,
+    FromPlace VARCHAR(200) NULL,
+    ToPlace VARCHAR(200) NULL,
+    Purpose VARCHAR(500) NULL,
+    FromTime TIME NULL,
+    ToTime TIME NULL,
+    ManagerAction CHAR(1) NOT NULL DEFAULT 'P',
+    TransportAction CHAR(1) NOT NULL DEFAULT 'P',
+    Closed BOOLEAN NOT NULL DEFAULT 0,
+    NoPeopleTravelled TINYINT UNSIGNED NULL,
+    OfficeLocationId BIGINT NULL
+);
+
+-- What happened on an employee's trip of a day (picked, no show, ...), as the transport desk notes it.
+CREATE TABLE EmployeeTracking (
+    EmployeeId BIGINT NOT NULL,
+    TrackingDate DATE NOT NULL,
+    TrackingDetails VARCHAR(500) NOT NULL,
+    PRIMARY KEY (EmployeeId, TrackingDate)
+);
+
+CREATE TABLE TripSheets (
+    TripSheetId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    TripDateTime DATETIME NOT NULL,
+    GeneratedBy BIGINT NOT NULL,
+    NoOfEmployees INT NOT NULL,
+    TripType VARCHAR(50) NOT NULL,
+    TripGeneratedDate DATETIME NOT NULL
+);
+
+CREATE TABLE VehicleMakes (
+    MakeId INT AUTO_INCREMENT PRIMARY KEY,
+    MakeName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE VehicleModels (
+    ModelId INT AUTO_INCREMENT PRIMARY KEY,
+    MakeId INT NOT NULL,
+    ModelName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE VehicleTypes (
+    VehicleTypeId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    VehicleTypeName VARCHAR(100) NOT NULL
+);
+
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS DisplayName VARCHAR(100) NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS Capacity INT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS VehicleTypeId BIGINT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS ModelYear INT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS Color VARCHAR(50) NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS LicensePlate VARCHAR(50) NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS MakeId INT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS ModelId INT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS EngineNo VARCHAR(50) NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS ChassisNo VARCHAR(50) NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS InsuranceType VARCHAR(50) NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS InsuranceValidity DATETIME NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS PermitValidity DATETIME NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS VendorId BIGINT NULL;
+-- Months after which a branch's users must change their password; the user's current web session.
+ALTER TABLE Organizations ADD COLUMN IF NOT EXISTS PasswordExpiryMonths TINYINT NULL;
+ALTER TABLE Users ADD COLUMN IF NOT EXISTS SessionId VARCHAR(100) NULL;
