@@ -203,10 +203,12 @@ BEGIN
     WHERE u.SessionId = SessionId;
 END //
 
--- Sets the employee's password (the employee with this user name when no id is given).
+-- Sets the password of the login of this user name, and of the employee (by id, or by that user
+-- name when no id is given).
 CREATE OR REPLACE PROCEDURE weldera_sp_ChangePassword(vcUserName VARCHAR(50), vcPassword VARCHAR(100),
     bigEmployeeId BIGINT)
 BEGIN
+    UPDATE Users u SET u.Password = vcPassword WHERE u.UserName = vcUserName;
     UPDATE Employees e SET e.Password = vcPassword
     WHERE (IFNULL(bigEmployeeId, 0) <> 0 AND e.EmployeeId = bigEmployeeId)
        OR (IFNULL(bigEmployeeId, 0) = 0 AND e.UserName = vcUserName);
