@@ -129,8 +129,9 @@ CREATE OR REPLACE PROCEDURE weldera_sp_FilterShiftEmployee(dtShiftin VARCHAR(20)
     dtShiftDate DATETIME, vcLocality VARCHAR(100), bigLandmarkId BIGINT, bigZoneId BIGINT, vcTripMode VARCHAR(20),
     bigBranchId BIGINT)
 BEGIN
-    SELECT e.EmployeeId, e.EmployeeCode, CONCAT_WS(' ', e.FirstName, e.LastName) AS EmployeeName, e.Address,
-           e.Latitude, e.Longitude, e.LocalityId, l.LocalityName, e.LandmarkId, e.ZoneId, z.ZoneName,
+    SELECT e.EmployeeId, e.EmployeeCode, CONCAT_WS(' ', e.FirstName, e.LastName) AS EmployeeName, e.DisplayName,
+           e.MobileNumber, e.Address, e.Latitude, e.Longitude, e.LocalityId, l.LocalityName, e.LandmarkId, e.ZoneId,
+           z.ZoneName,
            TIME_FORMAT(COALESCE(x.ShiftInTime, s.ShiftInTime), '%H:%i') AS ShiftInTime,
            TIME_FORMAT(COALESCE(x.ShiftOutTime, s.ShiftOutTime), '%H:%i') AS ShiftOutTime,
            TIME_FORMAT(IF(vcTripMode = 'Drop', COALESCE(x.ShiftOutTime, s.ShiftOutTime),
