@@ -124,29 +124,82 @@ CREATE TABLE AuditTA_AuditRecords (
 
 -- Tables first needed by ConfigurationFacade.7.cs and configurationFacade.8.cs (employee transport:
 -- employees, their shifts, localities, zones, routes, offices, requisitions, leave and trip sheets).
--- A branch (bigBranchId) is an organisation.
-CREATE TABLE Shifts (
+-- A branch (bigBranchId) is an organisation. Shifts, Employees and Routes as HistoryFacade's block
+-- defines them, UserLogins as FleetMaintenanceFacade's, VehicleTypes as ConfigurationFacade.2's and
+-- VendorVehicles as ConfigurationFacade.14's; the columns these facades need are added below.
+CREATE TABLE IF NOT EXISTS Shifts (
     ShiftId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
     ShiftName VARCHAR(100) NOT NULL,
-    ShiftInTime TIME NOT NULL,
-    ShiftOutTime TIME NOT NULL
+    StartTime TIME NOT NULL,
+    EndTime TIME NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS Employees (
+    EmployeeId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    BranchId BIGINT NULL,
+    DivisionId BIGINT NULL,
+    DepartmentId BIGINT NULL,
+    ShiftId BIGINT NULL,
+    EmployeeName VARCHAR(100) NOT NULL,
+    ZoneName VARCHAR(100) NULL,
+    Latitude DECIMAL(10,6) NULL,
+    Longitude DECIMAL(10,6) NULL
+);
+
+CREATE TABLE IF NOT EXISTS Routes (
+    RouteId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    RouteName VARCHAR(100) NOT NULL,
+    BoxId BIGINT NULL
+);
+
+CREATE TABLE IF NOT EXISTS UserLogins (
+    LoginId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    SessionId VARCHAR(100) NOT NULL,
+    UserId BIGINT NULL,
+    OrganizationId BIGINT NULL,
+    LoginType VARCHAR(50) NULL,
+    DateTimeLogin DATETIME NOT NULL,
+    DateTimeLogOff DATETIME NULL
+);
+
+CREATE TABLE IF NOT EXISTS VehicleTypes (
+    VehicleTypeId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    VehicleTypeName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS VendorVehicles (
+    VendorVehicleId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    VendorId BIGINT NOT NULL,
+    BoxId BIGINT NOT NULL,
+    OrganizationId BIGINT NOT NULL,
+    ContractFrom DATETIME NULL,
+    ContractTo DATETIME NULL,
+    ExpNotificationType INT NULL,
+    ExpNotification1 INT NULL,
+    ExpNotification2 INT NULL,
+    MonthlyRunningDist INT NULL,
+    IsDistanceNotify BOOLEAN NOT NULL DEFAULT 0,
+    MonthlyEngineHrs INT NULL,
+    IsEngineHrsNotify BOOLEAN NOT NULL DEFAULT 0,
+    IsRenew BOOLEAN NOT NULL DEFAULT 0,
+    Remarks VARCHAR(500) NULL,
+    Email VARCHAR(500) NULL,
+    AssignedBy BIGINT NULL,
+    DateTimeAssigned DATETIME NULL,
+    CreatedBy BIGINT NULL,
+    DateTimeCreated DATETIME NULL,
+    IsActive BOOLEAN NOT NULL DEFAULT 1,
+    DeactivatedBy BIGINT NULL,
+    DateTimeDeactivated DATETIME NULL
 );
 
 CREATE TABLE Zones (
     ZoneId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
     ZoneName VARCHAR(100) NOT NULL
-);
-
--- Routes of a branch, each run by a vendor once assigned.
-CREATE TABLE Routes (
-    RouteId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    OrganizationId BIGINT NOT NULL,
-    RouteName VARCHAR(100) NOT NULL,
-    DisplayName VARCHAR(100) NULL,
-    Description VARCHAR(500) NULL,
-    VendorId BIGINT NULL
 );
 
 -- Localities (pick-up areas) of a branch, grouped into zones and assigned to routes.
@@ -168,51 +221,6 @@ CREATE TABLE OfficeLocations (
     Address VARCHAR(500) NULL,
     Latitude DOUBLE NULL,
     Longitude DOUBLE NULL
-);
-
--- Employees who travel by the company's transport; they log in with their own user name.
-CREATE TABLE Employees (
-    EmployeeId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    OrganizationId BIGINT NOT NULL,
-    EmployeeCode VARCHAR(50) NULL,
-    TitleId BIGINT NULL,
-    FirstName VARCHAR(50) NOT NULL,
-    LastName VARCHAR(50) NULL,
-    DisplayName VARCHAR(100) NULL,
-    DateOfBirth DATETIME NULL,
-    Sex BOOLEAN NULL,
-    MobileNumber VARCHAR(30) NULL,
-    PhoneNumber VARCHAR(30) NULL,
-    Address VARCHAR(500) NULL,
-    LandmarkId BIGINT NULL,
-    Latitude DOUBLE NULL,
-    Longitude DOUBLE NULL,
-    LocalityId BIGINT NULL,
-    ZoneId BIGINT NULL,
-    OfficeLocationId BIGINT NULL,
-    DateOfJoin DATETIME NULL,
-    Available BOOLEAN NOT NULL DEFAULT 1,
-    DivisionId BIGINT NULL,
-    DepartmentId BIGINT NULL,
-    ShiftId BIGINT NULL,
-    EmailId VARCHAR(100) NULL,
-    ReportTo BIGINT NULL,
-    ContactName VARCHAR(100) NULL,
-    ContactName1 VARCHAR(100) NULL,
-    ContactPhoneNo VARCHAR(30) NULL,
-    ContactPhoneNo1 VARCHAR(30) NULL,
-    ContactRelation VARCHAR(50) NULL,
-    ContactRelation1 VARCHAR(50) NULL,
-    ContactMobileNo VARCHAR(30) NULL,
-    ContactMobileNo1 VARCHAR(30) NULL,
-    UserName VARCHAR(50) NULL,
-    Password VARCHAR(100) NULL,
-    UserGroupId BIGINT NULL,
-    CubicleNumber VARCHAR(30) NULL,
-    ExtentionNumber VARCHAR(30) NULL,
-    Building VARCHAR(100) NULL,
-    CreatedOn DATETIME NULL,
-    CreatedBy BIGINT NULL
 );
 
 -- Leave an employee takes, and days on which the employee works other hours than the shift's.
@@ -281,13 +289,47 @@ CREATE TABLE VehicleModels (
     ModelName VARCHAR(100) NOT NULL
 );
 
-CREATE TABLE VehicleTypes (
-    VehicleTypeId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    VehicleTypeName VARCHAR(100) NOT NULL
-);
-
+-- Employees who travel by the company's transport, with their own login.
+ALTER TABLE Employees ADD COLUMN IF NOT EXISTS EmployeeCode VARCHAR(50) NULL;
+ALTER TABLE Employees ADD COLUMN IF NOT EXISTS TitleId BIGINT NULL;
+ALTER TABLE Employees ADD COLUMN IF NOT EXISTS FirstName VARCHAR(50) NULL;
+ALTER TABLE Employees ADD COLUMN IF NOT EXISTS LastName VARCHAR(50) NULL;
+ALTER TABLE Employees ADD COLUMN IF NOT EXISTS DisplayName VARCHAR(100) NULL;
+ALTER TABLE Employees ADD COLUMN IF NOT EXISTS DateOfBirth DATETIME NULL;
+ALTER TABLE Employees ADD COLUMN IF NOT EXISTS Sex BOOLEAN NULL;
+ALTER TABLE Employees ADD COLUMN IF NOT EXISTS MobileNumber VARCHAR(30) NULL;
+ALTER TABLE Employees ADD COLUMN IF NOT EXISTS PhoneNumber VARCHAR(30) NULL;
+ALTER TABLE Employees ADD COLUMN IF NOT EXISTS Address VARCHAR(500) NULL;
+ALTER TABLE Employees ADD COLUMN IF NOT EXISTS LandmarkId BIGINT NULL;
+ALTER TABLE Employees ADD COLUMN IF NOT EXISTS LocalityId BIGINT NULL;
+ALTER TABLE Employees ADD COLUMN IF NOT EXISTS ZoneId BIGINT NULL;
+ALTER TABLE Employees ADD COLUMN IF NOT EXISTS OfficeLocationId BIGINT NULL;
+ALTER TABLE Employees ADD COLUMN IF NOT EXISTS DateOfJoin DATETIME NULL;
+ALTER TABLE Employees ADD COLUMN IF NOT EXISTS Available BOOLEAN NOT NULL DEFAULT 1;
+ALTER TABLE Employees ADD COLUMN IF NOT EXISTS EmailId VARCHAR(100) NULL;
+ALTER TABLE Employees ADD COLUMN IF NOT EXISTS ReportTo BIGINT NULL;
+ALTER TABLE Employees ADD COLUMN IF NOT EXISTS ContactName VARCHAR(100) NULL;
+ALTER TABLE Employees ADD COLUMN IF NOT EXISTS ContactName1 VARCHAR(100) NULL;
+ALTER TABLE Employees ADD COLUMN IF NOT EXISTS ContactPhoneNo VARCHAR(30) NULL;
+ALTER TABLE Employees ADD COLUMN IF NOT EXISTS ContactPhoneNo1 VARCHAR(30) NULL;
+ALTER TABLE Employees ADD COLUMN IF NOT EXISTS ContactRelation VARCHAR(50) NULL;
+ALTER TABLE Employees ADD COLUMN IF NOT EXISTS ContactRelation1 VARCHAR(50) NULL;
+ALTER TABLE Employees ADD COLUMN IF NOT EXISTS ContactMobileNo VARCHAR(30) NULL;
+ALTER TABLE Employees ADD COLUMN IF NOT EXISTS ContactMobileNo1 VARCHAR(30) NULL;
+ALTER TABLE Employees ADD COLUMN IF NOT EXISTS UserName VARCHAR(50) NULL;
+ALTER TABLE Employees ADD COLUMN IF NOT EXISTS Password VARCHAR(100) NULL;
+ALTER TABLE Employees ADD COLUMN IF NOT EXISTS UserGroupId BIGINT NULL;
+ALTER TABLE Employees ADD COLUMN IF NOT EXISTS CubicleNumber VARCHAR(30) NULL;
+ALTER TABLE Employees ADD COLUMN IF NOT EXISTS ExtentionNumber VARCHAR(30) NULL;
+ALTER TABLE Employees ADD COLUMN IF NOT EXISTS Building VARCHAR(100) NULL;
+ALTER TABLE Employees ADD COLUMN IF NOT EXISTS CreatedOn DATETIME NULL;
+ALTER TABLE Employees ADD COLUMN IF NOT EXISTS CreatedBy BIGINT NULL;
+-- A route's display name, description and the vendor who runs it.
+ALTER TABLE Routes ADD COLUMN IF NOT EXISTS DisplayName VARCHAR(100) NULL;
+ALTER TABLE Routes ADD COLUMN IF NOT EXISTS Description VARCHAR(500) NULL;
+ALTER TABLE Routes ADD COLUMN IF NOT EXISTS VendorId BIGINT NULL;
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS DisplayName VARCHAR(100) NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS Capacity INT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS CapacityValue BIGINT NULL;
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS VehicleTypeId BIGINT NULL;
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS ModelYear INT NULL;
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS Color VARCHAR(50) NULL;
@@ -297,9 +339,7 @@ ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS ModelId INT NULL;
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS EngineNo VARCHAR(50) NULL;
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS ChassisNo VARCHAR(50) NULL;
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS InsuranceType VARCHAR(50) NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS InsuranceValidity DATETIME NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS PermitValidity DATETIME NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS VendorId BIGINT NULL;
--- Months after which a branch's users must change their password; the user's current web session.
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS InsuranceExpired DATETIME NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS PermitExpired DATETIME NULL;
+-- Months after which a branch's passwords expire.
 ALTER TABLE Organizations ADD COLUMN IF NOT EXISTS PasswordExpiryMonths TINYINT NULL;
-ALTER TABLE Users ADD COLUMN IF NOT EXISTS SessionId VARCHAR(100) NULL;

@@ -32,6 +32,7 @@ public class ConfigurationFacade8Tests
         DataRow bus = ConfigurationFacade.GetVehicleDetails(null, Branch).Tables[0].Select("VehicleName = 'Bus 24'")[0];
         long id = Convert.ToInt64(bus["VehicleId"]);
         Assert.Equal("Winger", bus["ModelName"]);
+        Assert.Equal(22001L, Convert.ToInt64(bus["VendorId"]));
         Assert.Equal(new DateTime(2027, 3, 31), bus["InsuranceValidity"]);
         Assert.Equal(DBNull.Value, bus["PermitValidity"]);
 

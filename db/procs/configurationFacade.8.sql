@@ -29,11 +29,12 @@ END //
 -- The branch's vehicles with their details, or the one vehicle asked for.
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetVehiclesInfo(bigVehicleID BIGINT, bigBranchId BIGINT)
 BEGIN
-    SELECT v.BoxId AS VehicleId, v.VehicleDescription AS VehicleName, v.DisplayName, v.Capacity,
+    SELECT v.BoxId AS VehicleId, v.VehicleDescription AS VehicleName, v.DisplayName, v.CapacityValue AS Capacity,
            v.VehicleTypeId, t.VehicleTypeName, v.ModelYear, v.Color, v.LicensePlate, v.MakeId, m.MakeName,
-           v.ModelId, d.ModelName, v.EngineNo, v.ChassisNo, v.InsuranceType, v.InsuranceValidity,
-           v.PermitValidity, v.VendorId
+           v.ModelId, d.ModelName, v.EngineNo, v.ChassisNo, v.InsuranceType, v.InsuranceExpired AS InsuranceValidity,
+           v.PermitExpired AS PermitValidity, w.VendorId
     FROM Vehicles v JOIN Fleets f ON f.FleetId = v.FleetId
+    LEFT JOIN VendorVehicles w ON w.BoxId = v.BoxId AND w.IsActive = 1
     LEFT JOIN VehicleTypes t ON t.VehicleTypeId = v.VehicleTypeId
     LEFT JOIN VehicleMakes m ON m.MakeId = v.MakeId
     LEFT JOIN VehicleModels d ON d.ModelId = v.ModelId
@@ -41,31 +42,39 @@ BEGIN
     ORDER BY v.BoxId;
 END //
 
--- Adds a vehicle (no id: the next free BoxId, in the branch's first fleet) or changes its details.
+-- Adds a vehicle (no id: the next free BoxId, in the branch's first fleet) or changes its details;
+-- a vendor given becomes the vehicle's vendor (VendorVehicles) when it has none or another.
 CREATE OR REPLACE PROCEDURE rvlf_sp_SaveAndUpdateVehicleInfo(bigVehicleId BIGINT, vcVehicleName VARCHAR(100),
     vcDisplayName VARCHAR(100), intCapacity INT, bigVehicleTypeId BIGINT, intModelYear INT, vcColor VARCHAR(50),
     vcLicensePlate VARCHAR(50), intMakeId INT, intModelId INT, vcEngineNo VARCHAR(50), vcChassisNo VARCHAR(50),
     vcInsuranceType VARCHAR(50), dtInsuranceValidity DATETIME, dtPermitValidity DATETIME, bigVendorId BIGINT,
     bigBranchId BIGINT)
 BEGIN
-    IF IFNULL(bigVehicleId, 0) = 0 THEN
-        INSERT INTO Vehicles (BoxId, FleetId, VehicleDescription, DisplayName, Capacity, VehicleTypeId, ModelYear,
-            Color, LicensePlate, MakeId, ModelId, EngineNo, ChassisNo, InsuranceType, InsuranceValidity,
-            PermitValidity, VendorId)
-        SELECT (SELECT IFNULL(MAX(x.BoxId), 0) + 1 FROM Vehicles x), MIN(f.FleetId), vcVehicleName, vcDisplayName,
-            intCapacity, NULLIF(bigVehicleTypeId, 0), NULLIF(intModelYear, 0), vcColor, vcLicensePlate,
-            NULLIF(intMakeId, 0), NULLIF(intModelId, 0), vcEngineNo, vcChassisNo, vcInsuranceType,
-            NULLIF(dtInsuranceValidity, '1900-01-01'), NULLIF(dtPermitValidity, '1900-01-01'), NULLIF(bigVendorId, 0)
+    DECLARE nBoxId BIGINT DEFAULT NULLIF(bigVehicleId, 0);
+    IF nBoxId IS NULL THEN
+        SELECT IFNULL(MAX(x.BoxId), 0) + 1 INTO nBoxId FROM Vehicles x;
+        INSERT INTO Vehicles (BoxId, FleetId, VehicleDescription, DisplayName, CapacityValue, VehicleTypeId, ModelYear,
+            Color, LicensePlate, MakeId, ModelId, EngineNo, ChassisNo, InsuranceType, InsuranceExpired, PermitExpired)
+        SELECT nBoxId, MIN(f.FleetId), vcVehicleName, vcDisplayName, intCapacity, NULLIF(bigVehicleTypeId, 0),
+            NULLIF(intModelYear, 0), vcColor, vcLicensePlate, NULLIF(intMakeId, 0), NULLIF(intModelId, 0), vcEngineNo,
+            vcChassisNo, vcInsuranceType, NULLIF(dtInsuranceValidity, '1900-01-01'), NULLIF(dtPermitValidity, '1900-01-01')
         FROM Fleets f WHERE f.OrganizationId = bigBranchId HAVING MIN(f.FleetId) IS NOT NULL;
     ELSE
         UPDATE Vehicles v SET v.VehicleDescription = vcVehicleName, v.DisplayName = vcDisplayName,
-            v.Capacity = intCapacity, v.VehicleTypeId = NULLIF(bigVehicleTypeId, 0),
+            v.CapacityValue = intCapacity, v.VehicleTypeId = NULLIF(bigVehicleTypeId, 0),
             v.ModelYear = NULLIF(intModelYear, 0), v.Color = vcColor, v.LicensePlate = vcLicensePlate,
             v.MakeId = NULLIF(intMakeId, 0), v.ModelId = NULLIF(intModelId, 0), v.EngineNo = vcEngineNo,
             v.ChassisNo = vcChassisNo, v.InsuranceType = vcInsuranceType,
-            v.InsuranceValidity = NULLIF(dtInsuranceValidity, '1900-01-01'),
-            v.PermitValidity = NULLIF(dtPermitValidity, '1900-01-01'), v.VendorId = NULLIF(bigVendorId, 0)
-        WHERE v.BoxId = bigVehicleId;
+            v.InsuranceExpired = NULLIF(dtInsuranceValidity, '1900-01-01'),
+            v.PermitExpired = NULLIF(dtPermitValidity, '1900-01-01')
+        WHERE v.BoxId = nBoxId;
+    END IF;
+    IF IFNULL(bigVendorId, 0) <> 0 AND EXISTS (SELECT 1 FROM Vehicles v WHERE v.BoxId = nBoxId)
+       AND NOT EXISTS (SELECT 1 FROM VendorVehicles w WHERE w.BoxId = nBoxId AND w.IsActive = 1 AND w.VendorId = bigVendorId) THEN
+        UPDATE VendorVehicles w SET w.IsActive = 0, w.DateTimeDeactivated = UTC_TIMESTAMP()
+        WHERE w.BoxId = nBoxId AND w.IsActive = 1;
+        INSERT INTO VendorVehicles (VendorId, BoxId, OrganizationId, DateTimeAssigned, DateTimeCreated, IsActive)
+        VALUES (bigVendorId, nBoxId, bigBranchId, UTC_TIMESTAMP(), UTC_TIMESTAMP(), 1);
     END IF;
 END //
 
@@ -146,10 +155,10 @@ END //
 CREATE OR REPLACE PROCEDURE rvlf_sp_ScheduledReqReport(dtRequisitionDate DATETIME, vcReportType VARCHAR(20),
     bigEmployeeId BIGINT, bigBranchId BIGINT, vcEmpidS TEXT)
 BEGIN
-    SELECT e.EmployeeId, e.EmployeeCode, CONCAT_WS(' ', e.FirstName, e.LastName) AS EmployeeName,
+    SELECT e.EmployeeId, e.EmployeeCode, e.EmployeeName,
            e.MobileNumber, e.Address, l.LocalityName, q.RequisitionId, q.RequisitionService,
-           TIME_FORMAT(COALESCE(x.ShiftInTime, s.ShiftInTime), '%H:%i') AS LoginTime,
-           TIME_FORMAT(COALESCE(x.ShiftOutTime, s.ShiftOutTime), '%H:%i') AS LogoutTime,
+           TIME_FORMAT(COALESCE(x.ShiftInTime, s.StartTime), '%H:%i') AS LoginTime,
+           TIME_FORMAT(COALESCE(x.ShiftOutTime, s.EndTime), '%H:%i') AS LogoutTime,
            t.TrackingDetails AS Tracking, t.TrackingDetails AS TrackingDrop
     FROM VehicleRequisitions q
     JOIN Employees e ON e.EmployeeId = q.EmployeeId
@@ -185,7 +194,7 @@ END //
 -- The scheduled requests of the employees who report to this manager.
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetManagerScheduledVehicleReq(bigManagerId BIGINT)
 BEGIN
-    SELECT q.RequisitionId, q.EmployeeId, CONCAT_WS(' ', e.FirstName, e.LastName) AS EmployeeName,
+    SELECT q.RequisitionId, q.EmployeeId, e.EmployeeName,
            q.RequisitionDate AS RequisitionFromDate, q.RequisitionToDate, q.RequisitionService,
            q.ManagerAction, q.TransportAction
     FROM VehicleRequisitions q JOIN Employees e ON e.EmployeeId = q.EmployeeId
@@ -207,12 +216,12 @@ END //
 -- MakcontrolsFacade.GetShiftDetails sends to this same procedure (names are not case-sensitive).
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetShiftDetails(bigShiftId BIGINT, bigBranchId BIGINT, EquipmentID VARCHAR(50))
 BEGIN
-    SELECT s.ShiftId AS ShiftID, s.ShiftName, TIME_FORMAT(s.ShiftInTime, '%H:%i') AS ShiftinTime,
-           TIME_FORMAT(s.ShiftOutTime, '%H:%i') AS ShiftoutTime
+    SELECT s.ShiftId AS ShiftID, s.ShiftName, TIME_FORMAT(s.StartTime, '%H:%i') AS ShiftinTime,
+           TIME_FORMAT(s.EndTime, '%H:%i') AS ShiftoutTime
     FROM Shifts s
     WHERE (IFNULL(bigBranchId, 0) = 0 OR s.OrganizationId = bigBranchId)
       AND (IFNULL(bigShiftId, 0) = 0 OR s.ShiftId = bigShiftId)
-    ORDER BY s.ShiftInTime, s.ShiftName;
+    ORDER BY s.StartTime, s.ShiftName;
 END //
 
 -- Adds a shift to the branch (no id) or changes it.
@@ -220,10 +229,10 @@ CREATE OR REPLACE PROCEDURE rvlf_sp_AddandUpdateShiftInfo(bigShiftId BIGINT, vcS
     tShiftIn TIME, tShiftOut TIME, bigBranchId BIGINT)
 BEGIN
     IF IFNULL(bigShiftId, 0) = 0 THEN
-        INSERT INTO Shifts (OrganizationId, ShiftName, ShiftInTime, ShiftOutTime)
+        INSERT INTO Shifts (OrganizationId, ShiftName, StartTime, EndTime)
         VALUES (bigBranchId, vcShiftName, tShiftIn, tShiftOut);
     ELSE
-        UPDATE Shifts s SET s.ShiftName = vcShiftName, s.ShiftInTime = tShiftIn, s.ShiftOutTime = tShiftOut
+        UPDATE Shifts s SET s.ShiftName = vcShiftName, s.StartTime = tShiftIn, s.EndTime = tShiftOut
         WHERE s.ShiftId = bigShiftId;
     END IF;
 END //
@@ -250,7 +259,7 @@ END //
 -- Unscheduled requests of the employee, or of the employees who report to the manager.
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetUnScheduledVehicleReq(bigEmployeeId BIGINT, bigManagerId BIGINT)
 BEGIN
-    SELECT q.RequisitionId, q.EmployeeId, CONCAT_WS(' ', e.FirstName, e.LastName) AS EmployeeName,
+    SELECT q.RequisitionId, q.EmployeeId, e.EmployeeName,
            q.RequisitionDate, q.FromPlace, q.ToPlace, q.RequisitionService, q.Purpose,
            TIME_FORMAT(q.FromTime, '%H:%i') AS FromTime, TIME_FORMAT(q.ToTime, '%H:%i') AS ToTime,
            q.ManagerAction, q.TransportAction, q.Closed, q.NoPeopleTravelled, q.OfficeLocationId
@@ -264,8 +273,8 @@ END //
 -- The request's employee, the employee's manager and office, and the request itself.
 CREATE OR REPLACE PROCEDURE rvlf_sp_UnscheduledEmployeeDetails(bigRequisitionId BIGINT)
 BEGIN
-    SELECT q.RequisitionId, e.EmployeeId, e.EmployeeCode, CONCAT_WS(' ', e.FirstName, e.LastName) AS EmployeeName,
-           e.MobileNumber, e.EmailId, e.ReportTo, CONCAT_WS(' ', m.FirstName, m.LastName) AS ManagerName,
+    SELECT q.RequisitionId, e.EmployeeId, e.EmployeeCode, e.EmployeeName,
+           e.MobileNumber, e.EmailId, e.ReportTo, m.EmployeeName AS ManagerName,
            m.EmailId AS ManagerEmailId, o.OfficeName, q.RequisitionDate, q.FromPlace, q.ToPlace,
            q.RequisitionService, q.Purpose, TIME_FORMAT(q.FromTime, '%H:%i') AS FromTime,
            TIME_FORMAT(q.ToTime, '%H:%i') AS ToTime, q.ManagerAction, q.TransportAction, q.NoPeopleTravelled
@@ -310,7 +319,7 @@ END //
 -- One scheduled request, to edit it.
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetEditReqDeatails(bigRequisitionId BIGINT)
 BEGIN
-    SELECT q.RequisitionId, q.EmployeeId, CONCAT_WS(' ', e.FirstName, e.LastName) AS EmployeeName,
+    SELECT q.RequisitionId, q.EmployeeId, e.EmployeeName,
            q.RequisitionDate AS RequisitionFromDate, q.RequisitionToDate, q.RequisitionService,
            q.ManagerAction, q.TransportAction, q.OfficeLocationId
     FROM VehicleRequisitions q JOIN Employees e ON e.EmployeeId = q.EmployeeId
