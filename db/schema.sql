@@ -341,5 +341,9 @@ ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS ChassisNo VARCHAR(50) NULL;
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS InsuranceType VARCHAR(50) NULL;
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS InsuranceExpired DATETIME NULL;
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS PermitExpired DATETIME NULL;
+-- Read by rvlf_sp_CheckVehicleInfo and rvlf_sp_GetVehiclesInfo, which ConfigurationFacade.3 and .11 call too.
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS OrganizationId BIGINT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS Vin VARCHAR(50) NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS AppVehicleName VARCHAR(100) NULL;
 -- Months after which a branch's passwords expire.
 ALTER TABLE Organizations ADD COLUMN IF NOT EXISTS PasswordExpiryMonths TINYINT NULL;

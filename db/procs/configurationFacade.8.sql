@@ -1,17 +1,22 @@
 -- Procedures called by configurationFacade.8.cs.
 DELIMITER //
 
--- Result 1 when another vehicle of the branch has this name, display name, licence plate, engine
--- or chassis number, else 0.
-CREATE OR REPLACE PROCEDURE rvlf_sp_CheckVehicleInfo(bigVehicleId BIGINT, vcVehicleName VARCHAR(100),
-    vcLicensePlate VARCHAR(50), vcVehicleDisplayName VARCHAR(100), vcEnginNo VARCHAR(50), vcChassisNo VARCHAR(50),
+-- Result: how many other vehicles of the organisation (bigOrganizationID from ConfigurationFacade.3,
+-- bigBranchId from this file) have the same name, VIN, licence plate, display name, engine or chassis
+-- number (0: none). Both files call this procedure; each sends its own parameter names.
+CREATE OR REPLACE PROCEDURE rvlf_sp_CheckVehicleInfo(bigVehicleId BIGINT, vcVehicleDescription VARCHAR(100),
+    vcVIN VARCHAR(50), vcLicensePlate VARCHAR(50), vehicleDisplayName VARCHAR(100), bigOrganizationID BIGINT,
+    vcVehicleName VARCHAR(100), vcVehicleDisplayName VARCHAR(100), vcEnginNo VARCHAR(50), vcChassisNo VARCHAR(50),
     bigBranchId BIGINT)
 BEGIN
-    SELECT IF(EXISTS (SELECT 1 FROM Vehicles v JOIN Fleets f ON f.FleetId = v.FleetId
-        WHERE f.OrganizationId = bigBranchId AND v.BoxId <> IFNULL(bigVehicleId, 0)
-          AND (v.VehicleDescription = vcVehicleName OR v.DisplayName = NULLIF(vcVehicleDisplayName, '')
-               OR v.LicensePlate = NULLIF(vcLicensePlate, '') OR v.EngineNo = NULLIF(vcEnginNo, '')
-               OR v.ChassisNo = NULLIF(vcChassisNo, ''))), 1, 0) AS Result;
+    DECLARE vcName VARCHAR(100) DEFAULT NULLIF(IFNULL(vcVehicleDescription, vcVehicleName), '');
+    DECLARE vcDisplay VARCHAR(100) DEFAULT NULLIF(IFNULL(vehicleDisplayName, vcVehicleDisplayName), '');
+    DECLARE nOrganization BIGINT DEFAULT IFNULL(NULLIF(bigOrganizationID, 0), NULLIF(bigBranchId, 0));
+    SELECT COUNT(*) AS Result FROM Vehicles v LEFT JOIN Fleets f ON f.FleetId = v.FleetId
+    WHERE v.BoxId <> IFNULL(bigVehicleId, 0)
+      AND (nOrganization IS NULL OR IFNULL(f.OrganizationId, v.OrganizationId) = nOrganization)
+      AND (v.VehicleDescription = vcName OR v.Vin = NULLIF(vcVIN, '') OR v.LicensePlate = NULLIF(vcLicensePlate, '')
+           OR v.DisplayName = vcDisplay OR v.EngineNo = NULLIF(vcEnginNo, '') OR v.ChassisNo = NULLIF(vcChassisNo, ''));
 END //
 
 -- The vehicle makes (or the one asked for), the models of the make (or the one model), the types.
@@ -26,20 +31,28 @@ BEGIN
     WHERE IFNULL(VehTypeID, 0) = 0 OR t.VehicleTypeId = VehTypeID ORDER BY t.VehicleTypeName;
 END //
 
--- The branch's vehicles with their details, or the one vehicle asked for.
-CREATE OR REPLACE PROCEDURE rvlf_sp_GetVehiclesInfo(bigVehicleID BIGINT, bigBranchId BIGINT)
+-- The organisation's vehicles with their fleet and details, narrowed to one vehicle and one fleet when
+-- given. ConfigurationFacade.11 calls it too, with VehicleID, bigOrganizationId, bigUserId and
+-- bigFleetId; this file with bigVehicleID and bigBranchId.
+CREATE OR REPLACE PROCEDURE rvlf_sp_GetVehiclesInfo(VehicleID BIGINT, bigOrganizationId BIGINT, bigUserId BIGINT,
+    bigFleetId BIGINT, bigVehicleID BIGINT, bigBranchId BIGINT)
 BEGIN
-    SELECT v.BoxId AS VehicleId, v.VehicleDescription AS VehicleName, v.DisplayName, v.CapacityValue AS Capacity,
-           v.VehicleTypeId, t.VehicleTypeName, v.ModelYear, v.Color, v.LicensePlate, v.MakeId, m.MakeName,
-           v.ModelId, d.ModelName, v.EngineNo, v.ChassisNo, v.InsuranceType, v.InsuranceExpired AS InsuranceValidity,
-           v.PermitExpired AS PermitValidity, w.VendorId
+    DECLARE nVehicle BIGINT DEFAULT IFNULL(NULLIF(VehicleID, 0), NULLIF(bigVehicleID, 0));
+    DECLARE nOrganization BIGINT DEFAULT IFNULL(NULLIF(bigOrganizationId, 0), bigBranchId);
+    SELECT v.BoxId, v.BoxId AS VehicleID, v.VehicleDescription, v.CustomerName, v.AppVehicleName,
+           v.FleetId AS FleetID, f.FleetName, v.VehicleDescription AS VehicleName, v.DisplayName,
+           v.CapacityValue AS Capacity, v.VehicleTypeId, t.VehicleTypeName, v.ModelYear, v.Color, v.LicensePlate,
+           v.MakeId, m.MakeName, v.ModelId, d.ModelName, v.EngineNo, v.ChassisNo, v.InsuranceType,
+           v.InsuranceExpired AS InsuranceValidity, v.PermitExpired AS PermitValidity, w.VendorId
     FROM Vehicles v JOIN Fleets f ON f.FleetId = v.FleetId
     LEFT JOIN VendorVehicles w ON w.BoxId = v.BoxId AND w.IsActive = 1
     LEFT JOIN VehicleTypes t ON t.VehicleTypeId = v.VehicleTypeId
     LEFT JOIN VehicleMakes m ON m.MakeId = v.MakeId
     LEFT JOIN VehicleModels d ON d.ModelId = v.ModelId
-    WHERE f.OrganizationId = bigBranchId AND (IFNULL(bigVehicleID, 0) = 0 OR v.BoxId = bigVehicleID)
-    ORDER BY v.BoxId;
+    WHERE f.OrganizationId = nOrganization
+      AND (nVehicle IS NULL OR v.BoxId = nVehicle)
+      AND (IFNULL(bigFleetId, 0) = 0 OR v.FleetId = bigFleetId)
+    ORDER BY v.VehicleDescription;
 END //
 
 -- Adds a vehicle (no id: the next free BoxId, in the branch's first fleet) or changes its details;
@@ -212,16 +225,23 @@ BEGIN
     ORDER BY q.RequisitionDate DESC, q.RequisitionId;
 END //
 
--- The branch's shifts, or the one asked for, times as HH:mm. EquipmentID is the parameter
--- MakcontrolsFacade.GetShiftDetails sends to this same procedure (names are not case-sensitive).
-CREATE OR REPLACE PROCEDURE rvlf_sp_GetShiftDetails(bigShiftId BIGINT, bigBranchId BIGINT, EquipmentID VARCHAR(50))
+-- The branch's shifts, or the one asked for, times as HH:mm. MakcontrolsFacade.GetShiftDetails calls
+-- the same procedure (names are not case-sensitive) with EquipmentID, or with nothing: then it gets
+-- the shifts of the equipment (of all equipment).
+CREATE OR REPLACE PROCEDURE rvlf_sp_GetShiftDetails(bigShiftId BIGINT, bigBranchId BIGINT, EquipmentID BIGINT)
 BEGIN
-    SELECT s.ShiftId AS ShiftID, s.ShiftName, TIME_FORMAT(s.StartTime, '%H:%i') AS ShiftinTime,
-           TIME_FORMAT(s.EndTime, '%H:%i') AS ShiftoutTime
-    FROM Shifts s
-    WHERE (IFNULL(bigBranchId, 0) = 0 OR s.OrganizationId = bigBranchId)
-      AND (IFNULL(bigShiftId, 0) = 0 OR s.ShiftId = bigShiftId)
-    ORDER BY s.StartTime, s.ShiftName;
+    IF EquipmentID IS NOT NULL OR (bigShiftId IS NULL AND bigBranchId IS NULL) THEN
+        SELECT s.EquipmentId AS EquipmentID, s.ShiftName, s.ShiftInTime, s.ShiftOutTime FROM EquipmentShifts s
+        WHERE EquipmentID IS NULL OR s.EquipmentId = EquipmentID
+        ORDER BY s.EquipmentId, s.ShiftInTime;
+    ELSE
+        SELECT s.ShiftId AS ShiftID, s.ShiftName, TIME_FORMAT(s.StartTime, '%H:%i') AS ShiftinTime,
+               TIME_FORMAT(s.EndTime, '%H:%i') AS ShiftoutTime
+        FROM Shifts s
+        WHERE (IFNULL(bigBranchId, 0) = 0 OR s.OrganizationId = bigBranchId)
+          AND (IFNULL(bigShiftId, 0) = 0 OR s.ShiftId = bigShiftId)
+        ORDER BY s.StartTime, s.ShiftName;
+    END IF;
 END //
 
 -- Adds a shift to the branch (no id) or changes it.
