@@ -124,35 +124,71 @@ CREATE TABLE AuditTA_AuditRecords (
 
 -- Tables first needed by ConfigurationFacade.7.cs and configurationFacade.8.cs (employee transport:
 -- employees, their shifts, localities, zones, routes, offices, requisitions, leave and trip sheets).
--- A branch (bigBranchId) is an organisation. Shifts, Employees and Routes as HistoryFacade's block
--- defines them, UserLogins as FleetMaintenanceFacade's, VehicleTypes as ConfigurationFacade.2's and
--- VendorVehicles as ConfigurationFacade.14's; the columns these facades need are added below.
+-- A branch (bigBranchId) is an organisation. Shifts, Employees and Routes are also HistoryFacade's,
+-- UserLogins FleetMaintenanceFacade's, VehicleTypes ConfigurationFacade.2's and VendorVehicles
+-- ConfigurationFacade.14's (same definitions, so whichever block comes first creates them).
 CREATE TABLE IF NOT EXISTS Shifts (
     ShiftId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
     ShiftName VARCHAR(100) NOT NULL,
-    StartTime TIME NOT NULL,
-    EndTime TIME NOT NULL
+    ShiftInTime TIME NOT NULL,
+    ShiftOutTime TIME NOT NULL
 );
 
 CREATE TABLE IF NOT EXISTS Employees (
     EmployeeId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
-    BranchId BIGINT NULL,
+    EmployeeCode VARCHAR(50) NULL,
+    TitleId BIGINT NULL,
+    FirstName VARCHAR(50) NOT NULL,
+    LastName VARCHAR(50) NULL,
+    DisplayName VARCHAR(100) NULL,
+    DateOfBirth DATETIME NULL,
+    Sex BOOLEAN NULL,
+    MobileNumber VARCHAR(30) NULL,
+    PhoneNumber VARCHAR(30) NULL,
+    Address VARCHAR(500) NULL,
+    LandmarkId BIGINT NULL,
+    Latitude DOUBLE NULL,
+    Longitude DOUBLE NULL,
+    LocalityId BIGINT NULL,
+    ZoneId BIGINT NULL,
+    OfficeLocationId BIGINT NULL,
+    DateOfJoin DATETIME NULL,
+    Available BOOLEAN NOT NULL DEFAULT 1,
     DivisionId BIGINT NULL,
     DepartmentId BIGINT NULL,
     ShiftId BIGINT NULL,
-    EmployeeName VARCHAR(100) NOT NULL,
-    ZoneName VARCHAR(100) NULL,
-    Latitude DECIMAL(10,6) NULL,
-    Longitude DECIMAL(10,6) NULL
+    EmailId VARCHAR(100) NULL,
+    ReportTo BIGINT NULL,
+    ContactName VARCHAR(100) NULL,
+    ContactName1 VARCHAR(100) NULL,
+    ContactPhoneNo VARCHAR(30) NULL,
+    ContactPhoneNo1 VARCHAR(30) NULL,
+    ContactRelation VARCHAR(50) NULL,
+    ContactRelation1 VARCHAR(50) NULL,
+    ContactMobileNo VARCHAR(30) NULL,
+    ContactMobileNo1 VARCHAR(30) NULL,
+    UserName VARCHAR(50) NULL,
+    Password VARCHAR(100) NULL,
+    UserGroupId BIGINT NULL,
+    CubicleNumber VARCHAR(30) NULL,
+    ExtentionNumber VARCHAR(30) NULL,
+    Building VARCHAR(100) NULL,
+    CreatedOn DATETIME NULL,
+    CreatedBy BIGINT NULL
 );
+
+-- Shifts of a piece of equipment (MakcontrolsFacade) name its item type.
+ALTER TABLE Shifts ADD COLUMN IF NOT EXISTS ItemTypeId BIGINT NULL;
 
 CREATE TABLE IF NOT EXISTS Routes (
     RouteId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
     RouteName VARCHAR(100) NOT NULL,
-    BoxId BIGINT NULL
+    DisplayName VARCHAR(100) NULL,
+    Description VARCHAR(500) NULL,
+    VendorId BIGINT NULL
 );
 
 CREATE TABLE IF NOT EXISTS UserLogins (
@@ -289,45 +325,6 @@ CREATE TABLE VehicleModels (
     ModelName VARCHAR(100) NOT NULL
 );
 
--- Employees who travel by the company's transport, with their own login.
-ALTER TABLE Employees ADD COLUMN IF NOT EXISTS EmployeeCode VARCHAR(50) NULL;
-ALTER TABLE Employees ADD COLUMN IF NOT EXISTS TitleId BIGINT NULL;
-ALTER TABLE Employees ADD COLUMN IF NOT EXISTS FirstName VARCHAR(50) NULL;
-ALTER TABLE Employees ADD COLUMN IF NOT EXISTS LastName VARCHAR(50) NULL;
-ALTER TABLE Employees ADD COLUMN IF NOT EXISTS DisplayName VARCHAR(100) NULL;
-ALTER TABLE Employees ADD COLUMN IF NOT EXISTS DateOfBirth DATETIME NULL;
-ALTER TABLE Employees ADD COLUMN IF NOT EXISTS Sex BOOLEAN NULL;
-ALTER TABLE Employees ADD COLUMN IF NOT EXISTS MobileNumber VARCHAR(30) NULL;
-ALTER TABLE Employees ADD COLUMN IF NOT EXISTS PhoneNumber VARCHAR(30) NULL;
-ALTER TABLE Employees ADD COLUMN IF NOT EXISTS Address VARCHAR(500) NULL;
-ALTER TABLE Employees ADD COLUMN IF NOT EXISTS LandmarkId BIGINT NULL;
-ALTER TABLE Employees ADD COLUMN IF NOT EXISTS LocalityId BIGINT NULL;
-ALTER TABLE Employees ADD COLUMN IF NOT EXISTS ZoneId BIGINT NULL;
-ALTER TABLE Employees ADD COLUMN IF NOT EXISTS OfficeLocationId BIGINT NULL;
-ALTER TABLE Employees ADD COLUMN IF NOT EXISTS DateOfJoin DATETIME NULL;
-ALTER TABLE Employees ADD COLUMN IF NOT EXISTS Available BOOLEAN NOT NULL DEFAULT 1;
-ALTER TABLE Employees ADD COLUMN IF NOT EXISTS EmailId VARCHAR(100) NULL;
-ALTER TABLE Employees ADD COLUMN IF NOT EXISTS ReportTo BIGINT NULL;
-ALTER TABLE Employees ADD COLUMN IF NOT EXISTS ContactName VARCHAR(100) NULL;
-ALTER TABLE Employees ADD COLUMN IF NOT EXISTS ContactName1 VARCHAR(100) NULL;
-ALTER TABLE Employees ADD COLUMN IF NOT EXISTS ContactPhoneNo VARCHAR(30) NULL;
-ALTER TABLE Employees ADD COLUMN IF NOT EXISTS ContactPhoneNo1 VARCHAR(30) NULL;
-ALTER TABLE Employees ADD COLUMN IF NOT EXISTS ContactRelation VARCHAR(50) NULL;
-ALTER TABLE Employees ADD COLUMN IF NOT EXISTS ContactRelation1 VARCHAR(50) NULL;
-ALTER TABLE Employees ADD COLUMN IF NOT EXISTS ContactMobileNo VARCHAR(30) NULL;
-ALTER TABLE Employees ADD COLUMN IF NOT EXISTS ContactMobileNo1 VARCHAR(30) NULL;
-ALTER TABLE Employees ADD COLUMN IF NOT EXISTS UserName VARCHAR(50) NULL;
-ALTER TABLE Employees ADD COLUMN IF NOT EXISTS Password VARCHAR(100) NULL;
-ALTER TABLE Employees ADD COLUMN IF NOT EXISTS UserGroupId BIGINT NULL;
-ALTER TABLE Employees ADD COLUMN IF NOT EXISTS CubicleNumber VARCHAR(30) NULL;
-ALTER TABLE Employees ADD COLUMN IF NOT EXISTS ExtentionNumber VARCHAR(30) NULL;
-ALTER TABLE Employees ADD COLUMN IF NOT EXISTS Building VARCHAR(100) NULL;
-ALTER TABLE Employees ADD COLUMN IF NOT EXISTS CreatedOn DATETIME NULL;
-ALTER TABLE Employees ADD COLUMN IF NOT EXISTS CreatedBy BIGINT NULL;
--- A route's display name, description and the vendor who runs it.
-ALTER TABLE Routes ADD COLUMN IF NOT EXISTS DisplayName VARCHAR(100) NULL;
-ALTER TABLE Routes ADD COLUMN IF NOT EXISTS Description VARCHAR(500) NULL;
-ALTER TABLE Routes ADD COLUMN IF NOT EXISTS VendorId BIGINT NULL;
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS DisplayName VARCHAR(100) NULL;
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS CapacityValue BIGINT NULL;
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS VehicleTypeId BIGINT NULL;

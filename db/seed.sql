@@ -37,7 +37,7 @@ INSERT INTO Users (UserId, OrganizationId, UserName, Password, FirstName, LastNa
 VALUES (22001, 22000, 'transport22', 'Desk@22', 'Transport', 'Desk', 1, 22000);
 INSERT INTO UserLogins (LoginId, SessionId, UserId, OrganizationId, LoginType, DateTimeLogin)
 VALUES (22001, 'session-22', 22001, 22000, 'Web', '2026-12-13 08:00:00');
-INSERT INTO Shifts (ShiftId, OrganizationId, ShiftName, StartTime, EndTime)
+INSERT INTO Shifts (ShiftId, OrganizationId, ShiftName, ShiftInTime, ShiftOutTime)
 VALUES (22001, 22000, 'Morning', '09:00:00', '18:00:00'), (22002, 22000, 'Night', '21:00:00', '06:00:00');
 INSERT INTO Zones (ZoneId, OrganizationId, ZoneName) VALUES (22001, 22000, 'North');
 INSERT INTO Routes (RouteId, OrganizationId, RouteName, DisplayName, Description, VendorId)
@@ -49,13 +49,13 @@ VALUES (22001, 22000, 'Green Park', 'Green Park', 28.5590, 77.2060, 22001, 22001
        (22003, 22000, 'Saket', 'Saket', 28.5245, 77.2066, NULL, NULL);
 INSERT INTO OfficeLocations (OfficeLocationId, OrganizationId, OfficeName, Address, Latitude, Longitude)
 VALUES (22001, 22000, 'Head Office', 'Nehru Place', 28.5491, 77.2533);
-INSERT INTO Employees (EmployeeId, OrganizationId, EmployeeName, EmployeeCode, FirstName, LastName, DisplayName, MobileNumber,
+INSERT INTO Employees (EmployeeId, OrganizationId, EmployeeCode, FirstName, LastName, DisplayName, MobileNumber,
     Address, Latitude, Longitude, LocalityId, ZoneId, OfficeLocationId, DateOfJoin, ShiftId, EmailId, ReportTo, UserName, Password)
-VALUES (22001, 22000, 'Maya Rao', 'E22001', 'Maya', 'Rao', 'Maya', '9800022001', 'Saket', 28.5250, 77.2070, 22003, NULL, 22001,
+VALUES (22001, 22000, 'E22001', 'Maya', 'Rao', 'Maya', '9800022001', 'Saket', 28.5250, 77.2070, 22003, NULL, 22001,
         '2024-01-01', 22001, 'maya@example.com', NULL, 'maya22', 'Maya@22'),
-       (22002, 22000, 'Ravi Kumar', 'E22002', 'Ravi', 'Kumar', 'Ravi', '9800022002', 'Green Park', 28.5585, 77.2055, 22001, 22001, 22001,
+       (22002, 22000, 'E22002', 'Ravi', 'Kumar', 'Ravi', '9800022002', 'Green Park', 28.5585, 77.2055, 22001, 22001, 22001,
         '2024-02-01', 22001, 'ravi@example.com', 22001, 'ravi22', 'Ravi@22'),
-       (22003, 22000, 'Anita Das', 'E22003', 'Anita', 'Das', 'Anita', '9800022003', 'Hauz Khas market', NULL, NULL, NULL, NULL, 22001,
+       (22003, 22000, 'E22003', 'Anita', 'Das', 'Anita', '9800022003', 'Hauz Khas market', NULL, NULL, NULL, NULL, 22001,
         '2024-03-01', 22001, 'anita@example.com', 22001, 'anita22', 'Anita@22');
 INSERT INTO VehicleMakes (MakeId, MakeName) VALUES (22001, 'Tata');
 INSERT INTO VehicleModels (ModelId, MakeId, ModelName) VALUES (22001, 22001, 'Winger');

@@ -59,13 +59,13 @@ BEGIN
     INTO nBranch;
     CALL weldera_sp_LocalityOfName(bigLocality, vcLocalityName, loclatitude, loclongitude, nBranch, nLocality);
     IF IFNULL(EmployeeId, 0) = 0 THEN
-        INSERT INTO Employees (OrganizationId, EmployeeName, EmployeeCode, TitleId, FirstName, LastName, DisplayName,
+        INSERT INTO Employees (OrganizationId, EmployeeCode, TitleId, FirstName, LastName, DisplayName,
             DateOfBirth, Sex, MobileNumber, PhoneNumber, Address, LandmarkId, Latitude, Longitude, LocalityId,
             ZoneId, OfficeLocationId, DateOfJoin, Available, DivisionId, DepartmentId, ShiftId, EmailId, ReportTo,
             ContactName, ContactName1, ContactPhoneNo, ContactPhoneNo1, ContactRelation, ContactRelation1,
             ContactMobileNo, ContactMobileNo1, UserName, Password, UserGroupId, CubicleNumber, ExtentionNumber,
             Building, CreatedOn, CreatedBy)
-        VALUES (nBranch, CONCAT_WS(' ', firstName, lastName), vcEmployeeCode, NULLIF(titleId, 0), firstName, lastName, displayName,
+        VALUES (nBranch, vcEmployeeCode, NULLIF(titleId, 0), firstName, lastName, displayName,
             NULLIF(age, '1900-01-01'), sex, mobileNumber, phoneNumber, address, NULLIF(nearestLandmark, 0),
             NULLIF(latitude, 0), NULLIF(longitude, 0), nLocality, NULLIF(bigZoneId, 0), NULLIF(bigOfficeAddress, 0),
             dateOfJoin, IFNULL(avilable, 1), NULLIF(divisionId, 0), NULLIF(departmentId, 0), NULLIF(shiftId, 0),
@@ -74,8 +74,7 @@ BEGIN
             NULLIF(biguserGroupId, 0), cubicleNumber, extentionNumber, building, createdOn, NULLIF(bigcreatedBy, 0));
     ELSE
         UPDATE Employees e SET e.EmployeeCode = vcEmployeeCode, e.TitleId = NULLIF(titleId, 0),
-            e.EmployeeName = CONCAT_WS(' ', firstName, lastName), e.FirstName = firstName, e.LastName = lastName,
-            e.DisplayName = displayName,
+            e.FirstName = firstName, e.LastName = lastName, e.DisplayName = displayName,
             e.DateOfBirth = NULLIF(age, '1900-01-01'), e.Sex = sex, e.MobileNumber = mobileNumber,
             e.PhoneNumber = phoneNumber, e.Address = address, e.LandmarkId = NULLIF(nearestLandmark, 0),
             e.Latitude = NULLIF(latitude, 0), e.Longitude = NULLIF(longitude, 0), e.LocalityId = nLocality,
@@ -102,7 +101,7 @@ BEGIN
         e.PhoneNumber = vcPhoneNumber, e.Address = vcAddress, e.CubicleNumber = vcCubicleNumber,
         e.ExtentionNumber = vcExtentionNumber, e.Building = vcBuilding,
         e.Latitude = NULLIF(latitude, 0), e.Longitude = NULLIF(longitude, 0),
-        e.EmployeeName = CONCAT_WS(' ', vcFirstName, vcLastName), e.FirstName = vcFirstName, e.LastName = vcLastName,
+        e.FirstName = vcFirstName, e.LastName = vcLastName,
         e.Password = IF(vcMode AND IFNULL(vcPassword, '') <> '', vcPassword, e.Password)
     WHERE e.EmployeeId = bigEmployeeId;
 END //
@@ -130,21 +129,21 @@ CREATE OR REPLACE PROCEDURE weldera_sp_FilterShiftEmployee(dtShiftin VARCHAR(20)
     dtShiftDate DATETIME, vcLocality VARCHAR(100), bigLandmarkId BIGINT, bigZoneId BIGINT, vcTripMode VARCHAR(20),
     bigBranchId BIGINT)
 BEGIN
-    SELECT e.EmployeeId, e.EmployeeCode, e.EmployeeName, e.DisplayName,
+    SELECT e.EmployeeId, e.EmployeeCode, CONCAT_WS(' ', e.FirstName, e.LastName) AS EmployeeName, e.DisplayName,
            e.MobileNumber, e.Address, e.Latitude, e.Longitude, e.LocalityId, l.LocalityName, e.LandmarkId, e.ZoneId,
            z.ZoneName,
-           TIME_FORMAT(COALESCE(x.ShiftInTime, s.StartTime), '%H:%i') AS ShiftInTime,
-           TIME_FORMAT(COALESCE(x.ShiftOutTime, s.EndTime), '%H:%i') AS ShiftOutTime,
-           TIME_FORMAT(IF(vcTripMode = 'Drop', COALESCE(x.ShiftOutTime, s.EndTime),
-               COALESCE(x.ShiftInTime, s.StartTime)), '%H:%i') AS TripTime
+           TIME_FORMAT(COALESCE(x.ShiftInTime, s.ShiftInTime), '%H:%i') AS ShiftInTime,
+           TIME_FORMAT(COALESCE(x.ShiftOutTime, s.ShiftOutTime), '%H:%i') AS ShiftOutTime,
+           TIME_FORMAT(IF(vcTripMode = 'Drop', COALESCE(x.ShiftOutTime, s.ShiftOutTime),
+               COALESCE(x.ShiftInTime, s.ShiftInTime)), '%H:%i') AS TripTime
     FROM Employees e
     LEFT JOIN Shifts s ON s.ShiftId = e.ShiftId
     LEFT JOIN ExceptionDays x ON x.EmployeeId = e.EmployeeId AND x.ExceptionDate = DATE(dtShiftDate)
     LEFT JOIN Localities l ON l.LocalityId = e.LocalityId
     LEFT JOIN Zones z ON z.ZoneId = e.ZoneId
     WHERE e.OrganizationId = bigBranchId AND e.Available = 1
-      AND (NULLIF(dtShiftin, '') IS NULL OR COALESCE(x.ShiftInTime, s.StartTime) = CAST(dtShiftin AS TIME))
-      AND (NULLIF(dtShiftout, '') IS NULL OR COALESCE(x.ShiftOutTime, s.EndTime) = CAST(dtShiftout AS TIME))
+      AND (NULLIF(dtShiftin, '') IS NULL OR COALESCE(x.ShiftInTime, s.ShiftInTime) = CAST(dtShiftin AS TIME))
+      AND (NULLIF(dtShiftout, '') IS NULL OR COALESCE(x.ShiftOutTime, s.ShiftOutTime) = CAST(dtShiftout AS TIME))
       AND (IFNULL(vcLocality, '') = '' OR l.LocalityName = vcLocality)
       AND (IFNULL(bigLandmarkId, 0) = 0 OR e.LandmarkId = bigLandmarkId)
       AND (IFNULL(bigZoneId, 0) = 0 OR e.ZoneId = bigZoneId)
@@ -186,7 +185,7 @@ BEGIN
         WHERE e.OrganizationId = bigBranchId
           AND (e.EmployeeId = bigEmployeeId OR FIND_IN_SET(e.EmployeeId, REPLACE(IFNULL(vcEmpIds, ''), ' ', '')) > 0);
     ELSE
-        SELECT e.EmployeeId, e.EmployeeCode, e.EmployeeName,
+        SELECT e.EmployeeId, e.EmployeeCode, CONCAT_WS(' ', e.FirstName, e.LastName) AS EmployeeName,
                e.Address, e.LocalityId, l.LocalityName
         FROM Employees e LEFT JOIN Localities l ON l.LocalityId = e.LocalityId
         WHERE e.OrganizationId = bigBranchId AND (e.Latitude IS NULL OR e.Longitude IS NULL)
@@ -225,18 +224,18 @@ END //
 CREATE OR REPLACE PROCEDURE weldera_sp_GetRouteOptimization4(dtShiftin VARCHAR(20), dtShiftout VARCHAR(20),
     dtShiftdate DATETIME, vcTripMode VARCHAR(20), bigBranchId BIGINT)
 BEGIN
-    SELECT r.RouteId, r.RouteName, e.EmployeeId, e.EmployeeName,
+    SELECT r.RouteId, r.RouteName, e.EmployeeId, CONCAT_WS(' ', e.FirstName, e.LastName) AS EmployeeName,
            e.Address, e.Latitude, e.Longitude, l.LocalityId, l.LocalityName,
-           TIME_FORMAT(IF(vcTripMode = 'Drop', COALESCE(x.ShiftOutTime, s.EndTime),
-               COALESCE(x.ShiftInTime, s.StartTime)), '%H:%i') AS TripTime
+           TIME_FORMAT(IF(vcTripMode = 'Drop', COALESCE(x.ShiftOutTime, s.ShiftOutTime),
+               COALESCE(x.ShiftInTime, s.ShiftInTime)), '%H:%i') AS TripTime
     FROM Employees e
     LEFT JOIN Shifts s ON s.ShiftId = e.ShiftId
     LEFT JOIN ExceptionDays x ON x.EmployeeId = e.EmployeeId AND x.ExceptionDate = DATE(dtShiftdate)
     LEFT JOIN Localities l ON l.LocalityId = e.LocalityId
     LEFT JOIN Routes r ON r.RouteId = l.RouteId
     WHERE e.OrganizationId = bigBranchId AND e.Available = 1
-      AND (NULLIF(dtShiftin, '') IS NULL OR COALESCE(x.ShiftInTime, s.StartTime) = CAST(dtShiftin AS TIME))
-      AND (NULLIF(dtShiftout, '') IS NULL OR COALESCE(x.ShiftOutTime, s.EndTime) = CAST(dtShiftout AS TIME))
+      AND (NULLIF(dtShiftin, '') IS NULL OR COALESCE(x.ShiftInTime, s.ShiftInTime) = CAST(dtShiftin AS TIME))
+      AND (NULLIF(dtShiftout, '') IS NULL OR COALESCE(x.ShiftOutTime, s.ShiftOutTime) = CAST(dtShiftout AS TIME))
       AND NOT EXISTS (SELECT 1 FROM EmployeeLeaves v WHERE v.EmployeeId = e.EmployeeId
           AND DATE(dtShiftdate) BETWEEN v.LeaveFromDate AND v.LeaveToDate)
     ORDER BY r.RouteId IS NULL, r.RouteName, l.LocalityName, e.EmployeeId;

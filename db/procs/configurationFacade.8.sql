@@ -168,10 +168,10 @@ END //
 CREATE OR REPLACE PROCEDURE rvlf_sp_ScheduledReqReport(dtRequisitionDate DATETIME, vcReportType VARCHAR(20),
     bigEmployeeId BIGINT, bigBranchId BIGINT, vcEmpidS TEXT)
 BEGIN
-    SELECT e.EmployeeId, e.EmployeeCode, e.EmployeeName,
+    SELECT e.EmployeeId, e.EmployeeCode, CONCAT_WS(' ', e.FirstName, e.LastName) AS EmployeeName,
            e.MobileNumber, e.Address, l.LocalityName, q.RequisitionId, q.RequisitionService,
-           TIME_FORMAT(COALESCE(x.ShiftInTime, s.StartTime), '%H:%i') AS LoginTime,
-           TIME_FORMAT(COALESCE(x.ShiftOutTime, s.EndTime), '%H:%i') AS LogoutTime,
+           TIME_FORMAT(COALESCE(x.ShiftInTime, s.ShiftInTime), '%H:%i') AS LoginTime,
+           TIME_FORMAT(COALESCE(x.ShiftOutTime, s.ShiftOutTime), '%H:%i') AS LogoutTime,
            t.TrackingDetails AS Tracking, t.TrackingDetails AS TrackingDrop
     FROM VehicleRequisitions q
     JOIN Employees e ON e.EmployeeId = q.EmployeeId
@@ -207,7 +207,7 @@ END //
 -- The scheduled requests of the employees who report to this manager.
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetManagerScheduledVehicleReq(bigManagerId BIGINT)
 BEGIN
-    SELECT q.RequisitionId, q.EmployeeId, e.EmployeeName,
+    SELECT q.RequisitionId, q.EmployeeId, CONCAT_WS(' ', e.FirstName, e.LastName) AS EmployeeName,
            q.RequisitionDate AS RequisitionFromDate, q.RequisitionToDate, q.RequisitionService,
            q.ManagerAction, q.TransportAction
     FROM VehicleRequisitions q JOIN Employees e ON e.EmployeeId = q.EmployeeId
@@ -227,20 +227,22 @@ END //
 
 -- The branch's shifts, or the one asked for, times as HH:mm. MakcontrolsFacade.GetShiftDetails calls
 -- the same procedure (names are not case-sensitive) with EquipmentID, or with nothing: then it gets
--- the shifts of the equipment (of all equipment).
+-- the shifts of that piece of equipment (of all equipment), with its rated power and tariff.
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetShiftDetails(bigShiftId BIGINT, bigBranchId BIGINT, EquipmentID BIGINT)
 BEGIN
     IF EquipmentID IS NOT NULL OR (bigShiftId IS NULL AND bigBranchId IS NULL) THEN
-        SELECT s.EquipmentId AS EquipmentID, s.ShiftName, s.ShiftInTime, s.ShiftOutTime FROM EquipmentShifts s
-        WHERE EquipmentID IS NULL OR s.EquipmentId = EquipmentID
-        ORDER BY s.EquipmentId, s.ShiftInTime;
+        SELECT s.ShiftId, s.ItemTypeId AS EquipmentID, s.ShiftName, TIME_FORMAT(s.ShiftInTime, '%H:%i') AS ShiftInTime,
+               TIME_FORMAT(s.ShiftOutTime, '%H:%i') AS ShiftOutTime, t.RatedPower, t.TariffPerUnit
+        FROM Shifts s JOIN ItemTypes t ON t.ItemTypeId = s.ItemTypeId
+        WHERE s.ItemTypeId IS NOT NULL AND (EquipmentID IS NULL OR s.ItemTypeId = EquipmentID)
+        ORDER BY s.ItemTypeId, s.ShiftInTime;
     ELSE
-        SELECT s.ShiftId AS ShiftID, s.ShiftName, TIME_FORMAT(s.StartTime, '%H:%i') AS ShiftinTime,
-               TIME_FORMAT(s.EndTime, '%H:%i') AS ShiftoutTime
+        SELECT s.ShiftId AS ShiftID, s.ShiftName, TIME_FORMAT(s.ShiftInTime, '%H:%i') AS ShiftinTime,
+               TIME_FORMAT(s.ShiftOutTime, '%H:%i') AS ShiftoutTime
         FROM Shifts s
         WHERE (IFNULL(bigBranchId, 0) = 0 OR s.OrganizationId = bigBranchId)
           AND (IFNULL(bigShiftId, 0) = 0 OR s.ShiftId = bigShiftId)
-        ORDER BY s.StartTime, s.ShiftName;
+        ORDER BY s.ShiftInTime, s.ShiftName;
     END IF;
 END //
 
@@ -249,10 +251,10 @@ CREATE OR REPLACE PROCEDURE rvlf_sp_AddandUpdateShiftInfo(bigShiftId BIGINT, vcS
     tShiftIn TIME, tShiftOut TIME, bigBranchId BIGINT)
 BEGIN
     IF IFNULL(bigShiftId, 0) = 0 THEN
-        INSERT INTO Shifts (OrganizationId, ShiftName, StartTime, EndTime)
+        INSERT INTO Shifts (OrganizationId, ShiftName, ShiftInTime, ShiftOutTime)
         VALUES (bigBranchId, vcShiftName, tShiftIn, tShiftOut);
     ELSE
-        UPDATE Shifts s SET s.ShiftName = vcShiftName, s.StartTime = tShiftIn, s.EndTime = tShiftOut
+        UPDATE Shifts s SET s.ShiftName = vcShiftName, s.ShiftInTime = tShiftIn, s.ShiftOutTime = tShiftOut
         WHERE s.ShiftId = bigShiftId;
     END IF;
 END //
@@ -279,7 +281,7 @@ END //
 -- Unscheduled requests of the employee, or of the employees who report to the manager.
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetUnScheduledVehicleReq(bigEmployeeId BIGINT, bigManagerId BIGINT)
 BEGIN
-    SELECT q.RequisitionId, q.EmployeeId, e.EmployeeName,
+    SELECT q.RequisitionId, q.EmployeeId, CONCAT_WS(' ', e.FirstName, e.LastName) AS EmployeeName,
            q.RequisitionDate, q.FromPlace, q.ToPlace, q.RequisitionService, q.Purpose,
            TIME_FORMAT(q.FromTime, '%H:%i') AS FromTime, TIME_FORMAT(q.ToTime, '%H:%i') AS ToTime,
            q.ManagerAction, q.TransportAction, q.Closed, q.NoPeopleTravelled, q.OfficeLocationId
@@ -293,8 +295,8 @@ END //
 -- The request's employee, the employee's manager and office, and the request itself.
 CREATE OR REPLACE PROCEDURE rvlf_sp_UnscheduledEmployeeDetails(bigRequisitionId BIGINT)
 BEGIN
-    SELECT q.RequisitionId, e.EmployeeId, e.EmployeeCode, e.EmployeeName,
-           e.MobileNumber, e.EmailId, e.ReportTo, m.EmployeeName AS ManagerName,
+    SELECT q.RequisitionId, e.EmployeeId, e.EmployeeCode, CONCAT_WS(' ', e.FirstName, e.LastName) AS EmployeeName,
+           e.MobileNumber, e.EmailId, e.ReportTo, CONCAT_WS(' ', m.FirstName, m.LastName) AS ManagerName,
            m.EmailId AS ManagerEmailId, o.OfficeName, q.RequisitionDate, q.FromPlace, q.ToPlace,
            q.RequisitionService, q.Purpose, TIME_FORMAT(q.FromTime, '%H:%i') AS FromTime,
            TIME_FORMAT(q.ToTime, '%H:%i') AS ToTime, q.ManagerAction, q.TransportAction, q.NoPeopleTravelled
@@ -339,7 +341,7 @@ END //
 -- One scheduled request, to edit it.
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetEditReqDeatails(bigRequisitionId BIGINT)
 BEGIN
-    SELECT q.RequisitionId, q.EmployeeId, e.EmployeeName,
+    SELECT q.RequisitionId, q.EmployeeId, CONCAT_WS(' ', e.FirstName, e.LastName) AS EmployeeName,
            q.RequisitionDate AS RequisitionFromDate, q.RequisitionToDate, q.RequisitionService,
            q.ManagerAction, q.TransportAction, q.OfficeLocationId
     FROM VehicleRequisitions q JOIN Employees e ON e.EmployeeId = q.EmployeeId
