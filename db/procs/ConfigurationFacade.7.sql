@@ -164,6 +164,7 @@ BEGIN
       AND e.Latitude IS NOT NULL AND e.Longitude IS NOT NULL;
 END //
 
+-- Removes the employee.
 CREATE OR REPLACE PROCEDURE weldera_sp_DeleteEmployee(bigEmployeeId BIGINT)
 BEGIN
     DELETE FROM Employees WHERE Employees.EmployeeId = bigEmployeeId;
@@ -218,9 +219,8 @@ BEGIN
        OR (IFNULL(bigEmployeeId, 0) = 0 AND e.UserName = vcUserName);
 END //
 
--- The employees to carry on that date at those shift times, grouped by the route of their
--- locality (employees whose locality has no route come last), nearest first within a route is
--- left to the driver.
+-- The employees to carry on that date at those shift times (not on leave), grouped by the route of
+-- their locality; employees whose locality is on no route come last.
 CREATE OR REPLACE PROCEDURE weldera_sp_GetRouteOptimization4(dtShiftin VARCHAR(20), dtShiftout VARCHAR(20),
     dtShiftdate DATETIME, vcTripMode VARCHAR(20), bigBranchId BIGINT)
 BEGIN
@@ -321,6 +321,7 @@ BEGIN
     ORDER BY v.BoxId;
 END //
 
+-- Removes the vehicle.
 CREATE OR REPLACE PROCEDURE weldera_sp_DeleteVehicle(bigVehicleId BIGINT)
 BEGIN
     DELETE FROM Vehicles WHERE Vehicles.BoxId = bigVehicleId;
