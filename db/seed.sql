@@ -63,4 +63,5 @@ VALUES (25001, 1, 25001, 25001, 1, 1, '2026-11-05', 100000, 15000, 'FL Michelin'
 INSERT INTO Refrigerations (RefrigerationId, OrganizationId, RefrigerationName, RefrigerationMake, ModalNo, EngineNo, AvgFuel, Active, BoxId, CreatedBy, DateTimeCreated)
 VALUES (25001, 1, 'Cold Box 25', 'Thermo King', 'T-600', 'E-25', 1.50, 1, 25002, 1, '2026-11-01 00:00:00');
 INSERT INTO FuelEntries (Sno, Mode, RefId, Odometer, FuelQty, Value, FuelDate, CreatedBy, DateTimeCreated)
-VALUES (25001, 2, 25001, 1200, 40, 100, '2026-12-01 08:00:00', 1, '2026-12-01 08:00:00');
+VALUES (25001, 2, 25001, 1200, 40, 100, '2026-12-01 08:00:00', 1, '2026-12-01 08:00:00'),
+       (25002, 1, 25001, 30500, 60, 150, '2026-12-03 07:00:00', 1, '2026-12-03 07:00:00');

@@ -309,7 +309,8 @@ END //
 -- already taken by another fitting. Mode 2 swaps: the fitting moves to the position given and the
 -- tyre found there, if any, takes its old place. The notification list (XML rows of Email)
 -- replaces the fitting's e-mail addresses. PurchaseDate (the key the facade reads MappedDate
--- from) stands in for a missing MappedDate.
+-- from) stands in for a missing MappedDate; on an update, a value not sent (the swap and the
+-- duplicate check send fewer) keeps what was saved.
 CREATE OR REPLACE PROCEDURE rvlf_sp_InsertUpdateTyreMapping(TyreMapId BIGINT, TyreID BIGINT, VehicleID BIGINT,
     AxleID INT, MappedDate DATETIME, TyreLocationID INT, LifeTime INT, Odometer DECIMAL(12,2), bigUserId BIGINT,
     Notification1 INT, Notification2 INT, Notification3 INT, tblNotificationsList LONGTEXT, Mode VARCHAR(10),
@@ -349,10 +350,12 @@ BEGIN
     ELSE
         UPDATE TyreMappings m SET m.TyreId = TyreID, m.BoxId = VehicleID, m.AxleId = AxleID,
             m.TyreLocationId = TyreLocationID, m.MappedDate = MappedDate, m.LifeTime = LifeTime, m.Odometer = Odometer,
-            m.Notification1 = Notification1, m.Notification2 = Notification2, m.Notification3 = Notification3,
-            m.TyreName = TyreName, m.TID = TID, m.BrandId = BrandID, m.ModelId = ModelID, m.VendorId = VendorId,
-            m.Comments = Comments, m.IsRethread = IFNULL(IsRethread, 0), m.RetreadVendorId = RetreadVendorId,
-            m.RetreadCost = CAST(NULLIF(TRIM(RetreadCost), '') AS DECIMAL(12,2)),
+            m.Notification1 = IFNULL(Notification1, m.Notification1), m.Notification2 = IFNULL(Notification2, m.Notification2),
+            m.Notification3 = IFNULL(Notification3, m.Notification3), m.TyreName = IFNULL(TyreName, m.TyreName),
+            m.TID = TID, m.BrandId = BrandID, m.ModelId = ModelID, m.VendorId = VendorId,
+            m.Comments = IFNULL(Comments, m.Comments), m.IsRethread = IFNULL(IsRethread, 0),
+            m.RetreadVendorId = IF(RetreadCost IS NULL, m.RetreadVendorId, RetreadVendorId),
+            m.RetreadCost = IF(RetreadCost IS NULL, m.RetreadCost, CAST(NULLIF(TRIM(RetreadCost), '') AS DECIMAL(12,2))),
             m.Status = IF(IFNULL(IsRethread, 0), 'Retread', m.Status)
         WHERE m.TyreMapId = nId;
     END IF;
