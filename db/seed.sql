@@ -54,9 +54,9 @@ INSERT INTO AxleLocations (TyreLocationId, AxleId, LocationName) VALUES
 INSERT INTO TyreMakes (MakeId, OrganizationId, MakeName, Benefits) VALUES (25001, 1, 'Michelin', 'Long life');
 INSERT INTO TyreModels (ModelId, MakeId, ModelName, VehicleTypeId, Size, Width, LifeTime)
 VALUES (25001, 25001, 'X Multi', 25001, '22.5', '315', '100000');
-INSERT INTO Tyres (TyreId, OrganizationId, VendorId) VALUES (25001, 1, 25002);
-UPDATE Tyres SET BillNo = 'B-25', BrandName = 'Michelin', Modal = 'X Multi', PurchaseDate = '2026-11-01',
-    Cost = 900.00, LifeTime = 100000, Qty = 4, Size = '22.5', Width = '315', TotalAmount = 3600.00 WHERE TyreId = 25001;
+INSERT INTO TyreStock (TyreStockId, OrganizationId, VendorId, TyreMake, TyreSize, Quantity) VALUES (25001, 1, 25002, 'Michelin', '22.5', 4);
+UPDATE TyreStock SET BillNo = 'B-25', Modal = 'X Multi', PurchaseDate = '2026-11-01', Cost = 900.00, LifeTime = 100000,
+    Width = '315', TotalAmount = 3600.00 WHERE TyreStockId = 25001;
 INSERT INTO TyreMappings (TyreMapId, OrganizationId, TyreId, BoxId, AxleId, TyreLocationId, MappedDate, LifeTime, Odometer,
     TyreName, TID, BrandId, ModelId, VendorId, Status, CreatedBy, DateTimeCreated)
 VALUES (25001, 1, 25001, 25001, 1, 1, '2026-11-05', 100000, 15000, 'FL Michelin', 'T-25001', 25001, 25001, 25002, 'Mapped', 1, '2026-11-05 00:00:00');

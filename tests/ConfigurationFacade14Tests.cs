@@ -120,7 +120,7 @@ public class ConfigurationFacade14Tests
         ConfigurationFacade.ImportTyreDetails(ref import, "1", "1");
         DataRow imported = ConfigurationFacade.GetTyreInfo(new Dictionary<string, string> { { "@TyreID", "0" }, { "@bigOrganizationId", "1" } })
             .Tables[0].Select("BillNo = 'B-30'").Single();
-        Assert.Equal(25002L, imported["VendorId"]);
+        Assert.Equal(25002, imported["VendorId"]);
         Assert.Equal(6, imported["Qty"]);
 
         Assert.Contains("Van 25", ConfigurationFacade.GetVehicleTyreNames(1).Tables[0].Rows.Cast<DataRow>().Select(row => row["VehicleName"]));

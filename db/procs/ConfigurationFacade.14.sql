@@ -186,7 +186,7 @@ END //
 CREATE OR REPLACE PROCEDURE rvlf_sp_DeleteTyreVendorDetails(VendorID BIGINT)
 BEGIN
     DECLARE nResult INT DEFAULT 0;
-    IF NOT EXISTS (SELECT 1 FROM Tyres t WHERE t.VendorId = VendorID) THEN
+    IF NOT EXISTS (SELECT 1 FROM TyreStock t WHERE t.VendorId = VendorID) THEN
         DELETE FROM Vendors WHERE Vendors.VendorId = VendorID;
         SET nResult = ROW_COUNT();
     END IF;
@@ -204,12 +204,12 @@ END //
 -- The organisation's tyres (one tyre by id when sent), with their vendor and how many are fitted.
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetTyreDetails(TyreID BIGINT, bigOrganizationId BIGINT)
 BEGIN
-    SELECT t.TyreId, t.VendorId, vd.VendorName, t.BillNo, t.Warranty, t.BrandName, t.Modal, t.PurchaseDate, t.Cost,
-           t.LifeTime, t.Qty, t.Size, t.Width, t.TotalAmount,
-           (SELECT COUNT(*) FROM TyreMappings m WHERE m.TyreId = t.TyreId AND m.Status <> 'Removed') AS MappedQty
-    FROM Tyres t LEFT JOIN Vendors vd ON vd.VendorId = t.VendorId
-    WHERE t.OrganizationId = bigOrganizationId AND (TyreID IS NULL OR t.TyreId = TyreID)
-    ORDER BY t.TyreId;
+    SELECT t.TyreStockId AS TyreId, t.VendorId, vd.VendorName, t.BillNo, t.Warranty, t.TyreMake AS BrandName, t.Modal,
+           t.PurchaseDate, t.Cost, t.LifeTime, t.Quantity AS Qty, t.TyreSize AS Size, t.Width, t.TotalAmount,
+           (SELECT COUNT(*) FROM TyreMappings m WHERE m.TyreId = t.TyreStockId AND m.Status <> 'Removed') AS MappedQty
+    FROM TyreStock t LEFT JOIN Vendors vd ON vd.VendorId = t.VendorId
+    WHERE t.OrganizationId = bigOrganizationId AND (TyreID IS NULL OR t.TyreStockId = TyreID)
+    ORDER BY t.TyreStockId;
 END //
 
 -- Saves a tyre purchase (TyreID not sent: a new one) and returns its id.
@@ -220,16 +220,16 @@ CREATE OR REPLACE PROCEDURE rvlf_sp_InsertUpdateTyreDetails(TyreID BIGINT, Vendo
 BEGIN
     DECLARE nId INT DEFAULT IFNULL(TyreID, 0);
     IF nId = 0 THEN
-        INSERT INTO Tyres (OrganizationId, VendorId, BillNo, Warranty, BrandName, Modal, PurchaseDate, Cost, LifeTime,
-            Qty, Size, Width, TotalAmount, CreatedBy, DateTimeCreated)
-        VALUES (bigOrganizationId, VendorId, BillNo, Warranty, BrandName, Modal, PurchaseDate, Cost, LifeTime,
-            Qty, Size, Width, TotalAmount, bigUserId, UTC_TIMESTAMP());
+        INSERT INTO TyreStock (OrganizationId, VendorId, BillNo, Warranty, TyreMake, Modal, PurchaseDate, Cost, LifeTime,
+            Quantity, TyreSize, Width, TotalAmount, CreatedBy, DateTimeCreated)
+        VALUES (bigOrganizationId, VendorId, BillNo, Warranty, IFNULL(BrandName, ''), Modal, PurchaseDate, Cost, LifeTime,
+            IFNULL(Qty, 0), Size, Width, TotalAmount, bigUserId, UTC_TIMESTAMP());
         SET nId = LAST_INSERT_ID();
     ELSE
-        UPDATE Tyres t SET t.VendorId = VendorId, t.BillNo = BillNo, t.Warranty = Warranty, t.BrandName = BrandName,
-            t.Modal = Modal, t.PurchaseDate = PurchaseDate, t.Cost = Cost, t.LifeTime = LifeTime, t.Qty = Qty,
-            t.Size = Size, t.Width = Width, t.TotalAmount = TotalAmount
-        WHERE t.TyreId = nId;
+        UPDATE TyreStock t SET t.VendorId = VendorId, t.BillNo = BillNo, t.Warranty = Warranty,
+            t.TyreMake = IFNULL(BrandName, ''), t.Modal = Modal, t.PurchaseDate = PurchaseDate, t.Cost = Cost,
+            t.LifeTime = LifeTime, t.Quantity = IFNULL(Qty, 0), t.TyreSize = Size, t.Width = Width, t.TotalAmount = TotalAmount
+        WHERE t.TyreStockId = nId;
     END IF;
     SELECT nId AS TyreId;
 END //
@@ -239,7 +239,7 @@ CREATE OR REPLACE PROCEDURE rvlf_sp_DeleteTyreDetails(TyreID BIGINT)
 BEGIN
     DECLARE nResult INT DEFAULT 0;
     IF NOT EXISTS (SELECT 1 FROM TyreMappings m WHERE m.TyreId = TyreID AND m.Status <> 'Removed') THEN
-        DELETE FROM Tyres WHERE Tyres.TyreId = TyreID;
+        DELETE FROM TyreStock WHERE TyreStock.TyreStockId = TyreID;
         SET nResult = ROW_COUNT();
     END IF;
     SELECT nResult AS Result;
@@ -257,19 +257,19 @@ BEGIN
     WHILE i <= n DO
         SET vRow = CONCAT('/*/*[', i, ']/');
         SET vDate = NULLIF(TRIM(ExtractValue(TableXML, CONCAT(vRow, 'PurchaseDate'))), '');
-        INSERT INTO Tyres (OrganizationId, VendorId, BillNo, Warranty, BrandName, Modal, PurchaseDate, Cost, LifeTime,
-            Qty, Size, Width, TotalAmount, CreatedBy, DateTimeCreated)
+        INSERT INTO TyreStock (OrganizationId, VendorId, BillNo, Warranty, TyreMake, Modal, PurchaseDate, Cost, LifeTime,
+            Quantity, TyreSize, Width, TotalAmount, CreatedBy, DateTimeCreated)
         SELECT OrgID,
             (SELECT vd.VendorId FROM Vendors vd WHERE vd.OrganizationId = OrgID
               AND vd.VendorName = ExtractValue(TableXML, CONCAT(vRow, 'VendorName')) LIMIT 1),
             NULLIF(ExtractValue(TableXML, CONCAT(vRow, 'BillNo')), ''),
             NULLIF(ExtractValue(TableXML, CONCAT(vRow, 'Warranty')), ''),
-            NULLIF(ExtractValue(TableXML, CONCAT(vRow, 'BrandName')), ''),
+            ExtractValue(TableXML, CONCAT(vRow, 'BrandName')),
             NULLIF(ExtractValue(TableXML, CONCAT(vRow, 'Modal')), ''),
             IF(vDate IS NULL, NULL, CAST(REPLACE(LEFT(vDate, 19), 'T', ' ') AS DATETIME)),
             CAST(NULLIF(ExtractValue(TableXML, CONCAT(vRow, 'Cost')), '') AS DECIMAL(12,2)),
             CAST(NULLIF(ExtractValue(TableXML, CONCAT(vRow, 'LifeTime')), '') AS SIGNED),
-            CAST(NULLIF(ExtractValue(TableXML, CONCAT(vRow, 'Qty')), '') AS SIGNED),
+            IFNULL(CAST(NULLIF(ExtractValue(TableXML, CONCAT(vRow, 'Qty')), '') AS SIGNED), 0),
             NULLIF(ExtractValue(TableXML, CONCAT(vRow, 'Size')), ''),
             NULLIF(ExtractValue(TableXML, CONCAT(vRow, 'Width')), ''),
             CAST(NULLIF(ExtractValue(TableXML, CONCAT(vRow, 'TotalAmount')), '') AS DECIMAL(12,2)),
@@ -289,13 +289,13 @@ END //
 -- The organisation's tyre purchases that still have tyres in stock (bought but not fitted).
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetTyreID(bigOrganizationId BIGINT)
 BEGIN
-    SELECT t.TyreId AS TyreID, CONCAT(IFNULL(t.BrandName, ''), ' ', IFNULL(t.Modal, ''), ' (', t.TyreId, ')') AS TyreName,
-           t.VendorId, IFNULL(t.Qty, 1) - COUNT(m.TyreMapId) AS InStock
-    FROM Tyres t LEFT JOIN TyreMappings m ON m.TyreId = t.TyreId AND m.Status <> 'Removed'
+    SELECT t.TyreStockId AS TyreID, CONCAT(t.TyreMake, ' ', IFNULL(t.Modal, ''), ' (', t.TyreStockId, ')') AS TyreName,
+           t.VendorId, t.Quantity - COUNT(m.TyreMapId) AS InStock
+    FROM TyreStock t LEFT JOIN TyreMappings m ON m.TyreId = t.TyreStockId AND m.Status <> 'Removed'
     WHERE t.OrganizationId = bigOrganizationId
-    GROUP BY t.TyreId, t.BrandName, t.Modal, t.VendorId, t.Qty
+    GROUP BY t.TyreStockId, t.TyreMake, t.Modal, t.VendorId, t.Quantity
     HAVING InStock > 0
-    ORDER BY t.TyreId;
+    ORDER BY t.TyreStockId;
 END //
 
 -- The tyre positions: axle and place on it.

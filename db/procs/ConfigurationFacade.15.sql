@@ -61,7 +61,7 @@ END //
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetVendorNamesMapping(bigOrganizationId BIGINT)
 BEGIN
     SELECT vd.VendorId, vd.VendorName FROM Vendors vd
-    WHERE vd.OrganizationId = bigOrganizationId AND EXISTS (SELECT 1 FROM Tyres t WHERE t.VendorId = vd.VendorId)
+    WHERE vd.OrganizationId = bigOrganizationId AND EXISTS (SELECT 1 FROM TyreStock t WHERE t.VendorId = vd.VendorId)
     ORDER BY vd.VendorName;
 END //
 
@@ -143,8 +143,8 @@ BEGIN
     CREATE OR REPLACE TEMPORARY TABLE tmpBrands AS
     SELECT mk.MakeId AS BrandID, mk.MakeName AS BrandName FROM TyreMakes mk
     WHERE mk.OrganizationId = bigOrganizationId
-      AND (IFNULL(VendorId, 0) = 0 OR EXISTS (SELECT 1 FROM Tyres t WHERE t.VendorId = VendorId
-                                                AND t.BrandName = mk.MakeName));
+      AND (IFNULL(VendorId, 0) = 0 OR EXISTS (SELECT 1 FROM TyreStock t WHERE t.VendorId = VendorId
+                                                AND t.TyreMake = mk.MakeName));
     SELECT BrandID, BrandName FROM tmpBrands ORDER BY BrandName;
     SELECT md.ModelId AS ModelID, md.ModelName, md.MakeId AS BrandID
     FROM TyreModels md JOIN tmpBrands b ON b.BrandID = md.MakeId ORDER BY md.ModelName;
