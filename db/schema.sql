@@ -137,7 +137,7 @@ ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS CompactorType VARCHAR(50) NULL;
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS CompactorCapacityM3 DECIMAL(8,2) NULL;
 
 -- The allowed ranges of a device's temperature (T1..T5) and pressure (P1..P6) inputs.
-CREATE TABLE ParamRanges (
+CREATE TABLE IF NOT EXISTS ParamRanges (
     BoxId BIGINT PRIMARY KEY,
     T1_Min VARCHAR(10), T1_Max VARCHAR(10), T2_Min VARCHAR(10), T2_Max VARCHAR(10),
     T3_Min VARCHAR(10), T3_Max VARCHAR(10), T4_Min VARCHAR(10), T4_Max VARCHAR(10),
@@ -180,7 +180,7 @@ ALTER TABLE SentCommands ADD COLUMN IF NOT EXISTS IsScheduled BOOLEAN NOT NULL D
 ALTER TABLE SentCommands ADD COLUMN IF NOT EXISTS SchedulingId BIGINT NULL;
 
 -- Commands scheduled for a vehicle (or a fleet), with the VI curve settings where given.
-CREATE TABLE CommandSchedules (
+CREATE TABLE IF NOT EXISTS CommandSchedules (
     SchedulingId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
     CommandCode VARCHAR(20) NOT NULL,
@@ -196,65 +196,24 @@ CREATE TABLE CommandSchedules (
     Percent INT NULL,
     Count INT NULL,
     ControllerID INT NULL,
--- Tables first needed by GeozoneFacade.cs, LandMarkFacade.cs, ReportsFacade.cs and DashboardFacade.cs
--- (IF NOT EXISTS: Positions is HistoryFacade.cs's table, and others copy these; whichever block comes first).
--- A vehicle's plate, type and how many geozones it may hold.
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS LicensePlate VARCHAR(50) NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS VehicleTypeId BIGINT NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS MaxGeozones INT NOT NULL DEFAULT 10;
--- Whether an alarm has been seen (RVLT_SP_UpdateAlarmsByID).
-ALTER TABLE Alarms ADD COLUMN IF NOT EXISTS IsViewed INT NOT NULL DEFAULT 0;
-
-CREATE TABLE IF NOT EXISTS TimeZones (
-    TimeZoneId INT PRIMARY KEY,
-    TimeZoneName VARCHAR(100) NOT NULL,
-    UtcOffsetMinutes INT NOT NULL
-);
-
-CREATE TABLE IF NOT EXISTS GeozoneCategories (
-    CategoryId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    OrganizationId BIGINT NOT NULL,
-    CategoryName VARCHAR(100) NOT NULL,
-    CategoryDescription VARCHAR(500) NULL
-);
-
-CREATE TABLE IF NOT EXISTS Geozones (
-    GeozoneNo BIGINT AUTO_INCREMENT PRIMARY KEY,
-    OrganizationId BIGINT NOT NULL,
-    GeozoneName VARCHAR(100) NOT NULL,
-    GeozoneType INT NOT NULL DEFAULT 0,
-    Direction INT NOT NULL DEFAULT 0,
-    SeverityId INT NULL,
-    Description VARCHAR(500) NULL,
-    Email VARCHAR(1000) NULL,
-    SMS VARCHAR(1000) NULL,
-    DayLight INT NOT NULL DEFAULT 0,
-    Notify INT NOT NULL DEFAULT 0,
-    Warning INT NOT NULL DEFAULT 0,
-    Critical INT NOT NULL DEFAULT 0,
-    AutoAdjust INT NOT NULL DEFAULT 0,
-    TimeZoneId INT NULL,
-    CategoryId BIGINT NULL,
-    LandmarkId BIGINT NULL,
-    Radius DECIMAL(12,2) NULL,
     CreatedBy BIGINT NULL,
     DateTimeCreated DATETIME NOT NULL
 );
 
 -- The VI curves a command may carry.
-CREATE TABLE VICurves (
+CREATE TABLE IF NOT EXISTS VICurves (
     VICurveId INT PRIMARY KEY,
     VICurveName VARCHAR(50) NOT NULL
 );
 
 -- The last MDT message id handed out per vehicle.
-CREATE TABLE MDTMessageIds (
+CREATE TABLE IF NOT EXISTS MDTMessageIds (
     BoxId BIGINT PRIMARY KEY,
     LastMsgId BIGINT NOT NULL
 );
 
 -- Precanned messages (and Garmin ones) of an organisation, and the vehicles they are assigned to.
-CREATE TABLE PreCannedMessages (
+CREATE TABLE IF NOT EXISTS PreCannedMessages (
     CannedId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
     MsgType INT NOT NULL DEFAULT 1,
@@ -262,14 +221,14 @@ CREATE TABLE PreCannedMessages (
     IsGarmin BOOLEAN NOT NULL DEFAULT 0
 );
 
-CREATE TABLE VehiclePreCannedMessages (
+CREATE TABLE IF NOT EXISTS VehiclePreCannedMessages (
     BoxId BIGINT NOT NULL,
     CannedId BIGINT NOT NULL,
     PRIMARY KEY (BoxId, CannedId)
 );
 
 -- Users who log in on a vehicle's MDT (mobile data terminal).
-CREATE TABLE MDTUsers (
+CREATE TABLE IF NOT EXISTS MDTUsers (
     MDTUserRowId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
     BoxId BIGINT NULL,
@@ -279,7 +238,7 @@ CREATE TABLE MDTUsers (
 );
 
 -- The forms shown on a vehicle's MDT.
-CREATE TABLE MDTFormMessages (
+CREATE TABLE IF NOT EXISTS MDTFormMessages (
     FormMessageId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
     BoxId BIGINT NULL,
@@ -288,109 +247,6 @@ CREATE TABLE MDTFormMessages (
     MsgName VARCHAR(200) NOT NULL,
     TypeId INT NOT NULL,
     CreatedBy BIGINT NULL
--- The corners of a geozone, in order.
-CREATE TABLE IF NOT EXISTS GeozoneCoordinates (
-    GeozoneNo BIGINT NOT NULL,
-    Number INT NOT NULL,
-    Latitude DECIMAL(10,6) NOT NULL,
-    Longitude DECIMAL(10,6) NOT NULL,
-    PRIMARY KEY (GeozoneNo, Number)
-);
-
--- The geozones assigned to a vehicle, restricted or not, and when they apply.
-CREATE TABLE IF NOT EXISTS GeozoneVehicles (
-    BoxId BIGINT NOT NULL,
-    GeozoneNo BIGINT NOT NULL,
-    IsRestricted BOOLEAN NOT NULL DEFAULT 0,
-    FromDate DATE NULL,
-    ToDate DATE NULL,
-    FromTime TIME NULL,
-    ToTime TIME NULL,
-    FromTime1 TIME NULL,
-    ToTime1 TIME NULL,
-    RecurrenceDays VARCHAR(50) NULL,
-    PRIMARY KEY (BoxId, GeozoneNo)
-);
-
--- When a vehicle is due at a geozone on each trip; a mail goes out once it is late.
-CREATE TABLE IF NOT EXISTS GeozoneDelayNotifications (
-    BoxId BIGINT NOT NULL,
-    GeozoneNo BIGINT NOT NULL,
-    TripNo INT NOT NULL,
-    TripTime TIME NOT NULL,
-    GraceTime INT NOT NULL DEFAULT 0,
-    RecurrenceDays VARCHAR(50) NULL,
-    IsUnauthorizedGeozone INT NOT NULL DEFAULT 0,
-    CreatedBy BIGINT NULL,
-    DateTimeMailSent DATETIME NULL,
-    PRIMARY KEY (BoxId, GeozoneNo, TripNo)
-);
-
--- Who is told about a geozone, landmark or scheduled report (OwnerType names which).
--- Tables first needed by ConfigurationFacade.2.cs and ConfigurationFacade.3.cs
--- (Fleets columns, FleetUsers, Titles, VehicleDocuments, VehicleTypes, Notifications, ItemTypes, Items,
--- EquipmentAssignments and rvlfStudentMaster as the other facades define them)
-ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS Description VARCHAR(200) NULL;
-ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS TimeZone INT NULL;
-ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS IsNotify BOOLEAN NOT NULL DEFAULT 0;
-ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS IsWarning BOOLEAN NOT NULL DEFAULT 0;
-ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS IsCritical BOOLEAN NOT NULL DEFAULT 0;
-ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS PowerplantRating VARCHAR(50) NULL;
-ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS RatingOfHVREquip VARCHAR(50) NULL;
-ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS ControllerType SMALLINT NULL;
-ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS ProcessedBy BIGINT NULL;
-ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS DateTimeProcessed DATETIME NULL;
--- A vehicle outside every fleet has FleetId 0; its organisation is then OrganizationId.
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS CustomerId BIGINT NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS OrganizationId BIGINT NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS DisplayName VARCHAR(100) NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS InternalNo VARCHAR(50) NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS Vin VARCHAR(50) NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS LicensePlate VARCHAR(50) NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS VehicleTypeId BIGINT NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS MakeId INT NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS ModelId INT NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS ModelYear INT NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS Color VARCHAR(50) NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS Email VARCHAR(500) NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS TimeZoneId INT NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS IsNotify BOOLEAN NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS IsWarning BOOLEAN NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS IsCritical BOOLEAN NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS Location VARCHAR(100) NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS Category VARCHAR(100) NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS InsuranceExpired DATETIME NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS PermitExpired DATETIME NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS FcExpired DATETIME NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS PurchasedDate DATETIME NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS InstalledDate DATETIME NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS OpeningEngineHrs INT NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS FuelTankCapacity INT NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS FuelTankCapacityUnit INT NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS VehicleOwnership INT NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS CapacityValue BIGINT NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS CapacityUnit INT NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS LifeSpan INT NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS InsuranceExpiryDate DATETIME NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS LeaseExpiryDate DATETIME NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS IsUnderWarranty INT NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS WarrantyExpiryDate DATETIME NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS IsDocumentsUploaded BOOLEAN NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS ProcessedBy BIGINT NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS DateTimeProcessed DATETIME NULL;
-ALTER TABLE Users ADD COLUMN IF NOT EXISTS IsActive BOOLEAN NOT NULL DEFAULT 1;
-ALTER TABLE Users ADD COLUMN IF NOT EXISTS IsLocked BOOLEAN NOT NULL DEFAULT 0;
-ALTER TABLE Users ADD COLUMN IF NOT EXISTS IsSMSBasedActive BOOLEAN NOT NULL DEFAULT 0;
-ALTER TABLE Users ADD COLUMN IF NOT EXISTS LandingModuleId INT NULL;
-
--- Alert recipients of a fleet (OwnerType 'Fleet') or vehicle ('Vehicle'): e-mails and mobile numbers.
-CREATE TABLE IF NOT EXISTS Notifications (
-    NotificationId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    OwnerType VARCHAR(20) NOT NULL,
-    OwnerId BIGINT NOT NULL,
-    UserId BIGINT NULL,
-    Email VARCHAR(200) NULL,
-    MobileNo VARCHAR(50) NULL
 );
 
 -- RFID cards (iButtons) of the drivers, and the vehicles each is assigned to.
@@ -407,7 +263,7 @@ CREATE TABLE IF NOT EXISTS VehicleRFIDDrivers (
 );
 
 -- Mobile providers' APN settings (CommModeId is what Vehicles.CommModeId points at).
-CREATE TABLE APNSettings (
+CREATE TABLE IF NOT EXISTS APNSettings (
     CommModeId BIGINT AUTO_INCREMENT PRIMARY KEY,
     ProviderName VARCHAR(100) NOT NULL,
     DisplayName VARCHAR(100) NULL,
@@ -423,184 +279,37 @@ CREATE TABLE APNSettings (
 );
 
 -- Customers of an organisation (Vehicles.CustomerId) and their sites.
-CREATE TABLE Customers (
+CREATE TABLE IF NOT EXISTS Customers (
     CustomerId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
     CustomerName VARCHAR(100) NOT NULL
 );
 
-CREATE TABLE Sites (
+CREATE TABLE IF NOT EXISTS Sites (
     SiteId BIGINT AUTO_INCREMENT PRIMARY KEY,
     CustomerId BIGINT NOT NULL,
     SiteName VARCHAR(100) NOT NULL
 );
 
 -- Products a device may be, their sub-products, and the locations a device of a product may stand at.
-CREATE TABLE Products (
+CREATE TABLE IF NOT EXISTS Products (
     ProductId BIGINT PRIMARY KEY,
     ProductName VARCHAR(100) NOT NULL
 );
 
-CREATE TABLE SubProducts (
+CREATE TABLE IF NOT EXISTS SubProducts (
     SubProductId BIGINT PRIMARY KEY,
     ProductId BIGINT NOT NULL,
     SubProductName VARCHAR(100) NOT NULL
 );
 
-CREATE TABLE EquipmentLocations (
+CREATE TABLE IF NOT EXISTS EquipmentLocations (
     LocationId BIGINT PRIMARY KEY,
     ProductId BIGINT NOT NULL,
     LocationName VARCHAR(100) NOT NULL
 );
 
 -- Equipment (item types), with its energy figures, and the devices each is assigned to.
--- Users linked to a fleet.
-CREATE TABLE IF NOT EXISTS FleetUsers (
-    FleetId BIGINT NOT NULL,
-    UserId BIGINT NOT NULL,
-    AssignedBy BIGINT NULL,
-    DateTimeAssigned DATETIME NULL,
-    PRIMARY KEY (FleetId, UserId)
-);
-
-CREATE TABLE CostTypes (
-    CostTypeId INT PRIMARY KEY,
-    CostTypeName VARCHAR(100) NOT NULL
-);
-
--- Running costs (ROI) an organisation defines.
-CREATE TABLE Costs (
-    CostId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    OrganizationId BIGINT NOT NULL,
-    CostName VARCHAR(100) NOT NULL,
-    CostDesc VARCHAR(500) NULL,
-    CostTypeId INT NOT NULL,
-    IsDeleted BOOLEAN NOT NULL DEFAULT 0,
-    CreatedBy BIGINT NULL
-);
-
--- The amount of each cost for a vehicle.
-CREATE TABLE VehicleCosts (
-    BoxId BIGINT NOT NULL,
-    CostId BIGINT NOT NULL,
-    FleetId BIGINT NULL,
-    Amount DECIMAL(14,2) NULL,
-    ProcessedBy BIGINT NULL,
-    PRIMARY KEY (BoxId, CostId)
--- Tables first needed by ConfigurationFacade.7.cs and configurationFacade.8.cs (employee transport:
--- employees, their shifts, localities, zones, routes, offices, requisitions, leave and trip sheets).
--- A branch (bigBranchId) is an organisation. Shifts, Employees and Routes are also HistoryFacade's,
--- UserLogins FleetMaintenanceFacade's, VehicleTypes ConfigurationFacade.2's and VendorVehicles
--- ConfigurationFacade.14's (same definitions, so whichever block comes first creates them).
-CREATE TABLE IF NOT EXISTS Shifts (
-    ShiftId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    OrganizationId BIGINT NOT NULL,
-    ShiftName VARCHAR(100) NOT NULL,
-    ShiftInTime TIME NOT NULL,
-    ShiftOutTime TIME NOT NULL
-);
-
-CREATE TABLE IF NOT EXISTS Employees (
-    EmployeeId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    OrganizationId BIGINT NOT NULL,
-    EmployeeCode VARCHAR(50) NULL,
-    TitleId BIGINT NULL,
-    FirstName VARCHAR(50) NOT NULL,
-    LastName VARCHAR(50) NULL,
-    DisplayName VARCHAR(100) NULL,
-    DateOfBirth DATETIME NULL,
-    Sex BOOLEAN NULL,
-    MobileNumber VARCHAR(30) NULL,
-    PhoneNumber VARCHAR(30) NULL,
-    Address VARCHAR(500) NULL,
-    LandmarkId BIGINT NULL,
-    Latitude DOUBLE NULL,
-    Longitude DOUBLE NULL,
-    LocalityId BIGINT NULL,
-    ZoneId BIGINT NULL,
-    OfficeLocationId BIGINT NULL,
-    DateOfJoin DATETIME NULL,
-    Available BOOLEAN NOT NULL DEFAULT 1,
-    DivisionId BIGINT NULL,
-    DepartmentId BIGINT NULL,
-    ShiftId BIGINT NULL,
-    EmailId VARCHAR(100) NULL,
-    ReportTo BIGINT NULL,
-    ContactName VARCHAR(100) NULL,
-    ContactName1 VARCHAR(100) NULL,
-    ContactPhoneNo VARCHAR(30) NULL,
-    ContactPhoneNo1 VARCHAR(30) NULL,
-    ContactRelation VARCHAR(50) NULL,
-    ContactRelation1 VARCHAR(50) NULL,
-    ContactMobileNo VARCHAR(30) NULL,
-    ContactMobileNo1 VARCHAR(30) NULL,
-    UserName VARCHAR(50) NULL,
-    Password VARCHAR(100) NULL,
-    UserGroupId BIGINT NULL,
-    CubicleNumber VARCHAR(30) NULL,
-    ExtentionNumber VARCHAR(30) NULL,
-    Building VARCHAR(100) NULL,
-    CreatedOn DATETIME NULL,
-    CreatedBy BIGINT NULL
-);
-
--- Shifts of a piece of equipment (MakcontrolsFacade) name its item type.
-ALTER TABLE Shifts ADD COLUMN IF NOT EXISTS ItemTypeId BIGINT NULL;
-
-CREATE TABLE IF NOT EXISTS Routes (
-    RouteId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    OrganizationId BIGINT NOT NULL,
-    RouteName VARCHAR(100) NOT NULL,
-    DisplayName VARCHAR(100) NULL,
-    Description VARCHAR(500) NULL,
-    VendorId BIGINT NULL
-);
-
-CREATE TABLE IF NOT EXISTS UserLogins (
-    LoginId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    SessionId VARCHAR(100) NOT NULL,
-    UserId BIGINT NULL,
-    OrganizationId BIGINT NULL,
-    LoginType VARCHAR(50) NULL,
-    DateTimeLogin DATETIME NOT NULL,
-    DateTimeLogOff DATETIME NULL
-);
-
-CREATE TABLE IF NOT EXISTS VehicleTypes (
-    VehicleTypeId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    VehicleTypeName VARCHAR(100) NOT NULL
-);
-
-CREATE TABLE IF NOT EXISTS VehicleDocuments (
-    DocumentId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    BoxId BIGINT NOT NULL,
-    DocumentName VARCHAR(200) NOT NULL,
-    FilePath VARCHAR(300) NOT NULL,
-    UploadedBy BIGINT NULL,
-    DateTimeUploaded DATETIME NOT NULL
-);
-
--- The named inputs (sensors) and outputs of a box.
-CREATE TABLE Sensors (
-    BoxId BIGINT NOT NULL,
-    SensorId INT NOT NULL,
-    SensorName VARCHAR(100) NOT NULL,
-    PRIMARY KEY (BoxId, SensorId)
-);
-
-CREATE TABLE Outputs (
-    BoxId BIGINT NOT NULL,
-    OutputId INT NOT NULL,
-    OutputName VARCHAR(100) NOT NULL,
-    PRIMARY KEY (BoxId, OutputId)
-);
-
-CREATE TABLE IF NOT EXISTS Titles (
-    TitleId INT PRIMARY KEY,
-    TitleName VARCHAR(20) NOT NULL
-);
-
--- Kinds of equipment (item types) and the items each holds.
 CREATE TABLE IF NOT EXISTS ItemTypes (
     ItemTypeId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
@@ -610,14 +319,6 @@ CREATE TABLE IF NOT EXISTS ItemTypes (
 ALTER TABLE ItemTypes ADD COLUMN IF NOT EXISTS RatedPower DECIMAL(12,2) NULL;
 ALTER TABLE ItemTypes ADD COLUMN IF NOT EXISTS TariffPerUnit DECIMAL(12,2) NULL;
 
-
-CREATE TABLE IF NOT EXISTS Items (
-    ItemId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    ItemTypeId BIGINT NOT NULL,
-    ItemName VARCHAR(100) NOT NULL
-);
-
--- Equipment fitted to a box, and which of its items the box holds.
 CREATE TABLE IF NOT EXISTS EquipmentAssignments (
     BoxId BIGINT NOT NULL,
     ItemTypeId BIGINT NOT NULL,
@@ -641,8 +342,8 @@ CREATE TABLE IF NOT EXISTS Shifts (
     ShiftId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
     ShiftName VARCHAR(100) NOT NULL,
-    StartTime TIME NOT NULL,
-    EndTime TIME NOT NULL
+    ShiftInTime TIME NOT NULL,
+    ShiftOutTime TIME NOT NULL
 );
 ALTER TABLE Shifts ADD COLUMN IF NOT EXISTS ItemTypeId BIGINT NULL;
 
@@ -671,7 +372,7 @@ CREATE TABLE IF NOT EXISTS TrendValues (
 ALTER TABLE TrendValues ADD COLUMN IF NOT EXISTS MessageInId BIGINT NULL;
 
 -- The alarm limits configured for a device's parameters.
-CREATE TABLE AlarmConfigs (
+CREATE TABLE IF NOT EXISTS AlarmConfigs (
     ParamId BIGINT PRIMARY KEY,
     MinLimit DECIMAL(12,3) NULL,
     MaxLimit DECIMAL(12,3) NULL,
@@ -680,7 +381,7 @@ CREATE TABLE AlarmConfigs (
 );
 
 -- Work cycles a device ran (start, end, energy used).
-CREATE TABLE WorkCycles (
+CREATE TABLE IF NOT EXISTS WorkCycles (
     CycleId BIGINT AUTO_INCREMENT PRIMARY KEY,
     BoxId BIGINT NOT NULL,
     StartTime DATETIME NOT NULL,
@@ -734,12 +435,120 @@ CREATE TABLE IF NOT EXISTS VehicleServices (
 ALTER TABLE VehicleServices ADD COLUMN IF NOT EXISTS Engineer VARCHAR(100) NULL;
 
 -- Gateways of an organisation (id and password).
-CREATE TABLE Gateways (
+CREATE TABLE IF NOT EXISTS Gateways (
     GatewayMasterId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
     GatewayId VARCHAR(50) NOT NULL,
     GatewayPassword VARCHAR(100) NULL,
     CreatedBy BIGINT NULL
+);
+
+-- Tables first needed by GeozoneFacade.cs, LandMarkFacade.cs, ReportsFacade.cs and DashboardFacade.cs
+-- (IF NOT EXISTS: Positions is HistoryFacade.cs's table, and others copy these; whichever block comes first).
+-- A vehicle's plate, type and how many geozones it may hold.
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS LicensePlate VARCHAR(50) NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS VehicleTypeId BIGINT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS MaxGeozones INT NOT NULL DEFAULT 10;
+-- Whether an alarm has been seen (RVLT_SP_UpdateAlarmsByID).
+ALTER TABLE Alarms ADD COLUMN IF NOT EXISTS IsViewed INT NOT NULL DEFAULT 0;
+
+CREATE TABLE IF NOT EXISTS TimeZones (
+    TimeZoneId INT PRIMARY KEY,
+    TimeZoneName VARCHAR(100) NOT NULL,
+    UtcOffsetMinutes INT NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS GeozoneCategories (
+    CategoryId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    CategoryName VARCHAR(100) NOT NULL,
+    CategoryDescription VARCHAR(500) NULL
+);
+
+CREATE TABLE IF NOT EXISTS Geozones (
+    GeozoneNo BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    GeozoneName VARCHAR(100) NOT NULL,
+    GeozoneType INT NOT NULL DEFAULT 0,
+    Direction INT NOT NULL DEFAULT 0,
+    SeverityId INT NULL,
+    Description VARCHAR(500) NULL,
+    Email VARCHAR(1000) NULL,
+    SMS VARCHAR(1000) NULL,
+    DayLight INT NOT NULL DEFAULT 0,
+    Notify INT NOT NULL DEFAULT 0,
+    Warning INT NOT NULL DEFAULT 0,
+    Critical INT NOT NULL DEFAULT 0,
+    AutoAdjust INT NOT NULL DEFAULT 0,
+    TimeZoneId INT NULL,
+    CategoryId BIGINT NULL,
+    LandmarkId BIGINT NULL,
+    Radius DECIMAL(12,2) NULL,
+    CreatedBy BIGINT NULL,
+    DateTimeCreated DATETIME NOT NULL
+);
+
+-- The corners of a geozone, in order.
+CREATE TABLE IF NOT EXISTS GeozoneCoordinates (
+    GeozoneNo BIGINT NOT NULL,
+    Number INT NOT NULL,
+    Latitude DECIMAL(10,6) NOT NULL,
+    Longitude DECIMAL(10,6) NOT NULL,
+    PRIMARY KEY (GeozoneNo, Number)
+);
+
+-- The geozones assigned to a vehicle, restricted or not, and when they apply.
+CREATE TABLE IF NOT EXISTS GeozoneVehicles (
+    BoxId BIGINT NOT NULL,
+    GeozoneNo BIGINT NOT NULL,
+    IsRestricted BOOLEAN NOT NULL DEFAULT 0,
+    FromDate DATE NULL,
+    ToDate DATE NULL,
+    FromTime TIME NULL,
+    ToTime TIME NULL,
+    FromTime1 TIME NULL,
+    ToTime1 TIME NULL,
+    RecurrenceDays VARCHAR(50) NULL,
+    PRIMARY KEY (BoxId, GeozoneNo)
+);
+
+-- When a vehicle is due at a geozone on each trip; a mail goes out once it is late.
+CREATE TABLE IF NOT EXISTS GeozoneDelayNotifications (
+    BoxId BIGINT NOT NULL,
+    GeozoneNo BIGINT NOT NULL,
+    TripNo INT NOT NULL,
+    TripTime TIME NOT NULL,
+    GraceTime INT NOT NULL DEFAULT 0,
+    RecurrenceDays VARCHAR(50) NULL,
+    IsUnauthorizedGeozone INT NOT NULL DEFAULT 0,
+    CreatedBy BIGINT NULL,
+    DateTimeMailSent DATETIME NULL,
+    PRIMARY KEY (BoxId, GeozoneNo, TripNo)
+);
+
+-- Who is told about a geozone, landmark or scheduled report (OwnerType names which).
+CREATE TABLE IF NOT EXISTS Notifications (
+    NotificationId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OwnerType VARCHAR(20) NOT NULL,
+    OwnerId BIGINT NOT NULL,
+    UserId BIGINT NULL,
+    Email VARCHAR(200) NULL,
+    MobileNo VARCHAR(50) NULL
+);
+
+-- RFID cards (iButtons) of the drivers, and the vehicles each is assigned to.
+CREATE TABLE IF NOT EXISTS RFIDDrivers (
+    IButtonId BIGINT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    DriverName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS VehicleRFIDDrivers (
+    BoxId BIGINT NOT NULL,
+    IButtonId BIGINT NOT NULL,
+    PRIMARY KEY (BoxId, IButtonId)
+);
+
 -- The kinds of message a device sends, and the messages received (a command's reply among them).
 CREATE TABLE IF NOT EXISTS BoxMessageTypes (
     BoxMsgInTypeId INT PRIMARY KEY,
@@ -769,9 +578,6 @@ CREATE TABLE IF NOT EXISTS LandmarkCategories (
     ImagePath VARCHAR(200) NULL
 );
 
--- Tables first needed by ConfigurationFacade.14.cs and ConfigurationFacade.15.cs
--- Landmarks as LandMarkFacade.cs defines them, and positions as HistoryFacade.cs defines them
--- (IF NOT EXISTS: the same tables, whichever block comes first).
 CREATE TABLE IF NOT EXISTS Landmarks (
     LandmarkId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
@@ -877,8 +683,6 @@ CREATE TABLE IF NOT EXISTS DashboardChartPositions (
 );
 
 -- Every position a device sent (a vehicle is where its latest one is).
-ALTER TABLE Landmarks ADD COLUMN IF NOT EXISTS Radius INT NOT NULL DEFAULT 0;
-
 CREATE TABLE IF NOT EXISTS Positions (
     PositionId BIGINT AUTO_INCREMENT PRIMARY KEY,
     MessageInId CHAR(36) NOT NULL UNIQUE,
@@ -900,7 +704,166 @@ CREATE TABLE IF NOT EXISTS Positions (
     Weather VARCHAR(100) NULL,
     KEY (BoxId, DateTimeGps)
 );
-CREATE TABLE EquipmentItems (
+
+-- Tables first needed by ConfigurationFacade.2.cs and ConfigurationFacade.3.cs
+-- (Fleets columns, FleetUsers, Titles, VehicleDocuments, VehicleTypes, Notifications, ItemTypes, Items,
+-- EquipmentAssignments and rvlfStudentMaster as the other facades define them)
+ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS Description VARCHAR(200) NULL;
+ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS TimeZone INT NULL;
+ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS IsNotify BOOLEAN NOT NULL DEFAULT 0;
+ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS IsWarning BOOLEAN NOT NULL DEFAULT 0;
+ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS IsCritical BOOLEAN NOT NULL DEFAULT 0;
+ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS PowerplantRating VARCHAR(50) NULL;
+ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS RatingOfHVREquip VARCHAR(50) NULL;
+ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS ControllerType SMALLINT NULL;
+ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS ProcessedBy BIGINT NULL;
+ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS DateTimeProcessed DATETIME NULL;
+-- A vehicle outside every fleet has FleetId 0; its organisation is then OrganizationId.
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS CustomerId BIGINT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS OrganizationId BIGINT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS DisplayName VARCHAR(100) NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS InternalNo VARCHAR(50) NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS Vin VARCHAR(50) NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS LicensePlate VARCHAR(50) NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS VehicleTypeId BIGINT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS MakeId INT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS ModelId INT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS ModelYear INT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS Color VARCHAR(50) NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS Email VARCHAR(500) NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS TimeZoneId INT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS IsNotify BOOLEAN NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS IsWarning BOOLEAN NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS IsCritical BOOLEAN NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS Location VARCHAR(100) NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS Category VARCHAR(100) NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS InsuranceExpired DATETIME NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS PermitExpired DATETIME NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS FcExpired DATETIME NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS PurchasedDate DATETIME NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS InstalledDate DATETIME NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS OpeningEngineHrs INT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS FuelTankCapacity INT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS FuelTankCapacityUnit INT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS VehicleOwnership INT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS CapacityValue BIGINT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS CapacityUnit INT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS LifeSpan INT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS InsuranceExpiryDate DATETIME NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS LeaseExpiryDate DATETIME NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS IsUnderWarranty INT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS WarrantyExpiryDate DATETIME NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS IsDocumentsUploaded BOOLEAN NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS ProcessedBy BIGINT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS DateTimeProcessed DATETIME NULL;
+ALTER TABLE Users ADD COLUMN IF NOT EXISTS IsActive BOOLEAN NOT NULL DEFAULT 1;
+ALTER TABLE Users ADD COLUMN IF NOT EXISTS IsLocked BOOLEAN NOT NULL DEFAULT 0;
+ALTER TABLE Users ADD COLUMN IF NOT EXISTS IsSMSBasedActive BOOLEAN NOT NULL DEFAULT 0;
+ALTER TABLE Users ADD COLUMN IF NOT EXISTS LandingModuleId INT NULL;
+
+-- Alert recipients of a fleet (OwnerType 'Fleet') or vehicle ('Vehicle'): e-mails and mobile numbers.
+CREATE TABLE IF NOT EXISTS Notifications (
+    NotificationId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OwnerType VARCHAR(20) NOT NULL,
+    OwnerId BIGINT NOT NULL,
+    UserId BIGINT NULL,
+    Email VARCHAR(200) NULL,
+    MobileNo VARCHAR(50) NULL
+);
+
+-- Users linked to a fleet.
+CREATE TABLE IF NOT EXISTS FleetUsers (
+    FleetId BIGINT NOT NULL,
+    UserId BIGINT NOT NULL,
+    AssignedBy BIGINT NULL,
+    DateTimeAssigned DATETIME NULL,
+    PRIMARY KEY (FleetId, UserId)
+);
+
+CREATE TABLE IF NOT EXISTS CostTypes (
+    CostTypeId INT PRIMARY KEY,
+    CostTypeName VARCHAR(100) NOT NULL
+);
+
+-- Running costs (ROI) an organisation defines.
+CREATE TABLE IF NOT EXISTS Costs (
+    CostId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    CostName VARCHAR(100) NOT NULL,
+    CostDesc VARCHAR(500) NULL,
+    CostTypeId INT NOT NULL,
+    IsDeleted BOOLEAN NOT NULL DEFAULT 0,
+    CreatedBy BIGINT NULL
+);
+
+-- The amount of each cost for a vehicle.
+CREATE TABLE IF NOT EXISTS VehicleCosts (
+    BoxId BIGINT NOT NULL,
+    CostId BIGINT NOT NULL,
+    FleetId BIGINT NULL,
+    Amount DECIMAL(14,2) NULL,
+    ProcessedBy BIGINT NULL,
+    PRIMARY KEY (BoxId, CostId)
+);
+
+CREATE TABLE IF NOT EXISTS VehicleTypes (
+    VehicleTypeId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    VehicleTypeName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS VehicleDocuments (
+    DocumentId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    BoxId BIGINT NOT NULL,
+    DocumentName VARCHAR(200) NOT NULL,
+    FilePath VARCHAR(300) NOT NULL,
+    UploadedBy BIGINT NULL,
+    DateTimeUploaded DATETIME NOT NULL
+);
+
+-- The named inputs (sensors) and outputs of a box.
+CREATE TABLE IF NOT EXISTS Sensors (
+    BoxId BIGINT NOT NULL,
+    SensorId INT NOT NULL,
+    SensorName VARCHAR(100) NOT NULL,
+    PRIMARY KEY (BoxId, SensorId)
+);
+
+CREATE TABLE IF NOT EXISTS Outputs (
+    BoxId BIGINT NOT NULL,
+    OutputId INT NOT NULL,
+    OutputName VARCHAR(100) NOT NULL,
+    PRIMARY KEY (BoxId, OutputId)
+);
+
+CREATE TABLE IF NOT EXISTS Titles (
+    TitleId INT PRIMARY KEY,
+    TitleName VARCHAR(20) NOT NULL
+);
+
+-- Kinds of equipment (item types) and the items each holds.
+CREATE TABLE IF NOT EXISTS ItemTypes (
+    ItemTypeId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    ItemTypeName VARCHAR(100) NOT NULL,
+    Image MEDIUMTEXT NULL
+);
+
+CREATE TABLE IF NOT EXISTS Items (
+    ItemId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    ItemTypeId BIGINT NOT NULL,
+    ItemName VARCHAR(100) NOT NULL
+);
+
+-- Equipment fitted to a box, and which of its items the box holds.
+CREATE TABLE IF NOT EXISTS EquipmentAssignments (
+    BoxId BIGINT NOT NULL,
+    ItemTypeId BIGINT NOT NULL,
+    AssignedBy BIGINT NULL,
+    DateTimeAssigned DATETIME NULL,
+    PRIMARY KEY (BoxId, ItemTypeId)
+);
+
+CREATE TABLE IF NOT EXISTS EquipmentItems (
     BoxId BIGINT NOT NULL,
     ItemId BIGINT NOT NULL,
     Remarks VARCHAR(500) NULL,
@@ -943,12 +906,284 @@ CREATE TABLE IF NOT EXISTS rvlfStudentMaster (
 ALTER TABLE rvlfStudentMaster ADD COLUMN IF NOT EXISTS BoxId BIGINT NULL;
 
 -- A student's boarding (In) and alighting (Out) of a vehicle.
-CREATE TABLE StudentEvents (
+CREATE TABLE IF NOT EXISTS StudentEvents (
     EventId BIGINT AUTO_INCREMENT PRIMARY KEY,
     StudentMasterID BIGINT NOT NULL,
     BoxId BIGINT NOT NULL,
     EventType VARCHAR(10) NOT NULL,
     DateTimeEvent DATETIME NOT NULL
+);
+
+-- Tables first needed by ConfigurationFacade.7.cs and configurationFacade.8.cs (employee transport:
+-- employees, their shifts, localities, zones, routes, offices, requisitions, leave and trip sheets).
+-- A branch (bigBranchId) is an organisation. Shifts, Employees and Routes are also HistoryFacade's,
+-- UserLogins FleetMaintenanceFacade's, VehicleTypes ConfigurationFacade.2's and VendorVehicles
+-- ConfigurationFacade.14's (same definitions, so whichever block comes first creates them).
+CREATE TABLE IF NOT EXISTS Shifts (
+    ShiftId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    ShiftName VARCHAR(100) NOT NULL,
+    ShiftInTime TIME NOT NULL,
+    ShiftOutTime TIME NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS Employees (
+    EmployeeId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    EmployeeCode VARCHAR(50) NULL,
+    TitleId BIGINT NULL,
+    FirstName VARCHAR(50) NOT NULL,
+    LastName VARCHAR(50) NULL,
+    DisplayName VARCHAR(100) NULL,
+    DateOfBirth DATETIME NULL,
+    Sex BOOLEAN NULL,
+    MobileNumber VARCHAR(30) NULL,
+    PhoneNumber VARCHAR(30) NULL,
+    Address VARCHAR(500) NULL,
+    LandmarkId BIGINT NULL,
+    Latitude DOUBLE NULL,
+    Longitude DOUBLE NULL,
+    LocalityId BIGINT NULL,
+    ZoneId BIGINT NULL,
+    OfficeLocationId BIGINT NULL,
+    DateOfJoin DATETIME NULL,
+    Available BOOLEAN NOT NULL DEFAULT 1,
+    DivisionId BIGINT NULL,
+    DepartmentId BIGINT NULL,
+    ShiftId BIGINT NULL,
+    EmailId VARCHAR(100) NULL,
+    ReportTo BIGINT NULL,
+    ContactName VARCHAR(100) NULL,
+    ContactName1 VARCHAR(100) NULL,
+    ContactPhoneNo VARCHAR(30) NULL,
+    ContactPhoneNo1 VARCHAR(30) NULL,
+    ContactRelation VARCHAR(50) NULL,
+    ContactRelation1 VARCHAR(50) NULL,
+    ContactMobileNo VARCHAR(30) NULL,
+    ContactMobileNo1 VARCHAR(30) NULL,
+    UserName VARCHAR(50) NULL,
+    Password VARCHAR(100) NULL,
+    UserGroupId BIGINT NULL,
+    CubicleNumber VARCHAR(30) NULL,
+    ExtentionNumber VARCHAR(30) NULL,
+    Building VARCHAR(100) NULL,
+    CreatedOn DATETIME NULL,
+    CreatedBy BIGINT NULL
+);
+
+-- Shifts of a piece of equipment (MakcontrolsFacade) name its item type.
+ALTER TABLE Shifts ADD COLUMN IF NOT EXISTS ItemTypeId BIGINT NULL;
+
+CREATE TABLE IF NOT EXISTS Routes (
+    RouteId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    RouteName VARCHAR(100) NOT NULL,
+    DisplayName VARCHAR(100) NULL,
+    Description VARCHAR(500) NULL,
+    VendorId BIGINT NULL
+);
+
+CREATE TABLE IF NOT EXISTS UserLogins (
+    LoginId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    SessionId VARCHAR(100) NOT NULL,
+    UserId BIGINT NULL,
+    OrganizationId BIGINT NULL,
+    LoginType VARCHAR(50) NULL,
+    DateTimeLogin DATETIME NOT NULL,
+    DateTimeLogOff DATETIME NULL
+);
+
+CREATE TABLE IF NOT EXISTS VehicleTypes (
+    VehicleTypeId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    VehicleTypeName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS VendorVehicles (
+    VendorVehicleId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    VendorId BIGINT NOT NULL,
+    BoxId BIGINT NOT NULL,
+    OrganizationId BIGINT NOT NULL,
+    ContractFrom DATETIME NULL,
+    ContractTo DATETIME NULL,
+    ExpNotificationType INT NULL,
+    ExpNotification1 INT NULL,
+    ExpNotification2 INT NULL,
+    MonthlyRunningDist INT NULL,
+    IsDistanceNotify BOOLEAN NOT NULL DEFAULT 0,
+    MonthlyEngineHrs INT NULL,
+    IsEngineHrsNotify BOOLEAN NOT NULL DEFAULT 0,
+    IsRenew BOOLEAN NOT NULL DEFAULT 0,
+    Remarks VARCHAR(500) NULL,
+    Email VARCHAR(500) NULL,
+    AssignedBy BIGINT NULL,
+    DateTimeAssigned DATETIME NULL,
+    CreatedBy BIGINT NULL,
+    DateTimeCreated DATETIME NULL,
+    IsActive BOOLEAN NOT NULL DEFAULT 1,
+    DeactivatedBy BIGINT NULL,
+    DateTimeDeactivated DATETIME NULL
+);
+
+CREATE TABLE IF NOT EXISTS Zones (
+    ZoneId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    ZoneName VARCHAR(100) NOT NULL
+);
+
+-- Localities (pick-up areas) of a branch, grouped into zones and assigned to routes.
+CREATE TABLE IF NOT EXISTS Localities (
+    LocalityId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    LocalityName VARCHAR(100) NOT NULL,
+    DisplayName VARCHAR(100) NULL,
+    Latitude DOUBLE NULL,
+    Longitude DOUBLE NULL,
+    ZoneId BIGINT NULL,
+    RouteId BIGINT NULL
+);
+
+CREATE TABLE IF NOT EXISTS OfficeLocations (
+    OfficeLocationId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    OfficeName VARCHAR(100) NOT NULL,
+    Address VARCHAR(500) NULL,
+    Latitude DOUBLE NULL,
+    Longitude DOUBLE NULL
+);
+
+-- Leave an employee takes, and days on which the employee works other hours than the shift's.
+CREATE TABLE IF NOT EXISTS EmployeeLeaves (
+    LeaveId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    EmployeeId BIGINT NOT NULL,
+    LeaveFromDate DATE NOT NULL,
+    LeaveToDate DATE NOT NULL,
+    Status VARCHAR(50) NULL
+);
+
+CREATE TABLE IF NOT EXISTS ExceptionDays (
+    EmployeeId BIGINT NOT NULL,
+    ExceptionDate DATE NOT NULL,
+    ShiftInTime TIME NOT NULL,
+    ShiftOutTime TIME NOT NULL,
+    PRIMARY KEY (EmployeeId, ExceptionDate)
+);
+
+-- Requests for a vehicle: scheduled ones cover a period (pick-up, drop or both every day),
+-- unscheduled ones a single trip. Actions: P pending, A approved, R rejected.
+CREATE TABLE IF NOT EXISTS VehicleRequisitions (
+    RequisitionId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    EmployeeId BIGINT NOT NULL,
+    IsScheduled BOOLEAN NOT NULL,
+    RequisitionDate DATE NOT NULL,
+    RequisitionToDate DATE NULL,
+    RequisitionService VARCHAR(50) NULL,
+    FromPlace VARCHAR(200) NULL,
+    ToPlace VARCHAR(200) NULL,
+    Purpose VARCHAR(500) NULL,
+    FromTime TIME NULL,
+    ToTime TIME NULL,
+    ManagerAction CHAR(1) NOT NULL DEFAULT 'P',
+    TransportAction CHAR(1) NOT NULL DEFAULT 'P',
+    Closed BOOLEAN NOT NULL DEFAULT 0,
+    NoPeopleTravelled TINYINT UNSIGNED NULL,
+    OfficeLocationId BIGINT NULL
+);
+
+-- What happened on an employee's trip of a day (picked, no show, ...), as the transport desk notes it.
+CREATE TABLE IF NOT EXISTS EmployeeTracking (
+    EmployeeId BIGINT NOT NULL,
+    TrackingDate DATE NOT NULL,
+    TrackingDetails VARCHAR(500) NOT NULL,
+    PRIMARY KEY (EmployeeId, TrackingDate)
+);
+
+CREATE TABLE IF NOT EXISTS TripSheets (
+    TripSheetId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    TripDateTime DATETIME NOT NULL,
+    GeneratedBy BIGINT NOT NULL,
+    NoOfEmployees INT NOT NULL,
+    TripType VARCHAR(50) NOT NULL,
+    TripGeneratedDate DATETIME NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS VehicleMakes (
+    MakeId INT AUTO_INCREMENT PRIMARY KEY,
+    MakeName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS VehicleModels (
+    ModelId INT AUTO_INCREMENT PRIMARY KEY,
+    MakeId INT NOT NULL,
+    ModelName VARCHAR(100) NOT NULL
+);
+
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS DisplayName VARCHAR(100) NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS CapacityValue BIGINT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS VehicleTypeId BIGINT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS ModelYear INT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS Color VARCHAR(50) NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS LicensePlate VARCHAR(50) NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS MakeId INT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS ModelId INT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS EngineNo VARCHAR(50) NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS ChassisNo VARCHAR(50) NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS InsuranceType VARCHAR(50) NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS InsuranceExpired DATETIME NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS PermitExpired DATETIME NULL;
+-- Read by rvlf_sp_CheckVehicleInfo and rvlf_sp_GetVehiclesInfo, which ConfigurationFacade.3 and .11 call too.
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS OrganizationId BIGINT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS Vin VARCHAR(50) NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS AppVehicleName VARCHAR(100) NULL;
+-- Months after which a branch's passwords expire.
+ALTER TABLE Organizations ADD COLUMN IF NOT EXISTS PasswordExpiryMonths TINYINT NULL;
+
+-- Tables first needed by ConfigurationFacade.14.cs and ConfigurationFacade.15.cs
+-- Landmarks as LandMarkFacade.cs defines them, and positions as HistoryFacade.cs defines them
+-- (IF NOT EXISTS: the same tables, whichever block comes first).
+CREATE TABLE IF NOT EXISTS Landmarks (
+    LandmarkId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    LandmarkName VARCHAR(100) NOT NULL,
+    LandmarkType INT NOT NULL DEFAULT 0,
+    Latitude DECIMAL(10,6) NOT NULL,
+    Longitude DECIMAL(10,6) NOT NULL,
+    Description VARCHAR(500) NULL,
+    Radius INT NOT NULL DEFAULT 0,
+    Email VARCHAR(1000) NULL,
+    SMS VARCHAR(1000) NULL,
+    TimeZoneId INT NULL,
+    StreetAddress VARCHAR(200) NULL,
+    Notify INT NOT NULL DEFAULT 0,
+    Warning INT NOT NULL DEFAULT 0,
+    Critical INT NOT NULL DEFAULT 0,
+    CategoryId BIGINT NULL,
+    CreatedBy BIGINT NULL,
+    DateTimeCreated DATETIME NULL,
+    ModifiedBy BIGINT NULL,
+    DateTimeModified DATETIME NULL
+);
+ALTER TABLE Landmarks ADD COLUMN IF NOT EXISTS Radius INT NOT NULL DEFAULT 0;
+
+CREATE TABLE IF NOT EXISTS Positions (
+    PositionId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    MessageInId CHAR(36) NOT NULL UNIQUE,
+    BoxId BIGINT NOT NULL,
+    MessageInTypeId INT NOT NULL DEFAULT 1,
+    DateTimeGps DATETIME NOT NULL,
+    Latitude DECIMAL(10,6) NOT NULL,
+    Longitude DECIMAL(10,6) NOT NULL,
+    Speed DECIMAL(8,2) NOT NULL DEFAULT 0,
+    Direction INT NOT NULL DEFAULT 0,
+    Ignition BOOLEAN NOT NULL DEFAULT 0,
+    ValidGps BOOLEAN NOT NULL DEFAULT 1,
+    Odometer DECIMAL(12,2) NOT NULL DEFAULT 0,
+    Temperature DECIMAL(6,2) NULL,
+    MessageText VARCHAR(500) NULL,
+    SensorDetails VARCHAR(500) NULL,
+    StreetAddress VARCHAR(300) NULL,
+    NearestLandmark VARCHAR(200) NULL,
+    Weather VARCHAR(100) NULL,
+    KEY (BoxId, DateTimeGps)
 );
 
 CREATE TABLE IF NOT EXISTS VehicleTypes (
@@ -1014,120 +1249,8 @@ CREATE TABLE IF NOT EXISTS VendorVehicles (
     DateTimeDeactivated DATETIME NULL
 );
 
-CREATE TABLE Zones (
-    ZoneId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    OrganizationId BIGINT NOT NULL,
-    ZoneName VARCHAR(100) NOT NULL
-);
-
--- Localities (pick-up areas) of a branch, grouped into zones and assigned to routes.
-CREATE TABLE Localities (
-    LocalityId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    OrganizationId BIGINT NOT NULL,
-    LocalityName VARCHAR(100) NOT NULL,
-    DisplayName VARCHAR(100) NULL,
-    Latitude DOUBLE NULL,
-    Longitude DOUBLE NULL,
-    ZoneId BIGINT NULL,
-    RouteId BIGINT NULL
-);
-
-CREATE TABLE OfficeLocations (
-    OfficeLocationId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    OrganizationId BIGINT NOT NULL,
-    OfficeName VARCHAR(100) NOT NULL,
-    Address VARCHAR(500) NULL,
-    Latitude DOUBLE NULL,
-    Longitude DOUBLE NULL
-);
-
--- Leave an employee takes, and days on which the employee works other hours than the shift's.
-CREATE TABLE EmployeeLeaves (
-    LeaveId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    EmployeeId BIGINT NOT NULL,
-    LeaveFromDate DATE NOT NULL,
-    LeaveToDate DATE NOT NULL,
-    Status VARCHAR(50) NULL
-);
-
-CREATE TABLE ExceptionDays (
-    EmployeeId BIGINT NOT NULL,
-    ExceptionDate DATE NOT NULL,
-    ShiftInTime TIME NOT NULL,
-    ShiftOutTime TIME NOT NULL,
-    PRIMARY KEY (EmployeeId, ExceptionDate)
-);
-
--- Requests for a vehicle: scheduled ones cover a period (pick-up, drop or both every day),
--- unscheduled ones a single trip. Actions: P pending, A approved, R rejected.
-CREATE TABLE VehicleRequisitions (
-    RequisitionId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    EmployeeId BIGINT NOT NULL,
-    IsScheduled BOOLEAN NOT NULL,
-    RequisitionDate DATE NOT NULL,
-    RequisitionToDate DATE NULL,
-    RequisitionService VARCHAR(50) NULL,
-    FromPlace VARCHAR(200) NULL,
-    ToPlace VARCHAR(200) NULL,
-    Purpose VARCHAR(500) NULL,
-    FromTime TIME NULL,
-    ToTime TIME NULL,
-    ManagerAction CHAR(1) NOT NULL DEFAULT 'P',
-    TransportAction CHAR(1) NOT NULL DEFAULT 'P',
-    Closed BOOLEAN NOT NULL DEFAULT 0,
-    NoPeopleTravelled TINYINT UNSIGNED NULL,
-    OfficeLocationId BIGINT NULL
-);
-
--- What happened on an employee's trip of a day (picked, no show, ...), as the transport desk notes it.
-CREATE TABLE EmployeeTracking (
-    EmployeeId BIGINT NOT NULL,
-    TrackingDate DATE NOT NULL,
-    TrackingDetails VARCHAR(500) NOT NULL,
-    PRIMARY KEY (EmployeeId, TrackingDate)
-);
-
-CREATE TABLE TripSheets (
-    TripSheetId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    TripDateTime DATETIME NOT NULL,
-    GeneratedBy BIGINT NOT NULL,
-    NoOfEmployees INT NOT NULL,
-    TripType VARCHAR(50) NOT NULL,
-    TripGeneratedDate DATETIME NOT NULL
-);
-
-CREATE TABLE VehicleMakes (
-    MakeId INT AUTO_INCREMENT PRIMARY KEY,
-    MakeName VARCHAR(100) NOT NULL
-);
-
-CREATE TABLE VehicleModels (
-    ModelId INT AUTO_INCREMENT PRIMARY KEY,
-    MakeId INT NOT NULL,
-    ModelName VARCHAR(100) NOT NULL
-);
-
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS DisplayName VARCHAR(100) NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS CapacityValue BIGINT NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS VehicleTypeId BIGINT NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS ModelYear INT NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS Color VARCHAR(50) NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS LicensePlate VARCHAR(50) NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS MakeId INT NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS ModelId INT NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS EngineNo VARCHAR(50) NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS ChassisNo VARCHAR(50) NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS InsuranceType VARCHAR(50) NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS InsuranceExpired DATETIME NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS PermitExpired DATETIME NULL;
--- Read by rvlf_sp_CheckVehicleInfo and rvlf_sp_GetVehiclesInfo, which ConfigurationFacade.3 and .11 call too.
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS OrganizationId BIGINT NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS Vin VARCHAR(50) NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS AppVehicleName VARCHAR(100) NULL;
--- Months after which a branch's passwords expire.
-ALTER TABLE Organizations ADD COLUMN IF NOT EXISTS PasswordExpiryMonths TINYINT NULL;
 -- The fare of each trip of a vendor's vehicle (ManageFares).
-CREATE TABLE TripFares (
+CREATE TABLE IF NOT EXISTS TripFares (
     TripId BIGINT AUTO_INCREMENT PRIMARY KEY,
     VendorId BIGINT NOT NULL,
     BoxId BIGINT NOT NULL,
@@ -1147,7 +1270,7 @@ CREATE TABLE TripFares (
 );
 
 -- Routes sent to a vehicle's Garmin unit: its stops as "latitude,longitude" pairs separated by ';'.
-CREATE TABLE GarminRoutes (
+CREATE TABLE IF NOT EXISTS GarminRoutes (
     RouteId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
     BoxId BIGINT NOT NULL,
@@ -1158,7 +1281,7 @@ CREATE TABLE GarminRoutes (
 );
 
 -- The Salik (road toll gate) fare charged per crossing of a Salik geozone; the latest row holds.
-CREATE TABLE SalikFares (
+CREATE TABLE IF NOT EXISTS SalikFares (
     SalikFareId BIGINT AUTO_INCREMENT PRIMARY KEY,
     SalikFare DECIMAL(12,2) NOT NULL,
     DateTimeCreated DATETIME NOT NULL
@@ -1185,21 +1308,21 @@ ALTER TABLE TyreStock ADD COLUMN IF NOT EXISTS CreatedBy BIGINT NULL;
 ALTER TABLE TyreStock ADD COLUMN IF NOT EXISTS DateTimeCreated DATETIME NULL;
 
 -- Tyre positions on a vehicle: an axle and a place on it.
-CREATE TABLE AxleLocations (
+CREATE TABLE IF NOT EXISTS AxleLocations (
     TyreLocationId INT PRIMARY KEY,
     AxleId INT NOT NULL,
     LocationName VARCHAR(100) NOT NULL
 );
 
 -- Tyre makes (brands) and their models.
-CREATE TABLE TyreMakes (
+CREATE TABLE IF NOT EXISTS TyreMakes (
     MakeId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
     MakeName VARCHAR(100) NOT NULL,
     Benefits VARCHAR(500) NULL
 );
 
-CREATE TABLE TyreModels (
+CREATE TABLE IF NOT EXISTS TyreModels (
     ModelId BIGINT AUTO_INCREMENT PRIMARY KEY,
     MakeId BIGINT NOT NULL,
     ModelName VARCHAR(100) NOT NULL,
@@ -1211,7 +1334,7 @@ CREATE TABLE TyreModels (
 
 -- A tyre fitted on a vehicle. Status: Pending (saved, not yet confirmed), Retread (a retread
 -- saved, not yet confirmed), Mapped, Removed.
-CREATE TABLE TyreMappings (
+CREATE TABLE IF NOT EXISTS TyreMappings (
     TyreMapId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
     TyreId BIGINT NOT NULL,
@@ -1240,13 +1363,13 @@ CREATE TABLE TyreMappings (
 );
 
 -- The e-mail addresses notified about a tyre mapping.
-CREATE TABLE TyreMappingNotifications (
+CREATE TABLE IF NOT EXISTS TyreMappingNotifications (
     TyreMapId BIGINT NOT NULL,
     Email VARCHAR(200) NOT NULL
 );
 
 -- Refrigeration units (fuel containers), each optionally fitted on a vehicle.
-CREATE TABLE Refrigerations (
+CREATE TABLE IF NOT EXISTS Refrigerations (
     RefrigerationId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
     RefrigerationName VARCHAR(100) NOT NULL,
@@ -1271,7 +1394,7 @@ CREATE TABLE Refrigerations (
 );
 
 -- Fuel filled into a vehicle (Mode 1, RefId a BoxId) or a refrigeration unit (Mode 2).
-CREATE TABLE FuelEntries (
+CREATE TABLE IF NOT EXISTS FuelEntries (
     Sno BIGINT AUTO_INCREMENT PRIMARY KEY,
     Mode INT NOT NULL,
     RefId BIGINT NOT NULL,

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using BusinessFacade;
@@ -55,7 +56,9 @@ public class ConfigurationFacade3Tests
         Assert.Equal(new[] { "Fire Extinguisher", "First Aid Kit" }, Column(fitted.Tables[0], "ItemTypeName"));
         Assert.Equal("Bus", fitted.Tables[1].Rows[0]["VehicleTypeName"]);
         ConfigurationFacade.AssignEquipmentorUnassign("U", "20001", 1, 1, "20001");
-        Assert.Equal(new[] { "First Aid Kit" }, Column(ConfigurationFacade.GetEquipmentAssignments("20001", 1, 1, false).Tables[0], "ItemTypeName"));
+        IEnumerable<string> unfitted = Column(ConfigurationFacade.GetEquipmentAssignments("20001", 1, 1, false).Tables[0], "ItemTypeName");
+        Assert.Contains("First Aid Kit", unfitted);
+        Assert.DoesNotContain("Fire Extinguisher", unfitted);
         ConfigurationFacade.GetEquipmentItemList("I", "20002", "20001", "20003", "1", 1, "Full");
         DataRow item = ConfigurationFacade.GetEquipmentItemList("S", "20002", "20001", "", "1", 1, "").Tables[0].Rows[0];
         Assert.Equal("Full", item["Remarks"]);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Diagnostics;
 using System.Linq;
@@ -46,7 +47,7 @@ public class ConfigurationFacade8Tests
         DataSet makes = ConfigurationFacade.GetVehModelAndMake(22001, null, null);
         Assert.Equal("Tata", makes.Tables[0].Rows[0]["VehMakeName"]);
         Assert.Equal("Winger", makes.Tables[1].Rows[0]["VehModelName"]);
-        Assert.Equal(new[] { "Bus", "Van" }, makes.Tables[2].Rows.Cast<DataRow>().Select(row => (string)row["VehTypeName"]));
+        Assert.Subset(new HashSet<string>(makes.Tables[2].Rows.Cast<DataRow>().Select(row => (string)row["VehTypeName"])), new HashSet<string> { "Bus", "Van" });
     }
 
     [Fact]

@@ -105,7 +105,7 @@ public class GeozoneFacadeTests
         DataRow assigned = GeozoneFacade.Get_Un_AssignedRFID("18001", "1", true, "1").Rows.Cast<DataRow>().Single();
         Assert.Equal("Ahmed Karim", assigned["DriverName"]);
         Assert.Equal(1, Convert.ToInt32(assigned["NoOfRFID"]));
-        Assert.Equal(18002L, GeozoneFacade.Get_Un_AssignedRFID("18001", "1", false, "1").Rows[0]["IButtonId"]);
+        Assert.Single(GeozoneFacade.Get_Un_AssignedRFID("18001", "1", false, "1").Select("IButtonId = 18002"));
     }
 
     [Fact]

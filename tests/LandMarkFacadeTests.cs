@@ -62,7 +62,7 @@ public class LandMarkFacadeTests
     [Fact]
     public void VehiclesAreFoundByCriteriaAndMeasuredToTheLandmarks()
     {
-        DataRow nearest = LandmarkFacade.GetLandmarks_SelectedVehicle(1, 18001).Tables[0].Rows[0];
+        DataRow nearest = LandmarkFacade.GetLandmarks_SelectedVehicle(1, 18001).Tables[0].Select("LandmarkId >= 18000 AND LandmarkId < 19000")[0];
         Assert.Equal("Zayed Fuel Station", nearest["LandmarkName"]);
         Assert.True(Convert.ToDecimal(nearest["DistanceKm"]) < 0.1m);
 

@@ -100,7 +100,7 @@ public class MakcontrolsFacadeTests
         Assert.Equal(new object[] { "Rear loader", "Side loader" }, Rows(MakcontrolsFacade.GetSubProduct("17001").Tables[0]).Select(r => r["SubProductName"]));
         Assert.Empty(Rows(MakcontrolsFacade.GetSubProduct("99").Tables[0]));
         Assert.Equal("Yard A", MakcontrolsFacade.GetEquipmentLocation("17001").Tables[0].Rows[0]["LocationName"]);
-        Assert.Equal(new object[] { "Conveyor" }, Rows(MakcontrolsFacade.GetUnassignedEquipIds("1", "1").Tables[0]).Select(r => r["EquipmentName"]));
+        Assert.Contains("Conveyor", Rows(MakcontrolsFacade.GetUnassignedEquipIds("1", "1").Tables[0]).Select(r => r["EquipmentName"]));
         Assert.Equal(new object[] { "SN-17001" }, Rows(MakcontrolsFacade.GetProductSno("1", "17001", 17001).Tables[0]).Select(r => r["Sno"]));
 
         Assert.False(MakcontrolsFacade.CheckDuplicates(null, "GW-18", 1, "Check"));

@@ -69,22 +69,6 @@ BEGIN
     WHERE o.BoxId = intBoxID AND o.OutputName = vcOutputName AND o.OutputId <> IFNULL(tiOutputID, 0);
 END //
 
--- Result: how many other vehicles (of the organisation when sent) have the same name, VIN,
--- licence plate or display name (0: none). Engine, chassis number and branch are not kept.
-CREATE OR REPLACE PROCEDURE rvlf_sp_CheckVehicleInfo(bigVehicleId BIGINT, vcVehicleDescription VARCHAR(100),
-    vcVIN VARCHAR(50), vcLicensePlate VARCHAR(50), vehicleDisplayName VARCHAR(100), bigOrganizationID BIGINT,
-    vcVehicleName VARCHAR(100), vcVehicleDisplayName VARCHAR(100), vcEnginNo VARCHAR(50), vcChassisNo VARCHAR(50),
-    bigBranchId BIGINT)
-BEGIN
-    DECLARE vcName VARCHAR(100) DEFAULT NULLIF(IFNULL(vcVehicleDescription, vcVehicleName), '');
-    DECLARE vcDisplay VARCHAR(100) DEFAULT NULLIF(IFNULL(vehicleDisplayName, vcVehicleDisplayName), '');
-    SELECT COUNT(*) AS Result FROM Vehicles v LEFT JOIN Fleets f ON f.FleetId = v.FleetId
-    WHERE v.BoxId <> IFNULL(bigVehicleId, 0)
-      AND (IFNULL(bigOrganizationID, 0) = 0 OR IFNULL(f.OrganizationId, v.OrganizationId) = bigOrganizationID)
-      AND (v.VehicleDescription = vcName OR v.Vin = NULLIF(vcVIN, '') OR v.LicensePlate = NULLIF(vcLicensePlate, '')
-           OR v.DisplayName = vcDisplay);
-END //
-
 -- Changes a vehicle (VehicleId), its box id included.
 CREATE OR REPLACE PROCEDURE RVLT_SP_UpdateVechile(Name VARCHAR(100), Vin VARCHAR(50), LicensePlate VARCHAR(50),
     VehicleTypeId INT, MakeId INT, ModelId INT, ModelYear INT, Color VARCHAR(50), VehicleId BIGINT,

@@ -51,7 +51,7 @@ BEGIN
         DELETE FROM Shifts WHERE Shifts.ItemTypeId = EquipmentID;
         SET n = ExtractValue(tblShift, 'count(/DocumentElement/Shift)');
         WHILE i <= n DO
-            INSERT INTO Shifts (OrganizationId, ShiftName, StartTime, EndTime, ItemTypeId)
+            INSERT INTO Shifts (OrganizationId, ShiftName, ShiftInTime, ShiftOutTime, ItemTypeId)
             SELECT t.OrganizationId, ExtractValue(tblShift, CONCAT('/DocumentElement/Shift[', i, ']/ShiftName')),
                    ExtractValue(tblShift, CONCAT('/DocumentElement/Shift[', i, ']/StartTime')),
                    ExtractValue(tblShift, CONCAT('/DocumentElement/Shift[', i, ']/EndTime')), t.ItemTypeId
@@ -325,17 +325,6 @@ BEGIN
     FROM TrendParams p JOIN Controllers c ON c.ControllerId = p.ControllerId
     WHERE c.BoxId = VehicleId AND p.IsSnapshot = 1
     ORDER BY p.ParamName;
-END //
-
--- The shifts of a piece of equipment (of all equipment when none is given), with its rated power and
--- tariff.
-CREATE OR REPLACE PROCEDURE rvlf_sp_getShiftDetails(EquipmentID BIGINT)
-BEGIN
-    SELECT s.ShiftId, s.ItemTypeId AS EquipmentID, s.ShiftName, TIME_FORMAT(s.StartTime, '%H:%i') AS ShiftInTime,
-           TIME_FORMAT(s.EndTime, '%H:%i') AS ShiftOutTime, t.RatedPower, t.TariffPerUnit
-    FROM Shifts s JOIN ItemTypes t ON t.ItemTypeId = s.ItemTypeId
-    WHERE s.ItemTypeId IS NOT NULL AND (EquipmentID IS NULL OR s.ItemTypeId = EquipmentID)
-    ORDER BY s.ItemTypeId, s.StartTime;
 END //
 
 -- The compactor body of a vehicle (of all vehicles that have one when none is given).
