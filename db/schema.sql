@@ -121,3 +121,332 @@ CREATE TABLE AuditTA_AuditRecords (
     ChangedBy BIGINT NULL,
     DateTimeChanged DATETIME NOT NULL
 );
+
+-- Tables first needed by FleetMaintenanceFacade.cs, InventoryMgmtFacade.cs and KPIFacade.cs
+ALTER TABLE Users ADD COLUMN IF NOT EXISTS Email VARCHAR(100) NULL;
+ALTER TABLE Users ADD COLUMN IF NOT EXISTS MobileNo VARCHAR(20) NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS VehicleTypeId INT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS CustomerId BIGINT NULL;
+
+-- One row per login session: the web session id, its user and organisation, and when it ended.
+CREATE TABLE IF NOT EXISTS UserLogins (
+    LoginId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    SessionId VARCHAR(100) NOT NULL,
+    UserId BIGINT NULL,
+    OrganizationId BIGINT NULL,
+    LoginType VARCHAR(50) NULL,
+    DateTimeLogin DATETIME NOT NULL,
+    DateTimeLogOff DATETIME NULL
+);
+
+-- Maintenance: services, their categories, and which services a category holds.
+CREATE TABLE MaintenanceServices (
+    ServiceId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    ServiceName VARCHAR(100) NOT NULL,
+    Description VARCHAR(500) NULL,
+    CreatedBy BIGINT NULL,
+    CreatedDateTime DATETIME NULL,
+    ModifiedBy BIGINT NULL,
+    ModifiedDateTime DATETIME NULL
+);
+
+CREATE TABLE MaintenanceServiceCategories (
+    ServiceCategoryId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    ServiceCategoryName VARCHAR(100) NOT NULL,
+    Description VARCHAR(500) NULL
+);
+
+CREATE TABLE MaintenanceCategoryServices (
+    ServiceCategoryId BIGINT NOT NULL,
+    ServiceId BIGINT NOT NULL,
+    AssignedBy BIGINT NULL,
+    AssignedDate DATETIME NULL,
+    PRIMARY KEY (ServiceCategoryId, ServiceId)
+);
+
+-- Plans: a plan's categories with their intervals, the services planned in them and their cost.
+CREATE TABLE MaintenancePlans (
+    PlanId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    PlanName VARCHAR(100) NOT NULL,
+    Description VARCHAR(500) NULL,
+    IsRecurring BOOLEAN NOT NULL DEFAULT 0,
+    OverdueReminder INT NULL,
+    TotalPlannedCost DECIMAL(18,2) NULL,
+    VAT DECIMAL(18,2) NULL,
+    CreatedBy BIGINT NULL,
+    CreatedDateTime DATETIME NULL,
+    ModifiedBy BIGINT NULL,
+    ModifiedDateTime DATETIME NULL
+);
+
+CREATE TABLE MaintenancePlanCategories (
+    PlanId BIGINT NOT NULL,
+    ServiceCategoryId BIGINT NOT NULL,
+    IntervalDays INT NULL,
+    IntervalKm INT NULL,
+    PRIMARY KEY (PlanId, ServiceCategoryId)
+);
+
+CREATE TABLE MaintenancePlanServices (
+    PlanId BIGINT NOT NULL,
+    ServiceCategoryId BIGINT NOT NULL,
+    ServiceId BIGINT NOT NULL,
+    PlannedCost DECIMAL(18,2) NULL,
+    PRIMARY KEY (PlanId, ServiceCategoryId, ServiceId)
+);
+
+-- Who is told about a service, a plan or an item: RefType 'S' service, 'P' plan, 'I' item.
+CREATE TABLE MaintenanceNotifications (
+    RefType CHAR(1) NOT NULL,
+    RefId BIGINT NOT NULL,
+    UserId BIGINT NOT NULL,
+    PRIMARY KEY (RefType, RefId, UserId)
+);
+
+-- Plans assigned to vehicles, and each service due or done on a vehicle (planned or ad hoc)
+-- with its line items.
+CREATE TABLE VehicleMaintenancePlans (
+    VehiclePlanId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    PlanId BIGINT NOT NULL,
+    BoxId BIGINT NOT NULL,
+    IsActive BOOLEAN NOT NULL DEFAULT 1,
+    AssignedBy BIGINT NULL,
+    AssignedDate DATETIME NULL
+);
+
+CREATE TABLE VehicleServices (
+    ServiceDetailsId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    BoxId BIGINT NOT NULL,
+    VehiclePlanId BIGINT NULL,
+    PlanId BIGINT NULL,
+    ServiceCategoryId BIGINT NULL,
+    ServiceType TINYINT NOT NULL DEFAULT 1,
+    Status TINYINT NOT NULL DEFAULT 1,
+    ScheduledFromDate DATETIME NULL,
+    DueOnDate DATETIME NULL,
+    StartReading BIGINT NULL,
+    DueOnReading BIGINT NULL,
+    ExecutionOnDate DATETIME NULL,
+    CurrentReading BIGINT NULL,
+    TotalPlannedCost DECIMAL(18,2) NULL,
+    TotalActualCost DECIMAL(18,2) NULL,
+    Comments VARCHAR(500) NULL,
+    RescheduledDate DATETIME NULL,
+    Image1 VARCHAR(500) NULL,
+    Image2 VARCHAR(500) NULL,
+    ServicedBy INT NULL,
+    ModifiedBy BIGINT NULL,
+    ModifiedDateTime DATETIME NULL
+);
+
+CREATE TABLE VehicleServiceItems (
+    ServiceDetailsId BIGINT NOT NULL,
+    ServiceId BIGINT NOT NULL,
+    PlannedCost DECIMAL(18,2) NULL,
+    ActualCost DECIMAL(18,2) NULL,
+    IsServiced BOOLEAN NOT NULL DEFAULT 0,
+    ServicedOn DATETIME NULL,
+    PRIMARY KEY (ServiceDetailsId, ServiceId)
+);
+
+-- Engine hours and kilometres entered by hand for a vehicle over a period.
+CREATE TABLE ManualEntries (
+    ManualEntryId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    BoxId BIGINT NOT NULL,
+    FromDate DATETIME NOT NULL,
+    ToDate DATETIME NOT NULL,
+    EngineHours BIGINT NOT NULL,
+    KilometersRun BIGINT NOT NULL,
+    Comments VARCHAR(500) NULL,
+    CreatedBy BIGINT NULL,
+    CreatedDateTime DATETIME NULL
+);
+
+-- People without a login who may be notified.
+CREATE TABLE UnregisteredUsers (
+    UnregisteredUserId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    UserName VARCHAR(50) NOT NULL,
+    FirstName VARCHAR(50) NULL,
+    LastName VARCHAR(50) NULL,
+    DisplayName VARCHAR(100) NULL,
+    Email VARCHAR(100) NULL,
+    MobileNo VARCHAR(20) NULL,
+    CreatedBy BIGINT NULL,
+    CreatedDateTime DATETIME NULL,
+    ModifiedBy BIGINT NULL,
+    ModifiedDateTime DATETIME NULL
+);
+
+CREATE TABLE IF NOT EXISTS Vendors (
+    VendorId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    VendorName VARCHAR(100) NOT NULL
+);
+ALTER TABLE Vendors ADD COLUMN IF NOT EXISTS Email VARCHAR(100) NULL;
+
+CREATE TABLE WorkOrderTypes (
+    WOTypeId INT PRIMARY KEY,
+    WOTypeName VARCHAR(50) NOT NULL
+);
+
+-- Work orders raised on a vehicle's plan: generated, then approved or rejected, then closed or
+-- reopened.
+CREATE TABLE WorkOrders (
+    WOGenId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    WONo VARCHAR(50) NOT NULL,
+    OrganizationId BIGINT NOT NULL,
+    VehiclePlanId BIGINT NULL,
+    WOTypeId INT NULL,
+    VendorId BIGINT NULL,
+    StartDate DATETIME NULL,
+    EDC DATETIME NULL,
+    WarrantyorContract VARCHAR(50) NULL,
+    WarrantyEnddate DATETIME NULL,
+    AssignedTo BIGINT NULL,
+    Remarks VARCHAR(500) NULL,
+    QuotationFile VARCHAR(200) NULL,
+    Status VARCHAR(20) NOT NULL DEFAULT 'Generated',
+    CreatedBy BIGINT NULL,
+    CreatedDatetime DATETIME NULL,
+    ApprovedBy BIGINT NULL,
+    ApprovedDate DATETIME NULL,
+    ApprovalRemarks VARCHAR(500) NULL,
+    ClosedBy BIGINT NULL,
+    ClosedDate DATETIME NULL,
+    ClosingRemarks VARCHAR(500) NULL,
+    IsDeleted BOOLEAN NOT NULL DEFAULT 0
+);
+
+-- Inventory: units, categories, equipment (item types) and their items (spare parts) in stock.
+CREATE TABLE UOM (
+    UOMId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    UOMName VARCHAR(50) NOT NULL
+);
+
+CREATE TABLE ItemCategories (
+    ItemCategoryId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    ItemCategoryName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS ItemTypes (
+    ItemTypeId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    ItemTypeName VARCHAR(100) NOT NULL,
+    Image MEDIUMTEXT NULL
+);
+
+CREATE TABLE IF NOT EXISTS Items (
+    ItemId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    ItemTypeId BIGINT NOT NULL,
+    ItemName VARCHAR(100) NOT NULL
+);
+ALTER TABLE Items ADD COLUMN IF NOT EXISTS OrganizationId BIGINT NULL;
+ALTER TABLE Items ADD COLUMN IF NOT EXISTS ItemCategoryId BIGINT NULL;
+ALTER TABLE Items ADD COLUMN IF NOT EXISTS UOMId BIGINT NULL;
+ALTER TABLE Items ADD COLUMN IF NOT EXISTS ItemCode VARCHAR(50) NULL;
+ALTER TABLE Items ADD COLUMN IF NOT EXISTS SlNo VARCHAR(50) NULL;
+ALTER TABLE Items ADD COLUMN IF NOT EXISTS Image MEDIUMTEXT NULL;
+ALTER TABLE Items ADD COLUMN IF NOT EXISTS Quantity DECIMAL(18,2) NOT NULL DEFAULT 0;
+ALTER TABLE Items ADD COLUMN IF NOT EXISTS ReorderLevel DECIMAL(18,2) NULL;
+
+-- Equipment (item types) fitted to a box.
+CREATE TABLE IF NOT EXISTS EquipmentAssignments (
+    BoxId BIGINT NOT NULL,
+    ItemTypeId BIGINT NOT NULL,
+    AssignedBy BIGINT NULL,
+    DateTimeAssigned DATETIME NULL,
+    PRIMARY KEY (BoxId, ItemTypeId)
+);
+
+-- Invoices from vendors (one item each), order requests to vendors, and spares requests for a
+-- device's equipment (ItemsID and TotalQty as the page sends them: "ids" and "ids$qtys").
+CREATE TABLE Invoices (
+    InvoiceId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    VendorId BIGINT NULL,
+    InvoiceNo VARCHAR(50) NOT NULL,
+    InvoiceDate DATETIME NULL,
+    ItemId BIGINT NOT NULL,
+    Quantity DECIMAL(18,2) NOT NULL,
+    UnitPrice DECIMAL(18,2) NULL,
+    CreatedBy BIGINT NULL
+);
+
+CREATE TABLE OrderRequests (
+    OrderRequestId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    VendorId BIGINT NULL,
+    ItemId BIGINT NOT NULL,
+    Quantity DECIMAL(18,2) NOT NULL,
+    Status VARCHAR(20) NOT NULL DEFAULT 'Requested',
+    RequestedBy BIGINT NULL,
+    RequestDate DATETIME NULL
+);
+
+CREATE TABLE SparesRequests (
+    RequestID BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    RequestBy BIGINT NULL,
+    RequestDate DATETIME NULL,
+    Status VARCHAR(20) NOT NULL DEFAULT 'Requested'
+);
+
+CREATE TABLE SparesRequestItems (
+    RequestID BIGINT NOT NULL,
+    DeviceID BIGINT NOT NULL,
+    EquipmentID BIGINT NOT NULL,
+    ItemsID VARCHAR(1000) NOT NULL,
+    TotalQty VARCHAR(1000) NULL
+);
+
+-- Settings of an organisation saved by key.
+CREATE TABLE SystemConfig (
+    OrganizationId BIGINT NOT NULL,
+    ConfigKey VARCHAR(100) NOT NULL,
+    ConfigValue VARCHAR(500) NULL,
+    PRIMARY KEY (OrganizationId, ConfigKey)
+);
+
+-- KPIs: the catalogue, its filters, each user's chosen KPIs with their settings, and their places.
+CREATE TABLE KPIs (
+    KpiId INT PRIMARY KEY,
+    KpiName VARCHAR(100) NOT NULL,
+    Description VARCHAR(500) NULL
+);
+
+CREATE TABLE KPIFilters (
+    FilterId INT PRIMARY KEY,
+    FilterName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE KPIAssignments (
+    AssignmentId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    KpiId INT NOT NULL,
+    UserId BIGINT NOT NULL,
+    OrganizationId BIGINT NOT NULL,
+    CustTitle VARCHAR(100) NULL,
+    CustDesc VARCHAR(500) NULL,
+    TitleColor VARCHAR(20) NULL,
+    FleetId BIGINT NULL,
+    BoxIds VARCHAR(1000) NULL,
+    DispTypeId INT NULL,
+    CostKPIsValue VARCHAR(100) NULL,
+    TemperatureType SMALLINT NULL,
+    RefFrequency INT NULL,
+    Duration INT NULL,
+    MinRange INT NULL,
+    MaxRange INT NULL,
+    IsUserGroup BOOLEAN NOT NULL DEFAULT 0,
+    UserIds VARCHAR(1000) NULL,
+    FilterIds VARCHAR(1000) NULL,
+    IsReversed BOOLEAN NOT NULL DEFAULT 0,
+    EspType INT NULL,
+    CurEnergyType INT NULL,
+    Position INT NULL
+);
