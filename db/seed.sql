@@ -51,7 +51,7 @@ INSERT INTO VehicleServices (ServiceDetailsId, BoxId, VehiclePlanId, PlanId, Ser
     ScheduledFromDate, DueOnDate, StartReading, DueOnReading, ExecutionOnDate, CurrentReading, TotalPlannedCost,
     TotalActualCost, Comments)
 VALUES (16001, 16001, 16001, 16001, 16001, 1, 2, '2026-10-16', '2026-11-15', 0, 5000, '2026-11-15 10:00:00', 900, 50, 55, 'Done on time'),
-       (16002, 16001, 16001, 16001, 16001, 1, 1, '2026-11-15', '2026-12-15', 900, 5900, NULL, NULL, 50, NULL, NULL);
+       (16002, 16001, 16001, 16001, 16001, 1, 1, UTC_DATE() - INTERVAL 28 DAY, UTC_DATE() + INTERVAL 2 DAY, 900, 5900, NULL, NULL, 50, NULL, NULL);
 INSERT INTO VehicleServiceItems (ServiceDetailsId, ServiceId, PlannedCost, ActualCost, IsServiced, ServicedOn)
 VALUES (16001, 16001, 50, 55, 1, '2026-11-15 10:00:00'), (16002, 16001, 50, NULL, 0, NULL);
 INSERT INTO ManualEntries (ManualEntryId, BoxId, FromDate, ToDate, EngineHours, KilometersRun, Comments, CreatedBy, CreatedDateTime)
