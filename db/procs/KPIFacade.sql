@@ -46,7 +46,7 @@ CREATE OR REPLACE PROCEDURE RVLF_SP_GETKPIDETAILS(BIGORGANIZATIONID BIGINT, BIGQ
     ReferenceId BIGINT)
 BEGIN
     SELECT KpiId, KpiName, Description FROM KPIs ORDER BY KpiId;
-    SELECT a.AssignmentId, a.KpiId, k.KpiName, IFNULL(a.CustTitle, k.KpiName) AS CustTitle, a.CustDesc, a.TitleColor,
+    SELECT a.AssignmentId, a.KpiId, k.KpiName, IFNULL(NULLIF(a.CustTitle, ''), k.KpiName) AS CustTitle, a.CustDesc, a.TitleColor,
            a.FleetId, a.BoxIds, a.DispTypeId, a.UserId, u.UserName
     FROM KPIAssignments a
     JOIN KPIs k ON k.KpiId = a.KpiId
@@ -107,7 +107,7 @@ END //
 -- The user's KPIs on the dashboard, in their places.
 CREATE OR REPLACE PROCEDURE rvlf_sp_KPIDbd_GetKPIList(bigUserId BIGINT)
 BEGIN
-    SELECT a.AssignmentId, a.KpiId, k.KpiName, IFNULL(a.CustTitle, k.KpiName) AS Title, a.TitleColor, a.Position
+    SELECT a.AssignmentId, a.KpiId, k.KpiName, IFNULL(NULLIF(a.CustTitle, ''), k.KpiName) AS Title, a.TitleColor, a.Position
     FROM KPIAssignments a JOIN KPIs k ON k.KpiId = a.KpiId
     WHERE a.UserId = bigUserId
     ORDER BY a.Position, a.AssignmentId;
@@ -116,7 +116,7 @@ END //
 -- The user's KPIs of the organisation in their places, with their values worked out.
 CREATE OR REPLACE PROCEDURE rvlf_sp_KPIDbd_LoadDefaultKPIs_Responsive_Test(bigUserId BIGINT, bigOrganizationId BIGINT)
 BEGIN
-    SELECT a.AssignmentId, a.KpiId, IFNULL(a.CustTitle, k.KpiName) AS Title, a.CustDesc AS Description, a.TitleColor,
+    SELECT a.AssignmentId, a.KpiId, IFNULL(NULLIF(a.CustTitle, ''), k.KpiName) AS Title, a.CustDesc AS Description, a.TitleColor,
            a.DispTypeId, a.Position, KPI_Value(a.AssignmentId) AS KPIValue
     FROM KPIAssignments a JOIN KPIs k ON k.KpiId = a.KpiId
     WHERE a.UserId = bigUserId AND a.OrganizationId = bigOrganizationId
@@ -127,7 +127,7 @@ END //
 CREATE OR REPLACE PROCEDURE rvlf_sp_KPIDbd_GenerateSelectedKPIs_Responsive(nvAssignmentIDs VARCHAR(4000), bigUserId BIGINT,
     bigOrganizationId BIGINT)
 BEGIN
-    SELECT a.AssignmentId, a.KpiId, IFNULL(a.CustTitle, k.KpiName) AS Title, a.CustDesc AS Description, a.TitleColor,
+    SELECT a.AssignmentId, a.KpiId, IFNULL(NULLIF(a.CustTitle, ''), k.KpiName) AS Title, a.CustDesc AS Description, a.TitleColor,
            a.DispTypeId, a.Position, KPI_Value(a.AssignmentId) AS KPIValue
     FROM KPIAssignments a JOIN KPIs k ON k.KpiId = a.KpiId
     WHERE a.UserId = bigUserId AND a.OrganizationId = bigOrganizationId
@@ -139,8 +139,8 @@ END //
 CREATE OR REPLACE PROCEDURE rvlf_sp_KPIDbd_KPIExport_Test(nvAssignmentIDs VARCHAR(4000), bigUserId BIGINT,
     bigOrganizationId BIGINT)
 BEGIN
-    SELECT IFNULL(a.CustTitle, k.KpiName) AS KPI, KPI_Value(a.AssignmentId) AS Value,
-           IFNULL(a.CustDesc, k.Description) AS Description
+    SELECT IFNULL(NULLIF(a.CustTitle, ''), k.KpiName) AS KPI, KPI_Value(a.AssignmentId) AS Value,
+           IFNULL(NULLIF(a.CustDesc, ''), k.Description) AS Description
     FROM KPIAssignments a JOIN KPIs k ON k.KpiId = a.KpiId
     WHERE a.UserId = bigUserId AND a.OrganizationId = bigOrganizationId
       AND FIND_IN_SET(a.AssignmentId, REPLACE(nvAssignmentIDs, ' ', '')) > 0
