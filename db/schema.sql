@@ -125,8 +125,16 @@ CREATE TABLE AuditTA_AuditRecords (
 -- Tables first needed by FleetMaintenanceFacade.cs, InventoryMgmtFacade.cs and KPIFacade.cs
 ALTER TABLE Users ADD COLUMN IF NOT EXISTS Email VARCHAR(100) NULL;
 ALTER TABLE Users ADD COLUMN IF NOT EXISTS MobileNo VARCHAR(20) NULL;
+ALTER TABLE Users ADD COLUMN IF NOT EXISTS TitleId INT NULL;
+ALTER TABLE Organizations ADD COLUMN IF NOT EXISTS DistanceUnit VARCHAR(20) NOT NULL DEFAULT 'Km';
+ALTER TABLE Organizations ADD COLUMN IF NOT EXISTS FuelUnit VARCHAR(20) NOT NULL DEFAULT 'Litre';
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS VehicleTypeId INT NULL;
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS CustomerId BIGINT NULL;
+
+CREATE TABLE IF NOT EXISTS Titles (
+    TitleId INT PRIMARY KEY,
+    TitleName VARCHAR(20) NOT NULL
+);
 
 -- One row per login session: the web session id, its user and organisation, and when it ended.
 CREATE TABLE IF NOT EXISTS UserLogins (

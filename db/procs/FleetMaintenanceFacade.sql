@@ -117,18 +117,22 @@ BEGIN
     ORDER BY c.ServiceCategoryName;
 END //
 
--- The user of a web session (recorded in UserLogins at login), with the details the pages read.
+-- The user of a web session (recorded in UserLogins at login), with the details the pages read;
+-- the same procedure as in ConfigurationFacade.11.sql, kept identical.
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetLoginUserDetails(SessionId VARCHAR(100))
 BEGIN
-    SELECT u.UserId, u.UserName, u.FirstName, u.LastName, u.OrganizationId AS OrgId, o.OrganizationName,
-           u.UserGroupId, u.IsTalmelinAdmin, u.DefaultFleetId AS DefaultFleetID, u.UserLang,
-           o.ResourceFileName, l.SessionId, 0 AS HasPackageId, '' AS TitleName,
-           NULL AS CustomerID, '' AS CustomerName, u.Email
+    SELECT l.LoginId, u.UserId, u.UserName, u.FirstName, u.LastName,
+           IFNULL(l.OrganizationId, u.OrganizationId) AS OrgId, o.OrganizationName, u.UserGroupId,
+           u.IsTalmelinAdmin, u.DefaultFleetId AS DefaultFleetID, u.UserLang, o.ResourceFileName,
+           l.SessionId, l.LoginType AS Type, 0 AS HasPackageId, t.TitleName,
+           o.OrganizationId AS CustomerID, o.OrganizationName AS CustomerName,
+           o.DistanceUnit AS Distance, o.FuelUnit AS Fuel
     FROM UserLogins l
     JOIN Users u ON u.UserId = l.UserId
-    JOIN Organizations o ON o.OrganizationId = u.OrganizationId
+    JOIN Organizations o ON o.OrganizationId = IFNULL(l.OrganizationId, u.OrganizationId)
+    LEFT JOIN Titles t ON t.TitleId = u.TitleId
     WHERE l.SessionId = SessionId AND l.DateTimeLogOff IS NULL
-    ORDER BY l.DateTimeLogin DESC LIMIT 1;
+    ORDER BY l.LoginId DESC LIMIT 1;
 END //
 
 -- The services assigned to the organisation's categories (or to one category); then the

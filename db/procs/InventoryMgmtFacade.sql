@@ -144,8 +144,8 @@ BEGIN
         FROM SparesRequests r LEFT JOIN Users u ON u.UserId = r.RequestBy
         WHERE r.OrganizationId = OrganizationID
         ORDER BY r.RequestID DESC;
-        SELECT u.UserId, u.Email, CONCAT_WS(' ', u.FirstName, u.LastName) AS DisplayName, '' AS TitleName
-        FROM Users u
+        SELECT u.UserId, u.Email, CONCAT_WS(' ', u.FirstName, u.LastName) AS DisplayName, IFNULL(t.TitleName, '') AS TitleName
+        FROM Users u LEFT JOIN Titles t ON t.TitleId = u.TitleId
         WHERE u.OrganizationId = OrganizationID
           AND EXISTS (SELECT 1 FROM UserGroupPrivileges p WHERE p.UserGroupId = u.UserGroupId AND p.ModuleId = 51)
         ORDER BY u.UserId = bigUserId, u.UserId LIMIT 1;
