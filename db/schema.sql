@@ -148,7 +148,7 @@ CREATE TABLE IF NOT EXISTS UserLogins (
 );
 
 -- Maintenance: services, their categories, and which services a category holds.
-CREATE TABLE MaintenanceServices (
+CREATE TABLE IF NOT EXISTS MaintenanceServices (
     ServiceId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
     ServiceName VARCHAR(100) NOT NULL,
@@ -159,14 +159,14 @@ CREATE TABLE MaintenanceServices (
     ModifiedDateTime DATETIME NULL
 );
 
-CREATE TABLE MaintenanceServiceCategories (
+CREATE TABLE IF NOT EXISTS MaintenanceServiceCategories (
     ServiceCategoryId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
     ServiceCategoryName VARCHAR(100) NOT NULL,
     Description VARCHAR(500) NULL
 );
 
-CREATE TABLE MaintenanceCategoryServices (
+CREATE TABLE IF NOT EXISTS MaintenanceCategoryServices (
     ServiceCategoryId BIGINT NOT NULL,
     ServiceId BIGINT NOT NULL,
     AssignedBy BIGINT NULL,
@@ -175,7 +175,7 @@ CREATE TABLE MaintenanceCategoryServices (
 );
 
 -- Plans: a plan's categories with their intervals, the services planned in them and their cost.
-CREATE TABLE MaintenancePlans (
+CREATE TABLE IF NOT EXISTS MaintenancePlans (
     PlanId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
     PlanName VARCHAR(100) NOT NULL,
@@ -190,7 +190,7 @@ CREATE TABLE MaintenancePlans (
     ModifiedDateTime DATETIME NULL
 );
 
-CREATE TABLE MaintenancePlanCategories (
+CREATE TABLE IF NOT EXISTS MaintenancePlanCategories (
     PlanId BIGINT NOT NULL,
     ServiceCategoryId BIGINT NOT NULL,
     IntervalDays INT NULL,
@@ -198,7 +198,7 @@ CREATE TABLE MaintenancePlanCategories (
     PRIMARY KEY (PlanId, ServiceCategoryId)
 );
 
-CREATE TABLE MaintenancePlanServices (
+CREATE TABLE IF NOT EXISTS MaintenancePlanServices (
     PlanId BIGINT NOT NULL,
     ServiceCategoryId BIGINT NOT NULL,
     ServiceId BIGINT NOT NULL,
@@ -206,17 +206,19 @@ CREATE TABLE MaintenancePlanServices (
     PRIMARY KEY (PlanId, ServiceCategoryId, ServiceId)
 );
 
--- Who is told about a service, a plan or an item: RefType 'S' service, 'P' plan, 'I' item.
-CREATE TABLE MaintenanceNotifications (
-    RefType CHAR(1) NOT NULL,
-    RefId BIGINT NOT NULL,
-    UserId BIGINT NOT NULL,
-    PRIMARY KEY (RefType, RefId, UserId)
+-- Who is told about a thing (OwnerType 'MaintenanceService', 'MaintenancePlan', 'Item': OwnerId is its id).
+CREATE TABLE IF NOT EXISTS Notifications (
+    NotificationId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OwnerType VARCHAR(20) NOT NULL,
+    OwnerId BIGINT NOT NULL,
+    UserId BIGINT NULL,
+    Email VARCHAR(200) NULL,
+    MobileNo VARCHAR(50) NULL
 );
 
 -- Plans assigned to vehicles, and each service due or done on a vehicle (planned or ad hoc)
 -- with its line items.
-CREATE TABLE VehicleMaintenancePlans (
+CREATE TABLE IF NOT EXISTS VehicleMaintenancePlans (
     VehiclePlanId BIGINT AUTO_INCREMENT PRIMARY KEY,
     PlanId BIGINT NOT NULL,
     BoxId BIGINT NOT NULL,
@@ -225,7 +227,7 @@ CREATE TABLE VehicleMaintenancePlans (
     AssignedDate DATETIME NULL
 );
 
-CREATE TABLE VehicleServices (
+CREATE TABLE IF NOT EXISTS VehicleServices (
     ServiceDetailsId BIGINT AUTO_INCREMENT PRIMARY KEY,
     BoxId BIGINT NOT NULL,
     VehiclePlanId BIGINT NULL,
@@ -250,7 +252,7 @@ CREATE TABLE VehicleServices (
     ModifiedDateTime DATETIME NULL
 );
 
-CREATE TABLE VehicleServiceItems (
+CREATE TABLE IF NOT EXISTS VehicleServiceItems (
     ServiceDetailsId BIGINT NOT NULL,
     ServiceId BIGINT NOT NULL,
     PlannedCost DECIMAL(18,2) NULL,
@@ -261,7 +263,7 @@ CREATE TABLE VehicleServiceItems (
 );
 
 -- Engine hours and kilometres entered by hand for a vehicle over a period.
-CREATE TABLE ManualEntries (
+CREATE TABLE IF NOT EXISTS ManualEntries (
     ManualEntryId BIGINT AUTO_INCREMENT PRIMARY KEY,
     BoxId BIGINT NOT NULL,
     FromDate DATETIME NOT NULL,
@@ -274,7 +276,7 @@ CREATE TABLE ManualEntries (
 );
 
 -- People without a login who may be notified.
-CREATE TABLE UnregisteredUsers (
+CREATE TABLE IF NOT EXISTS UnregisteredUsers (
     UnregisteredUserId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
     UserName VARCHAR(50) NOT NULL,
@@ -296,14 +298,14 @@ CREATE TABLE IF NOT EXISTS Vendors (
 );
 ALTER TABLE Vendors ADD COLUMN IF NOT EXISTS Email VARCHAR(100) NULL;
 
-CREATE TABLE WorkOrderTypes (
+CREATE TABLE IF NOT EXISTS WorkOrderTypes (
     WOTypeId INT PRIMARY KEY,
     WOTypeName VARCHAR(50) NOT NULL
 );
 
 -- Work orders raised on a vehicle's plan: generated, then approved or rejected, then closed or
 -- reopened.
-CREATE TABLE WorkOrders (
+CREATE TABLE IF NOT EXISTS WorkOrders (
     WOGenId BIGINT AUTO_INCREMENT PRIMARY KEY,
     WONo VARCHAR(50) NOT NULL,
     OrganizationId BIGINT NOT NULL,
@@ -330,13 +332,13 @@ CREATE TABLE WorkOrders (
 );
 
 -- Inventory: units, categories, equipment (item types) and their items (spare parts) in stock.
-CREATE TABLE UOM (
+CREATE TABLE IF NOT EXISTS UOM (
     UOMId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
     UOMName VARCHAR(50) NOT NULL
 );
 
-CREATE TABLE ItemCategories (
+CREATE TABLE IF NOT EXISTS ItemCategories (
     ItemCategoryId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
     ItemCategoryName VARCHAR(100) NOT NULL
@@ -374,7 +376,7 @@ CREATE TABLE IF NOT EXISTS EquipmentAssignments (
 
 -- Invoices from vendors (one item each), order requests to vendors, and spares requests for a
 -- device's equipment (ItemsID and TotalQty as the page sends them: "ids" and "ids$qtys").
-CREATE TABLE Invoices (
+CREATE TABLE IF NOT EXISTS Invoices (
     InvoiceId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
     VendorId BIGINT NULL,
@@ -386,7 +388,7 @@ CREATE TABLE Invoices (
     CreatedBy BIGINT NULL
 );
 
-CREATE TABLE OrderRequests (
+CREATE TABLE IF NOT EXISTS OrderRequests (
     OrderRequestId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
     VendorId BIGINT NULL,
@@ -397,7 +399,7 @@ CREATE TABLE OrderRequests (
     RequestDate DATETIME NULL
 );
 
-CREATE TABLE SparesRequests (
+CREATE TABLE IF NOT EXISTS SparesRequests (
     RequestID BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
     RequestBy BIGINT NULL,
@@ -405,7 +407,7 @@ CREATE TABLE SparesRequests (
     Status VARCHAR(20) NOT NULL DEFAULT 'Requested'
 );
 
-CREATE TABLE SparesRequestItems (
+CREATE TABLE IF NOT EXISTS SparesRequestItems (
     RequestID BIGINT NOT NULL,
     DeviceID BIGINT NOT NULL,
     EquipmentID BIGINT NOT NULL,
@@ -414,7 +416,7 @@ CREATE TABLE SparesRequestItems (
 );
 
 -- Settings of an organisation saved by key.
-CREATE TABLE SystemConfig (
+CREATE TABLE IF NOT EXISTS SystemConfig (
     OrganizationId BIGINT NOT NULL,
     ConfigKey VARCHAR(100) NOT NULL,
     ConfigValue VARCHAR(500) NULL,
@@ -422,18 +424,18 @@ CREATE TABLE SystemConfig (
 );
 
 -- KPIs: the catalogue, its filters, each user's chosen KPIs with their settings, and their places.
-CREATE TABLE KPIs (
+CREATE TABLE IF NOT EXISTS KPIs (
     KpiId INT PRIMARY KEY,
     KpiName VARCHAR(100) NOT NULL,
     Description VARCHAR(500) NULL
 );
 
-CREATE TABLE KPIFilters (
+CREATE TABLE IF NOT EXISTS KPIFilters (
     FilterId INT PRIMARY KEY,
     FilterName VARCHAR(100) NOT NULL
 );
 
-CREATE TABLE KPIAssignments (
+CREATE TABLE IF NOT EXISTS KPIAssignments (
     AssignmentId BIGINT AUTO_INCREMENT PRIMARY KEY,
     KpiId INT NOT NULL,
     UserId BIGINT NOT NULL,

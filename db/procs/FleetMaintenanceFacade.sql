@@ -4,15 +4,16 @@
 -- manual entries.
 DELIMITER //
 
--- Stores the users listed in a notification XML (rows "Notification" with a UserId) for a
--- service ('S') or a plan ('P'), replacing the earlier list.
-CREATE OR REPLACE PROCEDURE FleetMaint_SaveNotifications(vcRefType CHAR(1), bigRefId BIGINT, xmlList LONGTEXT)
+-- Stores the users listed in a notification XML (rows "Notification" with a UserId) as those told
+-- about a maintenance service, plan or item (the owner), replacing the earlier list.
+CREATE OR REPLACE PROCEDURE FleetMaint_SaveNotifications(vcOwnerType VARCHAR(20), bigOwnerId BIGINT, xmlList LONGTEXT)
 BEGIN
     DECLARE i INT DEFAULT 1;
-    DELETE FROM MaintenanceNotifications WHERE RefType = vcRefType AND RefId = bigRefId;
+    DELETE FROM Notifications WHERE OwnerType = vcOwnerType AND OwnerId = bigOwnerId;
     WHILE i <= IFNULL(ExtractValue(xmlList, 'count(/*/Notification)'), 0) DO
-        INSERT IGNORE INTO MaintenanceNotifications (RefType, RefId, UserId)
-        VALUES (vcRefType, bigRefId, ExtractValue(xmlList, CONCAT('/*/Notification[', i, ']/UserId')));
+        INSERT INTO Notifications (OwnerType, OwnerId, UserId, Email)
+        SELECT vcOwnerType, bigOwnerId, u.UserId, u.Email FROM Users u
+        WHERE u.UserId = ExtractValue(xmlList, CONCAT('/*/Notification[', i, ']/UserId'));
         SET i = i + 1;
     END WHILE;
 END //
@@ -65,11 +66,11 @@ BEGIN
         WHERE s.ServiceId = bigServiceId;
     ELSEIF chrType = 'D' THEN
         DELETE FROM MaintenanceCategoryServices WHERE ServiceId = bigServiceId;
-        DELETE FROM MaintenanceNotifications WHERE RefType = 'S' AND RefId = bigServiceId;
+        DELETE FROM Notifications WHERE OwnerType = 'MaintenanceService' AND OwnerId = bigServiceId;
         DELETE FROM MaintenanceServices WHERE ServiceId = bigServiceId;
     END IF;
     IF chrType IN ('A', 'E') THEN
-        CALL FleetMaint_SaveNotifications('S', nId, tblNotificationsList);
+        CALL FleetMaint_SaveNotifications('MaintenanceService', nId, tblNotificationsList);
     END IF;
     SELECT nId AS ServiceId;
 END //
@@ -81,11 +82,11 @@ BEGIN
     FROM MaintenanceServices s
     WHERE s.OrganizationId = bigOrganizationId AND (bigServiceId IS NULL OR s.ServiceId = bigServiceId)
     ORDER BY s.ServiceName;
-    SELECT n.RefId AS ServiceId, n.UserId, u.UserName, u.Email
-    FROM MaintenanceNotifications n
-    JOIN MaintenanceServices s ON s.ServiceId = n.RefId
+    SELECT n.OwnerId AS ServiceId, n.UserId, u.UserName, n.Email
+    FROM Notifications n
+    JOIN MaintenanceServices s ON s.ServiceId = n.OwnerId
     LEFT JOIN Users u ON u.UserId = n.UserId
-    WHERE n.RefType = 'S' AND s.OrganizationId = bigOrganizationId
+    WHERE n.OwnerType = 'MaintenanceService' AND s.OrganizationId = bigOrganizationId
       AND (bigServiceId IS NULL OR s.ServiceId = bigServiceId);
 END //
 
@@ -215,7 +216,7 @@ BEGIN
         DELETE FROM MaintenancePlanServices WHERE PlanId = nId;
     END IF;
     IF chrType = 'D' THEN
-        DELETE FROM MaintenanceNotifications WHERE RefType = 'P' AND RefId = nId;
+        DELETE FROM Notifications WHERE OwnerType = 'MaintenancePlan' AND OwnerId = nId;
         DELETE FROM VehicleMaintenancePlans WHERE PlanId = nId;
         DELETE FROM MaintenancePlans WHERE PlanId = nId;
     ELSE
@@ -234,7 +235,7 @@ BEGIN
                 NULLIF(ExtractValue(tblServiceDetails, CONCAT('/*/ServiceDetails[', i, ']/PlannedCost')), ''));
             SET i = i + 1;
         END WHILE;
-        CALL FleetMaint_SaveNotifications('P', nId, tblNotificationsList);
+        CALL FleetMaint_SaveNotifications('MaintenancePlan', nId, tblNotificationsList);
     END IF;
 END //
 
@@ -260,9 +261,9 @@ BEGIN
         SELECT ps.PlanId, ps.ServiceCategoryId, ps.ServiceId, s.ServiceName, ps.PlannedCost
         FROM MaintenancePlanServices ps JOIN MaintenanceServices s ON s.ServiceId = ps.ServiceId
         WHERE ps.PlanId = bigPlanId;
-        SELECT n.UserId, u.UserName, u.Email
-        FROM MaintenanceNotifications n LEFT JOIN Users u ON u.UserId = n.UserId
-        WHERE n.RefType = 'P' AND n.RefId = bigPlanId;
+        SELECT n.UserId, u.UserName, n.Email
+        FROM Notifications n LEFT JOIN Users u ON u.UserId = n.UserId
+        WHERE n.OwnerType = 'MaintenancePlan' AND n.OwnerId = bigPlanId;
     END IF;
 END //
 

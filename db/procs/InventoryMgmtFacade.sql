@@ -30,12 +30,12 @@ BEGIN
                 WHERE ItemId = bigItemId;
             END IF;
             IF tblNotificationsList IS NOT NULL THEN
-                CALL FleetMaint_SaveNotifications('I', nId, tblNotificationsList);
+                CALL FleetMaint_SaveNotifications('Item', nId, tblNotificationsList);
             END IF;
             SELECT 1 AS Result, nId AS ItemId;
         END IF;
     ELSEIF tag = 'D' THEN
-        DELETE FROM MaintenanceNotifications WHERE RefType = 'I' AND RefId = bigItemId;
+        DELETE FROM Notifications WHERE OwnerType = 'Item' AND OwnerId = bigItemId;
         DELETE FROM Items WHERE ItemId = bigItemId;
     ELSE
         SELECT i.ItemId, i.ItemCode, i.ItemName, i.SlNo, i.ItemTypeId, t.ItemTypeName, i.ItemCategoryId,
@@ -48,9 +48,9 @@ BEGIN
           AND (bigItemTypeId IS NULL OR bigItemTypeId = 0 OR i.ItemTypeId = bigItemTypeId)
           AND (bigItemId IS NULL OR bigItemId = 0 OR i.ItemId = bigItemId)
         ORDER BY i.ItemName;
-        SELECT n.RefId AS ItemId, n.UserId, us.UserName, us.Email
-        FROM MaintenanceNotifications n LEFT JOIN Users us ON us.UserId = n.UserId
-        WHERE n.RefType = 'I' AND n.RefId = bigItemId;
+        SELECT n.OwnerId AS ItemId, n.UserId, us.UserName, n.Email
+        FROM Notifications n LEFT JOIN Users us ON us.UserId = n.UserId
+        WHERE n.OwnerType = 'Item' AND n.OwnerId = bigItemId;
     END IF;
 END //
 
