@@ -121,3 +121,323 @@ CREATE TABLE AuditTA_AuditRecords (
     ChangedBy BIGINT NULL,
     DateTimeChanged DATETIME NOT NULL
 );
+
+-- Tables first needed by ConfigurationFacade.11.cs
+ALTER TABLE Users ADD COLUMN IF NOT EXISTS IButtonId VARCHAR(50) NULL;
+ALTER TABLE Users ADD COLUMN IF NOT EXISTS TitleId INT NULL;
+ALTER TABLE Organizations ADD COLUMN IF NOT EXISTS ContactPerson VARCHAR(100) NULL;
+ALTER TABLE Organizations ADD COLUMN IF NOT EXISTS ContactEmail VARCHAR(100) NULL;
+ALTER TABLE Organizations ADD COLUMN IF NOT EXISTS ContactPhone VARCHAR(50) NULL;
+ALTER TABLE Organizations ADD COLUMN IF NOT EXISTS Address VARCHAR(200) NULL;
+ALTER TABLE Organizations ADD COLUMN IF NOT EXISTS DistanceUnit VARCHAR(20) NOT NULL DEFAULT 'Km';
+ALTER TABLE Organizations ADD COLUMN IF NOT EXISTS FuelUnit VARCHAR(20) NOT NULL DEFAULT 'Litre';
+ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS Description VARCHAR(200) NULL;
+ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS TimeZone INT NULL;
+ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS IsNotify BOOLEAN NOT NULL DEFAULT 0;
+ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS IsWarning BOOLEAN NOT NULL DEFAULT 0;
+ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS IsCritical BOOLEAN NOT NULL DEFAULT 0;
+ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS PowerplantRating VARCHAR(50) NULL;
+ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS RatingOfHVREquip VARCHAR(50) NULL;
+ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS ControllerType SMALLINT NULL;
+ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS ProcessedBy BIGINT NULL;
+ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS DateTimeProcessed DATETIME NULL;
+
+CREATE TABLE Titles (
+    TitleId INT PRIMARY KEY,
+    TitleName VARCHAR(20) NOT NULL
+);
+
+-- Mail and message templates.
+CREATE TABLE Templates (
+    TemplateId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    TemplateName VARCHAR(100) NOT NULL,
+    Template TEXT NOT NULL
+);
+
+-- One row per login session: the web session id, its user and organisation, and when it ended.
+CREATE TABLE UserLogins (
+    LoginId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    SessionId VARCHAR(100) NOT NULL,
+    UserId BIGINT NULL,
+    OrganizationId BIGINT NULL,
+    LoginType VARCHAR(50) NULL,
+    DateTimeLogin DATETIME NOT NULL,
+    DateTimeLogOff DATETIME NULL
+);
+
+-- Mail addresses told of a fleet's notifications.
+CREATE TABLE FleetNotifications (
+    FleetId BIGINT NOT NULL,
+    Email VARCHAR(100) NOT NULL
+);
+
+-- Vehicles and users assigned to a fleet (besides a vehicle's own fleet, Vehicles.FleetId).
+CREATE TABLE FleetVehicles (
+    FleetId BIGINT NOT NULL,
+    BoxId BIGINT NOT NULL,
+    AssignedBy BIGINT NULL,
+    DateTimeAssigned DATETIME NULL,
+    PRIMARY KEY (FleetId, BoxId)
+);
+
+CREATE TABLE FleetUsers (
+    FleetId BIGINT NOT NULL,
+    UserId BIGINT NOT NULL,
+    AssignedBy BIGINT NULL,
+    DateTimeAssigned DATETIME NULL,
+    PRIMARY KEY (FleetId, UserId)
+);
+
+CREATE TABLE Drivers (
+    DriverId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    DriverName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE Routes (
+    RouteId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    RouteName VARCHAR(100) NOT NULL
+);
+
+-- A route given to vehicles and drivers for a period, and how often it repeats.
+CREATE TABLE RouteSchedules (
+    ScheduleId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    RouteId BIGINT NOT NULL,
+    FromDateTime DATETIME NOT NULL,
+    ToDateTime DATETIME NOT NULL,
+    ScheduleType VARCHAR(20) NULL,
+    Frequency VARCHAR(20) NULL,
+    WeekDays VARCHAR(50) NULL,
+    DayOfMonth VARCHAR(50) NULL,
+    OrganizationId BIGINT NULL,
+    FleetId BIGINT NULL,
+    AssignedBy BIGINT NULL,
+    DateTimeAssigned DATETIME NULL
+);
+
+CREATE TABLE RouteScheduleVehicles (
+    ScheduleId BIGINT NOT NULL,
+    BoxId BIGINT NOT NULL,
+    PRIMARY KEY (ScheduleId, BoxId)
+);
+
+CREATE TABLE RouteScheduleDrivers (
+    ScheduleId BIGINT NOT NULL,
+    DriverId BIGINT NOT NULL,
+    PRIMARY KEY (ScheduleId, DriverId)
+);
+
+-- Employees loaded in bulk (SqlBulkCopy maps the columns by position: keep their order).
+CREATE TABLE rvlfEmployee (
+    EmployeeId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    EmployeeCode VARCHAR(50) NULL,
+    FirstName VARCHAR(100) NULL,
+    LastName VARCHAR(100) NULL,
+    Gender VARCHAR(10) NULL,
+    DateOfBirth VARCHAR(30) NULL,
+    Designation VARCHAR(100) NULL,
+    Department VARCHAR(100) NULL,
+    Email VARCHAR(100) NULL,
+    Mobile VARCHAR(50) NULL,
+    Phone VARCHAR(50) NULL,
+    Address1 VARCHAR(200) NULL,
+    Address2 VARCHAR(200) NULL,
+    City VARCHAR(100) NULL,
+    State VARCHAR(100) NULL,
+    Country VARCHAR(100) NULL,
+    PinCode VARCHAR(20) NULL,
+    BloodGroup VARCHAR(10) NULL,
+    DateOfJoining VARCHAR(30) NULL,
+    ReportingPerson VARCHAR(100) NULL,
+    ShiftName VARCHAR(50) NULL,
+    RFID VARCHAR(50) NULL,
+    FleetName VARCHAR(100) NULL,
+    StationName VARCHAR(100) NULL,
+    PickupPoint VARCHAR(100) NULL,
+    DropPoint VARCHAR(100) NULL,
+    Remarks VARCHAR(200) NULL,
+    DateTimeCreated DATETIME NULL DEFAULT CURRENT_TIMESTAMP,
+    IsActive BOOLEAN NOT NULL DEFAULT 1,
+    OrganizationId BIGINT NULL,
+    CreatedBy BIGINT NULL
+);
+
+-- Partners (resellers when IsReseller, otherwise service partners).
+CREATE TABLE Partners (
+    PartnerId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    PartnerName VARCHAR(100) NOT NULL,
+    IsReseller BOOLEAN NOT NULL DEFAULT 0,
+    ContactPerson VARCHAR(100) NULL,
+    Email VARCHAR(100) NULL,
+    Phone VARCHAR(50) NULL
+);
+
+CREATE TABLE VehicleDocuments (
+    DocumentId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    BoxId BIGINT NOT NULL,
+    DocumentName VARCHAR(200) NOT NULL,
+    FilePath VARCHAR(300) NOT NULL,
+    UploadedBy BIGINT NULL,
+    DateTimeUploaded DATETIME NOT NULL
+);
+
+-- Tables first needed by ConfigurationFacade.13.cs
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS AppVehicleName VARCHAR(100) NULL;
+
+-- Schools and students (names fixed by the imports' SqlBulkCopy, columns matched by name).
+CREATE TABLE rvlfSchoolMaster (
+    SchoolID BIGINT PRIMARY KEY,
+    SchoolName VARCHAR(100) NOT NULL,
+    StationID BIGINT NULL,
+    FleetName VARCHAR(100) NULL,
+    StartTime VARCHAR(20) NULL,
+    EndTime VARCHAR(20) NULL,
+    AddressLine1 VARCHAR(200) NULL,
+    AddressLine2 VARCHAR(200) NULL,
+    Street VARCHAR(100) NULL,
+    City VARCHAR(100) NULL,
+    Region VARCHAR(100) NULL,
+    Country VARCHAR(100) NULL,
+    OrganizationID BIGINT NOT NULL
+);
+
+CREATE TABLE rvlfStudentMaster (
+    StudentMasterID BIGINT PRIMARY KEY,
+    StudentID VARCHAR(50) NOT NULL,
+    StudentFirstName VARCHAR(100) NOT NULL,
+    StudentMiddleName VARCHAR(100) NULL,
+    StudentLastName VARCHAR(100) NULL,
+    FleetName VARCHAR(100) NULL,
+    SchoolID BIGINT NULL,
+    StationID BIGINT NULL,
+    Grade VARCHAR(20) NULL,
+    Gender VARCHAR(10) NULL,
+    GuardianFirstName VARCHAR(100) NULL,
+    Relationship VARCHAR(50) NULL,
+    ContactNo VARCHAR(50) NULL,
+    AlternateContactNo VARCHAR(50) NULL,
+    EmailAddress VARCHAR(100) NULL,
+    LandmarkName VARCHAR(100) NULL,
+    PickupTime VARCHAR(20) NULL,
+    DropOffTime VARCHAR(20) NULL,
+    AddressLine1 VARCHAR(200) NULL,
+    AddressLine2 VARCHAR(200) NULL,
+    Street VARCHAR(100) NULL,
+    City VARCHAR(100) NULL,
+    Region VARCHAR(100) NULL,
+    Country VARCHAR(100) NULL,
+    RFID VARCHAR(50) NULL,
+    OrganizationID BIGINT NOT NULL,
+    Active BOOLEAN NOT NULL DEFAULT 1,
+    ParentUserId BIGINT NULL,
+    AllowmobAccess BOOLEAN NOT NULL DEFAULT 0
+);
+
+-- Pick-up and drop stations of a fleet's school runs.
+CREATE TABLE Stations (
+    StationID BIGINT AUTO_INCREMENT PRIMARY KEY,
+    StationName VARCHAR(100) NOT NULL,
+    FleetID BIGINT NULL,
+    SchoolID BIGINT NULL,
+    OrganizationID BIGINT NOT NULL
+);
+
+-- Notifications sent to parents through the parent app, and the students they concern.
+CREATE TABLE ParentNotifications (
+    NotificationId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    NotificationName VARCHAR(100) NOT NULL,
+    Description VARCHAR(1000) NULL,
+    ExpiryDate DATETIME NULL,
+    NotificationType SMALLINT NULL,
+    CreatedBy BIGINT NULL,
+    DateTimeCreated DATETIME NOT NULL
+);
+
+CREATE TABLE ParentNotificationStudents (
+    NotificationId BIGINT NOT NULL,
+    StudentMasterID BIGINT NOT NULL,
+    PRIMARY KEY (NotificationId, StudentMasterID)
+);
+
+-- Vehicle models offered in the mobile app.
+CREATE TABLE AppModels (
+    ModelId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    ModelName VARCHAR(100) NOT NULL,
+    Description VARCHAR(200) NULL,
+    CreatedBy BIGINT NULL
+);
+
+CREATE TABLE Landmarks (
+    LandmarkId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    LandmarkName VARCHAR(100) NOT NULL,
+    Latitude DECIMAL(10,6) NOT NULL,
+    Longitude DECIMAL(10,6) NOT NULL
+);
+
+-- Stop points and way points sent to a vehicle's Garmin unit, and their statuses.
+CREATE TABLE GarminStopStatuses (
+    StatusId INT PRIMARY KEY,
+    StatusName VARCHAR(50) NOT NULL,
+    IsStopStatus BOOLEAN NOT NULL
+);
+
+CREATE TABLE GarminStops (
+    StopId BIGINT PRIMARY KEY,
+    BoxId BIGINT NOT NULL,
+    LandmarkId BIGINT NULL,
+    Message VARCHAR(200) NULL,
+    IsStopPoint BOOLEAN NOT NULL DEFAULT 1,
+    StatusId INT NULL,
+    OrganizationId BIGINT NULL,
+    SentBy BIGINT NULL,
+    DateTimeSent DATETIME NULL
+);
+
+CREATE TABLE Geozones (
+    GeozoneNo BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    GeozoneName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE GeozoneVehicles (
+    GeozoneNo BIGINT NOT NULL,
+    BoxId BIGINT NOT NULL,
+    PRIMARY KEY (GeozoneNo, BoxId)
+);
+
+-- Hired-vehicle vendors, their contract rates and vehicles, and the tyre stock.
+CREATE TABLE Vendors (
+    VendorId INT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    VendorName VARCHAR(100) NOT NULL,
+    WorkOrder VARCHAR(100) NULL,
+    ContractFrom DATETIME NULL,
+    ContractTo DATETIME NULL,
+    FxCostPerMonth DECIMAL(12,2) NULL,
+    FxKMPerMonth DECIMAL(12,2) NULL,
+    DutyHourType VARCHAR(20) NULL,
+    FuelCostPerLit DECIMAL(12,2) NULL,
+    LiterPerKm DECIMAL(12,4) NULL,
+    ExCostPerKm DECIMAL(12,2) NULL,
+    ExCostPerHr DECIMAL(12,2) NULL,
+    CreatedBy BIGINT NULL
+);
+
+CREATE TABLE VendorVehicles (
+    VendorId INT NOT NULL,
+    BoxId BIGINT NOT NULL,
+    PRIMARY KEY (VendorId, BoxId)
+);
+
+CREATE TABLE TyreStock (
+    TyreStockId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    VendorId INT NULL,
+    TyreMake VARCHAR(100) NOT NULL,
+    TyreSize VARCHAR(50) NULL,
+    Quantity INT NOT NULL DEFAULT 0
+);

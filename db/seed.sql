@@ -27,3 +27,31 @@ VALUES (1001, 2, 'Over speed', '2026-12-01 08:30:00'), (1001, 4, 'Engine shutdow
 INSERT INTO AuditTA_Tables (TableId, TableName) VALUES (1, 'Users'), (2, 'Vehicles');
 INSERT INTO AuditTA_Columns (ColumnId, TableId, ColumnName)
 VALUES (1, 1, 'UserName'), (2, 1, 'Password'), (3, 2, 'VehicleDescription'), (4, 2, 'FleetId');
+-- Rows for ConfigurationFacade.11.cs
+INSERT INTO Titles (TitleId, TitleName) VALUES (1, 'Mr'), (2, 'Ms'), (3, 'Dr');
+UPDATE Users SET TitleId = 1 WHERE UserId = 1;
+UPDATE Organizations SET ContactPerson = 'Fleet Desk', ContactEmail = 'fleet@demo.example', ContactPhone = '+1 555 0100',
+    Address = '1 Depot Road' WHERE OrganizationId = 1;
+INSERT INTO UserLogins (SessionId, UserId, OrganizationId, LoginType, DateTimeLogin) VALUES ('seed-session', 1, 1, 'Web', '2026-12-01 08:00:00');
+INSERT INTO Templates (TemplateName, Template) VALUES ('Welcome mail', 'Dear <#user#>, welcome.');
+INSERT INTO Fleets (FleetId, OrganizationId, FleetName) VALUES (24001, 1, 'School Buses');
+INSERT INTO Vehicles (BoxId, FleetId, VehicleDescription, CustomerName) VALUES (24001, 24001, 'Bus 24', 'Demo Customer');
+INSERT INTO Drivers (DriverId, OrganizationId, DriverName) VALUES (24001, 1, 'Driver One');
+INSERT INTO Routes (RouteId, OrganizationId, RouteName) VALUES (24001, 1, 'Morning Route'), (24002, 1, 'Evening Route');
+INSERT INTO Partners (PartnerId, PartnerName, IsReseller, ContactPerson, Email) VALUES
+    (24001, 'Track Resellers', 1, 'R. Seller', 'sales@resellers.example'), (24002, 'Fix Garage', 0, 'G. Rage', 'desk@garage.example');
+INSERT INTO VehicleDocuments (BoxId, DocumentName, FilePath, UploadedBy, DateTimeUploaded)
+VALUES (1001, 'Registration', 'Documents/1001/registration.pdf', 1, '2026-12-01 09:00:00');
+-- Rows for ConfigurationFacade.13.cs
+INSERT INTO rvlfSchoolMaster (SchoolID, SchoolName, City, OrganizationID) VALUES (24001, 'Green Valley School', 'Springfield', 1);
+INSERT INTO rvlfStudentMaster (StudentMasterID, StudentID, StudentFirstName, StudentLastName, SchoolID, RFID, OrganizationID,
+    ParentUserId, AllowmobAccess) VALUES (24001, 'ST-001', 'Amy', 'Pond', 24001, 'RF-24001', 1, 1, 1);
+INSERT INTO Stations (StationID, StationName, FleetID, SchoolID, OrganizationID) VALUES (24001, 'Oak Street Stop', 24001, 24001, 1);
+INSERT INTO Landmarks (LandmarkId, OrganizationId, LandmarkName, Latitude, Longitude) VALUES (24001, 1, 'Main Depot', 25.204849, 55.270782);
+INSERT INTO GarminStopStatuses (StatusId, StatusName, IsStopStatus) VALUES
+    (1, 'Sent', 1), (2, 'Read', 1), (3, 'Completed', 1), (4, 'Deleted', 1), (11, 'Sent', 0), (12, 'Reached', 0);
+INSERT INTO Geozones (GeozoneNo, OrganizationId, GeozoneName) VALUES (24001, 1, 'Depot Zone');
+INSERT INTO GeozoneVehicles (GeozoneNo, BoxId) VALUES (24001, 1001);
+INSERT INTO Vendors (VendorId, OrganizationId, VendorName, FuelCostPerLit, LiterPerKm) VALUES (24001, 1, 'City Hire', 2.10, 0.2500);
+INSERT INTO VendorVehicles (VendorId, BoxId) VALUES (24001, 24001);
+INSERT INTO TyreStock (OrganizationId, VendorId, TyreMake, TyreSize, Quantity) VALUES (1, 24001, 'Roadmaster', '295/80R22.5', 12);

@@ -1,0 +1,338 @@
+-- Procedures called by ConfigurationFacade.11.cs.
+DELIMITER //
+
+-- IntFlag 1 gives the user of that name the key (iButton) BigIntIbuttonId; any other flag is the
+-- duplicate check: the users who already have that name.
+CREATE OR REPLACE PROCEDURE rvlf_sp_AssignKeys(BigIntIbuttonId VARCHAR(50), vcUserName VARCHAR(50), IntFlag INT)
+BEGIN
+    IF IntFlag = 1 THEN
+        UPDATE Users SET IButtonId = BigIntIbuttonId WHERE UserName = vcUserName;
+    ELSE
+        SELECT UserId, UserName, IButtonId FROM Users WHERE UserName = vcUserName;
+    END IF;
+END //
+
+-- IntFlag 1 saves a template (a new one when IntReleaseTemplateId is 0, else that one);
+-- 2 lists the templates (only IntReleaseTemplateId when given); 3 finds templates of that name.
+CREATE OR REPLACE PROCEDURE rvlf_sp_InsertSelectTemplate(vcTemplateName VARCHAR(100), vcTemplate TEXT,
+    IntFlag INT, IntReleaseTemplateId BIGINT)
+BEGIN
+    IF IntFlag = 1 THEN
+        IF IFNULL(IntReleaseTemplateId, 0) = 0 THEN
+            INSERT INTO Templates (TemplateName, Template) VALUES (vcTemplateName, vcTemplate);
+        ELSE
+            UPDATE Templates SET TemplateName = vcTemplateName, Template = vcTemplate
+            WHERE TemplateId = IntReleaseTemplateId;
+        END IF;
+    ELSEIF IntFlag = 2 THEN
+        SELECT TemplateId, TemplateName, Template FROM Templates
+        WHERE IFNULL(IntReleaseTemplateId, 0) = 0 OR TemplateId = IntReleaseTemplateId
+        ORDER BY TemplateName;
+    ELSE
+        SELECT TemplateId, TemplateName FROM Templates WHERE TemplateName = vcTemplateName;
+    END IF;
+END //
+
+-- The user of an open login session, with the details the pages keep in their view state.
+CREATE OR REPLACE PROCEDURE rvlf_sp_GetLoginUserDetails(SessionId VARCHAR(100))
+BEGIN
+    SELECT l.LoginId, u.UserId, u.UserName, u.FirstName, u.LastName,
+           IFNULL(l.OrganizationId, u.OrganizationId) AS OrgId, o.OrganizationName, u.UserGroupId,
+           u.IsTalmelinAdmin, u.DefaultFleetId AS DefaultFleetID, u.UserLang, o.ResourceFileName,
+           l.SessionId, l.LoginType AS Type, 0 AS HasPackageId, t.TitleName,
+           o.OrganizationId AS CustomerID, o.OrganizationName AS CustomerName,
+           o.DistanceUnit AS Distance, o.FuelUnit AS Fuel
+    FROM UserLogins l
+    JOIN Users u ON u.UserId = l.UserId
+    JOIN Organizations o ON o.OrganizationId = IFNULL(l.OrganizationId, u.OrganizationId)
+    LEFT JOIN Titles t ON t.TitleId = u.TitleId
+    WHERE l.SessionId = SessionId AND l.DateTimeLogOff IS NULL
+    ORDER BY l.LoginId DESC LIMIT 1;
+END //
+
+-- Records the session's login type and organisation: updates the open login of that session, or
+-- starts one.
+CREATE OR REPLACE PROCEDURE rvlf_sp_SaveUserLoginDetails(SessionId VARCHAR(100), Type VARCHAR(50), OrgId BIGINT)
+BEGIN
+    UPDATE UserLogins SET LoginType = Type, OrganizationId = OrgId
+    WHERE UserLogins.SessionId = SessionId AND DateTimeLogOff IS NULL;
+    IF ROW_COUNT() = 0 THEN
+        INSERT INTO UserLogins (SessionId, OrganizationId, LoginType, DateTimeLogin)
+        VALUES (SessionId, OrgId, Type, UTC_TIMESTAMP());
+    END IF;
+END //
+
+-- Ends a login.
+CREATE OR REPLACE PROCEDURE rvlf_sp_LogOffUser(bigLoginID BIGINT, dtLogOffDateTime DATETIME)
+BEGIN
+    UPDATE UserLogins SET DateTimeLogOff = dtLogOffDateTime WHERE LoginId = bigLoginID;
+END //
+
+-- bitType 1: the organisation's vehicles, else its drivers, that no route schedule holds within
+-- the period.
+CREATE OR REPLACE PROCEDURE rvlf_sp_Route_GetUnassignedVehiclesDrivers(bitType BOOLEAN, bigRouteId BIGINT,
+    dtFromDateTime DATETIME, dtToDateTime DATETIME, bigOrganizationId BIGINT, bigQueryingUser BIGINT)
+BEGIN
+    IF bitType THEN
+        SELECT v.BoxId, v.VehicleDescription FROM Vehicles v JOIN Fleets f ON f.FleetId = v.FleetId
+        WHERE f.OrganizationId = bigOrganizationId AND NOT EXISTS (
+            SELECT 1 FROM RouteScheduleVehicles sv JOIN RouteSchedules s ON s.ScheduleId = sv.ScheduleId
+            WHERE sv.BoxId = v.BoxId AND s.FromDateTime <= dtToDateTime AND s.ToDateTime >= dtFromDateTime)
+        ORDER BY v.VehicleDescription;
+    ELSE
+        SELECT d.DriverId, d.DriverName FROM Drivers d
+        WHERE d.OrganizationId = bigOrganizationId AND NOT EXISTS (
+            SELECT 1 FROM RouteScheduleDrivers sd JOIN RouteSchedules s ON s.ScheduleId = sd.ScheduleId
+            WHERE sd.DriverId = d.DriverId AND s.FromDateTime <= dtToDateTime AND s.ToDateTime >= dtFromDateTime)
+        ORDER BY d.DriverName;
+    END IF;
+END //
+
+-- The titles a user can be addressed with.
+CREATE OR REPLACE PROCEDURE rvlf_sp_GetAllTitles()
+BEGIN
+    SELECT TitleId, TitleName FROM Titles ORDER BY TitleId;
+END //
+
+-- With vcVehicleIDs (a comma list): schedules the route for those vehicles; without: the
+-- vehicles of the fleet (all fleets of the organisation when the fleet is 0).
+CREATE OR REPLACE PROCEDURE rvlf_sp_GetRouteVehicles(bigFleetID BIGINT, bigOrganizationID BIGINT,
+    bigRouteID BIGINT, dtFromDate DATETIME, dtToDate DATETIME, ScheduleType VARCHAR(20),
+    bigAssignedBy BIGINT, dtAssignedDate DATETIME, vcVehicleIDs VARCHAR(4000))
+BEGIN
+    IF vcVehicleIDs IS NULL THEN
+        SELECT v.BoxId, v.VehicleDescription, v.FleetId AS FleetID, f.FleetName
+        FROM Vehicles v JOIN Fleets f ON f.FleetId = v.FleetId
+        WHERE f.OrganizationId = bigOrganizationID AND (IFNULL(bigFleetID, 0) = 0 OR v.FleetId = bigFleetID)
+        ORDER BY v.VehicleDescription;
+    ELSE
+        INSERT INTO RouteSchedules (RouteId, FromDateTime, ToDateTime, ScheduleType, OrganizationId, FleetId,
+            AssignedBy, DateTimeAssigned)
+        VALUES (bigRouteID, dtFromDate, dtToDate, ScheduleType, bigOrganizationID, bigFleetID, bigAssignedBy, dtAssignedDate);
+        INSERT INTO RouteScheduleVehicles (ScheduleId, BoxId)
+        SELECT LAST_INSERT_ID(), BoxId FROM Vehicles WHERE FIND_IN_SET(BoxId, REPLACE(vcVehicleIDs, ' ', ''));
+    END IF;
+END //
+
+-- Takes the listed vehicles out of the fleet.
+CREATE OR REPLACE PROCEDURE rvlf_sp_UnAssignFleetVehicle(bigFleetID BIGINT, bigOrganizationID BIGINT, vcVehicleIDs VARCHAR(4000))
+BEGIN
+    DELETE FROM FleetVehicles
+    WHERE FleetId = bigFleetID AND FIND_IN_SET(BoxId, REPLACE(vcVehicleIDs, ' ', ''))
+      AND FleetId IN (SELECT FleetId FROM Fleets WHERE OrganizationId = bigOrganizationID);
+END //
+
+-- bitIsAssigned 1: the fleet's vehicles (its own and those assigned to it); 0: the organisation's
+-- other vehicles.
+CREATE OR REPLACE PROCEDURE rvlf_sp_GetFleetVehicles(bigFleetID BIGINT, bigOrganizationID BIGINT, bitIsAssigned BOOLEAN)
+BEGIN
+    SELECT v.BoxId, v.VehicleDescription, v.CustomerName
+    FROM Vehicles v JOIN Fleets f ON f.FleetId = v.FleetId
+    WHERE f.OrganizationId = bigOrganizationID
+      AND (v.FleetId = bigFleetID OR EXISTS (SELECT 1 FROM FleetVehicles fv WHERE fv.FleetId = bigFleetID AND fv.BoxId = v.BoxId))
+          = IFNULL(bitIsAssigned, 0)
+    ORDER BY v.VehicleDescription;
+END //
+
+-- Assigns the listed vehicles of the organisation to the fleet.
+CREATE OR REPLACE PROCEDURE rvlf_sp_AssignVehicles(bigFleetID BIGINT, bigAssignedBy BIGINT, dtAssignedDate DATETIME,
+    bigOrganizationID BIGINT, vcVehicleIDs VARCHAR(4000))
+BEGIN
+    INSERT IGNORE INTO FleetVehicles (FleetId, BoxId, AssignedBy, DateTimeAssigned)
+    SELECT bigFleetID, v.BoxId, bigAssignedBy, dtAssignedDate
+    FROM Vehicles v JOIN Fleets f ON f.FleetId = v.FleetId
+    WHERE f.OrganizationId = bigOrganizationID AND FIND_IN_SET(v.BoxId, REPLACE(vcVehicleIDs, ' ', ''));
+END //
+
+-- bitIsAssigned 1: the users assigned to the fleet; 0: the organisation's other users.
+CREATE OR REPLACE PROCEDURE rvlf_sp_GetFleetUsers(bigFleetID BIGINT, bigOrganizationID BIGINT, bitIsAssigned BOOLEAN, intUserid BIGINT)
+BEGIN
+    SELECT u.UserId, u.UserName, u.FirstName, u.LastName
+    FROM Users u
+    WHERE u.OrganizationId = bigOrganizationID
+      AND EXISTS (SELECT 1 FROM FleetUsers fu WHERE fu.FleetId = bigFleetID AND fu.UserId = u.UserId) = IFNULL(bitIsAssigned, 0)
+    ORDER BY u.UserName;
+END //
+
+-- Assigns the listed users of the organisation to the fleet.
+CREATE OR REPLACE PROCEDURE rvlf_sp_AssignUsers(bigFleetID BIGINT, bigAssignedBy BIGINT, dtAssignedDate DATETIME,
+    bigOrganizationID BIGINT, vcUserIDs VARCHAR(4000))
+BEGIN
+    INSERT IGNORE INTO FleetUsers (FleetId, UserId, AssignedBy, DateTimeAssigned)
+    SELECT bigFleetID, UserId, bigAssignedBy, dtAssignedDate FROM Users
+    WHERE OrganizationId = bigOrganizationID AND FIND_IN_SET(UserId, REPLACE(vcUserIDs, ' ', ''));
+END //
+
+-- Takes the listed users out of the fleet.
+CREATE OR REPLACE PROCEDURE rvlf_sp_UnAssignFleetUser(bigFleetID BIGINT, vcUserIDs VARCHAR(4000))
+BEGIN
+    DELETE FROM FleetUsers WHERE FleetId = bigFleetID AND FIND_IN_SET(UserId, REPLACE(vcUserIDs, ' ', ''));
+END //
+
+-- The fleets of the organisation (all organisations when none is given), or the one FleetID.
+CREATE OR REPLACE PROCEDURE RVLT_SP_SelectAllFleets(FleetID BIGINT, bigOrganizationId BIGINT, bigUserId BIGINT)
+BEGIN
+    SELECT f.FleetId AS FleetID, f.FleetName, f.Description, f.OrganizationId, o.OrganizationName,
+           f.IsNotify, f.IsWarning, f.IsCritical, f.PowerplantRating, f.RatingOfHVREquip, f.ControllerType
+    FROM Fleets f JOIN Organizations o ON o.OrganizationId = f.OrganizationId
+    WHERE (IFNULL(FleetID, 0) = 0 OR f.FleetId = FleetID)
+      AND (IFNULL(bigOrganizationId, 0) = 0 OR f.OrganizationId = bigOrganizationId)
+    ORDER BY f.FleetName;
+END //
+
+-- Schedules the route for the listed vehicles and drivers over the period.
+CREATE OR REPLACE PROCEDURE rvlf_sp_AssignRoute_Vehicles_Drivers(bigRouteId BIGINT, dtFromDateTime DATETIME,
+    dtToDateTime DATETIME, vcVehicleIDs VARCHAR(4000), vcDriverIDs VARCHAR(4000), bigAssignedBy BIGINT,
+    Frequency VARCHAR(20), WeekDays VARCHAR(50), DayOfMonth VARCHAR(50), dtAssignedDate DATETIME)
+BEGIN
+    DECLARE nScheduleId BIGINT;
+    INSERT INTO RouteSchedules (RouteId, FromDateTime, ToDateTime, Frequency, WeekDays, DayOfMonth, OrganizationId,
+        AssignedBy, DateTimeAssigned)
+    SELECT RouteId, dtFromDateTime, dtToDateTime, Frequency, WeekDays, DayOfMonth, OrganizationId, bigAssignedBy, dtAssignedDate
+    FROM Routes WHERE RouteId = bigRouteId;
+    SET nScheduleId = LAST_INSERT_ID();
+    INSERT INTO RouteScheduleVehicles (ScheduleId, BoxId)
+    SELECT nScheduleId, BoxId FROM Vehicles WHERE FIND_IN_SET(BoxId, REPLACE(IFNULL(vcVehicleIDs, ''), ' ', ''));
+    INSERT INTO RouteScheduleDrivers (ScheduleId, DriverId)
+    SELECT nScheduleId, DriverId FROM Drivers WHERE FIND_IN_SET(DriverId, REPLACE(IFNULL(vcDriverIDs, ''), ' ', ''));
+END //
+
+-- The route schedules of the user's organisation (only Scheduleid when given, not 0), with their
+-- vehicles and drivers; Operation 1 keeps only those not yet ended.
+CREATE OR REPLACE PROCEDURE rvlf_sp_AssignRoute(Scheduleid BIGINT, bigQueryingUser BIGINT, Operation BOOLEAN)
+BEGIN
+    SELECT s.ScheduleId, s.RouteId, r.RouteName, s.FromDateTime, s.ToDateTime, s.Frequency, s.WeekDays, s.DayOfMonth,
+           (SELECT GROUP_CONCAT(sv.BoxId ORDER BY sv.BoxId) FROM RouteScheduleVehicles sv WHERE sv.ScheduleId = s.ScheduleId) AS VehicleIDs,
+           (SELECT GROUP_CONCAT(v.VehicleDescription ORDER BY sv.BoxId SEPARATOR ', ') FROM RouteScheduleVehicles sv
+            JOIN Vehicles v ON v.BoxId = sv.BoxId WHERE sv.ScheduleId = s.ScheduleId) AS Vehicles,
+           (SELECT GROUP_CONCAT(sd.DriverId ORDER BY sd.DriverId) FROM RouteScheduleDrivers sd WHERE sd.ScheduleId = s.ScheduleId) AS DriverIDs,
+           (SELECT GROUP_CONCAT(d.DriverName ORDER BY sd.DriverId SEPARATOR ', ') FROM RouteScheduleDrivers sd
+            JOIN Drivers d ON d.DriverId = sd.DriverId WHERE sd.ScheduleId = s.ScheduleId) AS Drivers
+    FROM RouteSchedules s
+    JOIN Routes r ON r.RouteId = s.RouteId
+    JOIN Users u ON u.UserId = bigQueryingUser AND u.OrganizationId = r.OrganizationId
+    WHERE (IFNULL(Scheduleid, 0) = 0 OR s.ScheduleId = Scheduleid)
+      AND (NOT IFNULL(Operation, 0) OR s.ToDateTime >= UTC_TIMESTAMP())
+    ORDER BY s.ScheduleId;
+END //
+
+-- Those of the listed vehicles that another route's schedule already holds within the period.
+CREATE OR REPLACE PROCEDURE rvlf_sp_checkEnggedVehicle(bigRouteId BIGINT, dtFromDateTime DATETIME, dtToDateTime DATETIME,
+    vcVehicleIDs VARCHAR(4000), bigAssignedBy BIGINT, Frequency VARCHAR(20), WeekDays VARCHAR(50), DayOfMonth VARCHAR(50))
+BEGIN
+    SELECT v.BoxId, v.VehicleDescription, s.RouteId, r.RouteName, s.FromDateTime, s.ToDateTime
+    FROM RouteScheduleVehicles sv
+    JOIN RouteSchedules s ON s.ScheduleId = sv.ScheduleId
+    JOIN Routes r ON r.RouteId = s.RouteId
+    JOIN Vehicles v ON v.BoxId = sv.BoxId
+    WHERE FIND_IN_SET(sv.BoxId, REPLACE(vcVehicleIDs, ' ', '')) AND s.RouteId <> bigRouteId
+      AND s.FromDateTime <= dtToDateTime AND s.ToDateTime >= dtFromDateTime
+    ORDER BY v.BoxId;
+END //
+
+-- Schedules the route for the listed vehicles of the fleet (the text dates stand in for missing
+-- ones).
+CREATE OR REPLACE PROCEDURE rvlf_sp_AssignRouteVehicles(bigRouteID BIGINT, dtFromDate DATETIME, dtToDate DATETIME,
+    ScheduleType VARCHAR(20), bigOrganizationID BIGINT, bigFleetID BIGINT, bigAssignedBy BIGINT, dtAssignedDate DATETIME,
+    vcFromDate VARCHAR(30), vcToDate VARCHAR(30), vcVehicleIDs VARCHAR(4000))
+BEGIN
+    INSERT INTO RouteSchedules (RouteId, FromDateTime, ToDateTime, ScheduleType, OrganizationId, FleetId, AssignedBy, DateTimeAssigned)
+    VALUES (bigRouteID, IFNULL(dtFromDate, vcFromDate), IFNULL(dtToDate, vcToDate), ScheduleType, bigOrganizationID,
+            bigFleetID, bigAssignedBy, dtAssignedDate);
+    INSERT INTO RouteScheduleVehicles (ScheduleId, BoxId)
+    SELECT LAST_INSERT_ID(), BoxId FROM Vehicles WHERE FIND_IN_SET(BoxId, REPLACE(vcVehicleIDs, ' ', ''));
+END //
+
+-- The organisation's vehicles with their fleet, narrowed to one vehicle and one fleet when given.
+CREATE OR REPLACE PROCEDURE rvlf_sp_GetVehiclesInfo(VehicleID BIGINT, bigOrganizationId BIGINT, bigUserId BIGINT, bigFleetId BIGINT)
+BEGIN
+    SELECT v.BoxId, v.BoxId AS VehicleID, v.VehicleDescription, v.CustomerName, v.AppVehicleName,
+           v.FleetId AS FleetID, f.FleetName
+    FROM Vehicles v JOIN Fleets f ON f.FleetId = v.FleetId
+    WHERE f.OrganizationId = bigOrganizationId
+      AND (IFNULL(VehicleID, 0) = 0 OR v.BoxId = VehicleID)
+      AND (IFNULL(bigFleetId, 0) = 0 OR v.FleetId = bigFleetId)
+    ORDER BY v.VehicleDescription;
+END //
+
+-- Saves a fleet (a new one when bigFleetID is not sent) and its notification list, the XML of a
+-- table of Email rows.
+CREATE OR REPLACE PROCEDURE rvlf_sp_UpdateFleet(bigFleetID BIGINT, vcFleetName VARCHAR(100), bigOrganizationId BIGINT,
+    vcDescription VARCHAR(200), intTimeZone INT, bitNotify BOOLEAN, bitWarning BOOLEAN, bitCritical BOOLEAN,
+    bigProcessedBy BIGINT, dtProcessedDateTime DATETIME, tblNotificationsList TEXT, vcPowerplantRating VARCHAR(50),
+    vcRatingOfHVREquip VARCHAR(50), tintControllerType SMALLINT)
+BEGIN
+    DECLARE nFleetId BIGINT DEFAULT bigFleetID;
+    DECLARE vEmails TEXT;
+    IF nFleetId IS NULL THEN
+        INSERT INTO Fleets (OrganizationId, FleetName) VALUES (bigOrganizationId, vcFleetName);
+        SET nFleetId = LAST_INSERT_ID();
+    END IF;
+    UPDATE Fleets SET FleetName = vcFleetName, Description = vcDescription, TimeZone = intTimeZone,
+        IsNotify = bitNotify, IsWarning = bitWarning, IsCritical = bitCritical, PowerplantRating = vcPowerplantRating,
+        RatingOfHVREquip = vcRatingOfHVREquip, ControllerType = tintControllerType, ProcessedBy = bigProcessedBy,
+        DateTimeProcessed = dtProcessedDateTime
+    WHERE FleetId = nFleetId AND OrganizationId = bigOrganizationId;
+    DELETE FROM FleetNotifications WHERE FleetId = nFleetId;
+    SET vEmails = TRIM(ExtractValue(IFNULL(tblNotificationsList, ''), '//Notification/Email'));
+    WHILE vEmails <> '' DO
+        INSERT INTO FleetNotifications (FleetId, Email) VALUES (nFleetId, SUBSTRING_INDEX(vEmails, ' ', 1));
+        SET vEmails = TRIM(SUBSTRING(vEmails, LENGTH(SUBSTRING_INDEX(vEmails, ' ', 1)) + 1));
+    END WHILE;
+END //
+
+-- The user groups of the organisation.
+CREATE OR REPLACE PROCEDURE rvlf_sp_GetAllUserGroups(bigOrganizationId BIGINT)
+BEGIN
+    SELECT UserGroupId, UserGroupName FROM UserGroups WHERE OrganizationId = bigOrganizationId ORDER BY UserGroupName;
+END //
+
+-- Every organisation.
+CREATE OR REPLACE PROCEDURE rvlf_sp_GetOrganizationList()
+BEGIN
+    SELECT OrganizationId, OrganizationName FROM Organizations ORDER BY OrganizationName;
+END //
+
+-- bitAll 1: every partner of the type (bitType 1 resellers); else the partner bigPartnerId.
+CREATE OR REPLACE PROCEDURE rvlf_sp_GetPartnerDetails(bigPartnerId BIGINT, bitType BOOLEAN, bitAll BOOLEAN)
+BEGIN
+    SELECT PartnerId, PartnerName, IsReseller, ContactPerson, Email, Phone FROM Partners
+    WHERE IF(bitAll, IsReseller = IFNULL(bitType, 0), PartnerId = bigPartnerId)
+    ORDER BY PartnerName;
+END //
+
+-- The documents uploaded for a vehicle.
+CREATE OR REPLACE PROCEDURE rvlf_sp_GetUploadedVehiclesDocs(bigVehicleID BIGINT)
+BEGIN
+    SELECT DocumentId, BoxId, DocumentName, FilePath, UploadedBy, DateTimeUploaded
+    FROM VehicleDocuments WHERE BoxId = bigVehicleID ORDER BY DateTimeUploaded DESC;
+END //
+
+-- Mode 2 (the delete that ConfigurationFacade.12's DeleteStudent sends, used by the student import
+-- of ConfigurationFacade.13) only: ConfigurationFacade.12's full procedure, loaded later, replaces it.
+CREATE OR REPLACE PROCEDURE rvlf_SP_GetStudentInfo(Mode INT, StudentMasterID VARCHAR(4000), OrganizationID BIGINT)
+BEGIN
+    IF Mode = 2 THEN
+        DELETE FROM rvlfStudentMaster
+        WHERE FIND_IN_SET(rvlfStudentMaster.StudentMasterID, REPLACE(StudentMasterID, ' ', ''))
+          AND rvlfStudentMaster.OrganizationID = OrganizationID;
+    END IF;
+END //
+
+-- Mode 2 deletes the schools of a comma list; mode 7 checks that delete: the listed schools with
+-- the number of students still in them. Modes ConfigurationFacade.12 sends are its own file's.
+CREATE OR REPLACE PROCEDURE rvlf_SP_GetSchoolInfo(Mode INT, SchoolID VARCHAR(4000), OrganizationID BIGINT)
+BEGIN
+    IF Mode = 2 THEN
+        DELETE FROM rvlfSchoolMaster
+        WHERE FIND_IN_SET(rvlfSchoolMaster.SchoolID, REPLACE(SchoolID, ' ', ''))
+          AND rvlfSchoolMaster.OrganizationID = OrganizationID;
+    ELSEIF Mode = 7 THEN
+        SELECT s.SchoolID, s.SchoolName,
+               (SELECT COUNT(*) FROM rvlfStudentMaster st WHERE st.SchoolID = s.SchoolID) AS StudentCount
+        FROM rvlfSchoolMaster s
+        WHERE FIND_IN_SET(s.SchoolID, REPLACE(SchoolID, ' ', '')) AND s.OrganizationID = OrganizationID;
+    END IF;
+END //
+
+DELIMITER ;
