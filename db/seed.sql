@@ -32,10 +32,14 @@ INSERT INTO Titles (TitleId, TitleName) VALUES (1, 'Mr'), (2, 'Ms'), (3, 'Dr');
 UPDATE Users SET TitleId = 1 WHERE UserId = 1;
 UPDATE Organizations SET ContactPerson = 'Fleet Desk', ContactEmail = 'fleet@demo.example', ContactPhone = '+1 555 0100',
     Address = '1 Depot Road' WHERE OrganizationId = 1;
-INSERT INTO UserLogins (SessionId, UserId, OrganizationId, LoginType, DateTimeLogin) VALUES ('seed-session', 1, 1, 'Web', '2026-12-01 08:00:00');
+INSERT INTO Users (UserId, OrganizationId, UserName, Password, FirstName, LastName, UserGroupId, DefaultFleetId)
+VALUES (24001, 1, 'dispatcher24', 'Dispatch@24', 'Dana', 'Dispatcher', 1, 24001);
+INSERT INTO UserLogins (SessionId, UserId, OrganizationId, LoginType, DateTimeLogin) VALUES
+    ('seed-session', 1, 1, 'Web', '2026-12-01 08:00:00'), ('session-24', 24001, 1, 'Web', '2026-12-01 08:00:00');
 INSERT INTO Templates (TemplateName, Template) VALUES ('Welcome mail', 'Dear <#user#>, welcome.');
 INSERT INTO Fleets (FleetId, OrganizationId, FleetName) VALUES (24001, 1, 'School Buses');
-INSERT INTO Vehicles (BoxId, FleetId, VehicleDescription, CustomerName) VALUES (24001, 24001, 'Bus 24', 'Demo Customer');
+INSERT INTO Vehicles (BoxId, FleetId, VehicleDescription, CustomerName) VALUES
+    (24001, 24001, 'Bus 24', 'Demo Customer'), (24002, 24001, 'Bus 25', 'Demo Customer');
 INSERT INTO Drivers (DriverId, OrganizationId, DriverName) VALUES (24001, 1, 'Driver One');
 INSERT INTO Routes (RouteId, OrganizationId, RouteName) VALUES (24001, 1, 'Morning Route'), (24002, 1, 'Evening Route');
 INSERT INTO Partners (PartnerId, PartnerName, IsReseller, ContactPerson, Email) VALUES
