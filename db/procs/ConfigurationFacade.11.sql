@@ -331,7 +331,8 @@ BEGIN
         SELECT s.SchoolID, s.SchoolName,
                (SELECT COUNT(*) FROM rvlfStudentMaster st WHERE st.SchoolID = s.SchoolID) AS StudentCount
         FROM rvlfSchoolMaster s
-        WHERE FIND_IN_SET(s.SchoolID, REPLACE(SchoolID, ' ', '')) AND s.OrganizationID = OrganizationID;
+        WHERE FIND_IN_SET(s.SchoolID, REPLACE(SchoolID, ' ', '')) AND s.OrganizationID = OrganizationID
+        ORDER BY s.SchoolID;
     END IF;
 END //
 
