@@ -122,7 +122,7 @@ CREATE TABLE AuditTA_AuditRecords (
     DateTimeChanged DATETIME NOT NULL
 );
 
--- Tables first needed by ConfigurationFacade.11.cs
+-- Tables first needed by ConfigurationFacade.11.cs and ConfigurationFacade.13.cs
 ALTER TABLE Users ADD COLUMN IF NOT EXISTS IButtonId VARCHAR(50) NULL;
 ALTER TABLE Users ADD COLUMN IF NOT EXISTS TitleId INT NULL;
 ALTER TABLE Organizations ADD COLUMN IF NOT EXISTS ContactPerson VARCHAR(100) NULL;
@@ -142,20 +142,30 @@ ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS ControllerType SMALLINT NULL;
 ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS ProcessedBy BIGINT NULL;
 ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS DateTimeProcessed DATETIME NULL;
 
-CREATE TABLE Titles (
+-- Mail addresses and numbers told of a fleet's, vehicle's, geozone's ... alerts (OwnerType 'Fleet' for a fleet).
+CREATE TABLE IF NOT EXISTS Notifications (
+    NotificationId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OwnerType VARCHAR(20) NOT NULL,
+    OwnerId BIGINT NOT NULL,
+    UserId BIGINT NULL,
+    Email VARCHAR(200) NULL,
+    MobileNo VARCHAR(50) NULL
+);
+
+CREATE TABLE IF NOT EXISTS Titles (
     TitleId INT PRIMARY KEY,
     TitleName VARCHAR(20) NOT NULL
 );
 
 -- Mail and message templates.
-CREATE TABLE Templates (
+CREATE TABLE IF NOT EXISTS Templates (
     TemplateId BIGINT AUTO_INCREMENT PRIMARY KEY,
     TemplateName VARCHAR(100) NOT NULL,
     Template TEXT NOT NULL
 );
 
 -- One row per login session: the web session id, its user and organisation, and when it ended.
-CREATE TABLE UserLogins (
+CREATE TABLE IF NOT EXISTS UserLogins (
     LoginId BIGINT AUTO_INCREMENT PRIMARY KEY,
     SessionId VARCHAR(100) NOT NULL,
     UserId BIGINT NULL,
@@ -165,14 +175,8 @@ CREATE TABLE UserLogins (
     DateTimeLogOff DATETIME NULL
 );
 
--- Mail addresses told of a fleet's notifications.
-CREATE TABLE FleetNotifications (
-    FleetId BIGINT NOT NULL,
-    Email VARCHAR(100) NOT NULL
-);
-
 -- Vehicles and users assigned to a fleet (besides a vehicle's own fleet, Vehicles.FleetId).
-CREATE TABLE FleetVehicles (
+CREATE TABLE IF NOT EXISTS FleetVehicles (
     FleetId BIGINT NOT NULL,
     BoxId BIGINT NOT NULL,
     AssignedBy BIGINT NULL,
@@ -180,7 +184,7 @@ CREATE TABLE FleetVehicles (
     PRIMARY KEY (FleetId, BoxId)
 );
 
-CREATE TABLE FleetUsers (
+CREATE TABLE IF NOT EXISTS FleetUsers (
     FleetId BIGINT NOT NULL,
     UserId BIGINT NOT NULL,
     AssignedBy BIGINT NULL,
@@ -188,20 +192,23 @@ CREATE TABLE FleetUsers (
     PRIMARY KEY (FleetId, UserId)
 );
 
-CREATE TABLE Drivers (
-    DriverId BIGINT AUTO_INCREMENT PRIMARY KEY,
+CREATE TABLE IF NOT EXISTS RFIDDrivers (
+    IButtonId BIGINT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
     DriverName VARCHAR(100) NOT NULL
 );
 
-CREATE TABLE Routes (
+CREATE TABLE IF NOT EXISTS Routes (
     RouteId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
-    RouteName VARCHAR(100) NOT NULL
+    RouteName VARCHAR(100) NOT NULL,
+    DisplayName VARCHAR(100) NULL,
+    Description VARCHAR(500) NULL,
+    VendorId BIGINT NULL
 );
 
 -- A route given to vehicles and drivers for a period, and how often it repeats.
-CREATE TABLE RouteSchedules (
+CREATE TABLE IF NOT EXISTS RouteSchedules (
     ScheduleId BIGINT AUTO_INCREMENT PRIMARY KEY,
     RouteId BIGINT NOT NULL,
     FromDateTime DATETIME NOT NULL,
@@ -216,20 +223,20 @@ CREATE TABLE RouteSchedules (
     DateTimeAssigned DATETIME NULL
 );
 
-CREATE TABLE RouteScheduleVehicles (
+CREATE TABLE IF NOT EXISTS RouteScheduleVehicles (
     ScheduleId BIGINT NOT NULL,
     BoxId BIGINT NOT NULL,
     PRIMARY KEY (ScheduleId, BoxId)
 );
 
-CREATE TABLE RouteScheduleDrivers (
+CREATE TABLE IF NOT EXISTS RouteScheduleDrivers (
     ScheduleId BIGINT NOT NULL,
-    DriverId BIGINT NOT NULL,
-    PRIMARY KEY (ScheduleId, DriverId)
+    IButtonId BIGINT NOT NULL,
+    PRIMARY KEY (ScheduleId, IButtonId)
 );
 
 -- Employees loaded in bulk (SqlBulkCopy maps the columns by position: keep their order).
-CREATE TABLE rvlfEmployee (
+CREATE TABLE IF NOT EXISTS rvlfEmployee (
     EmployeeId BIGINT AUTO_INCREMENT PRIMARY KEY,
     EmployeeCode VARCHAR(50) NULL,
     FirstName VARCHAR(100) NULL,
@@ -264,7 +271,7 @@ CREATE TABLE rvlfEmployee (
 );
 
 -- Partners (resellers when IsReseller, otherwise service partners).
-CREATE TABLE Partners (
+CREATE TABLE IF NOT EXISTS Partners (
     PartnerId BIGINT AUTO_INCREMENT PRIMARY KEY,
     PartnerName VARCHAR(100) NOT NULL,
     IsReseller BOOLEAN NOT NULL DEFAULT 0,
@@ -273,7 +280,7 @@ CREATE TABLE Partners (
     Phone VARCHAR(50) NULL
 );
 
-CREATE TABLE VehicleDocuments (
+CREATE TABLE IF NOT EXISTS VehicleDocuments (
     DocumentId BIGINT AUTO_INCREMENT PRIMARY KEY,
     BoxId BIGINT NOT NULL,
     DocumentName VARCHAR(200) NOT NULL,
@@ -282,11 +289,11 @@ CREATE TABLE VehicleDocuments (
     DateTimeUploaded DATETIME NOT NULL
 );
 
--- Tables first needed by ConfigurationFacade.13.cs
+-- (ConfigurationFacade.13.cs)
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS AppVehicleName VARCHAR(100) NULL;
 
 -- Schools and students (names fixed by the imports' SqlBulkCopy, columns matched by name).
-CREATE TABLE rvlfSchoolMaster (
+CREATE TABLE IF NOT EXISTS rvlfSchoolMaster (
     SchoolID BIGINT PRIMARY KEY,
     SchoolName VARCHAR(100) NOT NULL,
     StationID BIGINT NULL,
@@ -302,7 +309,7 @@ CREATE TABLE rvlfSchoolMaster (
     OrganizationID BIGINT NOT NULL
 );
 
-CREATE TABLE rvlfStudentMaster (
+CREATE TABLE IF NOT EXISTS rvlfStudentMaster (
     StudentMasterID BIGINT PRIMARY KEY,
     StudentID VARCHAR(50) NOT NULL,
     StudentFirstName VARCHAR(100) NOT NULL,
@@ -335,7 +342,7 @@ CREATE TABLE rvlfStudentMaster (
 );
 
 -- Pick-up and drop stations of a fleet's school runs.
-CREATE TABLE Stations (
+CREATE TABLE IF NOT EXISTS Stations (
     StationID BIGINT AUTO_INCREMENT PRIMARY KEY,
     StationName VARCHAR(100) NOT NULL,
     FleetID BIGINT NULL,
@@ -344,7 +351,7 @@ CREATE TABLE Stations (
 );
 
 -- Notifications sent to parents through the parent app, and the students they concern.
-CREATE TABLE ParentNotifications (
+CREATE TABLE IF NOT EXISTS ParentNotifications (
     NotificationId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
     NotificationName VARCHAR(100) NOT NULL,
@@ -355,14 +362,14 @@ CREATE TABLE ParentNotifications (
     DateTimeCreated DATETIME NOT NULL
 );
 
-CREATE TABLE ParentNotificationStudents (
+CREATE TABLE IF NOT EXISTS ParentNotificationStudents (
     NotificationId BIGINT NOT NULL,
     StudentMasterID BIGINT NOT NULL,
     PRIMARY KEY (NotificationId, StudentMasterID)
 );
 
 -- Vehicle models offered in the mobile app.
-CREATE TABLE AppModels (
+CREATE TABLE IF NOT EXISTS AppModels (
     ModelId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
     ModelName VARCHAR(100) NOT NULL,
@@ -370,22 +377,37 @@ CREATE TABLE AppModels (
     CreatedBy BIGINT NULL
 );
 
-CREATE TABLE Landmarks (
+CREATE TABLE IF NOT EXISTS Landmarks (
     LandmarkId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
     LandmarkName VARCHAR(100) NOT NULL,
+    LandmarkType INT NOT NULL DEFAULT 0,
     Latitude DECIMAL(10,6) NOT NULL,
-    Longitude DECIMAL(10,6) NOT NULL
+    Longitude DECIMAL(10,6) NOT NULL,
+    Description VARCHAR(500) NULL,
+    Radius INT NOT NULL DEFAULT 0,
+    Email VARCHAR(1000) NULL,
+    SMS VARCHAR(1000) NULL,
+    TimeZoneId INT NULL,
+    StreetAddress VARCHAR(200) NULL,
+    Notify INT NOT NULL DEFAULT 0,
+    Warning INT NOT NULL DEFAULT 0,
+    Critical INT NOT NULL DEFAULT 0,
+    CategoryId BIGINT NULL,
+    CreatedBy BIGINT NULL,
+    DateTimeCreated DATETIME NULL,
+    ModifiedBy BIGINT NULL,
+    DateTimeModified DATETIME NULL
 );
 
 -- Stop points and way points sent to a vehicle's Garmin unit, and their statuses.
-CREATE TABLE GarminStopStatuses (
+CREATE TABLE IF NOT EXISTS GarminStopStatuses (
     StatusId INT PRIMARY KEY,
     StatusName VARCHAR(50) NOT NULL,
     IsStopStatus BOOLEAN NOT NULL
 );
 
-CREATE TABLE GarminStops (
+CREATE TABLE IF NOT EXISTS GarminStops (
     StopId BIGINT PRIMARY KEY,
     BoxId BIGINT NOT NULL,
     LandmarkId BIGINT NULL,
@@ -397,20 +419,45 @@ CREATE TABLE GarminStops (
     DateTimeSent DATETIME NULL
 );
 
-CREATE TABLE Geozones (
+CREATE TABLE IF NOT EXISTS Geozones (
     GeozoneNo BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
-    GeozoneName VARCHAR(100) NOT NULL
+    GeozoneName VARCHAR(100) NOT NULL,
+    GeozoneType INT NOT NULL DEFAULT 0,
+    Direction INT NOT NULL DEFAULT 0,
+    SeverityId INT NULL,
+    Description VARCHAR(500) NULL,
+    Email VARCHAR(1000) NULL,
+    SMS VARCHAR(1000) NULL,
+    DayLight INT NOT NULL DEFAULT 0,
+    Notify INT NOT NULL DEFAULT 0,
+    Warning INT NOT NULL DEFAULT 0,
+    Critical INT NOT NULL DEFAULT 0,
+    AutoAdjust INT NOT NULL DEFAULT 0,
+    TimeZoneId INT NULL,
+    CategoryId BIGINT NULL,
+    LandmarkId BIGINT NULL,
+    Radius DECIMAL(12,2) NULL,
+    CreatedBy BIGINT NULL,
+    DateTimeCreated DATETIME NOT NULL
 );
 
-CREATE TABLE GeozoneVehicles (
-    GeozoneNo BIGINT NOT NULL,
+CREATE TABLE IF NOT EXISTS GeozoneVehicles (
     BoxId BIGINT NOT NULL,
-    PRIMARY KEY (GeozoneNo, BoxId)
+    GeozoneNo BIGINT NOT NULL,
+    IsRestricted BOOLEAN NOT NULL DEFAULT 0,
+    FromDate DATE NULL,
+    ToDate DATE NULL,
+    FromTime TIME NULL,
+    ToTime TIME NULL,
+    FromTime1 TIME NULL,
+    ToTime1 TIME NULL,
+    RecurrenceDays VARCHAR(50) NULL,
+    PRIMARY KEY (BoxId, GeozoneNo)
 );
 
 -- Hired-vehicle vendors, their contract rates and vehicles, and the tyre stock.
-CREATE TABLE Vendors (
+CREATE TABLE IF NOT EXISTS Vendors (
     VendorId INT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
     VendorName VARCHAR(100) NOT NULL,
@@ -426,14 +473,45 @@ CREATE TABLE Vendors (
     ExCostPerHr DECIMAL(12,2) NULL,
     CreatedBy BIGINT NULL
 );
+ALTER TABLE Vendors ADD COLUMN IF NOT EXISTS WorkOrder VARCHAR(100) NULL;
+ALTER TABLE Vendors ADD COLUMN IF NOT EXISTS ContractFrom DATETIME NULL;
+ALTER TABLE Vendors ADD COLUMN IF NOT EXISTS ContractTo DATETIME NULL;
+ALTER TABLE Vendors ADD COLUMN IF NOT EXISTS FxCostPerMonth DECIMAL(12,2) NULL;
+ALTER TABLE Vendors ADD COLUMN IF NOT EXISTS FxKMPerMonth DECIMAL(12,2) NULL;
+ALTER TABLE Vendors ADD COLUMN IF NOT EXISTS DutyHourType VARCHAR(20) NULL;
+ALTER TABLE Vendors ADD COLUMN IF NOT EXISTS FuelCostPerLit DECIMAL(12,2) NULL;
+ALTER TABLE Vendors ADD COLUMN IF NOT EXISTS LiterPerKm DECIMAL(12,4) NULL;
+ALTER TABLE Vendors ADD COLUMN IF NOT EXISTS ExCostPerKm DECIMAL(12,2) NULL;
+ALTER TABLE Vendors ADD COLUMN IF NOT EXISTS ExCostPerHr DECIMAL(12,2) NULL;
+ALTER TABLE Vendors ADD COLUMN IF NOT EXISTS CreatedBy BIGINT NULL;
 
-CREATE TABLE VendorVehicles (
-    VendorId INT NOT NULL,
+CREATE TABLE IF NOT EXISTS VendorVehicles (
+    VendorVehicleId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    VendorId BIGINT NOT NULL,
     BoxId BIGINT NOT NULL,
-    PRIMARY KEY (VendorId, BoxId)
+    OrganizationId BIGINT NOT NULL,
+    ContractFrom DATETIME NULL,
+    ContractTo DATETIME NULL,
+    ExpNotificationType INT NULL,
+    ExpNotification1 INT NULL,
+    ExpNotification2 INT NULL,
+    MonthlyRunningDist INT NULL,
+    IsDistanceNotify BOOLEAN NOT NULL DEFAULT 0,
+    MonthlyEngineHrs INT NULL,
+    IsEngineHrsNotify BOOLEAN NOT NULL DEFAULT 0,
+    IsRenew BOOLEAN NOT NULL DEFAULT 0,
+    Remarks VARCHAR(500) NULL,
+    Email VARCHAR(500) NULL,
+    AssignedBy BIGINT NULL,
+    DateTimeAssigned DATETIME NULL,
+    CreatedBy BIGINT NULL,
+    DateTimeCreated DATETIME NULL,
+    IsActive BOOLEAN NOT NULL DEFAULT 1,
+    DeactivatedBy BIGINT NULL,
+    DateTimeDeactivated DATETIME NULL
 );
 
-CREATE TABLE TyreStock (
+CREATE TABLE IF NOT EXISTS TyreStock (
     TyreStockId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
     VendorId INT NULL,

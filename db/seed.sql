@@ -40,7 +40,7 @@ INSERT INTO Templates (TemplateName, Template) VALUES ('Welcome mail', 'Dear <#u
 INSERT INTO Fleets (FleetId, OrganizationId, FleetName) VALUES (24001, 1, 'School Buses');
 INSERT INTO Vehicles (BoxId, FleetId, VehicleDescription, CustomerName) VALUES
     (24001, 24001, 'Bus 24', 'Demo Customer'), (24002, 24001, 'Bus 25', 'Demo Customer');
-INSERT INTO Drivers (DriverId, OrganizationId, DriverName) VALUES (24001, 1, 'Driver One');
+INSERT INTO RFIDDrivers (IButtonId, OrganizationId, DriverName) VALUES (24001, 1, 'Driver One');
 INSERT INTO Routes (RouteId, OrganizationId, RouteName) VALUES (24001, 1, 'Morning Route'), (24002, 1, 'Evening Route');
 INSERT INTO Partners (PartnerId, PartnerName, IsReseller, ContactPerson, Email) VALUES
     (24001, 'Track Resellers', 1, 'R. Seller', 'sales@resellers.example'), (24002, 'Fix Garage', 0, 'G. Rage', 'desk@garage.example');
@@ -54,8 +54,8 @@ INSERT INTO Stations (StationID, StationName, FleetID, SchoolID, OrganizationID)
 INSERT INTO Landmarks (LandmarkId, OrganizationId, LandmarkName, Latitude, Longitude) VALUES (24001, 1, 'Main Depot', 25.204849, 55.270782);
 INSERT INTO GarminStopStatuses (StatusId, StatusName, IsStopStatus) VALUES
     (1, 'Sent', 1), (2, 'Read', 1), (3, 'Completed', 1), (4, 'Deleted', 1), (11, 'Sent', 0), (12, 'Reached', 0);
-INSERT INTO Geozones (GeozoneNo, OrganizationId, GeozoneName) VALUES (24001, 1, 'Depot Zone');
+INSERT INTO Geozones (GeozoneNo, OrganizationId, GeozoneName, DateTimeCreated) VALUES (24001, 1, 'Depot Zone', '2026-12-01 00:00:00');
 INSERT INTO GeozoneVehicles (GeozoneNo, BoxId) VALUES (24001, 1001);
 INSERT INTO Vendors (VendorId, OrganizationId, VendorName, FuelCostPerLit, LiterPerKm) VALUES (24001, 1, 'City Hire', 2.10, 0.2500);
-INSERT INTO VendorVehicles (VendorId, BoxId) VALUES (24001, 24001);
+INSERT INTO VendorVehicles (VendorId, BoxId, OrganizationId) VALUES (24001, 24001, 1);
 INSERT INTO TyreStock (OrganizationId, VendorId, TyreMake, TyreSize, Quantity) VALUES (1, 24001, 'Roadmaster', '295/80R22.5', 12);

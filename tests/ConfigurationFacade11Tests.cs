@@ -8,6 +8,13 @@ using Xunit;
 [Collection("Database")]
 public class ConfigurationFacade11Tests
 {
+    // Reads one value with a plain query through the stand-in, for what no procedure of these files returns.
+    private static object Scalar(string sql)
+    {
+        using (SqlConnection connection = ConfigurationFacade.GetConnection())
+            return new SqlCommand(sql, connection).ExecuteScalar();
+    }
+
     private static long[] Ids(DataTable table, string column)
     {
         return table.Rows.Cast<DataRow>().Select(row => Convert.ToInt64(row[column])).ToArray();
@@ -26,10 +33,10 @@ public class ConfigurationFacade11Tests
         Assert.Equal(templateId, Convert.ToInt32(ConfigurationFacade.ChkDuplicateTemplnameName("Trip mail 24", 3).Tables[0].Rows[0]["TemplateId"]));
 
         ConfigurationFacade.SaveUserLoginDetails("session-24", "Mobile", "1");
+        Assert.Equal("Mobile", Scalar("SELECT LoginType FROM UserLogins WHERE SessionId = 'session-24'"));
         DataTable login = null;
         ConfigurationFacade.LoadLoginDetails("session-24", ref login);
         Assert.Equal("dispatcher24", login.Rows[0]["UserName"]);
-        Assert.Equal("Mobile", login.Rows[0]["Type"]);
         Assert.Equal("session-24", login.Rows[0]["SessionId"]);
         Assert.Equal(1L, Convert.ToInt64(login.Rows[0]["OrgId"]));
     }
@@ -53,7 +60,7 @@ public class ConfigurationFacade11Tests
         notifications.Rows.Add("ops@demo.example");
         ConfigurationFacade.SaveFleet(null, "Night Fleet 24", "Night shift", true, false, true, 1, 1, new DateTime(2026, 12, 13), notifications, "500kW", "11kV", 2);
         DataSet fleets;
-        ConfigurationFacade.SelectAllFleets(0, 1, true, 1, 1, out fleets);
+        ConfigurationFacade.SelectAllFleets(0, 1, true, null, 1, out fleets);
         DataRow fleet = fleets.Tables[0].Select("FleetName = 'Night Fleet 24'").Single();
         Assert.True((bool)fleet["IsCritical"]);
         Assert.Equal("11kV", fleet["RatingOfHVREquip"]);
@@ -103,10 +110,9 @@ public class ConfigurationFacade11Tests
     [Fact]
     public void TheErrorPageLogOutEndsTheLogin()
     {
-        DataTable login = null;
-        ConfigurationFacade.LoadLoginDetails("seed-session", ref login);
-        ConfigurationFacade.ErrorPageLogOut(login.Rows[0]["LoginId"].ToString());
+        ConfigurationFacade.ErrorPageLogOut(Scalar("SELECT LoginId FROM UserLogins WHERE SessionId = 'seed-session'").ToString());
 
+        DataTable login = null;
         ConfigurationFacade.LoadLoginDetails("seed-session", ref login);
         Assert.Equal(0, login.Rows.Count);
     }
@@ -121,15 +127,7 @@ public class ConfigurationFacade11Tests
 
         ConfigurationFacade.BulkLoad(employees);
 
-        using (SqlConnection connection = ConfigurationFacade.GetConnection())
-        using (SqlDataReader reader = new SqlCommand("SELECT FirstName, Remarks, IsActive, OrganizationId, CreatedBy FROM rvlfEmployee WHERE EmployeeCode = 'E-24'", connection).ExecuteReader())
-        {
-            Assert.True(reader.Read());
-            Assert.Equal("Ann", reader["FirstName"]);
-            Assert.Equal("v25", reader["Remarks"]);
-            Assert.True((bool)reader["IsActive"]);
-            Assert.Equal(24001L, reader["CreatedBy"]);
-        }
+        Assert.Equal("Ann|v25|1|1|24001", Scalar("SELECT CONCAT_WS('|', FirstName, Remarks, IsActive, OrganizationId, CreatedBy) FROM rvlfEmployee WHERE EmployeeCode = 'E-24'"));
     }
 
     [Fact]

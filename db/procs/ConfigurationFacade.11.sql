@@ -68,7 +68,7 @@ BEGIN
     UPDATE UserLogins SET DateTimeLogOff = dtLogOffDateTime WHERE LoginId = bigLoginID;
 END //
 
--- bitType 1: the organisation's vehicles, else its drivers, that no route schedule holds within
+-- bitType 1: the organisation's vehicles, else its drivers (RFID cards), that no route schedule holds within
 -- the period.
 CREATE OR REPLACE PROCEDURE rvlf_sp_Route_GetUnassignedVehiclesDrivers(bitType BOOLEAN, bigRouteId BIGINT,
     dtFromDateTime DATETIME, dtToDateTime DATETIME, bigOrganizationId BIGINT, bigQueryingUser BIGINT)
@@ -80,10 +80,10 @@ BEGIN
             WHERE sv.BoxId = v.BoxId AND s.FromDateTime <= dtToDateTime AND s.ToDateTime >= dtFromDateTime)
         ORDER BY v.VehicleDescription;
     ELSE
-        SELECT d.DriverId, d.DriverName FROM Drivers d
+        SELECT d.IButtonId AS DriverId, d.DriverName FROM RFIDDrivers d
         WHERE d.OrganizationId = bigOrganizationId AND NOT EXISTS (
             SELECT 1 FROM RouteScheduleDrivers sd JOIN RouteSchedules s ON s.ScheduleId = sd.ScheduleId
-            WHERE sd.DriverId = d.DriverId AND s.FromDateTime <= dtToDateTime AND s.ToDateTime >= dtFromDateTime)
+            WHERE sd.IButtonId = d.IButtonId AND s.FromDateTime <= dtToDateTime AND s.ToDateTime >= dtFromDateTime)
         ORDER BY d.DriverName;
     END IF;
 END //
@@ -169,7 +169,8 @@ BEGIN
     DELETE FROM FleetUsers WHERE FleetId = bigFleetID AND FIND_IN_SET(UserId, REPLACE(vcUserIDs, ' ', ''));
 END //
 
--- The fleets of the organisation (all organisations when none is given), or the one FleetID.
+-- Every fleet, or the one with this id; narrowed to an organisation and to a user's fleets when
+-- those are sent (as ConfigurationFacade.2.sql has it).
 CREATE OR REPLACE PROCEDURE RVLT_SP_SelectAllFleets(FleetID BIGINT, bigOrganizationId BIGINT, bigUserId BIGINT)
 BEGIN
     SELECT f.FleetId AS FleetID, f.FleetName, f.Description, f.OrganizationId, o.OrganizationName,
@@ -177,10 +178,11 @@ BEGIN
     FROM Fleets f JOIN Organizations o ON o.OrganizationId = f.OrganizationId
     WHERE (IFNULL(FleetID, 0) = 0 OR f.FleetId = FleetID)
       AND (IFNULL(bigOrganizationId, 0) = 0 OR f.OrganizationId = bigOrganizationId)
+      AND (bigUserId IS NULL OR f.FleetId IN (SELECT fu.FleetId FROM FleetUsers fu WHERE fu.UserId = bigUserId))
     ORDER BY f.FleetName;
 END //
 
--- Schedules the route for the listed vehicles and drivers over the period.
+-- Schedules the route for the listed vehicles and drivers (RFID card ids) over the period.
 CREATE OR REPLACE PROCEDURE rvlf_sp_AssignRoute_Vehicles_Drivers(bigRouteId BIGINT, dtFromDateTime DATETIME,
     dtToDateTime DATETIME, vcVehicleIDs VARCHAR(4000), vcDriverIDs VARCHAR(4000), bigAssignedBy BIGINT,
     Frequency VARCHAR(20), WeekDays VARCHAR(50), DayOfMonth VARCHAR(50), dtAssignedDate DATETIME)
@@ -193,8 +195,8 @@ BEGIN
     SET nScheduleId = LAST_INSERT_ID();
     INSERT INTO RouteScheduleVehicles (ScheduleId, BoxId)
     SELECT nScheduleId, BoxId FROM Vehicles WHERE FIND_IN_SET(BoxId, REPLACE(IFNULL(vcVehicleIDs, ''), ' ', ''));
-    INSERT INTO RouteScheduleDrivers (ScheduleId, DriverId)
-    SELECT nScheduleId, DriverId FROM Drivers WHERE FIND_IN_SET(DriverId, REPLACE(IFNULL(vcDriverIDs, ''), ' ', ''));
+    INSERT INTO RouteScheduleDrivers (ScheduleId, IButtonId)
+    SELECT nScheduleId, IButtonId FROM RFIDDrivers WHERE FIND_IN_SET(IButtonId, REPLACE(IFNULL(vcDriverIDs, ''), ' ', ''));
 END //
 
 -- The route schedules of the user's organisation (only Scheduleid when given, not 0), with their
@@ -205,9 +207,9 @@ BEGIN
            (SELECT GROUP_CONCAT(sv.BoxId ORDER BY sv.BoxId) FROM RouteScheduleVehicles sv WHERE sv.ScheduleId = s.ScheduleId) AS VehicleIDs,
            (SELECT GROUP_CONCAT(v.VehicleDescription ORDER BY sv.BoxId SEPARATOR ', ') FROM RouteScheduleVehicles sv
             JOIN Vehicles v ON v.BoxId = sv.BoxId WHERE sv.ScheduleId = s.ScheduleId) AS Vehicles,
-           (SELECT GROUP_CONCAT(sd.DriverId ORDER BY sd.DriverId) FROM RouteScheduleDrivers sd WHERE sd.ScheduleId = s.ScheduleId) AS DriverIDs,
-           (SELECT GROUP_CONCAT(d.DriverName ORDER BY sd.DriverId SEPARATOR ', ') FROM RouteScheduleDrivers sd
-            JOIN Drivers d ON d.DriverId = sd.DriverId WHERE sd.ScheduleId = s.ScheduleId) AS Drivers
+           (SELECT GROUP_CONCAT(sd.IButtonId ORDER BY sd.IButtonId) FROM RouteScheduleDrivers sd WHERE sd.ScheduleId = s.ScheduleId) AS DriverIDs,
+           (SELECT GROUP_CONCAT(d.DriverName ORDER BY sd.IButtonId SEPARATOR ', ') FROM RouteScheduleDrivers sd
+            JOIN RFIDDrivers d ON d.IButtonId = sd.IButtonId WHERE sd.ScheduleId = s.ScheduleId) AS Drivers
     FROM RouteSchedules s
     JOIN Routes r ON r.RouteId = s.RouteId
     JOIN Users u ON u.UserId = bigQueryingUser AND u.OrganizationId = r.OrganizationId
@@ -256,7 +258,7 @@ BEGIN
 END //
 
 -- Saves a fleet (a new one when bigFleetID is not sent) and its notification list, the XML of a
--- table of Email rows.
+-- table of Email rows (one Notifications row of owner type Fleet each).
 CREATE OR REPLACE PROCEDURE rvlf_sp_UpdateFleet(bigFleetID BIGINT, vcFleetName VARCHAR(100), bigOrganizationId BIGINT,
     vcDescription VARCHAR(200), intTimeZone INT, bitNotify BOOLEAN, bitWarning BOOLEAN, bitCritical BOOLEAN,
     bigProcessedBy BIGINT, dtProcessedDateTime DATETIME, tblNotificationsList TEXT, vcPowerplantRating VARCHAR(50),
@@ -273,10 +275,10 @@ BEGIN
         RatingOfHVREquip = vcRatingOfHVREquip, ControllerType = tintControllerType, ProcessedBy = bigProcessedBy,
         DateTimeProcessed = dtProcessedDateTime
     WHERE FleetId = nFleetId AND OrganizationId = bigOrganizationId;
-    DELETE FROM FleetNotifications WHERE FleetId = nFleetId;
+    DELETE FROM Notifications WHERE OwnerType = 'Fleet' AND OwnerId = nFleetId;
     SET vEmails = TRIM(ExtractValue(IFNULL(tblNotificationsList, ''), '//Notification/Email'));
     WHILE vEmails <> '' DO
-        INSERT INTO FleetNotifications (FleetId, Email) VALUES (nFleetId, SUBSTRING_INDEX(vEmails, ' ', 1));
+        INSERT INTO Notifications (OwnerType, OwnerId, Email) VALUES ('Fleet', nFleetId, SUBSTRING_INDEX(vEmails, ' ', 1));
         SET vEmails = TRIM(SUBSTRING(vEmails, LENGTH(SUBSTRING_INDEX(vEmails, ' ', 1)) + 1));
     END WHILE;
 END //

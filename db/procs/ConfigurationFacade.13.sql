@@ -210,7 +210,8 @@ CREATE OR REPLACE PROCEDURE rvlf_sp_GetVendorDetails(VendorID INT, bigOrganizati
 BEGIN
     SELECT v.VendorId AS Vendorid, v.VendorName, v.WorkOrder, v.ContractFrom, v.ContractTo, v.FxCostPerMonth,
            v.FxKMPerMonth, v.DutyHourType, v.FuelCostPerLit, v.LiterPerKm, v.ExCostPerKm, v.ExCostPerHr,
-           (SELECT GROUP_CONCAT(vv.BoxId ORDER BY vv.BoxId) FROM VendorVehicles vv WHERE vv.VendorId = v.VendorId) AS VehicleIDs
+           (SELECT GROUP_CONCAT(vv.BoxId ORDER BY vv.BoxId) FROM VendorVehicles vv WHERE vv.VendorId = v.VendorId AND vv.IsActive)
+               AS VehicleIDs
     FROM Vendors v
     WHERE (bigOrganizationId IS NULL OR v.OrganizationId = bigOrganizationId) AND (VendorID IS NULL OR v.VendorId = VendorID)
     ORDER BY v.VendorName;
@@ -242,8 +243,8 @@ BEGIN
         v.ExCostPerKm = ExCostPerKm, v.ExCostPerHr = ExCostPerHr
     WHERE v.VendorId = nVendorId;
     DELETE FROM VendorVehicles WHERE VendorVehicles.VendorId = nVendorId;
-    INSERT INTO VendorVehicles (VendorId, BoxId)
-    SELECT nVendorId, BoxId FROM Vehicles
+    INSERT INTO VendorVehicles (VendorId, BoxId, OrganizationId, ContractFrom, ContractTo, AssignedBy, DateTimeAssigned)
+    SELECT nVendorId, BoxId, bigOrganizationId, ContractFrom, ContractTo, bigUserId, UTC_TIMESTAMP() FROM Vehicles
     WHERE FIND_IN_SET(BoxId, REPLACE(TRIM(ExtractValue(IFNULL(selectedate, ''), '//BoxId')), ' ', ','));
     SELECT nVendorId AS VendorId;
 END //
@@ -262,7 +263,8 @@ BEGIN
     SELECT v.BoxId, v.VehicleDescription
     FROM Vehicles v JOIN Fleets f ON f.FleetId = v.FleetId
     WHERE f.OrganizationId = bigOrganizationID
-      AND EXISTS (SELECT 1 FROM VendorVehicles vv WHERE vv.BoxId = v.BoxId AND (bigVendorID IS NULL OR vv.VendorId = bigVendorID))
+      AND EXISTS (SELECT 1 FROM VendorVehicles vv
+                  WHERE vv.BoxId = v.BoxId AND vv.IsActive AND (bigVendorID IS NULL OR vv.VendorId = bigVendorID))
           = IFNULL(bitIsAssigned, 0)
     ORDER BY v.VehicleDescription;
 END //
