@@ -28,15 +28,15 @@ INSERT INTO AuditTA_Tables (TableId, TableName) VALUES (1, 'Users'), (2, 'Vehicl
 INSERT INTO AuditTA_Columns (ColumnId, TableId, ColumnName)
 VALUES (1, 1, 'UserName'), (2, 1, 'Password'), (3, 2, 'VehicleDescription'), (4, 2, 'FleetId');
 -- Rows for ConfigurationFacade.11.cs
-INSERT INTO Titles (TitleId, TitleName) VALUES (1, 'Mr'), (2, 'Ms'), (3, 'Dr');
-UPDATE Users SET TitleId = 1 WHERE UserId = 1;
+INSERT INTO Titles (TitleId, TitleName) VALUES (24001, 'Mr'), (24002, 'Ms'), (24003, 'Dr');
+UPDATE Users SET TitleId = 24001 WHERE UserId = 1;
 UPDATE Organizations SET ContactPerson = 'Fleet Desk', ContactEmail = 'fleet@demo.example', ContactPhone = '+1 555 0100',
     Address = '1 Depot Road' WHERE OrganizationId = 1;
 INSERT INTO Users (UserId, OrganizationId, UserName, Password, FirstName, LastName, UserGroupId, DefaultFleetId)
 VALUES (24001, 1, 'dispatcher24', 'Dispatch@24', 'Dana', 'Dispatcher', 1, 24001);
-INSERT INTO UserLogins (SessionId, UserId, OrganizationId, LoginType, DateTimeLogin) VALUES
-    ('seed-session', 1, 1, 'Web', '2026-12-01 08:00:00'), ('session-24', 24001, 1, 'Web', '2026-12-01 08:00:00');
-INSERT INTO Templates (TemplateName, Template) VALUES ('Welcome mail', 'Dear <#user#>, welcome.');
+INSERT INTO UserLogins (LoginId, SessionId, UserId, OrganizationId, LoginType, DateTimeLogin) VALUES
+    (24001, 'seed-session', 1, 1, 'Web', '2026-12-01 08:00:00'), (24002, 'session-24', 24001, 1, 'Web', '2026-12-01 08:00:00');
+INSERT INTO Templates (TemplateId, TemplateName, Template) VALUES (24001, 'Welcome mail', 'Dear <#user#>, welcome.');
 INSERT INTO Fleets (FleetId, OrganizationId, FleetName) VALUES (24001, 1, 'School Buses');
 INSERT INTO Vehicles (BoxId, FleetId, VehicleDescription, CustomerName) VALUES
     (24001, 24001, 'Bus 24', 'Demo Customer'), (24002, 24001, 'Bus 25', 'Demo Customer');
@@ -45,7 +45,7 @@ INSERT INTO Routes (RouteId, OrganizationId, RouteName) VALUES (24001, 1, 'Morni
 INSERT INTO Partners (PartnerId, PartnerName, IsReseller, ContactPerson, Email) VALUES
     (24001, 'Track Resellers', 1, 'R. Seller', 'sales@resellers.example'), (24002, 'Fix Garage', 0, 'G. Rage', 'desk@garage.example');
 INSERT INTO VehicleDocuments (BoxId, DocumentName, FilePath, UploadedBy, DateTimeUploaded)
-VALUES (1001, 'Registration', 'Documents/1001/registration.pdf', 1, '2026-12-01 09:00:00');
+VALUES (24001, 'Registration', 'Documents/24001/registration.pdf', 1, '2026-12-01 09:00:00');
 -- Rows for ConfigurationFacade.13.cs
 INSERT INTO rvlfSchoolMaster (SchoolID, SchoolName, City, OrganizationID) VALUES (24001, 'Green Valley School', 'Springfield', 1);
 INSERT INTO rvlfStudentMaster (StudentMasterID, StudentID, StudentFirstName, StudentLastName, SchoolID, RFID, OrganizationID,

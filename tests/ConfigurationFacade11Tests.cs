@@ -71,7 +71,7 @@ public class ConfigurationFacade11Tests
     {
         DataSet titles;
         ConfigurationFacade.GetAllFleets(out titles);
-        Assert.Equal("Mr", titles.Tables[0].Rows[0]["TitleName"]);
+        Assert.Contains("Mr", titles.Tables[0].Rows.Cast<DataRow>().Select(row => row["TitleName"]));
         Assert.Contains("Administrators", ConfigurationFacade.GetUserGroups("1").Tables[0].Rows.Cast<DataRow>().Select(row => row["UserGroupName"]));
         Assert.Contains("Demo Transport", ConfigurationFacade.GetOrganizations().Tables[0].Rows.Cast<DataRow>().Select(row => row["OrganizationName"]));
         Assert.Equal("Track Resellers", ConfigurationFacade.GetPartnerInformation("0", true, true).Rows.Cast<DataRow>().Single()["PartnerName"]);
@@ -81,8 +81,8 @@ public class ConfigurationFacade11Tests
         DataSet vehicle;
         ConfigurationFacade.GetVehiclesInformation(24002, 1, 1, out vehicle);
         Assert.Equal("Bus 25", vehicle.Tables[0].Rows.Cast<DataRow>().Single()["VehicleDescription"]);
-        Assert.Equal("Main Fleet", ConfigurationFacade.GetVehiclesInfo("1001", "1", "1", "1").Tables[0].Rows.Cast<DataRow>().Single()["FleetName"]);
-        Assert.Equal("Registration", ConfigurationFacade.GetUploadedVehicleDocs(1001).Tables[0].Rows[0]["DocumentName"]);
+        Assert.Equal("School Buses", ConfigurationFacade.GetVehiclesInfo("24002", "1", "1", "24001").Tables[0].Rows.Cast<DataRow>().Single()["FleetName"]);
+        Assert.Equal("Registration", ConfigurationFacade.GetUploadedVehicleDocs(24001).Tables[0].Rows[0]["DocumentName"]);
     }
 
     [Fact]

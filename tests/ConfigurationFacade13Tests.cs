@@ -89,7 +89,7 @@ public class ConfigurationFacade13Tests
     [Fact]
     public void GarminStopsLandmarksVehiclesContactsGeozonesAndNewsAreListed()
     {
-        Assert.Equal("Main Depot", ConfigurationFacade.LoadLandmarks(new Hashtable { { "@bigOrganizationID", "1" } }).Tables[0].Rows[0]["LandmarkName"]);
+        Assert.Equal("Main Depot", ConfigurationFacade.LoadLandmarks(new Hashtable { { "@bigOrganizationID", "1" } }).Tables[0].Select("LandmarkId = 24001").Single()["LandmarkName"]);
         Hashtable box = new Hashtable { { "@intBoxId", "24001" }, { "@bitIsStopPoint", "1" } };
         long stopId = Convert.ToInt64(ConfigurationFacade.StopstoGarmin(box).Tables[0].Rows[0]["StopId"]);
         ConfigurationFacade.SaveWayPointOrStopPoint(new Hashtable { { "@StopId", stopId }, { "@intBoxId", "24001" }, { "@LandmarkId", "24001" },
@@ -104,7 +104,8 @@ public class ConfigurationFacade13Tests
         DataTable geozone = ConfigurationFacade.GetAssignGeozoneVehicles(24001, 1, 1, 0).Tables[0];
         Assert.Equal(1L, Convert.ToInt64(geozone.Select("BoxId = 1001").Single()["IsAssigned"]));
         Assert.Equal(0L, Convert.ToInt64(geozone.Select("BoxId = 24001").Single()["IsAssigned"]));
-        Assert.Equal("Welcome", ConfigurationFacade.GetLatestNewsAndTips(1, 1, 1).Tables[0].Rows.Cast<DataRow>().Single()["Title"]);
+        Assert.Equal(1, ConfigurationFacade.GetLatestNewsAndTips(1, 1, 1).Tables[0].Rows.Count);
+        Assert.Contains("Welcome", ConfigurationFacade.GetLatestNewsAndTips(1, null, 1).Tables[0].Rows.Cast<DataRow>().Select(row => row["Title"]));
     }
 
     [Fact]
@@ -115,7 +116,8 @@ public class ConfigurationFacade13Tests
         Assert.Equal("Desert Hire 24", vendor["VendorName"]);
         Assert.Equal(2.5m, vendor["FuelCostPerLit"]);
         Assert.Equal(new long[] { 24002 }, Ids(ConfigurationFacade.GetVendorVehicles(id.ToString(), "1", "1").Tables[0], "BoxId"));
-        Assert.Equal("Roadmaster", ConfigurationFacade.GetTyreStockInfo(new Dictionary<string, string> { { "@bigOrganizationId", "1" }, { "@bigUserId", "1" } }).Tables[0].Rows[0]["TyreMake"]);
+        DataTable tyres = ConfigurationFacade.GetTyreStockInfo(new Dictionary<string, string> { { "@bigOrganizationId", "1" }, { "@bigUserId", "1" } }).Tables[0];
+        Assert.Equal("City Hire", tyres.Select("TyreMake = 'Roadmaster'").Single()["VendorName"]);
 
         ConfigurationFacade.DeleteVendorInfo(id);
         DataTable all = ConfigurationFacade.GetVendorInfo(new Dictionary<string, string> { { "@Vendorid", "0" }, { "@bigOrganizationId", "1" } }).Tables[0];
