@@ -121,3 +121,161 @@ CREATE TABLE AuditTA_AuditRecords (
     ChangedBy BIGINT NULL,
     DateTimeChanged DATETIME NOT NULL
 );
+
+-- Tables first needed by HistoryFacade.cs, MobileFacade.cs and RoutingFacade.cs
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS CustomerId BIGINT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS VehicleTypeId INT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS IsAsset BOOLEAN NOT NULL DEFAULT 0;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS CompactorType VARCHAR(50) NULL;
+ALTER TABLE Users ADD COLUMN IF NOT EXISTS DeviceId VARCHAR(100) NULL;
+
+CREATE TABLE Geozones (
+    GeozoneId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    GeozoneName VARCHAR(100) NOT NULL,
+    Latitude DECIMAL(10,6) NOT NULL,
+    Longitude DECIMAL(10,6) NOT NULL,
+    Radius INT NOT NULL DEFAULT 100
+);
+
+-- The kinds of message a device sends (position, alarm, driver terminal message, ...).
+CREATE TABLE MessageInTypes (
+    MessageInTypeId INT PRIMARY KEY,
+    MessageInTypeName VARCHAR(100) NOT NULL,
+    IsAdminOnly BOOLEAN NOT NULL DEFAULT 0
+);
+
+-- Every message a device sent: where it was, how fast, and the address and weather found for it later.
+CREATE TABLE Positions (
+    PositionId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    MessageInId CHAR(36) NOT NULL UNIQUE,
+    BoxId BIGINT NOT NULL,
+    MessageInTypeId INT NOT NULL DEFAULT 1,
+    DateTimeGps DATETIME NOT NULL,
+    Latitude DECIMAL(10,6) NOT NULL,
+    Longitude DECIMAL(10,6) NOT NULL,
+    Speed DECIMAL(8,2) NOT NULL DEFAULT 0,
+    Direction INT NOT NULL DEFAULT 0,
+    Ignition BOOLEAN NOT NULL DEFAULT 0,
+    ValidGps BOOLEAN NOT NULL DEFAULT 1,
+    Odometer DECIMAL(12,2) NOT NULL DEFAULT 0,
+    Temperature DECIMAL(6,2) NULL,
+    MessageText VARCHAR(500) NULL,
+    SensorDetails VARCHAR(500) NULL,
+    StreetAddress VARCHAR(300) NULL,
+    NearestLandmark VARCHAR(200) NULL,
+    Weather VARCHAR(100) NULL,
+    KEY (BoxId, DateTimeGps)
+);
+
+-- The controllers fitted to a vehicle, the parameters each one reports, and the values reported.
+CREATE TABLE Controllers (
+    ControllerId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    BoxId BIGINT NOT NULL,
+    ControllerName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE TrendParams (
+    ParamId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    ControllerId BIGINT NOT NULL,
+    ParamName VARCHAR(100) NOT NULL,
+    Units VARCHAR(20) NULL
+);
+
+CREATE TABLE TrendValues (
+    TrendValueId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    ParamId BIGINT NOT NULL,
+    DateTimeGps DATETIME NOT NULL,
+    ParamValue DECIMAL(12,3) NOT NULL
+);
+
+-- The commands that can be sent to a device, and each command sent with the device's acknowledgement.
+CREATE TABLE CommandTypes (
+    BoxCmdOutTypeCode INT PRIMARY KEY,
+    BoxcmdTypeDesc VARCHAR(100) NOT NULL,
+    IsOTA BOOLEAN NOT NULL DEFAULT 0,
+    IsAdminOnly BOOLEAN NOT NULL DEFAULT 0
+);
+
+CREATE TABLE SentCommands (
+    MessageId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    BoxId BIGINT NOT NULL,
+    BoxCmdOutTypeCode INT NOT NULL,
+    CommandText VARCHAR(500) NULL,
+    UserId BIGINT NULL,
+    DateTimeSent DATETIME NOT NULL,
+    DateTimeAck DATETIME NULL,
+    AckText VARCHAR(500) NULL
+);
+
+CREATE TABLE UserFeedbacks (
+    UserFeedbackId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    UserId BIGINT NOT NULL,
+    FeedbackText VARCHAR(2000) NOT NULL,
+    DateTimeCreated DATETIME NOT NULL,
+    ReplyText VARCHAR(2000) NULL,
+    DateTimeReplied DATETIME NULL
+);
+
+-- An organisation's branches, divisions, departments and shifts, and its employees to be picked up.
+CREATE TABLE Branches (
+    BranchId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    BranchName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE Divisions (
+    DivisionId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    BranchId BIGINT NOT NULL,
+    DivisionName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE Departments (
+    DepartmentId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    DivisionId BIGINT NOT NULL,
+    DepartmentName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE Shifts (
+    ShiftId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    ShiftName VARCHAR(100) NOT NULL,
+    StartTime TIME NOT NULL,
+    EndTime TIME NOT NULL
+);
+
+CREATE TABLE Employees (
+    EmployeeId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    BranchId BIGINT NULL,
+    DivisionId BIGINT NULL,
+    DepartmentId BIGINT NULL,
+    ShiftId BIGINT NULL,
+    EmployeeName VARCHAR(100) NOT NULL,
+    ZoneName VARCHAR(100) NULL,
+    Latitude DECIMAL(10,6) NULL,
+    Longitude DECIMAL(10,6) NULL
+);
+
+CREATE TABLE Landmarks (
+    LandmarkId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    LandmarkName VARCHAR(100) NOT NULL,
+    Latitude DECIMAL(10,6) NOT NULL,
+    Longitude DECIMAL(10,6) NOT NULL
+);
+
+-- Routes, their stops in order, and the vehicle each route is assigned to.
+CREATE TABLE Routes (
+    RouteId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    RouteName VARCHAR(100) NOT NULL,
+    BoxId BIGINT NULL
+);
+
+CREATE TABLE RouteStops (
+    RouteId BIGINT NOT NULL,
+    StopNo INT NOT NULL,
+    LandmarkId BIGINT NOT NULL,
+    PRIMARY KEY (RouteId, StopNo)
+);
