@@ -57,7 +57,8 @@ INSERT INTO CommandTypes (BoxCmdOutTypeCode, BoxcmdTypeDesc, IsOTA, IsAdminOnly)
 VALUES (1, 'Update Position', 0, 0), (2, 'Immobilise', 0, 1), (3, 'Firmware Update', 1, 0);
 INSERT INTO SentCommands (MessageId, BoxId, BoxCmdOutTypeCode, CommandText, UserId, DateTimeSent, DateTimeAck, AckText)
 VALUES (15001, 15001, 1, 'GETPOS', 1, '2026-12-05 08:40:00', '2026-12-05 08:41:00', 'Position sent'),
-       (15002, 15001, 3, 'FW 2.1', 1, '2026-12-05 09:30:00', NULL, NULL);
+       (15002, 15001, 3, 'FW 2.1', 1, '2026-12-05 09:30:00', NULL, NULL),
+       (15003, 15002, 1, 'GETPOS', 1, '2026-12-05 07:05:00', '2026-12-05 07:06:00', 'Position sent');
 INSERT INTO Alarms (BoxId, AlarmLevelId, AlarmDesc, StreetAddress, DateTimeCreated)
 VALUES (15001, 2, 'Harsh braking', 'Canal Street 4', '2026-12-05 08:25:00');
 INSERT INTO UserFeedbacks (UserFeedbackId, UserId, FeedbackText, DateTimeCreated)

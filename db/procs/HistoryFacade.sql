@@ -397,7 +397,7 @@ CREATE OR REPLACE PROCEDURE RVLF_SP_GetUpdatePosition(boxID BIGINT, intBoxID BIG
 BEGIN
     DECLARE box BIGINT DEFAULT IF(IFNULL(boxID, 0) <> 0, boxID, intBoxID);
     SELECT s.MessageId AS MessageID, s.BoxId, s.DateTimeAck, s.AckText,
-           IFNULL(l.ValidGps, 0) AS ValidGps, l.Latitude, l.Longitude, l.StreetAddress AS Address
+           CAST(IFNULL(l.ValidGps, 0) AS INT) AS ValidGps, l.Latitude, l.Longitude, l.StreetAddress AS Address
     FROM SentCommands s
     LEFT JOIN Positions l ON l.PositionId = (SELECT p.PositionId FROM Positions p WHERE p.BoxId = s.BoxId
                                              ORDER BY p.DateTimeGps DESC, p.PositionId DESC LIMIT 1)
@@ -487,8 +487,16 @@ BEGIN
        OR (p.StreetAddress IS NULL AND p.Latitude = latitude AND p.Longitude = longitude);
 END //
 
+-- Helper: the text of the element at an XPath of an XML document, its entities decoded
+-- (MariaDB's ExtractValue leaves them as written).
+CREATE OR REPLACE FUNCTION rvlf_fn_XmlText(xml LONGTEXT, xpath VARCHAR(200)) RETURNS LONGTEXT DETERMINISTIC
+BEGIN
+    RETURN REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(ExtractValue(xml, xpath),
+        '&lt;', '<'), '&gt;', '>'), '&quot;', '"'), '&apos;', "'"), '&amp;', '&');
+END //
+
 -- Stores the addresses of the rows of a table written as XML (columns MessageInID, StreetAddress,
--- NearestLandmark); returns how many messages were updated, and the table's name.
+-- NearestLandmark; rows without an address are left alone); returns how many messages were updated, and the table's name.
 CREATE OR REPLACE PROCEDURE rvlf_sp_UpdateAddress_BgProcessTest(TableName VARCHAR(100), TableXML LONGTEXT)
 BEGIN
     DECLARE i INT DEFAULT 1;
@@ -496,25 +504,27 @@ BEGIN
     DECLARE updated INT DEFAULT 0;
     WHILE i <= n DO
         UPDATE Positions p
-        SET p.StreetAddress = ExtractValue(TableXML, CONCAT('/*/*[', i, ']/StreetAddress')),
-            p.NearestLandmark = NULLIF(ExtractValue(TableXML, CONCAT('/*/*[', i, ']/NearestLandmark')), '')
-        WHERE p.MessageInId = ExtractValue(TableXML, CONCAT('/*/*[', i, ']/MessageInID'));
+        SET p.StreetAddress = rvlf_fn_XmlText(TableXML, CONCAT('/*/*[', i, ']/StreetAddress')),
+            p.NearestLandmark = NULLIF(rvlf_fn_XmlText(TableXML, CONCAT('/*/*[', i, ']/NearestLandmark')), '')
+        WHERE p.MessageInId = rvlf_fn_XmlText(TableXML, CONCAT('/*/*[', i, ']/MessageInID'))
+          AND rvlf_fn_XmlText(TableXML, CONCAT('/*/*[', i, ']/StreetAddress')) <> '';
         SET updated = updated + ROW_COUNT();
         SET i = i + 1;
     END WHILE;
     SELECT updated AS AffectedCount, TableName;
 END //
 
--- Stores the weather of the rows of a table written as XML (columns MessageInID, Weather); returns
--- how many messages were updated, and the table's name.
+-- Stores the weather of the rows of a table written as XML (columns MessageInID, Weather; rows
+-- without weather are left alone); returns how many messages were updated, and the table's name.
 CREATE OR REPLACE PROCEDURE rvlf_sp_UpdateWeather_BgProcessTest(TableName VARCHAR(100), TableXML LONGTEXT)
 BEGIN
     DECLARE i INT DEFAULT 1;
     DECLARE n INT DEFAULT IFNULL(ExtractValue(TableXML, 'count(/*/*)'), 0);
     DECLARE updated INT DEFAULT 0;
     WHILE i <= n DO
-        UPDATE Positions p SET p.Weather = ExtractValue(TableXML, CONCAT('/*/*[', i, ']/Weather'))
-        WHERE p.MessageInId = ExtractValue(TableXML, CONCAT('/*/*[', i, ']/MessageInID'));
+        UPDATE Positions p SET p.Weather = rvlf_fn_XmlText(TableXML, CONCAT('/*/*[', i, ']/Weather'))
+        WHERE p.MessageInId = rvlf_fn_XmlText(TableXML, CONCAT('/*/*[', i, ']/MessageInID'))
+          AND rvlf_fn_XmlText(TableXML, CONCAT('/*/*[', i, ']/Weather')) <> '';
         SET updated = updated + ROW_COUNT();
         SET i = i + 1;
     END WHILE;
