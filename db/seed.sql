@@ -28,14 +28,16 @@ INSERT INTO AuditTA_Tables (TableId, TableName) VALUES (1, 'Users'), (2, 'Vehicl
 INSERT INTO AuditTA_Columns (ColumnId, TableId, ColumnName)
 VALUES (1, 1, 'UserName'), (2, 1, 'Password'), (3, 2, 'VehicleDescription'), (4, 2, 'FleetId');
 -- Rows for HistoryFacade.cs, MobileFacade.cs and RoutingFacade.cs
-INSERT INTO Fleets (FleetId, OrganizationId, FleetName) VALUES (15001, 1, 'Waste Fleet');
+INSERT INTO Organizations (OrganizationId, OrganizationName) VALUES (15001, 'Waste Services');
+INSERT INTO UserGroups (UserGroupId, OrganizationId, UserGroupName) VALUES (15001, 15001, 'Drivers');
+INSERT INTO Fleets (FleetId, OrganizationId, FleetName) VALUES (15001, 15001, 'Waste Fleet');
 INSERT INTO Vehicles (BoxId, FleetId, VehicleDescription, CustomerName, CustomerId, VehicleTypeId, IsAsset, CompactorType)
 VALUES (15001, 15001, 'Compactor 15', 'City Council', 15001, 2, 0, 'Rear Loader'),
        (15002, 15001, 'Generator 15', 'City Council', 15001, 3, 1, NULL);
 INSERT INTO Users (UserId, OrganizationId, UserName, Password, FirstName, LastName, UserGroupId, DefaultFleetId, DeviceId)
-VALUES (15001, 1, 'driver15', 'Driver@15', 'Dana', 'Driver', 1, 15001, 'android-15');
+VALUES (15001, 15001, 'driver15', 'Driver@15', 'Dana', 'Driver', 15001, 15001, 'android-15');
 INSERT INTO Geozones (GeozoneId, OrganizationId, GeozoneName, Latitude, Longitude, Radius)
-VALUES (15001, 1, 'Depot 15', 25.204800, 55.270800, 250);
+VALUES (15001, 15001, 'Depot 15', 25.204800, 55.270800, 250);
 INSERT INTO MessageInTypes (MessageInTypeId, MessageInTypeName, IsAdminOnly)
 VALUES (1, 'Position', 0), (2, 'Alarm', 0), (3, 'MDT Message', 0), (4, 'Diagnostics', 1);
 INSERT INTO Positions (MessageInId, BoxId, MessageInTypeId, DateTimeGps, Latitude, Longitude, Speed, Direction, Ignition,
@@ -56,21 +58,21 @@ VALUES (15001, '2026-12-05 08:10:00', 180), (15001, '2026-12-05 08:12:00', 185),
 INSERT INTO CommandTypes (BoxCmdOutTypeCode, BoxcmdTypeDesc, IsOTA, IsAdminOnly)
 VALUES (1, 'Update Position', 0, 0), (2, 'Immobilise', 0, 1), (3, 'Firmware Update', 1, 0);
 INSERT INTO SentCommands (MessageId, BoxId, BoxCmdOutTypeCode, CommandText, UserId, DateTimeSent, DateTimeAck, AckText)
-VALUES (15001, 15001, 1, 'GETPOS', 1, '2026-12-05 08:40:00', '2026-12-05 08:41:00', 'Position sent'),
-       (15002, 15001, 3, 'FW 2.1', 1, '2026-12-05 09:30:00', NULL, NULL),
-       (15003, 15002, 1, 'GETPOS', 1, '2026-12-05 07:05:00', '2026-12-05 07:06:00', 'Position sent');
+VALUES (15001, 15001, 1, 'GETPOS', 15001, '2026-12-05 08:40:00', '2026-12-05 08:41:00', 'Position sent'),
+       (15002, 15001, 3, 'FW 2.1', 15001, '2026-12-05 09:30:00', NULL, NULL),
+       (15003, 15002, 1, 'GETPOS', 15001, '2026-12-05 07:05:00', '2026-12-05 07:06:00', 'Position sent');
 INSERT INTO Alarms (BoxId, AlarmLevelId, AlarmDesc, StreetAddress, DateTimeCreated)
 VALUES (15001, 2, 'Harsh braking', 'Canal Street 4', '2026-12-05 08:25:00');
 INSERT INTO UserFeedbacks (UserFeedbackId, UserId, FeedbackText, DateTimeCreated)
 VALUES (15001, 15001, 'The map is slow in the morning', '2026-12-04 10:00:00');
-INSERT INTO Branches (BranchId, OrganizationId, BranchName) VALUES (15001, 1, 'North Branch');
+INSERT INTO Branches (BranchId, OrganizationId, BranchName) VALUES (15001, 15001, 'North Branch');
 INSERT INTO Divisions (DivisionId, BranchId, DivisionName) VALUES (15001, 15001, 'Operations');
 INSERT INTO Departments (DepartmentId, DivisionId, DepartmentName) VALUES (15001, 15001, 'Collection');
-INSERT INTO Shifts (ShiftId, OrganizationId, ShiftName, StartTime, EndTime) VALUES (15001, 1, 'Morning', '07:00:00', '15:00:00');
+INSERT INTO Shifts (ShiftId, OrganizationId, ShiftName, StartTime, EndTime) VALUES (15001, 15001, 'Morning', '07:00:00', '15:00:00');
 INSERT INTO Employees (EmployeeId, OrganizationId, BranchId, DivisionId, DepartmentId, ShiftId, EmployeeName, ZoneName, Latitude, Longitude)
-VALUES (15001, 1, 15001, 15001, 15001, 15001, 'Asha Patel', 'North', 25.250000, 55.300000),
-       (15002, 1, 15001, 15001, 15001, 15001, 'Ben Okafor', 'East', 25.210000, 55.350000);
+VALUES (15001, 15001, 15001, 15001, 15001, 15001, 'Asha Patel', 'North', 25.250000, 55.300000),
+       (15002, 15001, 15001, 15001, 15001, 15001, 'Ben Okafor', 'East', 25.210000, 55.350000);
 INSERT INTO Landmarks (LandmarkId, OrganizationId, LandmarkName, Latitude, Longitude)
-VALUES (15001, 1, 'Head Office', 25.204800, 55.270800), (15002, 1, 'Pickup Point A', 25.250000, 55.300000);
-INSERT INTO Routes (RouteId, OrganizationId, RouteName, BoxId) VALUES (15001, 1, 'Morning Pickup North', 15001);
+VALUES (15001, 15001, 'Head Office', 25.204800, 55.270800), (15002, 15001, 'Pickup Point A', 25.250000, 55.300000);
+INSERT INTO Routes (RouteId, OrganizationId, RouteName, BoxId) VALUES (15001, 15001, 'Morning Pickup North', 15001);
 INSERT INTO RouteStops (RouteId, StopNo, LandmarkId) VALUES (15001, 1, 15002), (15001, 2, 15001);
