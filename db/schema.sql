@@ -123,30 +123,84 @@ CREATE TABLE AuditTA_AuditRecords (
 );
 
 -- Tables first needed by HistoryFacade.cs, MobileFacade.cs and RoutingFacade.cs
+-- (IF NOT EXISTS: the same tables as GeozoneFacade.cs, LandMarkFacade.cs, CommandsFacade.cs,
+-- MakcontrolsFacade.cs, ConfigurationFacade.7.cs and ConfigurationFacade.11.cs define, whichever block comes first).
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS CustomerId BIGINT NULL;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS VehicleTypeId INT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS VehicleTypeId BIGINT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS LicensePlate VARCHAR(50) NULL;
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS IsAsset BOOLEAN NOT NULL DEFAULT 0;
-ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS CompactorType VARCHAR(50) NULL;
-ALTER TABLE Users ADD COLUMN IF NOT EXISTS DeviceId VARCHAR(100) NULL;
 
-CREATE TABLE Geozones (
-    GeozoneId BIGINT AUTO_INCREMENT PRIMARY KEY,
+CREATE TABLE IF NOT EXISTS Geozones (
+    GeozoneNo BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
     GeozoneName VARCHAR(100) NOT NULL,
+    GeozoneType INT NOT NULL DEFAULT 0,
+    Direction INT NOT NULL DEFAULT 0,
+    SeverityId INT NULL,
+    Description VARCHAR(500) NULL,
+    Email VARCHAR(1000) NULL,
+    SMS VARCHAR(1000) NULL,
+    DayLight INT NOT NULL DEFAULT 0,
+    Notify INT NOT NULL DEFAULT 0,
+    Warning INT NOT NULL DEFAULT 0,
+    Critical INT NOT NULL DEFAULT 0,
+    AutoAdjust INT NOT NULL DEFAULT 0,
+    TimeZoneId INT NULL,
+    CategoryId BIGINT NULL,
+    LandmarkId BIGINT NULL,
+    Radius DECIMAL(12,2) NULL,
+    CreatedBy BIGINT NULL,
+    DateTimeCreated DATETIME NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS Landmarks (
+    LandmarkId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    LandmarkName VARCHAR(100) NOT NULL,
+    LandmarkType INT NOT NULL DEFAULT 0,
     Latitude DECIMAL(10,6) NOT NULL,
     Longitude DECIMAL(10,6) NOT NULL,
-    Radius INT NOT NULL DEFAULT 100
+    Description VARCHAR(500) NULL,
+    Radius INT NOT NULL DEFAULT 0,
+    Email VARCHAR(1000) NULL,
+    SMS VARCHAR(1000) NULL,
+    TimeZoneId INT NULL,
+    StreetAddress VARCHAR(200) NULL,
+    Notify INT NOT NULL DEFAULT 0,
+    Warning INT NOT NULL DEFAULT 0,
+    Critical INT NOT NULL DEFAULT 0,
+    CategoryId BIGINT NULL,
+    CreatedBy BIGINT NULL,
+    DateTimeCreated DATETIME NULL,
+    ModifiedBy BIGINT NULL,
+    DateTimeModified DATETIME NULL
 );
 
--- The kinds of message a device sends (position, alarm, driver terminal message, ...).
-CREATE TABLE MessageInTypes (
-    MessageInTypeId INT PRIMARY KEY,
-    MessageInTypeName VARCHAR(100) NOT NULL,
-    IsAdminOnly BOOLEAN NOT NULL DEFAULT 0
+-- The kinds of message a device sends (some shown to administrators only), and the messages received.
+CREATE TABLE IF NOT EXISTS BoxMessageTypes (
+    BoxMsgInTypeId INT PRIMARY KEY,
+    BoxProtocolTypeId INT NOT NULL,
+    BoxMsgInTypeName VARCHAR(100) NOT NULL,
+    IsViolation BOOLEAN NOT NULL DEFAULT 0,
+    CanSetSeverity BOOLEAN NOT NULL DEFAULT 0
+);
+ALTER TABLE BoxMessageTypes ADD COLUMN IF NOT EXISTS IsAdminOnly BOOLEAN NOT NULL DEFAULT 0;
+
+CREATE TABLE IF NOT EXISTS BoxMessagesIn (
+    MessageInId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    BoxId BIGINT NOT NULL,
+    BoxMsgInTypeId INT NULL,
+    Latitude DECIMAL(10,6) NULL,
+    Longitude DECIMAL(10,6) NULL,
+    ValidGps BOOLEAN NOT NULL DEFAULT 1,
+    MessageText VARCHAR(500) NULL,
+    DateTimeReceived DATETIME NOT NULL,
+    IsRead BOOLEAN NOT NULL DEFAULT 0
 );
 
--- Every message a device sent: where it was, how fast, and the address and weather found for it later.
-CREATE TABLE Positions (
+-- Every position a device sent (MessageInTypeId a BoxMessageTypes id): where it was, how fast, the
+-- driver terminal's text if any, and the address and weather found for it later.
+CREATE TABLE IF NOT EXISTS Positions (
     PositionId BIGINT AUTO_INCREMENT PRIMARY KEY,
     MessageInId CHAR(36) NOT NULL UNIQUE,
     BoxId BIGINT NOT NULL,
@@ -168,46 +222,77 @@ CREATE TABLE Positions (
     KEY (BoxId, DateTimeGps)
 );
 
--- The controllers fitted to a vehicle, the parameters each one reports, and the values reported.
+-- The controllers fitted to a vehicle; the parameters each reports (Parameters.ControllerId).
 CREATE TABLE Controllers (
     ControllerId BIGINT AUTO_INCREMENT PRIMARY KEY,
     BoxId BIGINT NOT NULL,
     ControllerName VARCHAR(100) NOT NULL
 );
 
-CREATE TABLE TrendParams (
-    ParamId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    ControllerId BIGINT NOT NULL,
-    ParamName VARCHAR(100) NOT NULL,
-    Units VARCHAR(20) NULL
+CREATE TABLE IF NOT EXISTS Parameters (
+    ParameterId BIGINT PRIMARY KEY,
+    OrganizationId BIGINT NULL,
+    ParameterName VARCHAR(100) NOT NULL,
+    Unit VARCHAR(20) NULL,
+    IsSnapshot BOOLEAN NOT NULL DEFAULT 0
 );
+ALTER TABLE Parameters ADD COLUMN IF NOT EXISTS ControllerId BIGINT NULL;
 
-CREATE TABLE TrendValues (
-    TrendValueId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    ParamId BIGINT NOT NULL,
-    DateTimeGps DATETIME NOT NULL,
-    ParamValue DECIMAL(12,3) NOT NULL
-);
-
--- The commands that can be sent to a device, and each command sent with the device's acknowledgement.
-CREATE TABLE CommandTypes (
-    BoxCmdOutTypeCode INT PRIMARY KEY,
-    BoxcmdTypeDesc VARCHAR(100) NOT NULL,
-    IsOTA BOOLEAN NOT NULL DEFAULT 0,
-    IsAdminOnly BOOLEAN NOT NULL DEFAULT 0
-);
-
-CREATE TABLE SentCommands (
-    MessageId BIGINT AUTO_INCREMENT PRIMARY KEY,
+CREATE TABLE IF NOT EXISTS ParameterValues (
+    MessageInId BIGINT NOT NULL,
     BoxId BIGINT NOT NULL,
-    BoxCmdOutTypeCode INT NOT NULL,
-    CommandText VARCHAR(500) NULL,
-    UserId BIGINT NULL,
-    DateTimeSent DATETIME NOT NULL,
-    DateTimeAck DATETIME NULL,
-    AckText VARCHAR(500) NULL
+    ParameterId BIGINT NOT NULL,
+    ParamValue VARCHAR(50) NULL,
+    DateTimeReceived DATETIME NOT NULL,
+    PRIMARY KEY (MessageInId, ParameterId)
 );
 
+CREATE TABLE IF NOT EXISTS Compactors (
+    BoxId BIGINT PRIMARY KEY,
+    CompactorType VARCHAR(50) NOT NULL,
+    CapacityM3 DECIMAL(8,2) NULL,
+    CyclesPerLoad INT NULL
+);
+
+-- The commands a device understands (some over the air, some for administrators only), and those sent.
+CREATE TABLE IF NOT EXISTS Commands (
+    CommandCode VARCHAR(20) PRIMARY KEY,
+    CommandName VARCHAR(100) NOT NULL,
+    PacketInfo VARCHAR(200) NULL,
+    ExecutionType INT NOT NULL DEFAULT 1,
+    NoofRetries INT NOT NULL DEFAULT 3,
+    IsGarmin BOOLEAN NOT NULL DEFAULT 0
+);
+ALTER TABLE Commands ADD COLUMN IF NOT EXISTS IsOTA BOOLEAN NOT NULL DEFAULT 0;
+ALTER TABLE Commands ADD COLUMN IF NOT EXISTS IsAdminOnly BOOLEAN NOT NULL DEFAULT 0;
+
+CREATE TABLE IF NOT EXISTS CommandsSent (
+    CommandSentId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    BoxId BIGINT NOT NULL,
+    CommandCode VARCHAR(20) NOT NULL,
+    DateTimeSent DATETIME NOT NULL,
+    UserId BIGINT NULL,
+    Priority INT NOT NULL DEFAULT 0,
+    CommInfo1 VARCHAR(50) NULL,
+    CommInfo2 VARCHAR(50) NULL,
+    CustomProp VARCHAR(500) NULL,
+    SequenceNum BIGINT NULL,
+    IsScheduled BOOLEAN NOT NULL DEFAULT 0,
+    SchedulingId BIGINT NULL
+);
+
+-- One row per login session (a mobile login: LoginType 'Mobile', SessionId the device's id).
+CREATE TABLE IF NOT EXISTS UserLogins (
+    LoginId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    SessionId VARCHAR(100) NOT NULL,
+    UserId BIGINT NULL,
+    OrganizationId BIGINT NULL,
+    LoginType VARCHAR(50) NULL,
+    DateTimeLogin DATETIME NOT NULL,
+    DateTimeLogOff DATETIME NULL
+);
+
+-- What users wrote from the mobile app, and the reply.
 CREATE TABLE UserFeedbacks (
     UserFeedbackId BIGINT AUTO_INCREMENT PRIMARY KEY,
     UserId BIGINT NOT NULL,
@@ -217,16 +302,10 @@ CREATE TABLE UserFeedbacks (
     DateTimeReplied DATETIME NULL
 );
 
--- An organisation's branches, divisions, departments and shifts, and its employees to be picked up.
-CREATE TABLE Branches (
-    BranchId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    OrganizationId BIGINT NOT NULL,
-    BranchName VARCHAR(100) NOT NULL
-);
-
+-- An organisation's (a branch's) divisions and departments, its shifts and zones, and its employees.
 CREATE TABLE Divisions (
     DivisionId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    BranchId BIGINT NOT NULL,
+    OrganizationId BIGINT NOT NULL,
     DivisionName VARCHAR(100) NOT NULL
 );
 
@@ -236,42 +315,74 @@ CREATE TABLE Departments (
     DepartmentName VARCHAR(100) NOT NULL
 );
 
-CREATE TABLE Shifts (
+CREATE TABLE IF NOT EXISTS Shifts (
     ShiftId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
     ShiftName VARCHAR(100) NOT NULL,
-    StartTime TIME NOT NULL,
-    EndTime TIME NOT NULL
+    ShiftInTime TIME NOT NULL,
+    ShiftOutTime TIME NOT NULL
 );
 
-CREATE TABLE Employees (
+CREATE TABLE IF NOT EXISTS Zones (
+    ZoneId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    ZoneName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS Employees (
     EmployeeId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
-    BranchId BIGINT NULL,
+    EmployeeCode VARCHAR(50) NULL,
+    TitleId BIGINT NULL,
+    FirstName VARCHAR(50) NOT NULL,
+    LastName VARCHAR(50) NULL,
+    DisplayName VARCHAR(100) NULL,
+    DateOfBirth DATETIME NULL,
+    Sex BOOLEAN NULL,
+    MobileNumber VARCHAR(30) NULL,
+    PhoneNumber VARCHAR(30) NULL,
+    Address VARCHAR(500) NULL,
+    LandmarkId BIGINT NULL,
+    Latitude DOUBLE NULL,
+    Longitude DOUBLE NULL,
+    LocalityId BIGINT NULL,
+    ZoneId BIGINT NULL,
+    OfficeLocationId BIGINT NULL,
+    DateOfJoin DATETIME NULL,
+    Available BOOLEAN NOT NULL DEFAULT 1,
     DivisionId BIGINT NULL,
     DepartmentId BIGINT NULL,
     ShiftId BIGINT NULL,
-    EmployeeName VARCHAR(100) NOT NULL,
-    ZoneName VARCHAR(100) NULL,
-    Latitude DECIMAL(10,6) NULL,
-    Longitude DECIMAL(10,6) NULL
+    EmailId VARCHAR(100) NULL,
+    ReportTo BIGINT NULL,
+    ContactName VARCHAR(100) NULL,
+    ContactName1 VARCHAR(100) NULL,
+    ContactPhoneNo VARCHAR(30) NULL,
+    ContactPhoneNo1 VARCHAR(30) NULL,
+    ContactRelation VARCHAR(50) NULL,
+    ContactRelation1 VARCHAR(50) NULL,
+    ContactMobileNo VARCHAR(30) NULL,
+    ContactMobileNo1 VARCHAR(30) NULL,
+    UserName VARCHAR(50) NULL,
+    Password VARCHAR(100) NULL,
+    UserGroupId BIGINT NULL,
+    CubicleNumber VARCHAR(30) NULL,
+    ExtentionNumber VARCHAR(30) NULL,
+    Building VARCHAR(100) NULL,
+    CreatedOn DATETIME NULL,
+    CreatedBy BIGINT NULL
 );
 
-CREATE TABLE Landmarks (
-    LandmarkId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    OrganizationId BIGINT NOT NULL,
-    LandmarkName VARCHAR(100) NOT NULL,
-    Latitude DECIMAL(10,6) NOT NULL,
-    Longitude DECIMAL(10,6) NOT NULL
-);
-
--- Routes, their stops in order, and the vehicle each route is assigned to.
-CREATE TABLE Routes (
+-- Routes, the vehicle each is assigned to, and their stops (landmarks) in order.
+CREATE TABLE IF NOT EXISTS Routes (
     RouteId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
     RouteName VARCHAR(100) NOT NULL,
-    BoxId BIGINT NULL
+    DisplayName VARCHAR(100) NULL,
+    Description VARCHAR(500) NULL,
+    VendorId BIGINT NULL
 );
+ALTER TABLE Routes ADD COLUMN IF NOT EXISTS BoxId BIGINT NULL;
 
 CREATE TABLE RouteStops (
     RouteId BIGINT NOT NULL,

@@ -24,7 +24,7 @@ public class HistoryFacadeTests
         Assert.Equal(new[] { "Moving" }, Column(HistoryFacade.LoadVehicles_live("15001", "15001", "15001").Tables[0], "Status"));
         Assert.Equal(new[] { "Compactor 15", "Generator 15" }, Column(HistoryFacade.LoadAllVehicles("15001", "15001").Tables[0], "VehicleDescription"));
         Assert.Equal(new[] { "15002" }, Column(HistoryFacade.LoadBoxId("15002", "15001").Tables[0], "BoxId"));
-        DataSet typed = HistoryFacade.LoadDeviceByType("15001", "15001", "3");
+        DataSet typed = HistoryFacade.LoadDeviceByType("15001", "15001", "15003");
         Assert.Equal(new[] { "Generator 15" }, Column(typed.Tables[0], "VehicleDescription"));
         Assert.Equal(1, Convert.ToInt32(typed.Tables[1].Rows[0]["VehicleCount"]));
         Assert.Equal(new[] { "Generator 15" }, Column(HistoryFacade.LoadAllAssignedAssets("15001", "15001").Tables[0], "VehicleDescription"));
@@ -50,7 +50,7 @@ public class HistoryFacadeTests
         using (SqlDataReader reader = HistoryFacade.GetUpdatePosition(15002, "15001"))
         {
             Assert.True(reader.Read());
-            Assert.Equal(15003L, reader["MessageID"]);
+            Assert.Equal(15002L, reader["MessageID"]);
             Assert.Equal(1, Convert.ToInt32(reader["ValidGps"].ToString()));
         }
     }
@@ -75,7 +75,7 @@ public class HistoryFacadeTests
         Assert.Equal(new[] { "Compactor 15" }, Column(HistoryFacade.GetCompleteVehicleSummary("15001", "0", 15001, 15001, 1).Tables[0], "VehicleDescription"));
         Assert.Equal(new[] { "Harsh braking" }, Column(HistoryFacade.GetAlarms("15001", "15001", "15001", Day, Day.AddDays(1), true, false, false, false).Tables[0], "AlarmDesc"));
         Assert.Equal(2, HistoryFacade.GetAlarms("15001", "15001", "15001", Day, Day.AddDays(1), false, false, true, true).Tables.Count);
-        Assert.Equal(new[] { "190.000", "65.000" }, Column(HistoryFacade.LoadSLDData("15001", "15001").Tables[0], "ParamValue"));
+        Assert.Equal(new[] { "190", "65" }, Column(HistoryFacade.LoadSLDData("15001", "15001").Tables[0], "ParamValue"));
         Assert.Equal("Rear Loader", HistoryFacade.GetCompactorType("15001", "15001", "15001").Tables[0].Rows[0]["CompactorType"]);
     }
 

@@ -18,7 +18,7 @@ public class RoutingFacadeTests
     {
         DataSet organisation = RoutingFacade.GetOrgData(15001);
         Assert.Equal(4, organisation.Tables.Count);
-        Assert.Contains("Morning", Column(organisation.Tables[3], "ShiftName"));
+        Assert.Equal(new[] { "Early" }, Column(organisation.Tables[3], "ShiftName"));
         Assert.Equal(new[] { "Collection" }, Column(RoutingFacade.GetOrgData((long?)15001).Tables[2], "DepartmentName"));
 
         Assert.Equal(new[] { "Asha Patel", "Ben Okafor" }, Column(RoutingFacade.GetDistanceForRoutePlan(15001, "15001,15002"), "EmployeeName"));

@@ -1,11 +1,11 @@
 -- Procedures called by MobileFacade.cs.
 DELIMITER //
 
--- 'True' when the user is logged in on a mobile device, 'False' otherwise.
+-- 'True' when the user is logged in on a mobile device (a mobile login not logged off), 'False' otherwise.
 CREATE OR REPLACE PROCEDURE rvlf_sp_CheckDeviceAvailability(bigUserID BIGINT)
 BEGIN
-    SELECT IF(EXISTS (SELECT 1 FROM Users u WHERE u.UserId = bigUserID AND IFNULL(u.DeviceId, '') <> ''),
-              'True', 'False') AS DeviceExists;
+    SELECT IF(EXISTS (SELECT 1 FROM UserLogins l WHERE l.UserId = bigUserID AND l.LoginType = 'Mobile'
+                      AND l.DateTimeLogOff IS NULL), 'True', 'False') AS DeviceExists;
 END //
 
 -- Every feedback users sent, latest first, with its reply if any.
