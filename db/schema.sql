@@ -123,12 +123,13 @@ CREATE TABLE AuditTA_AuditRecords (
 );
 
 -- Tables first needed by HistoryFacade.cs, MobileFacade.cs and RoutingFacade.cs
--- (IF NOT EXISTS: the same tables as GeozoneFacade.cs, LandMarkFacade.cs, CommandsFacade.cs,
--- MakcontrolsFacade.cs, ConfigurationFacade.7.cs and ConfigurationFacade.11.cs define, whichever block comes first).
+-- (IF NOT EXISTS: tables other blocks define too (Geozones, Landmarks, BoxMessageTypes and BoxMessagesIn
+-- as GeozoneFacade.cs's block, UserLogins as FleetMaintenanceFacade.cs's), whichever block comes first).
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS CustomerId BIGINT NULL;
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS VehicleTypeId BIGINT NULL;
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS LicensePlate VARCHAR(50) NULL;
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS IsAsset BOOLEAN NOT NULL DEFAULT 0;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS CompactorType VARCHAR(50) NULL;
 
 CREATE TABLE IF NOT EXISTS Geozones (
     GeozoneNo BIGINT AUTO_INCREMENT PRIMARY KEY,
@@ -222,63 +223,45 @@ CREATE TABLE IF NOT EXISTS Positions (
     KEY (BoxId, DateTimeGps)
 );
 
--- The controllers fitted to a vehicle; the parameters each reports (Parameters.ControllerId).
-CREATE TABLE Controllers (
+-- The controllers fitted to a vehicle, the parameters each one reports, and the values reported.
+CREATE TABLE IF NOT EXISTS Controllers (
     ControllerId BIGINT AUTO_INCREMENT PRIMARY KEY,
     BoxId BIGINT NOT NULL,
     ControllerName VARCHAR(100) NOT NULL
 );
 
-CREATE TABLE IF NOT EXISTS Parameters (
-    ParameterId BIGINT PRIMARY KEY,
-    OrganizationId BIGINT NULL,
-    ParameterName VARCHAR(100) NOT NULL,
-    Unit VARCHAR(20) NULL,
-    IsSnapshot BOOLEAN NOT NULL DEFAULT 0
+CREATE TABLE IF NOT EXISTS TrendParams (
+    ParamId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    ControllerId BIGINT NOT NULL,
+    ParamName VARCHAR(100) NOT NULL,
+    Units VARCHAR(20) NULL
 );
-ALTER TABLE Parameters ADD COLUMN IF NOT EXISTS ControllerId BIGINT NULL;
 
-CREATE TABLE IF NOT EXISTS ParameterValues (
-    MessageInId BIGINT NOT NULL,
+CREATE TABLE IF NOT EXISTS TrendValues (
+    TrendValueId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    ParamId BIGINT NOT NULL,
+    DateTimeGps DATETIME NOT NULL,
+    ParamValue DECIMAL(12,3) NOT NULL
+);
+
+-- The commands that can be sent to a device (some over the air, some for administrators only), and
+-- each command sent with the device's acknowledgement.
+CREATE TABLE IF NOT EXISTS CommandTypes (
+    BoxCmdOutTypeCode INT PRIMARY KEY,
+    BoxcmdTypeDesc VARCHAR(100) NOT NULL,
+    IsOTA BOOLEAN NOT NULL DEFAULT 0,
+    IsAdminOnly BOOLEAN NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS SentCommands (
+    MessageId BIGINT AUTO_INCREMENT PRIMARY KEY,
     BoxId BIGINT NOT NULL,
-    ParameterId BIGINT NOT NULL,
-    ParamValue VARCHAR(50) NULL,
-    DateTimeReceived DATETIME NOT NULL,
-    PRIMARY KEY (MessageInId, ParameterId)
-);
-
-CREATE TABLE IF NOT EXISTS Compactors (
-    BoxId BIGINT PRIMARY KEY,
-    CompactorType VARCHAR(50) NOT NULL,
-    CapacityM3 DECIMAL(8,2) NULL,
-    CyclesPerLoad INT NULL
-);
-
--- The commands a device understands (some over the air, some for administrators only), and those sent.
-CREATE TABLE IF NOT EXISTS Commands (
-    CommandCode VARCHAR(20) PRIMARY KEY,
-    CommandName VARCHAR(100) NOT NULL,
-    PacketInfo VARCHAR(200) NULL,
-    ExecutionType INT NOT NULL DEFAULT 1,
-    NoofRetries INT NOT NULL DEFAULT 3,
-    IsGarmin BOOLEAN NOT NULL DEFAULT 0
-);
-ALTER TABLE Commands ADD COLUMN IF NOT EXISTS IsOTA BOOLEAN NOT NULL DEFAULT 0;
-ALTER TABLE Commands ADD COLUMN IF NOT EXISTS IsAdminOnly BOOLEAN NOT NULL DEFAULT 0;
-
-CREATE TABLE IF NOT EXISTS CommandsSent (
-    CommandSentId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    BoxId BIGINT NOT NULL,
-    CommandCode VARCHAR(20) NOT NULL,
-    DateTimeSent DATETIME NOT NULL,
+    BoxCmdOutTypeCode INT NOT NULL,
+    CommandText VARCHAR(500) NULL,
     UserId BIGINT NULL,
-    Priority INT NOT NULL DEFAULT 0,
-    CommInfo1 VARCHAR(50) NULL,
-    CommInfo2 VARCHAR(50) NULL,
-    CustomProp VARCHAR(500) NULL,
-    SequenceNum BIGINT NULL,
-    IsScheduled BOOLEAN NOT NULL DEFAULT 0,
-    SchedulingId BIGINT NULL
+    DateTimeSent DATETIME NOT NULL,
+    DateTimeAck DATETIME NULL,
+    AckText VARCHAR(500) NULL
 );
 
 -- One row per login session (a mobile login: LoginType 'Mobile', SessionId the device's id).
@@ -302,7 +285,7 @@ CREATE TABLE UserFeedbacks (
     DateTimeReplied DATETIME NULL
 );
 
--- An organisation's (a branch's) divisions and departments, its shifts and zones, and its employees.
+-- An organisation's (a branch's) divisions, departments and shifts, and its employees to be picked up.
 CREATE TABLE Divisions (
     DivisionId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
@@ -319,58 +302,21 @@ CREATE TABLE IF NOT EXISTS Shifts (
     ShiftId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
     ShiftName VARCHAR(100) NOT NULL,
-    ShiftInTime TIME NOT NULL,
-    ShiftOutTime TIME NOT NULL
-);
-
-CREATE TABLE IF NOT EXISTS Zones (
-    ZoneId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    OrganizationId BIGINT NOT NULL,
-    ZoneName VARCHAR(100) NOT NULL
+    StartTime TIME NOT NULL,
+    EndTime TIME NOT NULL
 );
 
 CREATE TABLE IF NOT EXISTS Employees (
     EmployeeId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
-    EmployeeCode VARCHAR(50) NULL,
-    TitleId BIGINT NULL,
-    FirstName VARCHAR(50) NOT NULL,
-    LastName VARCHAR(50) NULL,
-    DisplayName VARCHAR(100) NULL,
-    DateOfBirth DATETIME NULL,
-    Sex BOOLEAN NULL,
-    MobileNumber VARCHAR(30) NULL,
-    PhoneNumber VARCHAR(30) NULL,
-    Address VARCHAR(500) NULL,
-    LandmarkId BIGINT NULL,
-    Latitude DOUBLE NULL,
-    Longitude DOUBLE NULL,
-    LocalityId BIGINT NULL,
-    ZoneId BIGINT NULL,
-    OfficeLocationId BIGINT NULL,
-    DateOfJoin DATETIME NULL,
-    Available BOOLEAN NOT NULL DEFAULT 1,
+    BranchId BIGINT NULL,
     DivisionId BIGINT NULL,
     DepartmentId BIGINT NULL,
     ShiftId BIGINT NULL,
-    EmailId VARCHAR(100) NULL,
-    ReportTo BIGINT NULL,
-    ContactName VARCHAR(100) NULL,
-    ContactName1 VARCHAR(100) NULL,
-    ContactPhoneNo VARCHAR(30) NULL,
-    ContactPhoneNo1 VARCHAR(30) NULL,
-    ContactRelation VARCHAR(50) NULL,
-    ContactRelation1 VARCHAR(50) NULL,
-    ContactMobileNo VARCHAR(30) NULL,
-    ContactMobileNo1 VARCHAR(30) NULL,
-    UserName VARCHAR(50) NULL,
-    Password VARCHAR(100) NULL,
-    UserGroupId BIGINT NULL,
-    CubicleNumber VARCHAR(30) NULL,
-    ExtentionNumber VARCHAR(30) NULL,
-    Building VARCHAR(100) NULL,
-    CreatedOn DATETIME NULL,
-    CreatedBy BIGINT NULL
+    EmployeeName VARCHAR(100) NOT NULL,
+    ZoneName VARCHAR(100) NULL,
+    Latitude DECIMAL(10,6) NULL,
+    Longitude DECIMAL(10,6) NULL
 );
 
 -- Routes, the vehicle each is assigned to, and their stops (landmarks) in order.
@@ -378,11 +324,8 @@ CREATE TABLE IF NOT EXISTS Routes (
     RouteId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
     RouteName VARCHAR(100) NOT NULL,
-    DisplayName VARCHAR(100) NULL,
-    Description VARCHAR(500) NULL,
-    VendorId BIGINT NULL
+    BoxId BIGINT NULL
 );
-ALTER TABLE Routes ADD COLUMN IF NOT EXISTS BoxId BIGINT NULL;
 
 CREATE TABLE RouteStops (
     RouteId BIGINT NOT NULL,

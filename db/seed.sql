@@ -31,10 +31,9 @@ VALUES (1, 1, 'UserName'), (2, 1, 'Password'), (3, 2, 'VehicleDescription'), (4,
 INSERT INTO Organizations (OrganizationId, OrganizationName) VALUES (15001, 'Waste Services');
 INSERT INTO UserGroups (UserGroupId, OrganizationId, UserGroupName) VALUES (15001, 15001, 'Drivers');
 INSERT INTO Fleets (FleetId, OrganizationId, FleetName) VALUES (15001, 15001, 'Waste Fleet');
-INSERT INTO Vehicles (BoxId, FleetId, VehicleDescription, CustomerName, CustomerId, VehicleTypeId, IsAsset)
-VALUES (15001, 15001, 'Compactor 15', 'City Council', 15001, 15002, 0),
-       (15002, 15001, 'Generator 15', 'City Council', 15001, 15003, 1);
-INSERT INTO Compactors (BoxId, CompactorType, CapacityM3, CyclesPerLoad) VALUES (15001, 'Rear Loader', 20.00, 30);
+INSERT INTO Vehicles (BoxId, FleetId, VehicleDescription, CustomerName, CustomerId, VehicleTypeId, IsAsset, CompactorType)
+VALUES (15001, 15001, 'Compactor 15', 'City Council', 15001, 15002, 0, 'Rear Loader'),
+       (15002, 15001, 'Generator 15', 'City Council', 15001, 15003, 1, NULL);
 INSERT INTO Users (UserId, OrganizationId, UserName, Password, FirstName, LastName, UserGroupId, DefaultFleetId)
 VALUES (15001, 15001, 'driver15', 'Driver@15', 'Dana', 'Driver', 15001, 15001);
 INSERT INTO UserLogins (SessionId, UserId, OrganizationId, LoginType, DateTimeLogin)
@@ -53,20 +52,18 @@ VALUES ('15000000-0000-0000-0000-000000000001', 15001, 1, '2026-12-05 08:00:00',
        ('15000000-0000-0000-0000-000000000006', 15001, 1, '2026-12-05 09:10:00', 25.240000, 55.300000, 40, 0, 1, 1015.0, 23.5, NULL, 'Door,Closed,Bin lift,Down', NULL, NULL),
        ('15000000-0000-0000-0000-000000000007', 15002, 1, '2026-12-05 07:00:00', 25.204800, 55.270800, 0, 0, 1, 0.0, 30.0, NULL, NULL, 'Depot Road 1', 'Depot 15');
 INSERT INTO Controllers (ControllerId, BoxId, ControllerName) VALUES (15001, 15001, 'Hydraulic Controller');
-INSERT INTO Parameters (ParameterId, OrganizationId, ParameterName, Unit, ControllerId)
-VALUES (15001, 15001, 'Oil Pressure', 'bar', 15001), (15002, 15001, 'Oil Temperature', 'C', 15001);
-INSERT INTO ParameterValues (MessageInId, BoxId, ParameterId, ParamValue, DateTimeReceived)
-VALUES (15001, 15001, 15001, '180', '2026-12-05 08:10:00'), (15002, 15001, 15001, '185', '2026-12-05 08:12:00'),
-       (15003, 15001, 15001, '190', '2026-12-05 08:20:00'), (15001, 15001, 15002, '60', '2026-12-05 08:10:00'),
-       (15003, 15001, 15002, '65', '2026-12-05 08:20:00');
-INSERT INTO Commands (CommandCode, CommandName, IsOTA, IsAdminOnly)
-VALUES ('POS15', 'Update Position', 0, 0), ('IMM15', 'Immobilise', 0, 1), ('FW15', 'Firmware Update', 1, 0);
-UPDATE Commands SET IsOTA = 1 WHERE CommandCode = 'OTA';
-INSERT INTO CommandsSent (CommandSentId, BoxId, CommandCode, DateTimeSent, UserId, CustomProp)
-VALUES (15001, 15001, 'POS15', '2026-12-05 08:40:00', 15001, 'GETPOS'),
-       (15002, 15001, 'FW15', '2026-12-05 09:30:00', 15001, 'FW 2.1'),
-       (15003, 15002, 'POS15', '2026-12-05 07:05:00', 15001, 'GETPOS');
--- The devices' replies: 15001 answered the position request, 15002 too (not yet shown to anyone).
+INSERT INTO TrendParams (ParamId, ControllerId, ParamName, Units)
+VALUES (15001, 15001, 'Oil Pressure', 'bar'), (15002, 15001, 'Oil Temperature', 'C');
+INSERT INTO TrendValues (ParamId, DateTimeGps, ParamValue)
+VALUES (15001, '2026-12-05 08:10:00', 180), (15001, '2026-12-05 08:12:00', 185), (15001, '2026-12-05 08:20:00', 190),
+       (15002, '2026-12-05 08:10:00', 60), (15002, '2026-12-05 08:20:00', 65);
+INSERT INTO CommandTypes (BoxCmdOutTypeCode, BoxcmdTypeDesc, IsOTA, IsAdminOnly)
+VALUES (15001, 'Update Position', 0, 0), (15002, 'Immobilise', 0, 1), (15003, 'Firmware Update', 1, 0);
+INSERT INTO SentCommands (MessageId, BoxId, BoxCmdOutTypeCode, CommandText, UserId, DateTimeSent, DateTimeAck, AckText)
+VALUES (15001, 15001, 15001, 'GETPOS', 15001, '2026-12-05 08:40:00', '2026-12-05 08:41:00', 'Position sent'),
+       (15002, 15001, 15003, 'FW 2.1', 15001, '2026-12-05 09:30:00', NULL, NULL),
+       (15003, 15002, 15001, 'GETPOS', 15001, '2026-12-05 07:05:00', '2026-12-05 07:06:00', 'Position sent');
+-- The devices' replies as received: 15001's already shown, 15002's not yet.
 INSERT INTO BoxMessagesIn (MessageInId, BoxId, BoxMsgInTypeId, Latitude, Longitude, ValidGps, MessageText, DateTimeReceived, IsRead)
 VALUES (15001, 15001, 3, 25.230000, 55.290000, 1, 'Position sent', '2026-12-05 08:41:00', 1),
        (15002, 15002, 3, 25.204800, 55.270800, 1, 'Position sent', '2026-12-05 07:06:00', 0);
@@ -76,11 +73,10 @@ INSERT INTO UserFeedbacks (UserFeedbackId, UserId, FeedbackText, DateTimeCreated
 VALUES (15001, 15001, 'The map is slow in the morning', '2026-12-04 10:00:00');
 INSERT INTO Divisions (DivisionId, OrganizationId, DivisionName) VALUES (15001, 15001, 'Operations');
 INSERT INTO Departments (DepartmentId, DivisionId, DepartmentName) VALUES (15001, 15001, 'Collection');
-INSERT INTO Shifts (ShiftId, OrganizationId, ShiftName, ShiftInTime, ShiftOutTime) VALUES (15001, 15001, 'Early', '06:00:00', '14:00:00');
-INSERT INTO Zones (ZoneId, OrganizationId, ZoneName) VALUES (15001, 15001, 'North'), (15002, 15001, 'East');
-INSERT INTO Employees (EmployeeId, OrganizationId, FirstName, LastName, DisplayName, DivisionId, DepartmentId, ShiftId, ZoneId, Latitude, Longitude)
-VALUES (15001, 15001, 'Asha', 'Patel', 'Asha Patel', 15001, 15001, 15001, 15001, 25.25, 55.30),
-       (15002, 15001, 'Ben', 'Okafor', 'Ben Okafor', 15001, 15001, 15001, 15002, 25.21, 55.35);
+INSERT INTO Shifts (ShiftId, OrganizationId, ShiftName, StartTime, EndTime) VALUES (15001, 15001, 'Early', '06:00:00', '14:00:00');
+INSERT INTO Employees (EmployeeId, OrganizationId, DivisionId, DepartmentId, ShiftId, EmployeeName, ZoneName, Latitude, Longitude)
+VALUES (15001, 15001, 15001, 15001, 15001, 'Asha Patel', 'North', 25.250000, 55.300000),
+       (15002, 15001, 15001, 15001, 15001, 'Ben Okafor', 'East', 25.210000, 55.350000);
 INSERT INTO Landmarks (LandmarkId, OrganizationId, LandmarkName, Latitude, Longitude)
 VALUES (15001, 15001, 'Head Office', 25.204800, 55.270800), (15002, 15001, 'Pickup Point A', 25.250000, 55.300000);
 INSERT INTO Routes (RouteId, OrganizationId, RouteName, BoxId) VALUES (15001, 15001, 'Morning Pickup North', 15001);

@@ -75,7 +75,7 @@ public class HistoryFacadeTests
         Assert.Equal(new[] { "Compactor 15" }, Column(HistoryFacade.GetCompleteVehicleSummary("15001", "0", 15001, 15001, 1).Tables[0], "VehicleDescription"));
         Assert.Equal(new[] { "Harsh braking" }, Column(HistoryFacade.GetAlarms("15001", "15001", "15001", Day, Day.AddDays(1), true, false, false, false).Tables[0], "AlarmDesc"));
         Assert.Equal(2, HistoryFacade.GetAlarms("15001", "15001", "15001", Day, Day.AddDays(1), false, false, true, true).Tables.Count);
-        Assert.Equal(new[] { "190", "65" }, Column(HistoryFacade.LoadSLDData("15001", "15001").Tables[0], "ParamValue"));
+        Assert.Equal(new[] { "190.000", "65.000" }, Column(HistoryFacade.LoadSLDData("15001", "15001").Tables[0], "ParamValue"));
         Assert.Equal("Rear Loader", HistoryFacade.GetCompactorType("15001", "15001", "15001").Tables[0].Rows[0]["CompactorType"]);
     }
 

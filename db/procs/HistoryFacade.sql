@@ -7,7 +7,7 @@ CREATE OR REPLACE PROCEDURE rvlf_sp_FillLatestPositions(bigOrganizationID BIGINT
 BEGIN
     CREATE OR REPLACE TEMPORARY TABLE tmpLatest AS
     SELECT v.BoxId, v.BoxId AS VehicleId, v.VehicleDescription, v.FleetId, f.FleetName, f.OrganizationId,
-           v.CustomerId, v.CustomerName, v.VehicleTypeId, v.LicensePlate, v.IsAsset, c.CompactorType,
+           v.CustomerId, v.CustomerName, v.VehicleTypeId, v.LicensePlate, v.IsAsset, v.CompactorType,
            p.MessageInId, p.Latitude, p.Longitude, p.Speed, p.Speed AS LastSpeed, 'km/h' AS Units,
            p.Direction, p.Ignition, p.ValidGps, p.Odometer, p.Temperature, p.SensorDetails,
            p.StreetAddress AS Address, p.NearestLandmark, p.DateTimeGps AS DateTime,
@@ -15,7 +15,6 @@ BEGIN
                 WHEN p.Speed > 0 THEN 'Moving' ELSE 'Idle' END AS Status
     FROM Vehicles v
     JOIN Fleets f ON f.FleetId = v.FleetId
-    LEFT JOIN Compactors c ON c.BoxId = v.BoxId
     LEFT JOIN Positions p ON p.PositionId = (SELECT p2.PositionId FROM Positions p2 WHERE p2.BoxId = v.BoxId
                                              ORDER BY p2.DateTimeGps DESC, p2.PositionId DESC LIMIT 1)
     WHERE f.OrganizationId = IF(IFNULL(bigOrganizationID, 0) <> 0, bigOrganizationID,
@@ -110,18 +109,16 @@ END //
 -- The latest value of every parameter of the vehicle's controllers (the single-line diagram).
 CREATE OR REPLACE PROCEDURE RVLT_SP_GetMonitorData_SLD(BoxID BIGINT, bigQueryingUser BIGINT)
 BEGIN
-    SELECT c.ControllerId, c.ControllerName, pr.ParameterId AS ParamId, pr.ParameterName AS ParamName,
-           pv.ParamValue, pr.Unit AS Units, pv.DateTimeReceived AS DateTime
+    SELECT c.ControllerId, c.ControllerName, tp.ParamId, tp.ParamName, tv.ParamValue, tp.Units, tv.DateTimeGps AS DateTime
     FROM Controllers c
     JOIN Vehicles v ON v.BoxId = c.BoxId
     JOIN Fleets f ON f.FleetId = v.FleetId
     JOIN Users u ON u.OrganizationId = f.OrganizationId AND u.UserId = bigQueryingUser
-    JOIN Parameters pr ON pr.ControllerId = c.ControllerId
-    LEFT JOIN ParameterValues pv ON pv.BoxId = c.BoxId AND pv.ParameterId = pr.ParameterId
-        AND pv.DateTimeReceived = (SELECT MAX(p2.DateTimeReceived) FROM ParameterValues p2
-                                   WHERE p2.BoxId = c.BoxId AND p2.ParameterId = pr.ParameterId)
+    JOIN TrendParams tp ON tp.ControllerId = c.ControllerId
+    LEFT JOIN TrendValues tv ON tv.TrendValueId = (SELECT t2.TrendValueId FROM TrendValues t2 WHERE t2.ParamId = tp.ParamId
+                                                   ORDER BY t2.DateTimeGps DESC LIMIT 1)
     WHERE c.BoxId = BoxID
-    ORDER BY c.ControllerName, pr.ParameterName;
+    ORDER BY c.ControllerName, tp.ParamName;
 END //
 
 -- The controllers fitted to a vehicle of the organisation.
@@ -136,10 +133,10 @@ END //
 -- The parameters of a vehicle's controllers (of one controller when given), for the trend chart.
 CREATE OR REPLACE PROCEDURE rvlf_sp_LoadTrendParamByVehicleId(bigVehicleId BIGINT, bigControllerId BIGINT, bigQueryingUser BIGINT)
 BEGIN
-    SELECT pr.ParameterId AS ParamId, pr.ParameterName AS ParamName, pr.Unit AS Units, c.ControllerId, c.ControllerName
-    FROM Parameters pr JOIN Controllers c ON c.ControllerId = pr.ControllerId
+    SELECT tp.ParamId, tp.ParamName, tp.Units, c.ControllerId, c.ControllerName
+    FROM TrendParams tp JOIN Controllers c ON c.ControllerId = tp.ControllerId
     WHERE c.BoxId = bigVehicleId AND (IFNULL(bigControllerId, 0) = 0 OR c.ControllerId = bigControllerId)
-    ORDER BY c.ControllerName, pr.ParameterName;
+    ORDER BY c.ControllerName, tp.ParamName;
 END //
 
 -- The map values (latest position) of the listed vehicles (comma-separated box ids) the user may see.
@@ -310,21 +307,20 @@ CREATE OR REPLACE PROCEDURE RVLT_SP_GetTrendHistory_Test(VehicleId BIGINT, start
     controller BIGINT, Params VARCHAR(4000), VType VARCHAR(50))
 BEGIN
     SELECT t.DateTime, t.ParamId, t.ParamName, t.ParamValue, t.Units, t.ControllerName FROM (
-        SELECT pv.DateTimeReceived AS DateTime, pr.ParameterId AS ParamId, pr.ParameterName AS ParamName,
-               CAST(pv.ParamValue AS DECIMAL(12,3)) AS ParamValue, pr.Unit AS Units, c.ControllerName,
-               ROW_NUMBER() OVER (PARTITION BY pr.ParameterId, IF(IFNULL(`interval`, 0) > 0,
-                   FLOOR(TIMESTAMPDIFF(MINUTE, startdate, pv.DateTimeReceived) / `interval`), pv.MessageInId)
-                   ORDER BY pv.DateTimeReceived) AS RowInInterval
-        FROM ParameterValues pv
-        JOIN Parameters pr ON pr.ParameterId = pv.ParameterId
-        JOIN Controllers c ON c.ControllerId = pr.ControllerId AND c.BoxId = pv.BoxId
+        SELECT tv.DateTimeGps AS DateTime, tp.ParamId, tp.ParamName, tv.ParamValue, tp.Units, c.ControllerName,
+               ROW_NUMBER() OVER (PARTITION BY tp.ParamId, IF(IFNULL(`interval`, 0) > 0,
+                   FLOOR(TIMESTAMPDIFF(MINUTE, startdate, tv.DateTimeGps) / `interval`), tv.TrendValueId)
+                   ORDER BY tv.DateTimeGps) AS RowInInterval
+        FROM TrendValues tv
+        JOIN TrendParams tp ON tp.ParamId = tv.ParamId
+        JOIN Controllers c ON c.ControllerId = tp.ControllerId
         JOIN Vehicles v ON v.BoxId = c.BoxId
         JOIN Fleets f ON f.FleetId = v.FleetId
         JOIN Users u ON u.OrganizationId = f.OrganizationId AND u.UserId = bigQueryingUser
         WHERE c.BoxId = VehicleId AND (IFNULL(controller, 0) = 0 OR c.ControllerId = controller)
-          AND (IFNULL(Params, '') = '' OR FIND_IN_SET(pr.ParameterId, REPLACE(Params, ' ', '')) > 0)
+          AND (IFNULL(Params, '') = '' OR FIND_IN_SET(tp.ParamId, REPLACE(Params, ' ', '')) > 0)
           AND (IFNULL(VType, '') = '' OR v.VehicleTypeId = VType)
-          AND pv.DateTimeReceived BETWEEN startdate AND enddate
+          AND tv.DateTimeGps BETWEEN startdate AND enddate
     ) t WHERE t.RowInInterval = 1
     ORDER BY CASE WHEN UPPER(orderby) = 'DESC' THEN 0 ELSE UNIX_TIMESTAMP(t.DateTime) END, t.DateTime DESC, t.ParamName;
 END //
@@ -380,27 +376,20 @@ END //
 -- The kind of compactor fitted to a vehicle of the organisation.
 CREATE OR REPLACE PROCEDURE rvlf_GetCompactorType(VehicleId BIGINT, OrganizationId BIGINT, UserId BIGINT)
 BEGIN
-    SELECT v.BoxId, v.VehicleDescription, c.CompactorType, c.CapacityM3, c.CyclesPerLoad
-    FROM Vehicles v JOIN Fleets f ON f.FleetId = v.FleetId JOIN Compactors c ON c.BoxId = v.BoxId
+    SELECT v.BoxId, v.VehicleDescription, v.CompactorType
+    FROM Vehicles v JOIN Fleets f ON f.FleetId = v.FleetId
     WHERE v.BoxId = VehicleId AND f.OrganizationId = OrganizationId;
 END //
 
--- The commands sent to a vehicle in a period, with the device's acknowledgement (its first message
--- received after the command).
+-- The commands sent to a vehicle in a period, with the device's acknowledgement.
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetSentMsgs(VehicleId BIGINT, startdate DATETIME, enddate DATETIME)
 BEGIN
-    SELECT x.*, IF(x.DateTimeAck IS NULL, 'Pending', 'Acknowledged') AS AckStatus FROM (
-        SELECT s.CommandSentId AS MessageId, s.BoxId, cm.CommandName AS BoxcmdTypeDesc, s.CustomProp AS CommandText,
-               us.UserName AS SentBy, s.DateTimeSent,
-               (SELECT m.DateTimeReceived FROM BoxMessagesIn m WHERE m.BoxId = s.BoxId AND m.DateTimeReceived >= s.DateTimeSent
-            ORDER BY m.DateTimeReceived, m.MessageInId LIMIT 1) AS DateTimeAck,
-               (SELECT m.MessageText FROM BoxMessagesIn m WHERE m.BoxId = s.BoxId AND m.DateTimeReceived >= s.DateTimeSent
-            ORDER BY m.DateTimeReceived, m.MessageInId LIMIT 1) AS AckText
-        FROM CommandsSent s JOIN Commands cm ON cm.CommandCode = s.CommandCode
-        LEFT JOIN Users us ON us.UserId = s.UserId
-        WHERE s.BoxId = VehicleId AND s.DateTimeSent BETWEEN startdate AND enddate
-    ) x
-    ORDER BY x.DateTimeSent DESC;
+    SELECT s.MessageId, s.BoxId, ct.BoxcmdTypeDesc, s.CommandText, us.UserName AS SentBy, s.DateTimeSent,
+           s.DateTimeAck, s.AckText, IF(s.DateTimeAck IS NULL, 'Pending', 'Acknowledged') AS AckStatus
+    FROM SentCommands s JOIN CommandTypes ct ON ct.BoxCmdOutTypeCode = s.BoxCmdOutTypeCode
+    LEFT JOIN Users us ON us.UserId = s.UserId
+    WHERE s.BoxId = VehicleId AND s.DateTimeSent BETWEEN startdate AND enddate
+    ORDER BY s.DateTimeSent DESC;
 END //
 
 -- The replies a device (intBoxID or boxID) sent that nobody has read yet, with its position; they
@@ -428,13 +417,9 @@ BEGIN
         FROM Positions p LEFT JOIN BoxMessageTypes t ON t.BoxMsgInTypeId = p.MessageInTypeId
         WHERE p.MessageInId = uiMessageInID AND (IFNULL(bigVehicleId, 0) = 0 OR p.BoxId = bigVehicleId);
     ELSEIF IFNULL(`type`, 0) = 0 THEN
-        SELECT s.CommandSentId AS MessageId, s.BoxId, s.DateTimeSent AS DateTime, cm.CommandName AS MessageType,
-               s.CustomProp AS MessageText,
-               (SELECT m.DateTimeReceived FROM BoxMessagesIn m WHERE m.BoxId = s.BoxId AND m.DateTimeReceived >= s.DateTimeSent
-            ORDER BY m.DateTimeReceived, m.MessageInId LIMIT 1) AS DateTimeAck,
-               (SELECT m.MessageText FROM BoxMessagesIn m WHERE m.BoxId = s.BoxId AND m.DateTimeReceived >= s.DateTimeSent
-            ORDER BY m.DateTimeReceived, m.MessageInId LIMIT 1) AS AckText
-        FROM CommandsSent s JOIN Commands cm ON cm.CommandCode = s.CommandCode
+        SELECT s.MessageId, s.BoxId, s.DateTimeSent AS DateTime, ct.BoxcmdTypeDesc AS MessageType,
+               s.CommandText AS MessageText, s.DateTimeAck, s.AckText
+        FROM SentCommands s JOIN CommandTypes ct ON ct.BoxCmdOutTypeCode = s.BoxCmdOutTypeCode
         WHERE s.BoxId = boxID AND s.DateTimeSent = sentdate;
     ELSE
         SELECT p.MessageInId AS MessageId, p.BoxId, p.DateTimeGps AS DateTime, t.BoxMsgInTypeName AS MessageType,
@@ -449,11 +434,11 @@ END //
 CREATE OR REPLACE PROCEDURE RVLF_SP_GetCommands(bigUserID BIGINT, bigOrganizationID BIGINT,
     bitIsNonTalmelinAdmin BOOLEAN, bitIspage BOOLEAN)
 BEGIN
-    SELECT cm.CommandCode AS BoxCmdOutTypeCode, cm.CommandName AS BoxcmdTypeDesc, cm.IsOTA
-    FROM Commands cm
-    WHERE (cm.IsAdminOnly = 0 OR IFNULL(bitIsNonTalmelinAdmin, 0) = 1)
-      AND (IFNULL(bitIspage, 0) = 0 OR cm.IsOTA = 1)
-    ORDER BY cm.CommandName;
+    SELECT ct.BoxCmdOutTypeCode, ct.BoxcmdTypeDesc, ct.IsOTA
+    FROM CommandTypes ct
+    WHERE (ct.IsAdminOnly = 0 OR IFNULL(bitIsNonTalmelinAdmin, 0) = 1)
+      AND (IFNULL(bitIspage, 0) = 0 OR ct.IsOTA = 1)
+    ORDER BY ct.BoxcmdTypeDesc;
 END //
 
 -- The kinds of message a device sends, the administrators' kinds only to an administrator.
@@ -469,36 +454,28 @@ END //
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetOTACommands(dtStartDate DATETIME, dtEndDate DATETIME, bigFleetId BIGINT,
     bigOrganizationID BIGINT, bigQueryingUser BIGINT)
 BEGIN
-    SELECT x.*, IF(x.DateTimeAck IS NULL, 'Pending', 'Updated') AS UpdateStatus FROM (
-        SELECT s.CommandSentId AS MessageId, s.BoxId, v.VehicleDescription, cm.CommandName AS BoxcmdTypeDesc,
-               s.CustomProp AS CommandText, s.DateTimeSent,
-               (SELECT m.DateTimeReceived FROM BoxMessagesIn m WHERE m.BoxId = s.BoxId AND m.DateTimeReceived >= s.DateTimeSent
-            ORDER BY m.DateTimeReceived, m.MessageInId LIMIT 1) AS DateTimeAck
-        FROM CommandsSent s
-        JOIN Commands cm ON cm.CommandCode = s.CommandCode
-        JOIN Vehicles v ON v.BoxId = s.BoxId
-        JOIN Fleets f ON f.FleetId = v.FleetId
-        WHERE cm.IsOTA = 1 AND f.OrganizationId = bigOrganizationID
-          AND (IFNULL(bigFleetId, 0) = 0 OR v.FleetId = bigFleetId)
-          AND s.DateTimeSent BETWEEN dtStartDate AND dtEndDate
-    ) x
-    ORDER BY x.DateTimeSent DESC;
+    SELECT s.MessageId, s.BoxId, v.VehicleDescription, ct.BoxcmdTypeDesc, s.CommandText, s.DateTimeSent,
+           s.DateTimeAck, IF(s.DateTimeAck IS NULL, 'Pending', 'Updated') AS UpdateStatus
+    FROM SentCommands s
+    JOIN CommandTypes ct ON ct.BoxCmdOutTypeCode = s.BoxCmdOutTypeCode
+    JOIN Vehicles v ON v.BoxId = s.BoxId
+    JOIN Fleets f ON f.FleetId = v.FleetId
+    WHERE ct.IsOTA = 1 AND f.OrganizationId = bigOrganizationID
+      AND (IFNULL(bigFleetId, 0) = 0 OR v.FleetId = bigFleetId)
+      AND s.DateTimeSent BETWEEN dtStartDate AND dtEndDate
+    ORDER BY s.DateTimeSent DESC;
 END //
 
 -- The commands the user sent and the devices' answers, latest first.
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetCommandsandMessages(bigUserID BIGINT)
 BEGIN
-    SELECT s.CommandSentId AS MessageId, s.BoxId, v.VehicleDescription, cm.CommandName AS BoxcmdTypeDesc,
-           s.CustomProp AS CommandText, s.DateTimeSent,
-           (SELECT m.DateTimeReceived FROM BoxMessagesIn m WHERE m.BoxId = s.BoxId AND m.DateTimeReceived >= s.DateTimeSent
-            ORDER BY m.DateTimeReceived, m.MessageInId LIMIT 1) AS DateTimeAck,
-           (SELECT m.MessageText FROM BoxMessagesIn m WHERE m.BoxId = s.BoxId AND m.DateTimeReceived >= s.DateTimeSent
-            ORDER BY m.DateTimeReceived, m.MessageInId LIMIT 1) AS AckText
-    FROM CommandsSent s
-    JOIN Commands cm ON cm.CommandCode = s.CommandCode
+    SELECT s.MessageId, s.BoxId, v.VehicleDescription, ct.BoxcmdTypeDesc, s.CommandText, s.DateTimeSent,
+           s.DateTimeAck, s.AckText
+    FROM SentCommands s
+    JOIN CommandTypes ct ON ct.BoxCmdOutTypeCode = s.BoxCmdOutTypeCode
     JOIN Vehicles v ON v.BoxId = s.BoxId
     WHERE s.UserId = bigUserID
-    ORDER BY s.DateTimeSent DESC, s.CommandSentId DESC;
+    ORDER BY s.DateTimeSent DESC, s.MessageId DESC;
 END //
 
 -- Stores the address found for a message, and for the other messages at the same place still without one.
