@@ -124,7 +124,8 @@ CREATE TABLE AuditTA_AuditRecords (
 
 -- Tables first needed by HistoryFacade.cs, MobileFacade.cs and RoutingFacade.cs
 -- (IF NOT EXISTS: tables other blocks define too (Geozones, Landmarks, BoxMessageTypes and BoxMessagesIn
--- as GeozoneFacade.cs's block, UserLogins as FleetMaintenanceFacade.cs's), whichever block comes first).
+-- as GeozoneFacade.cs's block, UserLogins as FleetMaintenanceFacade.cs's, Shifts, Zones, Employees and
+-- Routes as ConfigurationFacade.7.cs's), whichever block comes first).
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS CustomerId BIGINT NULL;
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS VehicleTypeId BIGINT NULL;
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS LicensePlate VARCHAR(50) NULL;
@@ -285,7 +286,7 @@ CREATE TABLE UserFeedbacks (
     DateTimeReplied DATETIME NULL
 );
 
--- An organisation's (a branch's) divisions, departments and shifts, and its employees to be picked up.
+-- An organisation's (a branch's) divisions and departments, its shifts and zones, and its employees.
 CREATE TABLE Divisions (
     DivisionId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
@@ -302,21 +303,58 @@ CREATE TABLE IF NOT EXISTS Shifts (
     ShiftId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
     ShiftName VARCHAR(100) NOT NULL,
-    StartTime TIME NOT NULL,
-    EndTime TIME NOT NULL
+    ShiftInTime TIME NOT NULL,
+    ShiftOutTime TIME NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS Zones (
+    ZoneId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    ZoneName VARCHAR(100) NOT NULL
 );
 
 CREATE TABLE IF NOT EXISTS Employees (
     EmployeeId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
-    BranchId BIGINT NULL,
+    EmployeeCode VARCHAR(50) NULL,
+    TitleId BIGINT NULL,
+    FirstName VARCHAR(50) NOT NULL,
+    LastName VARCHAR(50) NULL,
+    DisplayName VARCHAR(100) NULL,
+    DateOfBirth DATETIME NULL,
+    Sex BOOLEAN NULL,
+    MobileNumber VARCHAR(30) NULL,
+    PhoneNumber VARCHAR(30) NULL,
+    Address VARCHAR(500) NULL,
+    LandmarkId BIGINT NULL,
+    Latitude DOUBLE NULL,
+    Longitude DOUBLE NULL,
+    LocalityId BIGINT NULL,
+    ZoneId BIGINT NULL,
+    OfficeLocationId BIGINT NULL,
+    DateOfJoin DATETIME NULL,
+    Available BOOLEAN NOT NULL DEFAULT 1,
     DivisionId BIGINT NULL,
     DepartmentId BIGINT NULL,
     ShiftId BIGINT NULL,
-    EmployeeName VARCHAR(100) NOT NULL,
-    ZoneName VARCHAR(100) NULL,
-    Latitude DECIMAL(10,6) NULL,
-    Longitude DECIMAL(10,6) NULL
+    EmailId VARCHAR(100) NULL,
+    ReportTo BIGINT NULL,
+    ContactName VARCHAR(100) NULL,
+    ContactName1 VARCHAR(100) NULL,
+    ContactPhoneNo VARCHAR(30) NULL,
+    ContactPhoneNo1 VARCHAR(30) NULL,
+    ContactRelation VARCHAR(50) NULL,
+    ContactRelation1 VARCHAR(50) NULL,
+    ContactMobileNo VARCHAR(30) NULL,
+    ContactMobileNo1 VARCHAR(30) NULL,
+    UserName VARCHAR(50) NULL,
+    Password VARCHAR(100) NULL,
+    UserGroupId BIGINT NULL,
+    CubicleNumber VARCHAR(30) NULL,
+    ExtentionNumber VARCHAR(30) NULL,
+    Building VARCHAR(100) NULL,
+    CreatedOn DATETIME NULL,
+    CreatedBy BIGINT NULL
 );
 
 -- Routes, the vehicle each is assigned to, and their stops (landmarks) in order.
@@ -324,8 +362,11 @@ CREATE TABLE IF NOT EXISTS Routes (
     RouteId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
     RouteName VARCHAR(100) NOT NULL,
-    BoxId BIGINT NULL
+    DisplayName VARCHAR(100) NULL,
+    Description VARCHAR(500) NULL,
+    VendorId BIGINT NULL
 );
+ALTER TABLE Routes ADD COLUMN IF NOT EXISTS BoxId BIGINT NULL;
 
 CREATE TABLE RouteStops (
     RouteId BIGINT NOT NULL,

@@ -73,10 +73,11 @@ INSERT INTO UserFeedbacks (UserFeedbackId, UserId, FeedbackText, DateTimeCreated
 VALUES (15001, 15001, 'The map is slow in the morning', '2026-12-04 10:00:00');
 INSERT INTO Divisions (DivisionId, OrganizationId, DivisionName) VALUES (15001, 15001, 'Operations');
 INSERT INTO Departments (DepartmentId, DivisionId, DepartmentName) VALUES (15001, 15001, 'Collection');
-INSERT INTO Shifts (ShiftId, OrganizationId, ShiftName, StartTime, EndTime) VALUES (15001, 15001, 'Early', '06:00:00', '14:00:00');
-INSERT INTO Employees (EmployeeId, OrganizationId, DivisionId, DepartmentId, ShiftId, EmployeeName, ZoneName, Latitude, Longitude)
-VALUES (15001, 15001, 15001, 15001, 15001, 'Asha Patel', 'North', 25.250000, 55.300000),
-       (15002, 15001, 15001, 15001, 15001, 'Ben Okafor', 'East', 25.210000, 55.350000);
+INSERT INTO Shifts (ShiftId, OrganizationId, ShiftName, ShiftInTime, ShiftOutTime) VALUES (15001, 15001, 'Early', '06:00:00', '14:00:00');
+INSERT INTO Zones (ZoneId, OrganizationId, ZoneName) VALUES (15001, 15001, 'North'), (15002, 15001, 'East');
+INSERT INTO Employees (EmployeeId, OrganizationId, FirstName, LastName, DisplayName, DivisionId, DepartmentId, ShiftId, ZoneId, Latitude, Longitude)
+VALUES (15001, 15001, 'Asha', 'Patel', 'Asha Patel', 15001, 15001, 15001, 15001, 25.25, 55.30),
+       (15002, 15001, 'Ben', 'Okafor', 'Ben Okafor', 15001, 15001, 15001, 15002, 25.21, 55.35);
 INSERT INTO Landmarks (LandmarkId, OrganizationId, LandmarkName, Latitude, Longitude)
 VALUES (15001, 15001, 'Head Office', 25.204800, 55.270800), (15002, 15001, 'Pickup Point A', 25.250000, 55.300000);
 INSERT INTO Routes (RouteId, OrganizationId, RouteName, BoxId) VALUES (15001, 15001, 'Morning Pickup North', 15001);

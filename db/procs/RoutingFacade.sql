@@ -10,18 +10,19 @@ BEGIN
     SELECT d.DivisionId, d.DivisionName FROM Divisions d WHERE d.OrganizationId = org ORDER BY d.DivisionName;
     SELECT dp.DepartmentId, dp.DepartmentName, dp.DivisionId FROM Departments dp
     JOIN Divisions d ON d.DivisionId = dp.DivisionId WHERE d.OrganizationId = org ORDER BY dp.DepartmentName;
-    SELECT s.ShiftId, s.ShiftName, s.StartTime, s.EndTime FROM Shifts s WHERE s.OrganizationId = org ORDER BY s.StartTime;
+    SELECT s.ShiftId, s.ShiftName, s.ShiftInTime, s.ShiftOutTime FROM Shifts s WHERE s.OrganizationId = org ORDER BY s.ShiftInTime;
 END //
 
 -- The distance in km from a landmark to the home of each employee listed (comma-separated ids), nearest first.
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetDistanceForRP(bigLandMarkId BIGINT, vcEmpIDs VARCHAR(4000))
 BEGIN
-    SELECT e.EmployeeId, e.EmployeeName, e.ZoneName, e.Latitude, e.Longitude, l.LandmarkName,
+    SELECT e.EmployeeId, IFNULL(e.DisplayName, CONCAT_WS(' ', e.FirstName, e.LastName)) AS EmployeeName,
+           e.Latitude, e.Longitude, l.LandmarkName,
            ROUND(6371 * 2 * ASIN(SQRT(POWER(SIN(RADIANS(e.Latitude - l.Latitude) / 2), 2)
                + COS(RADIANS(l.Latitude)) * COS(RADIANS(e.Latitude)) * POWER(SIN(RADIANS(e.Longitude - l.Longitude) / 2), 2))), 2) AS Distance
     FROM Employees e JOIN Landmarks l ON l.LandmarkId = bigLandMarkId
     WHERE FIND_IN_SET(e.EmployeeId, REPLACE(IFNULL(vcEmpIDs, ''), ' ', '')) > 0 AND e.Latitude IS NOT NULL
-    ORDER BY Distance, e.EmployeeName;
+    ORDER BY Distance, EmployeeName;
 END //
 
 -- The employees whose name contains the text, narrowed by organisation (or branch, the same),
@@ -30,13 +31,14 @@ CREATE OR REPLACE PROCEDURE rvlf_sp_SearchEmployee(vcEmployeeName VARCHAR(100), 
     bigDivisionID BIGINT, bigDepartmentID BIGINT, bigShiftID BIGINT)
 BEGIN
     CREATE OR REPLACE TEMPORARY TABLE tmpEmployees AS
-    SELECT e.EmployeeId, e.EmployeeName, e.ZoneName,
+    SELECT e.EmployeeId, IFNULL(e.DisplayName, CONCAT_WS(' ', e.FirstName, e.LastName)) AS EmployeeName, z.ZoneName,
            e.Latitude, e.Longitude, d.DivisionName, dp.DepartmentName, s.ShiftName
     FROM Employees e
+    LEFT JOIN Zones z ON z.ZoneId = e.ZoneId
     LEFT JOIN Divisions d ON d.DivisionId = e.DivisionId
     LEFT JOIN Departments dp ON dp.DepartmentId = e.DepartmentId
     LEFT JOIN Shifts s ON s.ShiftId = e.ShiftId
-    WHERE e.EmployeeName LIKE CONCAT('%', IFNULL(vcEmployeeName, ''), '%')
+    WHERE IFNULL(e.DisplayName, CONCAT_WS(' ', e.FirstName, e.LastName)) LIKE CONCAT('%', IFNULL(vcEmployeeName, ''), '%')
       AND (IFNULL(bigOrganizationID, 0) = 0 OR e.OrganizationId = bigOrganizationID)
       AND (IFNULL(bigBranchId, 0) = 0 OR e.OrganizationId = bigBranchId)
       AND (IFNULL(bigDivisionID, 0) = 0 OR e.DivisionId = bigDivisionID)
