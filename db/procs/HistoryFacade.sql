@@ -2,7 +2,7 @@
 DELIMITER //
 
 -- Helper: fills tmpLatest with every vehicle of the organisation (the querying user's when none is
--- given) and its latest position, status and address.
+-- given, every organisation's when neither is) and its latest position, status and address.
 CREATE OR REPLACE PROCEDURE rvlf_sp_FillLatestPositions(bigOrganizationID BIGINT, bigQueryingUser BIGINT)
 BEGIN
     CREATE OR REPLACE TEMPORARY TABLE tmpLatest AS
@@ -17,8 +17,8 @@ BEGIN
     JOIN Fleets f ON f.FleetId = v.FleetId
     LEFT JOIN Positions p ON p.PositionId = (SELECT p2.PositionId FROM Positions p2 WHERE p2.BoxId = v.BoxId
                                              ORDER BY p2.DateTimeGps DESC, p2.PositionId DESC LIMIT 1)
-    WHERE f.OrganizationId = IF(IFNULL(bigOrganizationID, 0) <> 0, bigOrganizationID,
-                                (SELECT u.OrganizationId FROM Users u WHERE u.UserId = bigQueryingUser));
+    WHERE IF(IFNULL(bigOrganizationID, 0) <> 0, f.OrganizationId = bigOrganizationID,
+             bigQueryingUser IS NULL OR f.OrganizationId = (SELECT u.OrganizationId FROM Users u WHERE u.UserId = bigQueryingUser));
 END //
 
 -- Helper: fills tmpHistory with one vehicle's messages in a period that the user may see, the first
