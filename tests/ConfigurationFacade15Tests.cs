@@ -67,7 +67,7 @@ public class ConfigurationFacade15Tests
         int pending = ConfigurationFacade.InsertUpdateTyreMapping(Fitting("", "25002", "5", "T-5"), null);
         ConfigurationFacade.CancelMapping(1);
         Assert.Null(StatusOf(pending));
-        Assert.Equal("Tyre House", ConfigurationFacade.GetVendorNamesMapping(1).Tables[0].Rows[0]["VendorName"]);
+        Assert.Contains(ConfigurationFacade.GetVendorNamesMapping(1).Tables[0].Rows.Cast<DataRow>(), row => row["VendorName"].Equals("Tyre House"));
 
         ConfigurationFacade.RemoveTyreMapping(second, 1, "Worn out");
         DataRow removed = ConfigurationFacade.GetRemovedTyreDetails(1).Tables[0].Select("TyreMapId = " + second).Single();

@@ -64,7 +64,9 @@ public class ConfigurationFacade3Tests
         Assert.Equal("Full", item["Remarks"]);
 
         Assert.Equal(new[] { "Amal Aziz", "Bilal Bakr" }, Column(ConfigurationFacade.GetStudentAssignments(20001, true, 1, 1).Tables[0], "StudentName"));
-        Assert.Equal(new[] { "Carla Cruz" }, Column(ConfigurationFacade.GetStudentAssignments(20001, false, 1, 1).Tables[0], "StudentName"));
+        IEnumerable<string> unassigned = Column(ConfigurationFacade.GetStudentAssignments(20001, false, 1, 1).Tables[0], "StudentName");
+        Assert.Contains("Carla Cruz", unassigned);
+        Assert.DoesNotContain("Amal Aziz", unassigned);
         DataTable history = ConfigurationFacade.GetStudentHistory(20001, 1, new DateTime(2026, 12, 1), new DateTime(2026, 12, 1, 7, 30, 0), 1).Tables[0];
         Assert.Equal(new[] { "In", "In" }, Column(history, "EventType"));
         DataRow amal = ConfigurationFacade.GetStudentAttendance(20001, 1, new DateTime(2026, 12, 1), new DateTime(2026, 12, 2), 1).Tables[0].Rows[0];

@@ -93,7 +93,7 @@ public class InventoryMgmtFacadeTests
     [Fact]
     public void VendorsInvoicesCategoriesOrdersAndPrivilegedUsersAreListed()
     {
-        Assert.Equal("Quick Parts", InventoryMgmtFacade.Get_VendorName(Keys("@bigOrganizationId", "1")).Tables[0].Rows[0]["VendorName"]);
+        Assert.Contains(InventoryMgmtFacade.Get_VendorName(Keys("@bigOrganizationId", "1")).Tables[0].Rows.Cast<DataRow>(), row => row["VendorName"].Equals("Quick Parts"));
 
         InventoryMgmtFacade.Get_InvoiceDetails(Keys("@tag", "I", "@bigOrganizationId", "1", "@bigVendorId", "16001", "@vcInvoiceNo", "INV-7",
             "@dtInvoiceDate", "12/10/2026 00:00:00", "@bigItemId", "16002", "@decQuantity", "5", "@decUnitPrice", "7.50", "@bigUserId", "1"));

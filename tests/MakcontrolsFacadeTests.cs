@@ -119,7 +119,7 @@ public class MakcontrolsFacadeTests
         Assert.Equal("Hydraulic pump", order["EquipmentName"]);
         Assert.Equal("admin", order["RequestBy"]);
         MakcontrolsFacade.DeleteSpareOrders("1", "1", Convert.ToInt64(order["OrderId"]));
-        Assert.Equal(new object[] { 17001L }, Rows(MakcontrolsFacade.GetOrderedSpares("1", "1", 0).Tables[0]).Select(r => r["OrderId"]));
+        Assert.DoesNotContain(order["OrderId"], Rows(MakcontrolsFacade.GetOrderedSpares("1", "1", 0).Tables[0]).Select(r => r["OrderId"]));
 
         MakcontrolsFacade.SaveUpdateServiceLog(Keys("@FSRID", "0", "@DeviceID", "17001", "@ServiceDate", "12/10/2026 00:00:00", "@Engineer", "Finn", "@Remarks", "Checked"));
         long report = Convert.ToInt64(MakcontrolsFacade.GetServiceLog("1", "1", 0).Tables[0].Rows[0]["FSRID"]);

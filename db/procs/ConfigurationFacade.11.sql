@@ -88,12 +88,6 @@ BEGIN
     END IF;
 END //
 
--- The titles a user can be addressed with.
-CREATE OR REPLACE PROCEDURE rvlf_sp_GetAllTitles()
-BEGIN
-    SELECT TitleId, TitleName FROM Titles ORDER BY TitleId;
-END //
-
 -- With vcVehicleIDs (a comma list): schedules the route for those vehicles; without: the
 -- vehicles of the fleet (all fleets of the organisation when the fleet is 0).
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetRouteVehicles(bigFleetID BIGINT, bigOrganizationID BIGINT,
@@ -169,19 +163,6 @@ BEGIN
     DELETE FROM FleetUsers WHERE FleetId = bigFleetID AND FIND_IN_SET(UserId, REPLACE(vcUserIDs, ' ', ''));
 END //
 
--- Every fleet, or the one with this id; narrowed to an organisation and to a user's fleets when
--- those are sent (as ConfigurationFacade.2.sql has it).
-CREATE OR REPLACE PROCEDURE RVLT_SP_SelectAllFleets(FleetID BIGINT, bigOrganizationId BIGINT, bigUserId BIGINT)
-BEGIN
-    SELECT f.FleetId AS FleetID, f.FleetName, f.Description, f.OrganizationId, o.OrganizationName,
-           f.IsNotify, f.IsWarning, f.IsCritical, f.PowerplantRating, f.RatingOfHVREquip, f.ControllerType
-    FROM Fleets f JOIN Organizations o ON o.OrganizationId = f.OrganizationId
-    WHERE (IFNULL(FleetID, 0) = 0 OR f.FleetId = FleetID)
-      AND (IFNULL(bigOrganizationId, 0) = 0 OR f.OrganizationId = bigOrganizationId)
-      AND (bigUserId IS NULL OR f.FleetId IN (SELECT fu.FleetId FROM FleetUsers fu WHERE fu.UserId = bigUserId))
-    ORDER BY f.FleetName;
-END //
-
 -- Schedules the route for the listed vehicles and drivers (RFID card ids) over the period.
 CREATE OR REPLACE PROCEDURE rvlf_sp_AssignRoute_Vehicles_Drivers(bigRouteId BIGINT, dtFromDateTime DATETIME,
     dtToDateTime DATETIME, vcVehicleIDs VARCHAR(4000), vcDriverIDs VARCHAR(4000), bigAssignedBy BIGINT,
@@ -245,18 +226,6 @@ BEGIN
     SELECT LAST_INSERT_ID(), BoxId FROM Vehicles WHERE FIND_IN_SET(BoxId, REPLACE(vcVehicleIDs, ' ', ''));
 END //
 
--- The organisation's vehicles with their fleet, narrowed to one vehicle and one fleet when given.
-CREATE OR REPLACE PROCEDURE rvlf_sp_GetVehiclesInfo(VehicleID BIGINT, bigOrganizationId BIGINT, bigUserId BIGINT, bigFleetId BIGINT)
-BEGIN
-    SELECT v.BoxId, v.BoxId AS VehicleID, v.VehicleDescription, v.CustomerName, v.AppVehicleName,
-           v.FleetId AS FleetID, f.FleetName
-    FROM Vehicles v JOIN Fleets f ON f.FleetId = v.FleetId
-    WHERE f.OrganizationId = bigOrganizationId
-      AND (IFNULL(VehicleID, 0) = 0 OR v.BoxId = VehicleID)
-      AND (IFNULL(bigFleetId, 0) = 0 OR v.FleetId = bigFleetId)
-    ORDER BY v.VehicleDescription;
-END //
-
 -- Saves a fleet (a new one when bigFleetID is not sent) and its notification list, the XML of a
 -- table of Email rows (one Notifications row of owner type Fleet each).
 CREATE OR REPLACE PROCEDURE rvlf_sp_UpdateFleet(bigFleetID BIGINT, vcFleetName VARCHAR(100), bigOrganizationId BIGINT,
@@ -287,12 +256,6 @@ END //
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetAllUserGroups(bigOrganizationId BIGINT)
 BEGIN
     SELECT UserGroupId, UserGroupName FROM UserGroups WHERE OrganizationId = bigOrganizationId ORDER BY UserGroupName;
-END //
-
--- Every organisation.
-CREATE OR REPLACE PROCEDURE rvlf_sp_GetOrganizationList()
-BEGIN
-    SELECT OrganizationId, OrganizationName FROM Organizations ORDER BY OrganizationName;
 END //
 
 -- bitAll 1: every partner of the type (bitType 1 resellers); else the partner bigPartnerId.

@@ -352,22 +352,6 @@ BEGIN
     ORDER BY v.VehicleDescription;
 END //
 
--- The vehicles of a fleet (0: of every fleet of the user's organisation), narrowed to one customer
--- or vehicle when sent.
-CREATE OR REPLACE PROCEDURE RVLT_SP_GetVehicleByFleetID(FleetId BIGINT, bigQueryingUser BIGINT, Status VARCHAR(20),
-    CustomerID BIGINT, bigVehicleID BIGINT)
-BEGIN
-    SELECT v.BoxId AS VehicleId, v.BoxId, v.VehicleDescription, v.CustomerName, v.LicensePlate,
-           v.FleetId AS FleetID, f.FleetName
-    FROM Vehicles v JOIN Fleets f ON f.FleetId = v.FleetId
-    WHERE (IFNULL(FleetId, 0) = 0 OR v.FleetId = FleetId)
-      AND (bigQueryingUser IS NULL
-           OR f.OrganizationId = (SELECT u.OrganizationId FROM Users u WHERE u.UserId = bigQueryingUser))
-      AND (IFNULL(CustomerID, 0) = 0 OR v.CustomerId = CustomerID)
-      AND (IFNULL(bigVehicleID, 0) = 0 OR v.BoxId = bigVehicleID)
-    ORDER BY v.VehicleDescription;
-END //
-
 -- One vehicle's details, for editing.
 CREATE OR REPLACE PROCEDURE RVLT_SP_selectvehicleForEdit(VehicleId BIGINT)
 BEGIN

@@ -118,24 +118,6 @@ BEGIN
     ORDER BY c.ServiceCategoryName;
 END //
 
--- The user of a web session (recorded in UserLogins at login), with the details the pages read;
--- the same procedure as in ConfigurationFacade.11.sql, kept identical.
-CREATE OR REPLACE PROCEDURE rvlf_sp_GetLoginUserDetails(SessionId VARCHAR(100))
-BEGIN
-    SELECT l.LoginId, u.UserId, u.UserName, u.FirstName, u.LastName,
-           IFNULL(l.OrganizationId, u.OrganizationId) AS OrgId, o.OrganizationName, u.UserGroupId,
-           u.IsTalmelinAdmin, u.DefaultFleetId AS DefaultFleetID, u.UserLang, o.ResourceFileName,
-           l.SessionId, l.LoginType AS Type, 0 AS HasPackageId, t.TitleName,
-           o.OrganizationId AS CustomerID, o.OrganizationName AS CustomerName,
-           o.DistanceUnit AS Distance, o.FuelUnit AS Fuel
-    FROM UserLogins l
-    JOIN Users u ON u.UserId = l.UserId
-    JOIN Organizations o ON o.OrganizationId = IFNULL(l.OrganizationId, u.OrganizationId)
-    LEFT JOIN Titles t ON t.TitleId = u.TitleId
-    WHERE l.SessionId = SessionId AND l.DateTimeLogOff IS NULL
-    ORDER BY l.LoginId DESC LIMIT 1;
-END //
-
 -- The services assigned to the organisation's categories (or to one category); then the
 -- services not assigned to that category.
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetCategoryServiceAssignments(bigOrganizationID BIGINT, bigServiceCategoryId BIGINT)

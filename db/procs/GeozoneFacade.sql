@@ -183,20 +183,6 @@ BEGIN
     SELECT ROW_COUNT() AS DeletedCount;
 END //
 
--- The replies a device (intBoxID or boxID) sent that nobody has read yet, with its position;
--- they count as read afterwards.
-CREATE OR REPLACE PROCEDURE RVLF_SP_GetUpdatePosition(intBoxID BIGINT, boxID BIGINT, bigQueryingUser BIGINT)
-BEGIN
-    DECLARE box BIGINT DEFAULT COALESCE(intBoxID, boxID);
-    CREATE OR REPLACE TEMPORARY TABLE tmpReplies AS
-    SELECT m.MessageInId AS MessageInID, m.MessageInId AS MessageID, m.BoxId, m.Latitude, m.Longitude,
-           m.ValidGps, m.MessageText, m.DateTimeReceived
-    FROM BoxMessagesIn m WHERE m.BoxId = box AND m.IsRead = 0 ORDER BY m.MessageInId;
-    UPDATE BoxMessagesIn m JOIN tmpReplies t ON t.MessageInID = m.MessageInId SET m.IsRead = 1;
-    SELECT * FROM tmpReplies;
-    DROP TEMPORARY TABLE tmpReplies;
-END //
-
 -- How many geozones the vehicle may hold and how many it holds.
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetMaxGeozoneAssignment(bigBoxId BIGINT)
 BEGIN

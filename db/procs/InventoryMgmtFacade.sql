@@ -227,12 +227,6 @@ BEGIN
     ORDER BY i.ItemName;
 END //
 
--- The organisation's vendors.
-CREATE OR REPLACE PROCEDURE rvlf_sp_GetVendorNames(bigOrganizationId BIGINT)
-BEGIN
-    SELECT v.VendorId, v.VendorName FROM Vendors v WHERE v.OrganizationId = bigOrganizationId ORDER BY v.VendorName;
-END //
-
 -- Vendor invoices: 'I' records one (its quantity goes into the item's stock) and answers its
 -- InvoiceId; 'D' deletes one (taking the quantity back); 'S' lists the organisation's invoices.
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetSetInvoiceDetails(tag VARCHAR(5), bigInvoiceId BIGINT, bigOrganizationId BIGINT,
