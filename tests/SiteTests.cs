@@ -11,7 +11,7 @@ using Xunit;
 [Collection("Database")]
 public class SiteTests
 {
-    private const string Site = "http://127.0.0.1:8080/";
+    private static readonly string Site = System.Environment.GetEnvironmentVariable("FLEET_SITE") ?? "http://127.0.0.1:8080/";
     private readonly HttpClient browser = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer(), AllowAutoRedirect = false }) { BaseAddress = new Uri(Site) };
 
     private HttpResponseMessage LogIn(string userName, string password)

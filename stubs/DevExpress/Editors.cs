@@ -210,7 +210,7 @@ namespace DevExpress.Web
         [PersistenceMode(PersistenceMode.InnerProperty)]
         public MenuItemCollection Items { get { return items; } }
 
-        public DevExpress.Utils.DefaultBoolean RightToLeft { get; set; }
+        public DevExpress.Utils.DefaultBoolean RightToLeft { get; set; } = DevExpress.Utils.DefaultBoolean.Default;
         public string PopupElementID { get; set; }
         public string ClientInstanceName { get; set; }
         public event MenuItemEventHandler ItemClick;

@@ -46,7 +46,7 @@ namespace DevExpress.Web
         public string ClientInstanceName { get; set; }
         public object DataSource { get; set; }
         public bool AutoGenerateColumns { get; set; }
-        public DevExpress.Utils.DefaultBoolean RightToLeft { get; set; }
+        public DevExpress.Utils.DefaultBoolean RightToLeft { get; set; } = DevExpress.Utils.DefaultBoolean.Default;
         public int PageIndex { get { return (int)(ViewState["PageIndex"] ?? 0); } set { ViewState["PageIndex"] = value; } }
         public int FocusedRowIndex { get { return (int)(ViewState["FocusedRowIndex"] ?? -1); } set { ViewState["FocusedRowIndex"] = value; } }
         public string FilterExpression { get { return (string)ViewState["FilterExpression"] ?? ""; } set { ViewState["FilterExpression"] = value; } }
