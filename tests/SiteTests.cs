@@ -11,24 +11,11 @@ using Xunit;
 [Collection("Database")]
 public class SiteTests
 {
-    private static readonly string Site = System.Environment.GetEnvironmentVariable("FLEET_SITE") ?? "http://127.0.0.1:8080/";
-    private readonly HttpClient browser = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer(), AllowAutoRedirect = false }) { BaseAddress = new Uri(Site) };
+    private readonly SiteBrowser browser = new SiteBrowser();
 
-    private HttpResponseMessage LogIn(string userName, string password)
-    {
-        string form = browser.GetStringAsync("Login.aspx").Result;
-        var fields = new Dictionary<string, string> { { "txtUserName", userName }, { "txtPassword", password }, { "btnLogin", "Log in" } };
-        foreach (Match hidden in Regex.Matches(form, "<input type=\"hidden\" name=\"([^\"]+)\" id=\"[^\"]+\" value=\"([^\"]*)\""))
-            fields[hidden.Groups[1].Value] = WebUtility.HtmlDecode(hidden.Groups[2].Value);
-        return browser.PostAsync("Login.aspx", new FormUrlEncodedContent(fields)).Result;
-    }
+    private HttpResponseMessage LogIn(string userName, string password) { return browser.LogIn(userName, password); }
 
-    private HttpResponseMessage Open(string page)
-    {
-        var request = new HttpRequestMessage(HttpMethod.Get, page);
-        request.Headers.Referrer = new Uri(Site + "Login.aspx");
-        return browser.SendAsync(request).Result;
-    }
+    private HttpResponseMessage Open(string page) { return browser.Get(page); }
 
     [Fact]
     public void TheSeedUserLogsInAndLandsOnTheRoutePanelWithCaptionsAndMenu()
@@ -52,8 +39,8 @@ public class SiteTests
 
         Assert.Equal(HttpStatusCode.OK, login.StatusCode);
         Assert.Contains("Invalid user name or password.", login.Content.ReadAsStringAsync().Result);
-        Assert.Contains("You have been logged out.", browser.GetStringAsync("Login.aspx?Logout=true").Result);
-        Assert.Contains("Your session has expired.", browser.GetStringAsync("Login.aspx?Logout=false").Result);
+        Assert.Contains("You have been logged out.", Open("Login.aspx?Logout=true").Content.ReadAsStringAsync().Result);
+        Assert.Contains("Your session has expired.", Open("Login.aspx?Logout=false").Content.ReadAsStringAsync().Result);
     }
 
     [Fact]
@@ -80,10 +67,9 @@ public class SiteTests
     public void TheRoutePanelsPageMethodsAnswerForALoggedInUser()
     {
         LogIn("admin", "Admin@123");
-        var call = new HttpRequestMessage(HttpMethod.Post, "Forms/RoutePanel.aspx/CloseReminderMeLater") { Content = new StringContent("{}", System.Text.Encoding.UTF8, "application/json") };
 
-        HttpResponseMessage reply = browser.SendAsync(call).Result;
+        string reply = browser.PageMethod("Forms/RoutePanel.aspx/CloseReminderMeLater");
 
-        Assert.Equal("{\"d\":\"y\"}", reply.Content.ReadAsStringAsync().Result);
+        Assert.Equal("{\"d\":\"y\"}", reply);
     }
 }
