@@ -1,6 +1,7 @@
 #!/bin/bash
 # Builds the site and brings up, on this machine: MariaDB (loading db/ when the database is
-# empty), the SQL Server stand-in, fastcgi-mono-server4 and nginx on 127.0.0.1:8080.
+# empty), the SQL Server stand-in, the mail sink (run/mail/new), fastcgi-mono-server4 and nginx on
+# 127.0.0.1:8080.
 set -e
 cd "$(dirname "$0")"
 ROOT="$(pwd)"
@@ -21,6 +22,10 @@ fi
 pkill -f "stubs/SqlServer/bin/Release" || true
 nohup dotnet stubs/SqlServer/bin/Release/net10.0/SqlServer.dll \
     --mysql "Server=127.0.0.1;User ID=fleet;Password=fleet;Database=fleet" >run/sqlserver.log 2>&1 &
+
+pkill -f "aiosmtpd -n -l 127.0.0.1:2525" || true
+mkdir -p run/mail/tmp run/mail/new run/mail/cur
+nohup /usr/bin/python3 -m aiosmtpd -n -l 127.0.0.1:2525 -c aiosmtpd.handlers.Mailbox run/mail >run/mail.log 2>&1 &
 
 pkill -f fastcgi-mono-server4 || true
 nohup fastcgi-mono-server4 /applications=/:"$ROOT/web" /socket=tcp:127.0.0.1:9000 >run/fastcgi.log 2>&1 &

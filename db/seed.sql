@@ -9,7 +9,8 @@ INSERT INTO Modules (ModuleId, ModuleName, PageUrl) VALUES
     (22, 'Send Commands', '~/Forms/SendCommands.aspx'), (26, 'Command History', '~/Forms/SendCommands.aspx'),
     (27, 'RFID Drivers', '~/Forms/RFIDAssignment.aspx'), (28, 'Alert Settings', '~/Forms/AlertsPage.aspx'),
     (29, 'Service History', '~/Forms/VehicleMaintenanceHistory.aspx'), (51, 'Spares Request', '~/Forms/SparesRequest.aspx'),
-    (58, 'Inventory', '~/Forms/SparesRequest.aspx');
+    (58, 'Inventory', '~/Forms/SparesRequest.aspx'), (101, 'Mail Server Test', '~/Forms/SendMails.aspx'),
+    (102, 'Browser Notification', '~/Forms/BrowserNotification.aspx'), (103, 'Command Framing', '~/Forms/CommandtoHex.aspx');
 -- The administrators may do every operation that the pages check, in every module.
 INSERT INTO UserGroupPrivileges (UserGroupId, ModuleId, OperationTypeId)
 SELECT 1, m.ModuleId, o.OperationTypeId FROM Modules m CROSS JOIN (

@@ -14,7 +14,7 @@ public partial class Forms_SendMails : System.Web.UI.Page
     /// </summary>
     protected void Page_Load(object sender, EventArgs e)
     {
-        SmtpClient sc = new SmtpClient("203.0.113.10", 25);
+        SmtpClient sc = new SmtpClient(System.Configuration.ConfigurationManager.AppSettings["ExchangeServer"], Convert.ToInt32(System.Configuration.ConfigurationManager.AppSettings["PortForEmail"].ToString()));
         sc.Credentials = new System.Net.NetworkCredential("notification@mailhost.example", "<SMTP_PASSWORD>");
         MailMessage msg = new MailMessage();
         msg.From = new MailAddress("notify@mailhost.example");
