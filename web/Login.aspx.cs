@@ -1,5 +1,7 @@
 using System;
+using System.Configuration;
 using System.Data;
+using System.Data.SqlClient;
 using System.Web.Security;
 using System.Web.UI.WebControls;
 using BusinessFacade;
@@ -40,6 +42,7 @@ public class Login : System.Web.UI.Page
         string userId = user["UserId"].ToString();
 
         Session["LoginDetails"] = dtLoginDetails;
+        SaveLoginSession(userId, user["OrgId"].ToString());
         UserGroupPrivileges.SetUserGroupPrivileges(dsUser.Tables[1], Session.SessionID);
         Session["ResourceFileName"] = user["ResourceFileName"].ToString();
         Session["UserLang"] = user["UserLang"].ToString();
@@ -55,5 +58,22 @@ public class Login : System.Web.UI.Page
 
         FormsAuthentication.SetAuthCookie(user["UserName"].ToString(), false);
         Response.Redirect("~/Forms/RoutePanel.aspx", false);
+    }
+
+    /// <summary>
+    /// Records that this session belongs to the user: the pages find the user of their session
+    /// through ConfigurationFacade.LoadLoginDetails.
+    /// </summary>
+    private void SaveLoginSession(string userId, string organizationId)
+    {
+        using (SqlConnection connection = new SqlConnection(WebConfigEnDecryption.WebConfigDecrypt(ConfigurationManager.AppSettings["Constring"])))
+        using (SqlCommand command = new SqlCommand("rvlf_sp_SaveLoginSession", connection) { CommandType = CommandType.StoredProcedure })
+        {
+            command.Parameters.AddWithValue("@SessionId", Session.SessionID);
+            command.Parameters.AddWithValue("@UserId", userId);
+            command.Parameters.AddWithValue("@OrgId", organizationId);
+            connection.Open();
+            command.ExecuteNonQuery();
+        }
     }
 }
