@@ -1,7 +1,7 @@
 #!/bin/bash
 # Builds the site and brings up, on this machine: MariaDB (loading db/ when the database is
-# empty), the SQL Server stand-in, the mail sink (run/mail/new), fastcgi-mono-server4 and nginx on
-# 127.0.0.1:8080.
+# empty), the SQL Server stand-in, the mail sink (run/mail/new), the SLS and report service
+# stand-ins, fastcgi-mono-server4 and nginx on 127.0.0.1:8080.
 set -e
 cd "$(dirname "$0")"
 ROOT="$(pwd)"
@@ -10,6 +10,7 @@ export MONO_IOMAP=all
 
 dotnet build FleetTracking.csproj -nologo -v q
 dotnet build stubs/SqlServer -c Release -nologo -v q
+dotnet build stubs/Services -nologo -v q
 
 if ! mariadb-admin -u root status >/dev/null 2>&1; then
     service mariadb start >/dev/null || (mysqld_safe >run/mariadb.log 2>&1 &)
@@ -26,6 +27,9 @@ nohup dotnet stubs/SqlServer/bin/Release/net10.0/SqlServer.dll \
 pkill -f "aiosmtpd -n -l 127.0.0.1:2525" || true
 mkdir -p run/mail/tmp run/mail/new run/mail/cur
 nohup /usr/bin/python3 -m aiosmtpd -n -l 127.0.0.1:2525 -c aiosmtpd.handlers.Mailbox run/mail >run/mail.log 2>&1 &
+
+pkill -f "stubs/Services/bin" || true
+nohup mono stubs/Services/bin/Debug/net48/Services.exe >run/services.log 2>&1 &
 
 pkill -f fastcgi-mono-server4 || true
 nohup fastcgi-mono-server4 /applications=/:"$ROOT/web" /socket=tcp:127.0.0.1:9000 >run/fastcgi.log 2>&1 &

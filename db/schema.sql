@@ -2403,3 +2403,6 @@ CREATE TABLE IF NOT EXISTS RouteStops (
     LandmarkId BIGINT NOT NULL,
     PRIMARY KEY (RouteId, StopNo)
 );
+
+-- Tables first needed by RFIDAssignment: the key each RFID card sends to the device.
+ALTER TABLE RFIDDrivers ADD COLUMN IF NOT EXISTS IButtonKey VARCHAR(50) NULL;

@@ -372,3 +372,10 @@ INSERT INTO Landmarks (LandmarkId, OrganizationId, LandmarkName, Latitude, Longi
 VALUES (15001, 15001, 'Head Office', 25.204800, 55.270800), (15002, 15001, 'Pickup Point A', 25.250000, 55.300000);
 INSERT INTO Routes (RouteId, OrganizationId, RouteName, BoxId) VALUES (15001, 15001, 'Morning Pickup North', 15001);
 INSERT INTO RouteStops (RouteId, StopNo, LandmarkId) VALUES (15001, 1, 15002), (15001, 2, 15001);
+
+-- Rows for RFIDAssignment: the device of Truck 01 (reached at ip:port through the SLS service),
+-- two cards assigned to it and one that is not.
+UPDATE Vehicles SET CommAddressValue = '127.0.0.1:5001', SystemInstalled = 'DCL01' WHERE BoxId = 1001;
+INSERT INTO RFIDDrivers (IButtonId, OrganizationId, DriverName, IButtonKey)
+VALUES (114001, 1, 'Omar Haddad', '0A1B2C3D'), (114002, 1, 'Lena Park', '0A1B2C3E'), (114003, 1, 'Sami Aziz', '0A1B2C3F');
+INSERT INTO VehicleRFIDDrivers (BoxId, IButtonId) VALUES (1001, 114001), (1001, 114003);

@@ -279,7 +279,7 @@ END //
 -- number assigned), or not assigned to it (0).
 CREATE OR REPLACE PROCEDURE rvlf_sp_RFIDAssignment(intBoxID BIGINT, bigOrganizationID BIGINT, bitIsAssigned BOOLEAN, bigQueryingUser BIGINT)
 BEGIN
-    SELECT r.IButtonId, r.DriverName,
+    SELECT r.IButtonId, r.IButtonKey, r.DriverName,
            (SELECT COUNT(*) FROM VehicleRFIDDrivers x WHERE x.BoxId = intBoxID) AS NoOfRFID
     FROM RFIDDrivers r
     LEFT JOIN VehicleRFIDDrivers a ON a.IButtonId = r.IButtonId AND a.BoxId = intBoxID
