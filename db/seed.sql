@@ -379,3 +379,9 @@ UPDATE Vehicles SET CommAddressValue = '127.0.0.1:5001', SystemInstalled = 'DCL0
 INSERT INTO RFIDDrivers (IButtonId, OrganizationId, DriverName, IButtonKey)
 VALUES (114001, 1, 'Omar Haddad', '0A1B2C3D'), (114002, 1, 'Lena Park', '0A1B2C3E'), (114003, 1, 'Sami Aziz', '0A1B2C3F');
 INSERT INTO VehicleRFIDDrivers (BoxId, IButtonId) VALUES (1001, 114001), (1001, 114003);
+
+-- Rows for AlertsPage: alarms of Truck 01 in October, of each severity and state.
+INSERT INTO Alarms (AlarmId, BoxId, AlarmLevelId, AlarmDesc, DateTimeCreated, AcceptedBy, DateTimeAccepted)
+VALUES (113001, 1001, 1, 'Door opened', '2026-10-10 08:00:00', NULL, NULL),
+       (113002, 1001, 3, 'Battery low', '2026-10-10 12:00:00', NULL, NULL),
+       (113003, 1001, 2, 'Harsh braking', '2026-10-11 10:00:00', 1, '2026-10-11 10:05:00');

@@ -1802,7 +1802,7 @@ public partial class Forms_AlertsPage : System.Web.UI.Page
             strAlarms = strAlarms.Replace("<#VehicleDescription#>", HttpUtility.HtmlEncode(Convert.ToString(alarmsVehicle[q]))).Replace("<#DateTime#>", HttpUtility.HtmlEncode(Convert.ToString(DateTimeCreated[q]))).Replace("  <#AlarmMsg#>", HttpUtility.HtmlEncode(Convert.ToString(alarmMsg[q]))).Replace("<#AlarmType#>", HttpUtility.HtmlEncode(Convert.ToString(alarmType[q]))).Replace("<#ByUser#>", HttpUtility.HtmlEncode(Convert.ToString(this.ViewState["UserName"])));
         }
 
-        StreamReader sr = new StreamReader(Server.MapPath("~\\EmailTemplates\\AlarmMailTemplate.html"));
+        StreamReader sr = new StreamReader(Server.MapPath("~/EmailTemplates/AlarmMailTemplate.html"));
 
         string strBody = null;
         try
@@ -1943,7 +1943,7 @@ public partial class Forms_AlertsPage : System.Web.UI.Page
     }
 
 
-    [WebMethod]
+    [WebMethod(EnableSession = true)]
     public static string GetUnClosedAlarmByUserID()
     {
         try
@@ -1985,7 +1985,7 @@ public partial class Forms_AlertsPage : System.Web.UI.Page
             return "error";
         }
     }
-    [WebMethod]
+    [WebMethod(EnableSession = true)]
     public static string AcknowledgeAlarm(Int64 alarmId)
     {
         try
@@ -2018,7 +2018,7 @@ public partial class Forms_AlertsPage : System.Web.UI.Page
             return "error";
         }
     }
-    [WebMethod]
+    [WebMethod(EnableSession = true)]
     public static string CloseAlarm(Int64 alarmId, string remarks = null)
     {
         try

@@ -14,8 +14,9 @@ BEGIN
            a.DateTimeCreated AS DateTimeCreatedSort, a.AcceptedBy, au.UserName AS AcceptedUser,
            a.DateTimeAccepted, a.ClosedBy, cu.UserName AS ClosedUser, a.DateTimeClosed, a.Remarks,
            CASE WHEN a.ClosedBy IS NOT NULL THEN 'Closed'
-                WHEN a.AcceptedBy IS NOT NULL THEN 'Accepted' ELSE 'New' END AS AlarmStatusDesc,
-           CASE WHEN a.AcceptedBy IS NOT NULL THEN 1 ELSE 0 END AS ACKStatus
+                WHEN a.AcceptedBy IS NOT NULL THEN 'Acknowledged' ELSE 'Pending' END AS AlarmStatusDesc,
+           CASE WHEN a.AcceptedBy IS NOT NULL THEN 1 ELSE 0 END AS ACKStatus,
+           CAST(a.AlarmId AS CHAR) AS MapitValues, NULL AS Lat, NULL AS `Long`, a.Remarks AS Comments, NULL AS DriverName
     FROM Alarms a
     JOIN Vehicles v ON v.BoxId = a.BoxId
     JOIN Fleets f ON f.FleetId = v.FleetId
@@ -41,11 +42,12 @@ BEGIN
     DROP TEMPORARY TABLE tmpAlarms;
 END //
 
--- The alarms not yet closed in the user's organisation.
+-- The alarms not yet closed in the user's organisation, with their severity and status.
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetUnClosedAlarmByUserID(UserId BIGINT)
 BEGIN
     SELECT a.AlarmId, a.BoxId, v.CustomerName, a.DateTimeCreated, a.AlarmDesc AS Description,
-           0 AS IsClosed, l.AlarmLevelName
+           0 AS IsClosed, l.AlarmLevelName,
+           CASE WHEN a.AcceptedBy IS NOT NULL THEN 'Acknowledged' ELSE 'Pending' END AS AlarmStatusDesc
     FROM Alarms a
     JOIN Vehicles v ON v.BoxId = a.BoxId
     JOIN Fleets f ON f.FleetId = v.FleetId

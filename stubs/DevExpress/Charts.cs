@@ -1,7 +1,7 @@
 // Stand-in for DevExpress's web chart (DevExpress.XtraCharts, DevExpress.XtraCharts.Web), which
 // no package registry here serves: only the members this project calls. A plain stand-in, not a
 // renderer: WebChartControl is a data-bound System.Web control whose series take their points
-// from the bound rows (ArgumentDataMember, ValueDataMembers) or from markup, raise
+// from the bound rows (ArgumentDataMember, ValueDataMembers, or SummaryFunction COUNT()), raise
 // CustomDrawSeriesPoint for each point and render the points as an HTML table, each row in the
 // colour the handler chose.
 using System;
@@ -28,21 +28,12 @@ namespace DevExpress.XtraCharts
     public class PolygonGradientFillOptions : FillOptionsBase { public Color Color2 { get; set; } public PolygonGradientMode GradientMode { get; set; } }
     public class RectangleGradientFillOptions : FillOptionsBase { public Color Color2 { get; set; } public RectangleGradientMode GradientMode { get; set; } }
 
+    /// <summary>A pie's fill takes polygon gradient options, a bar's rectangle gradient options.</summary>
     public class FillStyle
     {
-        private readonly bool polygon;
-        private FillMode mode;
-        internal FillStyle(bool polygon) { this.polygon = polygon; Options = new FillOptionsBase(); }
+        internal FillStyle(bool polygon) { Options = polygon ? (FillOptionsBase)new PolygonGradientFillOptions() : new RectangleGradientFillOptions(); }
         public FillOptionsBase Options { get; private set; }
-        public FillMode FillMode
-        {
-            get { return mode; }
-            set
-            {
-                mode = value;
-                Options = value != FillMode.Gradient ? new FillOptionsBase() : polygon ? (FillOptionsBase)new PolygonGradientFillOptions() : new RectangleGradientFillOptions();
-            }
-        }
+        public FillMode FillMode { get; set; }
     }
 
     public class DrawOptions
@@ -72,6 +63,8 @@ namespace DevExpress.XtraCharts
         public ViewType ViewType { get; set; }
         public string ArgumentDataMember { get; set; }
         public string ValueDataMembers { get; set; }
+        /// <summary>"COUNT()": one point per argument, valued by the number of its rows.</summary>
+        public string SummaryFunction { get; set; }
         public List<SeriesPoint> Points { get; private set; }
     }
 
@@ -155,6 +148,13 @@ namespace DevExpress.XtraCharts.Web
         public LoadingPanelStyle LoadingPanelStyle { get; private set; }
         public event CustomDrawSeriesPointEventHandler CustomDrawSeriesPoint;
 
+        /// <summary>The points are not kept between requests: a chart with a data source is bound on each.</summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            if (!string.IsNullOrEmpty(DataSourceID)) RequiresDataBinding = true;
+        }
+
         protected override void PerformDataBinding(IEnumerable data)
         {
             if (data == null) return;
@@ -162,8 +162,13 @@ namespace DevExpress.XtraCharts.Web
             {
                 s.Points.Clear();
                 foreach (object row in data)
-                    s.Points.Add(new SeriesPoint(Convert.ToString(DataBinder.Eval(row, s.ArgumentDataMember)),
-                        s.ValueDataMembers.Split(';').Select(m => Convert.ToDouble(DataBinder.Eval(row, m))).ToArray()));
+                {
+                    string argument = Convert.ToString(DataBinder.Eval(row, s.ArgumentDataMember));
+                    SeriesPoint counted = s.Points.FirstOrDefault(p => p.Argument == argument);
+                    if (s.SummaryFunction == "COUNT()" && counted != null) counted.Values[0]++;
+                    else if (s.SummaryFunction == "COUNT()") s.Points.Add(new SeriesPoint(argument, 1));
+                    else s.Points.Add(new SeriesPoint(argument, s.ValueDataMembers.Split(';').Select(m => Convert.ToDouble(DataBinder.Eval(row, m))).ToArray()));
+                }
             }
         }
 

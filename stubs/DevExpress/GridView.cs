@@ -98,8 +98,8 @@ namespace DevExpress.Web
                 foreach (DataColumn column in rows.Columns)
                     columns.Add(new GridViewDataTextColumn { FieldName = column.ColumnName, Caption = column.ColumnName });
             base.Controls.Clear();
-            CreateRows(true);
             ChildControlsCreated = true;
+            CreateRows();
         }
 
         internal static DataTable ToTable(object source)
@@ -125,10 +125,11 @@ namespace DevExpress.Web
         protected override void CreateChildControls()
         {
             base.Controls.Clear();
-            if (ViewState["Rows"] != null) CreateRows(false);
+            if (ViewState["Rows"] != null) CreateRows();
         }
 
-        private void CreateRows(bool binding)
+        /// <summary>The templates of the header and of every row, bound to their rows.</summary>
+        private void CreateRows()
         {
             headers.Clear();
             cells.Clear();
@@ -139,7 +140,7 @@ namespace DevExpress.Web
                 columns[c].HeaderTemplate.InstantiateIn(header);
                 base.Controls.Add(header);
                 headers.Add(header);
-                if (binding) header.DataBind();
+                header.DataBind();
             }
             DataView view = View;
             for (int r = 0; r < view.Count; r++)
@@ -152,11 +153,19 @@ namespace DevExpress.Web
                     column.DataItemTemplate.InstantiateIn(cell);
                     base.Controls.Add(cell);
                     cells.Add(cell);
-                    if (binding) cell.DataBind();
+                    cell.DataBind();
                 }
-                if (HtmlRowCreated != null)
-                    HtmlRowCreated(this, new ASPxGridViewTableRowEventArgs(this, r, GridViewRowType.Data));
             }
+        }
+
+        /// <summary>The rows are created for rendering: HtmlRowCreated is raised for each.</summary>
+        protected override void OnPreRender(EventArgs e)
+        {
+            base.OnPreRender(e);
+            EnsureChildControls();
+            if (HtmlRowCreated != null)
+                for (int r = 0; r < View.Count; r++)
+                    HtmlRowCreated(this, new ASPxGridViewTableRowEventArgs(this, r, GridViewRowType.Data));
         }
 
         public object GetRow(int visibleIndex)

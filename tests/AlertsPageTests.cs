@@ -1,0 +1,89 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using Xunit;
+
+/// <summary>The alerts page as the site runs it, on the October alarms of Truck 01.</summary>
+[Collection("Database")]
+public class AlertsPageTests
+{
+    private const string Page = "Forms/AlertsPage.aspx";
+    private readonly SiteBrowser browser = new SiteBrowser();
+
+    public AlertsPageTests()
+    {
+        browser.LogIn();
+        browser.Get(Page);
+        browser.PostBack(Page, "lbtViewAlerts", "", Form());
+    }
+
+    private static Dictionary<string, string> Form(params string[] fields)
+    {
+        var form = new Dictionary<string, string> { { "ddlFleet", "1" }, { "ddlVehicle", "All" }, { "ddlAlarmStatus", "All" }, { "ddlSeverities", "0" },
+            { "txtStartDate", "10-Oct-2026 12:00 AM" }, { "txtEndDate", "11-Oct-2026 11:59 PM" }, { "ddlMassUpdateStatus", "0" },
+            { "gvData$Posted", "1" }, { "gvUsersList1$Posted", "1" } };
+        for (int i = 0; i < fields.Length; i += 2) form[fields[i]] = fields[i + 1];
+        return form;
+    }
+
+    [Fact]
+    public void ThePeriodsAlertsAreListedWithTheirChartsPoints()
+    {
+        Assert.Contains("Harsh braking", browser.Html);
+        Assert.Contains("Door opened", browser.Html);
+        Assert.DoesNotContain("Engine shutdown", browser.Html);
+        Assert.Matches("<td>Severity</td><td>Warning</td><td>\\d+</td>", browser.Html);
+    }
+
+    [Fact]
+    public void AnAcknowledgedAlarmIsClosedFromItsRowAndTheChosenUserIsMailed()
+    {
+        string maildir = Path.Combine(FleetDatabase.RepositoryRoot, "run", "mail", "new");
+        string[] before = Directory.GetFiles(maildir);
+        browser.PageMethod(Page + "/AcknowledgeAlarm", "{\"alarmId\":113002}");
+        browser.PostBack(Page, "lbtViewAlerts", "", Form());
+
+        browser.PostBack(Page, "", "", Form("gvData$r1c1$imgbtnClose.x", "1", "gvData$r1c1$imgbtnClose.y", "1"));
+        browser.PostBack(Page, "UpdateAlarmStatus", "", Form("chk_AlarmSend", "on", "hdnUsersEmail", "1", "txtComments", "Battery replaced"));
+
+        Assert.Contains("closed and the email has been sent", browser.Html);
+        string mail = Directory.GetFiles(maildir).Except(before).Select(File.ReadAllText).Single();
+        Assert.Contains("To: admin@localhost", mail);
+        Assert.Contains("Battery low", mail);
+    }
+
+    [Fact]
+    public void ChangingStatusNeedsASelectionAndRefusesAClosedAlarm()
+    {
+        browser.PostBack(Page, "btnChangeStatus", "", Form("ddlMassUpdateStatus", "2"));
+        Assert.Contains("Please select the alarm(s) to be updated", browser.Html);
+
+        browser.PageMethod(Page + "/CloseAlarm", "{\"alarmId\":113001,\"remarks\":\"Checked\"}");
+        browser.PostBack(Page, "lbtViewAlerts", "", Form());
+        browser.PostBack(Page, "btnChangeStatus", "", Form("ddlMassUpdateStatus", "2", "gvData$Sel", "113001"));
+        Assert.Contains("already acknowledged or closed", browser.Html);
+    }
+
+    [Fact]
+    public void ThePageMethodsListAcknowledgeAndCloseTheUsersAlarms()
+    {
+        Assert.Contains("Harsh braking", browser.PageMethod(Page + "/GetUnClosedAlarmByUserID"));
+
+        Assert.Contains("Alarm closed", browser.PageMethod(Page + "/CloseAlarm", "{\"alarmId\":113003,\"remarks\":\"Driver briefed\"}"));
+
+        Assert.DoesNotContain("Harsh braking", browser.PageMethod(Page + "/GetUnClosedAlarmByUserID"));
+        Assert.Equal("{\"d\":\"y\"}", browser.PageMethod(Page + "/CloseReminder"));
+    }
+
+    [Fact]
+    public void TheAlertsAreExportedUnderTheirHeader()
+    {
+        HttpResponseMessage export = browser.PostBack(Page, "btnExport", "", Form("ASPxCboExport", "4"));
+
+        string[] lines = export.Content.ReadAsStringAsync().Result.Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
+        Assert.Equal("Alarm Details", lines[0]);
+        Assert.Contains(lines, line => line.Contains("Truck 01,Door opened,10/10/2026 08:00:00"));
+    }
+}
