@@ -2403,3 +2403,131 @@ CREATE TABLE IF NOT EXISTS RouteStops (
     LandmarkId BIGINT NOT NULL,
     PRIMARY KEY (RouteId, StopNo)
 );
+
+-- Tables first needed by ConfigurationFacade.9.cs and ConfigurationFacade.10.cs
+-- A scheduled request also keeps the date it was made, the distance, comments, the pick-up point and
+-- the shift-in and shift-out time of each weekday.
+ALTER TABLE VehicleRequisitions ADD COLUMN IF NOT EXISTS DateRequested DATETIME NULL;
+ALTER TABLE VehicleRequisitions ADD COLUMN IF NOT EXISTS DistanceKM INT NULL;
+ALTER TABLE VehicleRequisitions ADD COLUMN IF NOT EXISTS Comments VARCHAR(500) NULL;
+ALTER TABLE VehicleRequisitions ADD COLUMN IF NOT EXISTS ClosedComments VARCHAR(500) NULL;
+ALTER TABLE VehicleRequisitions ADD COLUMN IF NOT EXISTS Latitude DECIMAL(10,6) NULL;
+ALTER TABLE VehicleRequisitions ADD COLUMN IF NOT EXISTS Longitude DECIMAL(10,6) NULL;
+ALTER TABLE VehicleRequisitions ADD COLUMN IF NOT EXISTS MondayShiftIn TIME NULL;
+ALTER TABLE VehicleRequisitions ADD COLUMN IF NOT EXISTS MondayShiftOut TIME NULL;
+ALTER TABLE VehicleRequisitions ADD COLUMN IF NOT EXISTS TuesdayShiftIn TIME NULL;
+ALTER TABLE VehicleRequisitions ADD COLUMN IF NOT EXISTS TuesdayShiftOut TIME NULL;
+ALTER TABLE VehicleRequisitions ADD COLUMN IF NOT EXISTS WednesdayShiftIn TIME NULL;
+ALTER TABLE VehicleRequisitions ADD COLUMN IF NOT EXISTS WednesdayShiftOut TIME NULL;
+ALTER TABLE VehicleRequisitions ADD COLUMN IF NOT EXISTS ThursdayShiftIn TIME NULL;
+ALTER TABLE VehicleRequisitions ADD COLUMN IF NOT EXISTS ThursdayShiftOut TIME NULL;
+ALTER TABLE VehicleRequisitions ADD COLUMN IF NOT EXISTS FridayShiftIn TIME NULL;
+ALTER TABLE VehicleRequisitions ADD COLUMN IF NOT EXISTS FridayShiftOut TIME NULL;
+ALTER TABLE VehicleRequisitions ADD COLUMN IF NOT EXISTS SaturdayShiftIn TIME NULL;
+ALTER TABLE VehicleRequisitions ADD COLUMN IF NOT EXISTS SaturdayShiftOut TIME NULL;
+ALTER TABLE VehicleRequisitions ADD COLUMN IF NOT EXISTS SundayShiftIn TIME NULL;
+ALTER TABLE VehicleRequisitions ADD COLUMN IF NOT EXISTS SundayShiftOut TIME NULL;
+
+ALTER TABLE Vendors ADD COLUMN IF NOT EXISTS DisplayName VARCHAR(100) NULL;
+ALTER TABLE Vendors ADD COLUMN IF NOT EXISTS Sex BOOLEAN NULL;
+ALTER TABLE Vendors ADD COLUMN IF NOT EXISTS PhoneNo VARCHAR(50) NULL;
+ALTER TABLE Vendors ADD COLUMN IF NOT EXISTS FaxNo VARCHAR(50) NULL;
+ALTER TABLE Vendors ADD COLUMN IF NOT EXISTS Website VARCHAR(200) NULL;
+ALTER TABLE Vendors ADD COLUMN IF NOT EXISTS Country VARCHAR(100) NULL;
+ALTER TABLE Vendors ADD COLUMN IF NOT EXISTS ExpiresOn DATETIME NULL;
+
+-- The drivers a vendor provides, with their licence.
+CREATE TABLE IF NOT EXISTS Drivers (
+    DriverId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    VendorId BIGINT NULL,
+    DriverName VARCHAR(100) NOT NULL,
+    DisplayName VARCHAR(100) NULL,
+    Address VARCHAR(500) NULL,
+    Sex BOOLEAN NULL,
+    PhoneNo VARCHAR(50) NULL,
+    MobileNo VARCHAR(50) NULL,
+    DateOfBirth DATE NULL,
+    LicenseNo VARCHAR(50) NULL,
+    LicenseExpiresOn DATE NULL
+);
+
+ALTER TABLE UserGroups ADD COLUMN IF NOT EXISTS Description VARCHAR(500) NULL;
+ALTER TABLE UserGroups ADD COLUMN IF NOT EXISTS IsDefault BOOLEAN NOT NULL DEFAULT 0;
+ALTER TABLE UserGroups ADD COLUMN IF NOT EXISTS LockUserTries INT NULL;
+ALTER TABLE UserGroups ADD COLUMN IF NOT EXISTS CreatedBy BIGINT NULL;
+ALTER TABLE UserGroups ADD COLUMN IF NOT EXISTS DateTimeCreated DATETIME NULL;
+ALTER TABLE UserGroups ADD COLUMN IF NOT EXISTS ModifiedBy BIGINT NULL;
+ALTER TABLE UserGroups ADD COLUMN IF NOT EXISTS DateTimeModified DATETIME NULL;
+
+-- News are the popup news: an organisation's own carry its id (none: for everyone).
+ALTER TABLE PopupNews ADD COLUMN IF NOT EXISTS OrganizationId BIGINT NULL;
+ALTER TABLE PopupNews ADD COLUMN IF NOT EXISTS NewsType VARCHAR(50) NULL;
+ALTER TABLE PopupNews ADD COLUMN IF NOT EXISTS NavigateURL VARCHAR(500) NULL;
+ALTER TABLE PopupNews ADD COLUMN IF NOT EXISTS PublishDate DATETIME NULL;
+ALTER TABLE PopupNews ADD COLUMN IF NOT EXISTS ExpiryDate DATETIME NULL;
+ALTER TABLE PopupNews ADD COLUMN IF NOT EXISTS AuthorName VARCHAR(100) NULL;
+ALTER TABLE PopupNews ADD COLUMN IF NOT EXISTS ImageName VARCHAR(200) NULL;
+ALTER TABLE PopupNews ADD COLUMN IF NOT EXISTS ReleasePDF VARCHAR(200) NULL;
+ALTER TABLE PopupNews ADD COLUMN IF NOT EXISTS IsPushNotification BOOLEAN NOT NULL DEFAULT 0;
+ALTER TABLE PopupNews ADD COLUMN IF NOT EXISTS CreatedBy BIGINT NULL;
+
+-- Tips an organisation shows its users.
+CREATE TABLE IF NOT EXISTS Tips (
+    TipsId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    TipsName VARCHAR(200) NOT NULL,
+    TipsDesc VARCHAR(2000) NULL,
+    TipsType VARCHAR(50) NULL,
+    CreatedBy BIGINT NULL,
+    DateTimeCreated DATETIME NOT NULL
+);
+
+-- Fuel filled into a vehicle by hand or from an imported sheet: where, and a note.
+ALTER TABLE FuelEntries ADD COLUMN IF NOT EXISTS FuelStation VARCHAR(100) NULL;
+ALTER TABLE FuelEntries ADD COLUMN IF NOT EXISTS Comments VARCHAR(500) NULL;
+
+-- An organisation's contact people (company profile).
+CREATE TABLE IF NOT EXISTS Contacts (
+    ContactId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    ContactName VARCHAR(100) NOT NULL,
+    Designation VARCHAR(100) NULL,
+    Email VARCHAR(200) NULL,
+    MobileNo VARCHAR(50) NULL,
+    PhoneNo VARCHAR(50) NULL,
+    CreatedBy BIGINT NULL,
+    DateTimeCreated DATETIME NULL
+);
+
+-- When each app model of an organisation starts (FromTime) and how late it may start (GraceTime, minutes).
+CREATE TABLE IF NOT EXISTS ModelSchedules (
+    ModelScheduleId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    ModelId BIGINT NOT NULL,
+    FromTime TIME NOT NULL,
+    GraceTime INT NOT NULL DEFAULT 0,
+    CreatedBy BIGINT NULL,
+    DateTimeCreated DATETIME NULL
+);
+
+-- Firmware a device hardware type can be sent (over the air from FwOAPPath), and its child firmware.
+CREATE TABLE IF NOT EXISTS Firmwares (
+    FirmwareId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    BoxHwTypeId BIGINT NOT NULL,
+    FwTypeId BIGINT NOT NULL,
+    FwName VARCHAR(100) NOT NULL,
+    FwLocalPath VARCHAR(500) NULL,
+    FwOAPPath VARCHAR(500) NULL,
+    MaxGeozones INT NULL,
+    OAPPort INT NULL,
+    FirmwareCategoryId INT NULL,
+    ChildId BIGINT NULL,
+    ChildPriority TINYINT NULL
+);
+
+ALTER TABLE VehicleModels ADD COLUMN IF NOT EXISTS VehicleTypeId BIGINT NULL;
+
+-- iButton settings are the RFID drivers' keys: the key code, its name and its type.
+ALTER TABLE RFIDDrivers ADD COLUMN IF NOT EXISTS IButtonKey VARCHAR(50) NULL;
+ALTER TABLE RFIDDrivers ADD COLUMN IF NOT EXISTS IButtonName VARCHAR(100) NULL;
+ALTER TABLE RFIDDrivers ADD COLUMN IF NOT EXISTS KeyType INT NOT NULL DEFAULT 1;

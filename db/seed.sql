@@ -371,3 +371,34 @@ INSERT INTO Landmarks (LandmarkId, OrganizationId, LandmarkName, Latitude, Longi
 VALUES (15001, 15001, 'Head Office', 25.204800, 55.270800), (15002, 15001, 'Pickup Point A', 25.250000, 55.300000);
 INSERT INTO Routes (RouteId, OrganizationId, RouteName, BoxId) VALUES (15001, 15001, 'Morning Pickup North', 15001);
 INSERT INTO RouteStops (RouteId, StopNo, LandmarkId) VALUES (15001, 1, 15002), (15001, 2, 15001);
+-- Rows for ConfigurationFacade.9.cs and ConfigurationFacade.10.cs: branch (organisation) 23000 with its
+-- desk user, two user groups, a fleet of two vehicles, an employee, a vendor, students, news and a tip,
+-- a fuel entry, an app model, a car make and model, two iButton keys (one on a vehicle) and an unread message.
+INSERT INTO Organizations (OrganizationId, OrganizationName) VALUES (23000, 'Campus Transport');
+INSERT INTO UserGroups (UserGroupId, OrganizationId, UserGroupName) VALUES (23001, 23000, 'Dispatchers'), (23002, 23000, 'Viewers');
+INSERT INTO UserGroupPrivileges (UserGroupId, ModuleId, OperationTypeId) VALUES (23001, 4, 15), (23001, 7, 15), (23001, 7, 17);
+INSERT INTO Users (UserId, OrganizationId, UserName, Password, FirstName, LastName, UserGroupId, DefaultFleetId)
+VALUES (23001, 23000, 'desk23', 'Desk@23', 'Campus', 'Desk', 23001, 23000),
+       (23002, 23000, 'viewer23', 'View@23', 'Vera', 'Viewer', 23002, 23000),
+       (23003, 23000, 'guard23', 'Guard@23', 'Gary', 'Guard', 23002, 23000);
+INSERT INTO Fleets (FleetId, OrganizationId, FleetName) VALUES (23000, 23000, 'Campus Buses');
+INSERT INTO Vehicles (BoxId, FleetId, VehicleDescription) VALUES (23001, 23000, 'Bus 23'), (23002, 23000, 'Van 23');
+INSERT INTO Employees (EmployeeId, OrganizationId, FirstName, LastName) VALUES (23001, 23000, 'Lena', 'Ortiz');
+INSERT INTO Vendors (VendorId, OrganizationId, VendorName, DisplayName, MobileNo) VALUES (23001, 23000, 'Metro Cabs', 'Metro', '9800023001');
+INSERT INTO rvlfStudentMaster (StudentMasterID, StudentID, StudentFirstName, StudentLastName, OrganizationID, BoxId)
+VALUES (23001, 'S23001', 'Ada', 'Lane', 23000, 23001), (23002, 'S23002', 'Ben', 'Moss', 23000, NULL),
+       (23003, 'S23003', 'Cleo', 'Park', 23000, NULL);
+INSERT INTO PopupNews (NewsId, OrganizationId, Title, Description, NewsType, PublishDate, DateTimeCreated)
+VALUES (23001, 23000, 'Road closure', 'Main gate closed on Friday.', 'Alert', '2026-12-01 00:00:00', '2026-12-01 00:00:00');
+INSERT INTO Tips (TipsId, OrganizationId, TipsName, TipsDesc, TipsType, DateTimeCreated)
+VALUES (23001, 23000, 'Check tyres', 'Check tyre pressure every Monday.', 'Safety', '2026-12-01 00:00:00');
+INSERT INTO FuelEntries (Sno, Mode, RefId, FuelQty, Price, Value, FuelStation, FuelDate, CreatedBy, DateTimeCreated)
+VALUES (23001, 1, 23001, 40.00, 1.50, 60.00, 'Campus Pump', '2026-12-02 09:00:00', 23001, '2026-12-02 09:05:00');
+INSERT INTO AppModels (ModelId, OrganizationId, ModelName) VALUES (23001, 23000, 'Morning run');
+INSERT INTO VehicleMakes (MakeId, MakeName) VALUES (23001, 'Leyland');
+INSERT INTO VehicleModels (ModelId, MakeId, ModelName) VALUES (23001, 23001, 'Falcon');
+INSERT INTO RFIDDrivers (IButtonId, OrganizationId, DriverName, IButtonKey, IButtonName, KeyType)
+VALUES (23001, 23000, 'Omar Ali', '01A2B3C4D5E6', 'Key Omar', 1), (23002, 23000, 'Pia Holm', '01F6E5D4C3B2', 'Key Pia', 1);
+INSERT INTO VehicleRFIDDrivers (BoxId, IButtonId) VALUES (23001, 23001);
+INSERT INTO BoxMessagesIn (MessageInId, BoxId, MessageText, DateTimeReceived, IsRead)
+VALUES (23001, 23001, 'Door open', '2026-12-05 07:00:00', 0);
