@@ -389,7 +389,7 @@ INSERT INTO rvlfStudentMaster (StudentMasterID, StudentID, StudentFirstName, Stu
 VALUES (23001, 'S23001', 'Ada', 'Lane', 23000, 23001), (23002, 'S23002', 'Ben', 'Moss', 23000, NULL),
        (23003, 'S23003', 'Cleo', 'Park', 23000, NULL);
 INSERT INTO PopupNews (NewsId, OrganizationId, Title, Description, NewsType, PublishDate, DateTimeCreated)
-VALUES (23001, 23000, 'Road closure', 'Main gate closed on Friday.', 'Alert', '2026-12-01 00:00:00', '2026-12-01 00:00:00');
+VALUES (23001, 23000, 'Road closure', 'Main gate closed on Friday.', 'Alert', '2026-11-30 00:00:00', '2026-11-30 00:00:00');
 INSERT INTO Tips (TipsId, OrganizationId, TipsName, TipsDesc, TipsType, DateTimeCreated)
 VALUES (23001, 23000, 'Check tyres', 'Check tyre pressure every Monday.', 'Safety', '2026-12-01 00:00:00');
 INSERT INTO FuelEntries (Sno, Mode, RefId, FuelQty, Price, Value, FuelStation, FuelDate, CreatedBy, DateTimeCreated)
