@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
+using System.ServiceModel;
 using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -78,7 +79,7 @@ public class RFIDAssignmentPageTests
     [Fact]
     public void TheReportClientFetchesTheDocumentOfTheReportService()
     {
-        ReportGenerationServiceClient client = new ReportGenerationServiceClient("ReportGenerationService");
+        ReportGenerationServiceClient client = new ReportGenerationServiceClient(new BasicHttpBinding(), new EndpointAddress("http://127.0.0.1:8092/ReportGenerationService"));
 
         string report = Encoding.UTF8.GetString(client.GetReportData(3, 1, 1, "1001", new DateTime(2026, 12, 1), new DateTime(2026, 12, 2), 1, "", "", "", true, true, "pdf", "", "Main Fleet", "Truck 01", "Resources.LanguageEn", "r1"));
 

@@ -1,8 +1,8 @@
 // Stand-in for DevExpress's ASPxGridView (DevExpress.Web), which no package registry here serves:
 // only the members this project calls. It is a plain System.Web control that keeps its bound rows
-// in view state, renders them as an HTML table, instantiates the columns' templates per row, keeps
-// the selection posted by its check boxes, and raises its server events through ordinary
-// postbacks: __doPostBack('<UniqueID>', 'CustomCallback:<argument>').
+// and its columns' visibility in view state, renders them as an HTML table, instantiates the
+// columns' templates per row, keeps the selection posted by its check boxes, and raises its server
+// events through ordinary postbacks: __doPostBack('<UniqueID>', 'CustomCallback:<argument>').
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -271,6 +271,7 @@ namespace DevExpress.Web
         protected override object SaveViewState()
         {
             ViewState["Selection"] = Selection.Keys.ToArray();
+            ViewState["ColumnsVisible"] = columns.Select(c => c.Visible).ToArray();
             return base.SaveViewState();
         }
 
@@ -279,6 +280,8 @@ namespace DevExpress.Web
             base.LoadViewState(savedState);
             Selection.Keys.Clear();
             foreach (string key in (string[])ViewState["Selection"] ?? new string[0]) Selection.Keys.Add(key);
+            bool[] visible = ViewState["ColumnsVisible"] as bool[];
+            for (int c = 0; visible != null && c < visible.Length && c < columns.Count; c++) columns[c].Visible = visible[c];
         }
 
         protected override void AddAttributesToRender(HtmlTextWriter writer)
