@@ -2403,3 +2403,7 @@ CREATE TABLE IF NOT EXISTS RouteStops (
     LandmarkId BIGINT NOT NULL,
     PRIMARY KEY (RouteId, StopNo)
 );
+
+-- Tables first needed by ShiftMaster: a shift has a name (the page's save goes ahead without one
+-- when its form is posted past the validators, and the insert is then refused).
+ALTER TABLE Shifts ADD CONSTRAINT IF NOT EXISTS ShiftNameNotBlank CHECK (TRIM(ShiftName) <> '');

@@ -371,3 +371,18 @@ INSERT INTO Landmarks (LandmarkId, OrganizationId, LandmarkName, Latitude, Longi
 VALUES (15001, 15001, 'Head Office', 25.204800, 55.270800), (15002, 15001, 'Pickup Point A', 25.250000, 55.300000);
 INSERT INTO Routes (RouteId, OrganizationId, RouteName, BoxId) VALUES (15001, 15001, 'Morning Pickup North', 15001);
 INSERT INTO RouteStops (RouteId, StopNo, LandmarkId) VALUES (15001, 1, 15002), (15001, 2, 15001);
+-- Rows for ShiftMaster and TripSheetMenu: the Shift Master menu entry; a shift of organisation 1
+-- and two of its employees with approved scheduled trips in December 2026 (one both ways, one
+-- pick-up only).
+INSERT INTO Modules (ModuleId, ModuleName, PageUrl) VALUES (110001, 'Shift Master', '~/Forms/ShiftMaster.aspx');
+INSERT INTO UserGroupPrivileges (UserGroupId, ModuleId, OperationTypeId)
+SELECT 1, 110001, p.OperationTypeId FROM UserGroupPrivileges p WHERE p.UserGroupId = 1 AND p.ModuleId = 7;
+INSERT INTO Shifts (ShiftId, OrganizationId, ShiftName, ShiftInTime, ShiftOutTime)
+VALUES (110001, 1, 'General', '09:00:00', '18:00:00');
+INSERT INTO Employees (EmployeeId, OrganizationId, EmployeeCode, FirstName, LastName, MobileNumber, Address, ShiftId)
+VALUES (110001, 1, 'E110001', 'Lena', 'Fischer', '9800110001', 'Park Road 1', 110001),
+       (110002, 1, 'E110002', 'Omar', 'Haddad', '9800110002', 'Hill Street 2', 110001);
+INSERT INTO VehicleRequisitions (RequisitionId, EmployeeId, IsScheduled, RequisitionDate, RequisitionToDate,
+    RequisitionService, ManagerAction)
+VALUES (110001, 110001, 1, '2026-12-01', '2026-12-31', 'Both', 'A'),
+       (110002, 110002, 1, '2026-12-01', '2026-12-31', 'Pickup', 'A');
