@@ -102,9 +102,6 @@ public class Forms_TripSheetMenu : System.Web.UI.Page, System.Web.SessionState.I
                 // conversion throws and the error is only logged; the grid stays empty until
                 // Pickup or Drop is clicked.
                 BindReportDetails();
-                // Drop is hidden after every load, so only the pickup list can be requested from
-                // this page.
-                btnDrop.Visible = false;
             }
         }
         catch (Exception ex)
