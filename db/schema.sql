@@ -2534,3 +2534,7 @@ ALTER TABLE VehicleModels ADD COLUMN IF NOT EXISTS VehicleTypeId BIGINT NULL;
 ALTER TABLE RFIDDrivers ADD COLUMN IF NOT EXISTS IButtonKey VARCHAR(50) NULL;
 ALTER TABLE RFIDDrivers ADD COLUMN IF NOT EXISTS IButtonName VARCHAR(100) NULL;
 ALTER TABLE RFIDDrivers ADD COLUMN IF NOT EXISTS KeyType INT NOT NULL DEFAULT 1;
+
+-- Tables first needed by ShiftMaster: a shift has a name (the page's save goes ahead without one
+-- when its form is posted past the validators, and the insert is then refused).
+ALTER TABLE Shifts ADD CONSTRAINT IF NOT EXISTS ShiftNameNotBlank CHECK (TRIM(ShiftName) <> '');

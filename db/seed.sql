@@ -416,3 +416,18 @@ VALUES (23001, 23000, 'Omar Ali', '01A2B3C4D5E6', 'Key Omar', 1), (23002, 23000,
 INSERT INTO VehicleRFIDDrivers (BoxId, IButtonId) VALUES (23001, 23001);
 INSERT INTO BoxMessagesIn (MessageInId, BoxId, MessageText, DateTimeReceived, IsRead)
 VALUES (23001, 23001, 'Door open', '2026-12-05 07:00:00', 0);
+-- Rows for ShiftMaster and TripSheetMenu: the Shift Master menu entry; a shift of organisation 1
+-- and two of its employees with approved scheduled trips in December 2026 (one both ways, one
+-- pick-up only).
+INSERT INTO Modules (ModuleId, ModuleName, PageUrl) VALUES (110001, 'Shift Master', '~/Forms/ShiftMaster.aspx');
+INSERT INTO UserGroupPrivileges (UserGroupId, ModuleId, OperationTypeId)
+SELECT 1, 110001, p.OperationTypeId FROM UserGroupPrivileges p WHERE p.UserGroupId = 1 AND p.ModuleId = 7;
+INSERT INTO Shifts (ShiftId, OrganizationId, ShiftName, ShiftInTime, ShiftOutTime)
+VALUES (110001, 1, 'General', '09:00:00', '18:00:00');
+INSERT INTO Employees (EmployeeId, OrganizationId, EmployeeCode, FirstName, LastName, MobileNumber, Address, ShiftId)
+VALUES (110001, 1, 'E110001', 'Lena', 'Fischer', '9800110001', 'Park Road 1', 110001),
+       (110002, 1, 'E110002', 'Omar', 'Haddad', '9800110002', 'Hill Street 2', 110001);
+INSERT INTO VehicleRequisitions (RequisitionId, EmployeeId, IsScheduled, RequisitionDate, RequisitionToDate,
+    RequisitionService, ManagerAction)
+VALUES (110001, 110001, 1, '2026-12-01', '2026-12-31', 'Both', 'A'),
+       (110002, 110002, 1, '2026-12-01', '2026-12-31', 'Pickup', 'A');
