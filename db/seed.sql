@@ -371,3 +371,28 @@ INSERT INTO Landmarks (LandmarkId, OrganizationId, LandmarkName, Latitude, Longi
 VALUES (15001, 15001, 'Head Office', 25.204800, 55.270800), (15002, 15001, 'Pickup Point A', 25.250000, 55.300000);
 INSERT INTO Routes (RouteId, OrganizationId, RouteName, BoxId) VALUES (15001, 15001, 'Morning Pickup North', 15001);
 INSERT INTO RouteStops (RouteId, StopNo, LandmarkId) VALUES (15001, 1, 15002), (15001, 2, 15001);
+-- Rows for VehicleMaintenanceHistory and ManageFares: a fleet of two vehicles, each with a closed
+-- service of the last weeks and its two documents (files in web/UploadedFiles/ServiceDocuments/);
+-- a vendor hiring out both vehicles, with three fares of yesterday; ManageFares' menu entry.
+INSERT INTO Modules (ModuleId, ModuleName, PageUrl) VALUES (112001, 'Manage Fares', '~/Forms/ManageFares.aspx');
+INSERT INTO UserGroupPrivileges (UserGroupId, ModuleId, OperationTypeId)
+SELECT 1, 112001, OperationTypeId FROM UserGroupPrivileges WHERE UserGroupId = 1 AND ModuleId = 29;
+INSERT INTO Fleets (FleetId, OrganizationId, FleetName) VALUES (112001, 1, 'Service Fleet');
+INSERT INTO FleetUsers (FleetId, UserId, AssignedBy, DateTimeAssigned) VALUES (112001, 1, 1, '2026-12-01 08:00:00');
+INSERT INTO Vehicles (BoxId, FleetId, VehicleDescription, CustomerName) VALUES
+    (112001, 112001, 'Van 112', 'Demo Customer'), (112002, 112001, 'Truck 112', 'Demo Customer');
+INSERT INTO VehicleServices (ServiceDetailsId, BoxId, PlanId, ServiceCategoryId, ServiceType, Status, DueOnDate,
+    ExecutionOnDate, CurrentReading, TotalPlannedCost, TotalActualCost, Comments, Image1, Image2)
+VALUES (112001, 112001, 16001, 16001, 1, 2, UTC_DATE() - INTERVAL 10 DAY, UTC_DATE() - INTERVAL 10 DAY + INTERVAL 9 HOUR,
+        4800, 50, 60, 'Oil and filter changed', 'van112-invoice.txt', 'van112-insurance.txt'),
+       (112002, 112002, NULL, NULL, 2, 2, UTC_DATE() - INTERVAL 5 DAY, UTC_DATE() - INTERVAL 5 DAY + INTERVAL 14 HOUR,
+        NULL, NULL, 120, 'Brakes repaired after a call', 'truck112-invoice.txt', 'truck112-insurance.txt');
+INSERT INTO VehicleServiceItems (ServiceDetailsId, ServiceId, PlannedCost, ActualCost, IsServiced, ServicedOn)
+VALUES (112001, 16001, 50, 60, 1, UTC_DATE() - INTERVAL 10 DAY + INTERVAL 9 HOUR), (112002, 16002, NULL, 120, 1, NULL);
+INSERT INTO Vendors (VendorId, OrganizationId, VendorName, FuelCostPerLit, LiterPerKm) VALUES (112001, 1, 'Airport Cabs', 2.40, 0.1000);
+INSERT INTO VendorVehicles (VendorId, BoxId, OrganizationId) VALUES (112001, 112001, 1), (112001, 112002, 1);
+INSERT INTO TripFares (TripId, VendorId, BoxId, TripDate, PackageLocation, UsersDepartment, TotalDistance, TollCharge,
+    MaintFare, FuelRate, IsMaintenance)
+VALUES (112001, 112001, 112001, UTC_DATE() - INTERVAL 1 DAY + INTERVAL 8 HOUR, 'Terminal 1', 'Sales', 42.00, 6.00, 0, 2.40, 0),
+       (112002, 112001, 112002, UTC_DATE() - INTERVAL 1 DAY + INTERVAL 9 HOUR, 'Cargo Village', 'Logistics', 65.00, 8.00, 15.00, 2.40, 1),
+       (112003, 112001, 112001, UTC_DATE() - INTERVAL 1 DAY + INTERVAL 17 HOUR, 'Terminal 3', 'Finance', 38.00, 4.00, 0, 2.40, 0);
