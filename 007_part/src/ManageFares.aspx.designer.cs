@@ -3,7 +3,7 @@ public partial class Forms_ManageFares
     protected global::DevExpress.Web.ASPxComboBox ASPxCboExport;
     protected global::DevExpress.Web.ASPxGridViewExporter ASPxGridViewExporter;
     protected global::System.Web.UI.WebControls.Image Image1;
-    protected global::System.Web.UI.WebControls.Button btnExport;
+    protected global::System.Web.UI.WebControls.ImageButton btnExport;
     protected global::System.Web.UI.WebControls.DropDownList ddlFleet;
     protected global::System.Web.UI.WebControls.DropDownList ddlVehicle;
     protected global::DevExpress.Web.ASPxGridView gvFuelEntry;
