@@ -2403,3 +2403,221 @@ CREATE TABLE IF NOT EXISTS RouteStops (
     LandmarkId BIGINT NOT NULL,
     PRIMARY KEY (RouteId, StopNo)
 );
+
+-- Tables first needed by LicensingFacade.cs, TalmelinAdminProcessFacade.cs, ConfigurationFacade.cs,
+-- ConfigurationFacade.5.cs and ConfigurationFacade.17.cs. Drivers are the RFIDDrivers rows (the
+-- iButton id is the driver id); messages received from a device are BoxMessagesIn rows.
+-- The operations a module offers (OperationTypeId as UserGroupPrivileges holds it).
+CREATE TABLE IF NOT EXISTS OperationTypes (
+    OperationTypeId INT PRIMARY KEY,
+    OperationTypeName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS ModuleOperations (
+    ModuleId INT NOT NULL,
+    OperationTypeId INT NOT NULL,
+    PRIMARY KEY (ModuleId, OperationTypeId)
+);
+
+-- Packages of module operations sold to organisations, and which organisation holds which.
+CREATE TABLE IF NOT EXISTS Packages (
+    PackageId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    PackageName VARCHAR(100) NOT NULL,
+    PackageDesc VARCHAR(500) NULL,
+    CreatedBy BIGINT NULL,
+    DateTimeCreated DATETIME NULL
+);
+
+CREATE TABLE IF NOT EXISTS PackageOperations (
+    PackageId BIGINT NOT NULL,
+    ModuleId INT NOT NULL,
+    OperationTypeId INT NOT NULL,
+    PRIMARY KEY (PackageId, ModuleId, OperationTypeId)
+);
+
+CREATE TABLE IF NOT EXISTS OrganizationPackages (
+    OrganizationId BIGINT NOT NULL,
+    PackageId BIGINT NOT NULL,
+    PRIMARY KEY (OrganizationId, PackageId)
+);
+
+-- The solution (product line) an organisation runs.
+CREATE TABLE IF NOT EXISTS Solutions (
+    SolutionId INT PRIMARY KEY,
+    SolutionName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS Countries (
+    CountryId BIGINT PRIMARY KEY,
+    CountryName VARCHAR(100) NOT NULL
+);
+
+-- Logo options an organisation may show, and the ones it chose; the partners it was sold by.
+CREATE TABLE IF NOT EXISTS LogoOptions (
+    LogoOptionId INT PRIMARY KEY,
+    LogoOptionName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS OrganizationLogoOptions (
+    OrganizationId BIGINT NOT NULL,
+    LogoOptionId INT NOT NULL,
+    PRIMARY KEY (OrganizationId, LogoOptionId)
+);
+
+CREATE TABLE IF NOT EXISTS OrganizationPartners (
+    OrganizationId BIGINT NOT NULL,
+    PartnerId BIGINT NOT NULL,
+    PRIMARY KEY (OrganizationId, PartnerId)
+);
+
+ALTER TABLE Organizations ADD COLUMN IF NOT EXISTS OrganizationDisplayName VARCHAR(100) NULL,
+    ADD COLUMN IF NOT EXISTS OrganizationCode VARCHAR(50) NULL, ADD COLUMN IF NOT EXISTS VATNumber VARCHAR(50) NULL,
+    ADD COLUMN IF NOT EXISTS CityName VARCHAR(100) NULL, ADD COLUMN IF NOT EXISTS StateName VARCHAR(100) NULL,
+    ADD COLUMN IF NOT EXISTS CountryId BIGINT NULL, ADD COLUMN IF NOT EXISTS PhoneNo VARCHAR(50) NULL,
+    ADD COLUMN IF NOT EXISTS MobileNo VARCHAR(50) NULL,
+    ADD COLUMN IF NOT EXISTS WebsiteURL VARCHAR(200) NULL, ADD COLUMN IF NOT EXISTS OrganizationEmail VARCHAR(100) NULL,
+    ADD COLUMN IF NOT EXISTS Description VARCHAR(500) NULL, ADD COLUMN IF NOT EXISTS LogoName VARCHAR(200) NULL,
+    ADD COLUMN IF NOT EXISTS MapGroupId INT NULL, ADD COLUMN IF NOT EXISTS Designation VARCHAR(100) NULL,
+    ADD COLUMN IF NOT EXISTS ContactPerson2 VARCHAR(100) NULL, ADD COLUMN IF NOT EXISTS ContactEmail2 VARCHAR(100) NULL,
+    ADD COLUMN IF NOT EXISTS ContactPerson3 VARCHAR(100) NULL, ADD COLUMN IF NOT EXISTS ContactEmail3 VARCHAR(100) NULL,
+    ADD COLUMN IF NOT EXISTS ContactPerson4 VARCHAR(100) NULL, ADD COLUMN IF NOT EXISTS ContactEmail4 VARCHAR(100) NULL,
+    ADD COLUMN IF NOT EXISTS ContactPerson5 VARCHAR(100) NULL, ADD COLUMN IF NOT EXISTS ContactEmail5 VARCHAR(100) NULL,
+    ADD COLUMN IF NOT EXISTS ContactPerson6 VARCHAR(100) NULL, ADD COLUMN IF NOT EXISTS ContactEmail6 VARCHAR(100) NULL,
+    ADD COLUMN IF NOT EXISTS TotalNoOfEmails INT NULL, ADD COLUMN IF NOT EXISTS TotalNoOfSMS INT NULL,
+    ADD COLUMN IF NOT EXISTS TotalNoOfFleets INT NULL, ADD COLUMN IF NOT EXISTS TotalNoOfVehicles INT NULL,
+    ADD COLUMN IF NOT EXISTS TotalNoOfUsers INT NULL, ADD COLUMN IF NOT EXISTS TotalNoOfPWDChar INT NULL,
+    ADD COLUMN IF NOT EXISTS LockIP BOOLEAN NULL, ADD COLUMN IF NOT EXISTS IPLockDuration INT NULL,
+    ADD COLUMN IF NOT EXISTS LockUsers BOOLEAN NULL, ADD COLUMN IF NOT EXISTS EnforcesPassword BOOLEAN NULL,
+    ADD COLUMN IF NOT EXISTS ChangeOnFirstLogin BOOLEAN NULL, ADD COLUMN IF NOT EXISTS IPTries INT NULL,
+    ADD COLUMN IF NOT EXISTS LockUserTries INT NULL, ADD COLUMN IF NOT EXISTS Distance INT NULL,
+    ADD COLUMN IF NOT EXISTS MapProvider INT NULL, ADD COLUMN IF NOT EXISTS CurrencyId INT NULL,
+    ADD COLUMN IF NOT EXISTS OrgLang VARCHAR(50) NULL, ADD COLUMN IF NOT EXISTS SmsQryCount INT NULL,
+    ADD COLUMN IF NOT EXISTS LangSettings TEXT NULL, ADD COLUMN IF NOT EXISTS NoOfLandmarks INT NULL,
+    ADD COLUMN IF NOT EXISTS NoOfGeozones INT NULL, ADD COLUMN IF NOT EXISTS NoOfUserGroups INT NULL,
+    ADD COLUMN IF NOT EXISTS AppEnable BOOLEAN NULL, ADD COLUMN IF NOT EXISTS AppExpiryMonth INT NULL,
+    ADD COLUMN IF NOT EXISTS AppReminder INT NULL, ADD COLUMN IF NOT EXISTS AppInstallDate DATETIME NULL,
+    ADD COLUMN IF NOT EXISTS SolutionId INT NULL, ADD COLUMN IF NOT EXISTS ProcessedBy BIGINT NULL,
+    ADD COLUMN IF NOT EXISTS DateTimeProcessed DATETIME NULL;
+
+ALTER TABLE UserGroups ADD COLUMN IF NOT EXISTS UserGroupDescription VARCHAR(500) NULL,
+    ADD COLUMN IF NOT EXISTS IsDefault BOOLEAN NOT NULL DEFAULT 0, ADD COLUMN IF NOT EXISTS CreatedBy BIGINT NULL,
+    ADD COLUMN IF NOT EXISTS DateTimeCreated DATETIME NULL, ADD COLUMN IF NOT EXISTS ModifiedBy BIGINT NULL,
+    ADD COLUMN IF NOT EXISTS DateTimeModified DATETIME NULL;
+
+-- A packet received from a device, as the listener reports it.
+ALTER TABLE BoxMessagesIn ADD COLUMN IF NOT EXISTS OriginDateTime DATETIME NULL,
+    ADD COLUMN IF NOT EXISTS CommMode VARCHAR(50) NULL, ADD COLUMN IF NOT EXISTS BoxProtocolTypeName VARCHAR(50) NULL,
+    ADD COLUMN IF NOT EXISTS CommInfo1 VARCHAR(50) NULL, ADD COLUMN IF NOT EXISTS CommInfo2 INT NULL,
+    ADD COLUMN IF NOT EXISTS Speed INT NULL, ADD COLUMN IF NOT EXISTS Heading INT NULL,
+    ADD COLUMN IF NOT EXISTS SensorMask VARCHAR(100) NULL, ADD COLUMN IF NOT EXISTS CustomProp VARCHAR(500) NULL,
+    ADD COLUMN IF NOT EXISTS SequenceNum BIGINT NULL, ADD COLUMN IF NOT EXISTS IsArmed BOOLEAN NULL,
+    ADD COLUMN IF NOT EXISTS Priority INT NULL, ADD COLUMN IF NOT EXISTS IsAlarm BOOLEAN NULL,
+    ADD COLUMN IF NOT EXISTS SentDateTime DATETIME NULL, ADD COLUMN IF NOT EXISTS IgnitionStatus BOOLEAN NULL,
+    ADD COLUMN IF NOT EXISTS OdometerReading BIGINT NULL;
+
+-- The report intervals (IsRptInterval) and durations an organisation offers for live data.
+CREATE TABLE IF NOT EXISTS ReportingIntervals (
+    Sno INT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    Value BIGINT NOT NULL,
+    IsRptInterval BOOLEAN NOT NULL,
+    ModifiedBy BIGINT NULL,
+    DateTimeModified DATETIME NULL
+);
+
+-- A user's saved filter of a module's grid.
+CREATE TABLE IF NOT EXISTS GridFilterSettings (
+    UserId BIGINT NOT NULL,
+    ModuleId INT NOT NULL,
+    FilterExpression TEXT NULL,
+    PRIMARY KEY (UserId, ModuleId)
+);
+
+ALTER TABLE Employees ADD COLUMN IF NOT EXISTS Age INT NULL;
+
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS RptInterval INT NULL, ADD COLUMN IF NOT EXISTS FanType VARCHAR(50) NULL,
+    ADD COLUMN IF NOT EXISTS IsAddParams BOOLEAN NOT NULL DEFAULT 0;
+
+-- A driver's details (RFIDDrivers is the drivers' table), and the groups drivers belong to.
+ALTER TABLE RFIDDrivers ADD COLUMN IF NOT EXISTS DisplayName VARCHAR(100) NULL,
+    ADD COLUMN IF NOT EXISTS DisplayNameAr VARCHAR(100) NULL, ADD COLUMN IF NOT EXISTS Gender BOOLEAN NULL,
+    ADD COLUMN IF NOT EXISTS DateOfBirth DATETIME NULL, ADD COLUMN IF NOT EXISTS MailingAddress VARCHAR(500) NULL,
+    ADD COLUMN IF NOT EXISTS MobileNo VARCHAR(50) NULL, ADD COLUMN IF NOT EXISTS LicenseNo VARCHAR(50) NULL,
+    ADD COLUMN IF NOT EXISTS LicenseType VARCHAR(50) NULL, ADD COLUMN IF NOT EXISTS LicenseIssuedOn DATETIME NULL,
+    ADD COLUMN IF NOT EXISTS LicenseExpiresOn DATETIME NULL, ADD COLUMN IF NOT EXISTS DateOfJoin DATETIME NULL,
+    ADD COLUMN IF NOT EXISTS Experience SMALLINT NULL, ADD COLUMN IF NOT EXISTS KeyType VARCHAR(50) NULL,
+    ADD COLUMN IF NOT EXISTS KeyName VARCHAR(100) NULL, ADD COLUMN IF NOT EXISTS DriverGroupId BIGINT NULL,
+    ADD COLUMN IF NOT EXISTS IsActive BOOLEAN NOT NULL DEFAULT 1, ADD COLUMN IF NOT EXISTS Photo VARCHAR(200) NULL,
+    ADD COLUMN IF NOT EXISTS InsuranceExpiryDate DATETIME NULL, ADD COLUMN IF NOT EXISTS InsuranceRenewDate DATETIME NULL;
+
+CREATE TABLE IF NOT EXISTS DriverGroups (
+    DriverGroupId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    GroupName VARCHAR(100) NOT NULL,
+    GroupDesc VARCHAR(500) NULL,
+    CreatedBy BIGINT NULL
+);
+
+-- Rules by which drivers earn incentives.
+CREATE TABLE IF NOT EXISTS IncentiveSettings (
+    IncentiveId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    IncentiveName VARCHAR(100) NULL,
+    VehicleType VARCHAR(100) NULL,
+    NoOfDrivers TINYINT NULL,
+    RatePerKM DECIMAL(10,2) NULL,
+    OtherAmt DECIMAL(10,2) NULL,
+    FromRange INT NULL,
+    ToRange INT NULL,
+    IsActive BOOLEAN NOT NULL DEFAULT 1,
+    FromTime TIME NULL,
+    ToTime TIME NULL,
+    Ignition BOOLEAN NOT NULL DEFAULT 0,
+    ViolationPoints INT NULL,
+    Percentage TINYINT NULL,
+    IsAllowance BOOLEAN NULL
+);
+
+-- The allowance (batta) issued to a driver for a trip of a vehicle.
+CREATE TABLE IF NOT EXISTS DriverBatta (
+    IButtonId BIGINT NOT NULL,
+    BoxId BIGINT NOT NULL,
+    TripStartDate DATETIME NOT NULL,
+    TripEndDate DATETIME NULL,
+    IsPartialAmt BOOLEAN NULL,
+    PartialAmt DECIMAL(10,2) NULL,
+    TotalAmt DECIMAL(10,2) NULL,
+    DateTimeIssued DATETIME NULL,
+    PRIMARY KEY (IButtonId, BoxId, TripStartDate)
+);
+
+-- A driver given a vehicle for a period (times of day as the user gave them).
+CREATE TABLE IF NOT EXISTS DriverAssignments (
+    AssignmentId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    IButtonId BIGINT NOT NULL,
+    BoxId BIGINT NOT NULL,
+    FromDate DATETIME NULL,
+    ToDate DATETIME NULL,
+    FromTime TIME NULL,
+    ToTime TIME NULL,
+    FromLandmarkId BIGINT NULL,
+    ToLandmarkId BIGINT NULL,
+    IsSecondDriver BOOLEAN NOT NULL DEFAULT 0,
+    AssignedBy BIGINT NULL,
+    DateTimeAssigned DATETIME NULL
+);
+
+-- A vehicle's schedule of the app: from a landmark at a time of day, with a grace time.
+CREATE TABLE IF NOT EXISTS VehicleSchedules (
+    ScheduleId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NULL,
+    BoxId BIGINT NOT NULL,
+    FleetId BIGINT NULL,
+    FromDate DATETIME NULL,
+    ToDate DATETIME NULL,
+    FromTime TIME NULL,
+    GraceTime TIME NULL,
+    LandmarkId BIGINT NULL,
+    AssignedBy BIGINT NULL,
+    DateTimeAssigned DATETIME NULL
+);

@@ -371,3 +371,38 @@ INSERT INTO Landmarks (LandmarkId, OrganizationId, LandmarkName, Latitude, Longi
 VALUES (15001, 15001, 'Head Office', 25.204800, 55.270800), (15002, 15001, 'Pickup Point A', 25.250000, 55.300000);
 INSERT INTO Routes (RouteId, OrganizationId, RouteName, BoxId) VALUES (15001, 15001, 'Morning Pickup North', 15001);
 INSERT INTO RouteStops (RouteId, StopNo, LandmarkId) VALUES (15001, 1, 15002), (15001, 2, 15001);
+-- Rows for LicensingFacade.cs, TalmelinAdminProcessFacade.cs, ConfigurationFacade.cs,
+-- ConfigurationFacade.5.cs and ConfigurationFacade.17.cs: organisation 19001 with a package of
+-- modules, a fleet of two vehicles, a driver, its group and assignment.
+INSERT INTO Countries (CountryId, CountryName) VALUES (19001, 'India'), (19002, 'United Arab Emirates');
+INSERT INTO Solutions (SolutionId, SolutionName) VALUES (19001, 'Cold Chain');
+INSERT INTO LogoOptions (LogoOptionId, LogoOptionName) VALUES (19001, 'Header'), (19002, 'Reports');
+INSERT INTO Organizations (OrganizationId, OrganizationName, OrganizationDisplayName, OrganizationCode, VATNumber,
+       CountryId, TotalNoOfVehicles, SolutionId)
+VALUES (19001, 'Licensed Logistics', 'LL Logistics', 'LL19', 'VAT-19001', 19001, 2, 19001);
+INSERT INTO UserGroups (UserGroupId, OrganizationId, UserGroupName) VALUES (19001, 19001, 'Dispatchers');
+INSERT INTO Users (UserId, OrganizationId, UserName, Password, UserGroupId) VALUES (19001, 19001, 'dispatch19', 'Disp@19', 19001);
+INSERT INTO OperationTypes (OperationTypeId, OperationTypeName) VALUES (19001, 'View'), (19002, 'Add'), (19003, 'Delete');
+INSERT INTO ModuleOperations (ModuleId, OperationTypeId) VALUES (4, 19001), (4, 19002), (4, 19003), (7, 19001);
+INSERT INTO Packages (PackageId, PackageName, PackageDesc) VALUES (19001, 'Basic Tracking', 'Alerts and route panel');
+INSERT INTO PackageOperations (PackageId, ModuleId, OperationTypeId) VALUES (19001, 4, 19001), (19001, 7, 19001);
+INSERT INTO OrganizationPackages (OrganizationId, PackageId) VALUES (19001, 19001);
+INSERT INTO UserGroupPrivileges (UserGroupId, ModuleId, OperationTypeId) VALUES (19001, 4, 19001);
+INSERT INTO VehicleTypes (VehicleTypeId, VehicleTypeName) VALUES (19001, 'Reefer Truck');
+INSERT INTO VehicleMakes (MakeId, MakeName) VALUES (19001, 'Ashok');
+INSERT INTO VehicleModels (ModelId, MakeId, ModelName) VALUES (19001, 19001, 'Reefer 16T');
+INSERT INTO Fleets (FleetId, OrganizationId, FleetName) VALUES (19001, 19001, 'Reefers');
+INSERT INTO Vehicles (BoxId, FleetId, VehicleDescription, VehicleTypeId, RptInterval, FanType, IsAddParams)
+VALUES (19001, 19001, 'Reefer 01', 19001, 60, 'Dual', 1), (19002, 19001, 'Reefer 02', 19001, 120, NULL, 0);
+INSERT INTO Sensors (BoxId, SensorId, SensorName) VALUES (19001, 1, 'Door'), (19001, 2, 'Temperature');
+INSERT INTO SentCommands (MessageId, BoxId, BoxCmdOutTypeCode, CommandCode, UserId, DateTimeSent)
+VALUES (19001, 19001, 17001, 'n', 19001, '2026-12-10 09:00:00');
+INSERT INTO ReportingIntervals (Sno, OrganizationId, Value, IsRptInterval) VALUES (19001, 19001, 60, 1), (19002, 19001, 300, 0);
+INSERT INTO Landmarks (LandmarkId, OrganizationId, LandmarkName, Latitude, Longitude) VALUES (19001, 19001, 'Cold Store', 12.970000, 77.590000);
+INSERT INTO Shifts (ShiftId, OrganizationId, ShiftName, ShiftInTime, ShiftOutTime) VALUES (19001, 19001, 'Day', '08:00:00', '16:00:00');
+INSERT INTO DriverGroups (DriverGroupId, OrganizationId, GroupName) VALUES (19001, 19001, 'Night drivers');
+INSERT INTO RFIDDrivers (IButtonId, OrganizationId, DriverName, DriverGroupId) VALUES (19001, 19001, 'Ravi', 19001);
+INSERT INTO IncentiveSettings (IncentiveId, OrganizationId, IncentiveName, RatePerKM, IsActive)
+VALUES (19001, 19001, 'Night run', 1.50, 1), (19002, 19001, 'Old rule', 0.50, 0);
+INSERT INTO DriverAssignments (AssignmentId, IButtonId, BoxId, FromDate, ToDate, FromTime, ToTime)
+VALUES (19001, 19001, 19002, '2026-12-01 00:00:00', '2026-12-05 00:00:00', '08:00:00', '16:00:00');

@@ -20,4 +20,18 @@ BEGIN
     ORDER BY u.UserName;
 END //
 
+-- A vehicle of the organisation with its type and report interval; VehicleID 0 stands for the
+-- vehicles of the fleet bigFleetId.
+CREATE OR REPLACE PROCEDURE rvlf_sp_GetVehicleInfo(VehicleID BIGINT, OrganizationID BIGINT, bigFleetId BIGINT)
+BEGIN
+    SELECT v.BoxId, v.VehicleDescription, v.LicensePlate, v.VehicleTypeId, t.VehicleTypeName, v.RptInterval,
+           v.FanType AS Fantype, v.IsAddParams AS isAddParams
+    FROM Vehicles v
+    JOIN Fleets f ON f.FleetId = v.FleetId
+    LEFT JOIN VehicleTypes t ON t.VehicleTypeId = v.VehicleTypeId
+    WHERE f.OrganizationId = OrganizationID
+      AND IF(IFNULL(VehicleID, 0) = 0, v.FleetId = bigFleetId, v.BoxId = VehicleID)
+    ORDER BY v.BoxId;
+END //
+
 DELIMITER ;
