@@ -381,7 +381,11 @@ INSERT INTO Organizations (OrganizationId, OrganizationName, OrganizationDisplay
        CountryId, TotalNoOfVehicles, SolutionId)
 VALUES (19001, 'Licensed Logistics', 'LL Logistics', 'LL19', 'VAT-19001', 19001, 2, 19001);
 INSERT INTO UserGroups (UserGroupId, OrganizationId, UserGroupName) VALUES (19001, 19001, 'Dispatchers');
-INSERT INTO Users (UserId, OrganizationId, UserName, Password, UserGroupId) VALUES (19001, 19001, 'dispatch19', 'Disp@19', 19001);
+INSERT INTO Users (UserId, OrganizationId, UserName, Password, UserGroupId, IsTalmelinAdmin)
+VALUES (19001, 19001, 'dispatch19', 'Disp@19', 19001, 0), (19002, 19001, 'talmelin19', 'Talm@19', 19001, 1);
+INSERT INTO Partners (PartnerId, PartnerName, IsReseller, ContactPerson) VALUES (19001, 'Cool Resellers', 1, 'Kiran');
+INSERT INTO OrganizationPartners (OrganizationId, PartnerId) VALUES (19001, 19001);
+INSERT INTO OrganizationLogoOptions (OrganizationId, LogoOptionId) VALUES (19001, 19002);
 INSERT INTO OperationTypes (OperationTypeId, OperationTypeName) VALUES (19001, 'View'), (19002, 'Add'), (19003, 'Delete');
 INSERT INTO ModuleOperations (ModuleId, OperationTypeId) VALUES (4, 19001), (4, 19002), (4, 19003), (7, 19001);
 INSERT INTO Packages (PackageId, PackageName, PackageDesc) VALUES (19001, 'Basic Tracking', 'Alerts and route panel');

@@ -94,7 +94,7 @@ BEGIN
         departmentId = NULLIF(departmentId, 0), shiftId = NULLIF(shiftId, 0), reportTo = NULLIF(reportTo, 0),
         dateOfJoin = NULLIF(dateOfJoin, '1900-01-01');
     IF nEmployeeId IS NULL THEN
-        INSERT INTO Employees (OrganizationId, CreatedOn) VALUES (organizationId, UTC_TIMESTAMP());
+        INSERT INTO Employees (OrganizationId, FirstName, CreatedOn) VALUES (organizationId, firstName, UTC_TIMESTAMP());
         SET nEmployeeId = LAST_INSERT_ID();
     END IF;
     UPDATE Employees e SET e.TitleId = titleId, e.FirstName = firstName, e.LastName = lastName, e.Age = age,
