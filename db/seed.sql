@@ -382,7 +382,8 @@ INSERT INTO Organizations (OrganizationId, OrganizationName, OrganizationDisplay
 VALUES (19001, 'Licensed Logistics', 'LL Logistics', 'LL19', 'VAT-19001', 19001, 2, 19001);
 INSERT INTO UserGroups (UserGroupId, OrganizationId, UserGroupName) VALUES (19001, 19001, 'Dispatchers');
 INSERT INTO Users (UserId, OrganizationId, UserName, Password, UserGroupId, IsTalmelinAdmin)
-VALUES (19001, 19001, 'dispatch19', 'Disp@19', 19001, 0), (19002, 19001, 'talmelin19', 'Talm@19', 19001, 1);
+VALUES (19001, 19001, 'dispatch19', 'Disp@19', 19001, 0), (19002, 19001, 'talmelin19', 'Talm@19', 19001, 1),
+       (19003, 19001, 'leaver19', 'Leave@19', 19001, 0);
 INSERT INTO Partners (PartnerId, PartnerName, IsReseller, ContactPerson) VALUES (19001, 'Cool Resellers', 1, 'Kiran');
 INSERT INTO OrganizationPartners (OrganizationId, PartnerId) VALUES (19001, 19001);
 INSERT INTO OrganizationLogoOptions (OrganizationId, LogoOptionId) VALUES (19001, 19002);
