@@ -186,6 +186,8 @@ END //
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetDriverAssignmentDetails(bigDriverId BIGINT, bigVehicleId BIGINT,
     dtFromdate DATETIME, dtTodate DATETIME, bigUserId BIGINT, intHoursToBeAdded INT, intMinsToBeAdded INT)
 BEGIN
+    -- An empty date (a null of the caller) arrives as 1900-01-01.
+    SET dtFromdate = NULLIF(dtFromdate, '1900-01-01'), dtTodate = NULLIF(dtTodate, '1900-01-01');
     SELECT a.AssignmentId, a.IButtonId AS DriverId, d.DriverName, a.BoxId, v.VehicleDescription, a.FromDate, a.ToDate,
            a.FromTime, a.ToTime, a.FromLandmarkId, a.ToLandmarkId, a.IsSecondDriver
     FROM DriverAssignments a
@@ -193,8 +195,8 @@ BEGIN
     JOIN Users u ON u.UserId = bigUserId AND u.OrganizationId = d.OrganizationId
     LEFT JOIN Vehicles v ON v.BoxId = a.BoxId
     WHERE (IFNULL(bigDriverId, 0) = 0 OR a.IButtonId = bigDriverId) AND (IFNULL(bigVehicleId, 0) = 0 OR a.BoxId = bigVehicleId)
-      AND (IFNULL(dtFromdate, '1900-01-01') = '1900-01-01' OR a.ToDate >= dtFromdate)
-      AND (IFNULL(dtTodate, '1900-01-01') = '1900-01-01' OR a.FromDate <= dtTodate)
+      AND (dtFromdate IS NULL OR a.ToDate >= dtFromdate)
+      AND (dtTodate IS NULL OR a.FromDate <= dtTodate)
     ORDER BY a.FromDate, a.AssignmentId;
 END //
 
@@ -202,6 +204,8 @@ END //
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetModelScheduledDetails_App(bigVehicleId BIGINT, dtFromdate DATETIME,
     dtTodate DATETIME, bigUserId BIGINT, intHoursToBeAdded INT, intMinsToBeAdded INT)
 BEGIN
+    -- An empty date (a null of the caller) arrives as 1900-01-01.
+    SET dtFromdate = NULLIF(dtFromdate, '1900-01-01'), dtTodate = NULLIF(dtTodate, '1900-01-01');
     SELECT s.ScheduleId, s.BoxId, v.VehicleDescription, s.FromDate, s.ToDate, s.FromTime, s.GraceTime, s.LandmarkId,
            l.LandmarkName
     FROM VehicleSchedules s
@@ -209,8 +213,8 @@ BEGIN
     LEFT JOIN Vehicles v ON v.BoxId = s.BoxId
     LEFT JOIN Landmarks l ON l.LandmarkId = s.LandmarkId
     WHERE (IFNULL(bigVehicleId, 0) = 0 OR s.BoxId = bigVehicleId)
-      AND (IFNULL(dtFromdate, '1900-01-01') = '1900-01-01' OR s.ToDate >= dtFromdate)
-      AND (IFNULL(dtTodate, '1900-01-01') = '1900-01-01' OR s.FromDate <= dtTodate)
+      AND (dtFromdate IS NULL OR s.ToDate >= dtFromdate)
+      AND (dtTodate IS NULL OR s.FromDate <= dtTodate)
     ORDER BY s.FromDate, s.ScheduleId;
 END //
 
@@ -220,14 +224,16 @@ CREATE OR REPLACE PROCEDURE rvlf_sp_GetDriverorVehicleSchedules(bigDriverId BIGI
     bigOrganizationID BIGINT, dtFromDate DATETIME, dtTodate DATETIME, bitMode BOOLEAN, bigUserId BIGINT,
     intHoursToBeAdded INT, intMinsToBeAdded INT)
 BEGIN
+    -- An empty date (a null of the caller) arrives as 1900-01-01.
+    SET dtFromDate = NULLIF(dtFromDate, '1900-01-01'), dtTodate = NULLIF(dtTodate, '1900-01-01');
     SELECT a.AssignmentId, a.IButtonId AS DriverId, d.DriverName, a.BoxId, v.VehicleDescription, a.FromDate, a.ToDate,
            a.FromTime, a.ToTime, a.IsSecondDriver
     FROM DriverAssignments a
     JOIN RFIDDrivers d ON d.IButtonId = a.IButtonId AND d.OrganizationId = bigOrganizationID
     LEFT JOIN Vehicles v ON v.BoxId = a.BoxId
     WHERE IF(bitMode, a.IButtonId = bigDriverId, a.BoxId = bigVehicleId)
-      AND (IFNULL(dtFromDate, '1900-01-01') = '1900-01-01' OR a.ToDate >= dtFromDate)
-      AND (IFNULL(dtTodate, '1900-01-01') = '1900-01-01' OR a.FromDate <= dtTodate)
+      AND (dtFromDate IS NULL OR a.ToDate >= dtFromDate)
+      AND (dtTodate IS NULL OR a.FromDate <= dtTodate)
     ORDER BY a.FromDate, a.AssignmentId;
 END //
 
