@@ -384,7 +384,7 @@ INSERT INTO UserGroups (UserGroupId, OrganizationId, UserGroupName) VALUES (1900
 INSERT INTO Users (UserId, OrganizationId, UserName, Password, UserGroupId, IsTalmelinAdmin)
 VALUES (19001, 19001, 'dispatch19', 'Disp@19', 19001, 0), (19002, 19001, 'talmelin19', 'Talm@19', 19001, 1),
        (19003, 19001, 'leaver19', 'Leave@19', 19001, 0);
-INSERT INTO Partners (PartnerId, PartnerName, IsReseller, ContactPerson) VALUES (19001, 'Cool Resellers', 1, 'Kiran');
+INSERT INTO Partners (PartnerId, PartnerName, IsReseller, ContactPerson) VALUES (19001, 'Cool Services', 0, 'Kiran');
 INSERT INTO OrganizationPartners (OrganizationId, PartnerId) VALUES (19001, 19001);
 INSERT INTO OrganizationLogoOptions (OrganizationId, LogoOptionId) VALUES (19001, 19002);
 INSERT INTO OperationTypes (OperationTypeId, OperationTypeName) VALUES (19001, 'View'), (19002, 'Add'), (19003, 'Delete');

@@ -72,7 +72,7 @@ public class TalmelinAdminProcessFacadeTests
     [Fact]
     public void PartnerDetailsVehicleStatisticsAndTheVehicleLimit()
     {
-        Assert.Equal("Cool Resellers", TalmelinAdminProcessFacade.GetPartnerDetails(19001, true).Tables[0].Rows[0]["PartnerName"]);
+        Assert.Equal("Cool Services", TalmelinAdminProcessFacade.GetPartnerDetails(19001, false).Tables[0].Rows[0]["PartnerName"]);
         DataRow statistics = TalmelinAdminProcessFacade.GetVehicleStatistics(19001).Tables[0].Rows.Cast<DataRow>().Single();
         Assert.Equal(2, Convert.ToInt32(statistics["NoOfVehicles"]));
         Assert.Equal(0, Convert.ToInt32(statistics["RemainingVehicles"]));
