@@ -456,3 +456,43 @@ INSERT INTO TripFares (TripId, VendorId, BoxId, TripDate, PackageLocation, Users
 VALUES (112001, 112001, 112001, UTC_DATE() - INTERVAL 1 DAY + INTERVAL 8 HOUR, 'Terminal 1', 'Sales', 42.00, 6.00, 0, 2.40, 0),
        (112002, 112001, 112002, UTC_DATE() - INTERVAL 1 DAY + INTERVAL 9 HOUR, 'Cargo Village', 'Logistics', 65.00, 8.00, 15.00, 2.40, 1),
        (112003, 112001, 112001, UTC_DATE() - INTERVAL 1 DAY + INTERVAL 17 HOUR, 'Terminal 3', 'Finance', 38.00, 4.00, 0, 2.40, 0);
+-- Rows for LicensingFacade.cs, TalmelinAdminProcessFacade.cs, ConfigurationFacade.cs,
+-- ConfigurationFacade.5.cs and ConfigurationFacade.17.cs: organisation 19001 with a package of
+-- modules, a fleet of two vehicles, a driver, its group and assignment.
+INSERT INTO Countries (CountryId, CountryName) VALUES (19001, 'India'), (19002, 'United Arab Emirates');
+INSERT INTO Solutions (SolutionId, SolutionName) VALUES (19001, 'Cold Chain');
+INSERT INTO LogoOptions (LogoOptionId, LogoOptionName) VALUES (19001, 'Header'), (19002, 'Reports');
+INSERT INTO Organizations (OrganizationId, OrganizationName, OrganizationDisplayName, OrganizationCode, VATNumber,
+       CountryId, TotalNoOfVehicles, SolutionId)
+VALUES (19001, 'Licensed Logistics', 'LL Logistics', 'LL19', 'VAT-19001', 19001, 2, 19001);
+INSERT INTO UserGroups (UserGroupId, OrganizationId, UserGroupName) VALUES (19001, 19001, 'Dispatchers');
+INSERT INTO Users (UserId, OrganizationId, UserName, Password, UserGroupId, IsTalmelinAdmin)
+VALUES (19001, 19001, 'dispatch19', 'Disp@19', 19001, 0), (19002, 19001, 'talmelin19', 'Talm@19', 19001, 1),
+       (19003, 19001, 'leaver19', 'Leave@19', 19001, 0);
+INSERT INTO Partners (PartnerId, PartnerName, IsReseller, ContactPerson) VALUES (19001, 'Cool Services', 0, 'Kiran');
+INSERT INTO OrganizationPartners (OrganizationId, PartnerId) VALUES (19001, 19001);
+INSERT INTO OrganizationLogoOptions (OrganizationId, LogoOptionId) VALUES (19001, 19002);
+INSERT INTO OperationTypes (OperationTypeId, OperationTypeName) VALUES (19001, 'View'), (19002, 'Add'), (19003, 'Delete');
+INSERT INTO ModuleOperations (ModuleId, OperationTypeId) VALUES (4, 19001), (4, 19002), (4, 19003), (7, 19001);
+INSERT INTO Packages (PackageId, PackageName, PackageDesc) VALUES (19001, 'Basic Tracking', 'Alerts and route panel');
+INSERT INTO PackageOperations (PackageId, ModuleId, OperationTypeId) VALUES (19001, 4, 19001), (19001, 7, 19001);
+INSERT INTO OrganizationPackages (OrganizationId, PackageId) VALUES (19001, 19001);
+INSERT INTO UserGroupPrivileges (UserGroupId, ModuleId, OperationTypeId) VALUES (19001, 4, 19001);
+INSERT INTO VehicleTypes (VehicleTypeId, VehicleTypeName) VALUES (19001, 'Reefer Truck');
+INSERT INTO VehicleMakes (MakeId, MakeName) VALUES (19001, 'Ashok');
+INSERT INTO VehicleModels (ModelId, MakeId, ModelName) VALUES (19001, 19001, 'Reefer 16T');
+INSERT INTO Fleets (FleetId, OrganizationId, FleetName) VALUES (19001, 19001, 'Reefers');
+INSERT INTO Vehicles (BoxId, FleetId, VehicleDescription, VehicleTypeId, RptInterval, FanType, IsAddParams)
+VALUES (19001, 19001, 'Reefer 01', 19001, 60, 'Dual', 1), (19002, 19001, 'Reefer 02', 19001, 120, NULL, 0);
+INSERT INTO Sensors (BoxId, SensorId, SensorName) VALUES (19001, 1, 'Door'), (19001, 2, 'Temperature');
+INSERT INTO SentCommands (MessageId, BoxId, BoxCmdOutTypeCode, CommandCode, UserId, DateTimeSent)
+VALUES (19001, 19001, 17001, 'n', 19001, '2026-12-10 09:00:00');
+INSERT INTO ReportingIntervals (Sno, OrganizationId, Value, IsRptInterval) VALUES (19001, 19001, 60, 1), (19002, 19001, 300, 0);
+INSERT INTO Landmarks (LandmarkId, OrganizationId, LandmarkName, Latitude, Longitude) VALUES (19001, 19001, 'Cold Store', 12.970000, 77.590000);
+INSERT INTO Shifts (ShiftId, OrganizationId, ShiftName, ShiftInTime, ShiftOutTime) VALUES (19001, 19001, 'Day', '08:00:00', '16:00:00');
+INSERT INTO DriverGroups (DriverGroupId, OrganizationId, GroupName) VALUES (19001, 19001, 'Night drivers');
+INSERT INTO RFIDDrivers (IButtonId, OrganizationId, DriverName, DriverGroupId) VALUES (19001, 19001, 'Ravi', 19001);
+INSERT INTO IncentiveSettings (IncentiveId, OrganizationId, IncentiveName, RatePerKM, IsActive)
+VALUES (19001, 19001, 'Night run', 1.50, 1), (19002, 19001, 'Old rule', 0.50, 0);
+INSERT INTO DriverAssignments (AssignmentId, IButtonId, BoxId, FromDate, ToDate, FromTime, ToTime)
+VALUES (19001, 19001, 19002, '2026-12-01 00:00:00', '2026-12-05 00:00:00', '08:00:00', '16:00:00');
