@@ -2403,3 +2403,193 @@ CREATE TABLE IF NOT EXISTS RouteStops (
     LandmarkId BIGINT NOT NULL,
     PRIMARY KEY (RouteId, StopNo)
 );
+
+-- Tables first needed by ConfigurationFacade.4.cs and ConfigurationFacade.6.cs
+-- The severity (AlarmLevels) a box's sensor raises.
+ALTER TABLE Sensors ADD COLUMN IF NOT EXISTS SeverityID INT NULL;
+-- A device (Vehicles row): its firmware, protocol and severity template.
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS FwId BIGINT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS BoxProtocolTypeId INT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS SeverityTemplateId INT NULL;
+-- A route's stops carry the leg times and distances; a route may be a round trip.
+ALTER TABLE Routes ADD COLUMN IF NOT EXISTS IsCircularTrip BOOLEAN NOT NULL DEFAULT 0;
+ALTER TABLE RouteStops ADD COLUMN IF NOT EXISTS Duration VARCHAR(20) NULL;
+ALTER TABLE RouteStops ADD COLUMN IF NOT EXISTS DurationSec VARCHAR(20) NULL;
+ALTER TABLE RouteStops ADD COLUMN IF NOT EXISTS TravelDuration VARCHAR(20) NULL;
+ALTER TABLE RouteStops ADD COLUMN IF NOT EXISTS TravelDistance VARCHAR(20) NULL;
+ALTER TABLE RouteStops ADD COLUMN IF NOT EXISTS Distance VARCHAR(20) NULL;
+ALTER TABLE RouteStops ADD COLUMN IF NOT EXISTS TrafficDuration VARCHAR(20) NULL;
+ALTER TABLE RouteStops ADD COLUMN IF NOT EXISTS HaultTime VARCHAR(20) NULL;
+ALTER TABLE RouteStops ADD COLUMN IF NOT EXISTS BufferTime VARCHAR(20) NULL;
+
+-- User records of the authentication service (RVLT_ procedures): not tied to an organisation.
+CREATE TABLE IF NOT EXISTS UserAuthentications (
+    UserId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    UserName VARCHAR(50) NOT NULL,
+    Password VARCHAR(100) NOT NULL,
+    FirstName VARCHAR(50) NULL,
+    LastName VARCHAR(50) NULL,
+    Email VARCHAR(100) NULL,
+    PhoneNo VARCHAR(30) NULL,
+    MobileNo VARCHAR(30) NULL,
+    DisplayName VARCHAR(100) NULL,
+    DateTimeCreated DATETIME NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+-- What a device can be set to: protocols, communication modes, firmware (by category).
+CREATE TABLE IF NOT EXISTS BoxProtocolTypes (
+    BoxProtocolTypeId INT PRIMARY KEY,
+    BoxProtocolTypeName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS CommModes (
+    CommModeId INT PRIMARY KEY,
+    CommModeName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS FirmwareCategories (
+    FwCategoryID INT PRIMARY KEY,
+    FwCategotyName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS Firmwares (
+    FwId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    FwCategoryID INT NOT NULL,
+    FwName VARCHAR(100) NOT NULL,
+    Paraminfo VARCHAR(500) NULL,
+    FwPath VARCHAR(500) NULL
+);
+
+-- The sensors and outputs a device can have (a box's own are in Sensors and Outputs).
+CREATE TABLE IF NOT EXISTS SensorTypes (
+    SensorId INT PRIMARY KEY,
+    SensorName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS OutputTypes (
+    OutputId INT PRIMARY KEY,
+    OutputName VARCHAR(100) NOT NULL
+);
+
+-- A named set of sensors and outputs given to new devices (comma lists of SensorTypes/OutputTypes ids).
+CREATE TABLE IF NOT EXISTS SeverityTemplates (
+    SeverityTemplateId INT AUTO_INCREMENT PRIMARY KEY,
+    SeverityTemplateName VARCHAR(100) NOT NULL,
+    SensorIds VARCHAR(1000) NULL,
+    OutputIds VARCHAR(1000) NULL
+);
+
+CREATE TABLE IF NOT EXISTS DriverGroups (
+    DriverGroupId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    GroupName VARCHAR(100) NOT NULL,
+    GroupDesc VARCHAR(500) NULL,
+    CreatedBy BIGINT NULL,
+    DateTimeCreated DATETIME NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+-- Drivers of an organisation (IButtonId: the RFID card of RFIDDrivers; DriverGroupId: the group
+-- the driver is assigned to).
+CREATE TABLE IF NOT EXISTS Drivers (
+    DriverId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    DriverName VARCHAR(100) NOT NULL,
+    DisplayName VARCHAR(100) NULL,
+    DisplayNameAr VARCHAR(100) NULL,
+    Gender BOOLEAN NULL,
+    DateOfBirth DATETIME NULL,
+    MailingAddress VARCHAR(500) NULL,
+    MobileNo VARCHAR(30) NULL,
+    LicenseNo VARCHAR(50) NULL,
+    LicenseType VARCHAR(50) NULL,
+    LicenseIssuedOn DATETIME NULL,
+    LicenseExpiresOn DATETIME NULL,
+    DateOfJoin DATETIME NULL,
+    Experience SMALLINT NULL,
+    IButtonId BIGINT NULL,
+    KeyType VARCHAR(50) NULL,
+    IButtonKeyName VARCHAR(100) NULL,
+    DriverGroupId BIGINT NULL,
+    IsActive BOOLEAN NOT NULL DEFAULT 1,
+    Photo VARCHAR(500) NULL,
+    InsuranceExpiryDate DATETIME NULL,
+    InsuranceRenewDate DATETIME NULL,
+    DateTimeCreated DATETIME NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+-- The driver master as the driver import (SqlBulkCopy) names it: the Drivers table itself.
+CREATE OR REPLACE VIEW rvlfDriverMaster AS
+SELECT DriverId, OrganizationId, DriverName, DisplayName, MobileNo, LicenseNo, LicenseType,
+       LicenseExpiresOn, MailingAddress, DateOfJoin, IsActive
+FROM Drivers;
+
+-- A driver (second driver too) on a vehicle for a period.
+CREATE TABLE IF NOT EXISTS DriverAssignments (
+    AssignmentId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    DriverId BIGINT NOT NULL,
+    BoxId BIGINT NOT NULL,
+    FromDate DATETIME NULL,
+    ToDate DATETIME NULL,
+    FromTime TIME NULL,
+    ToTime TIME NULL,
+    FromLandmarkId BIGINT NULL,
+    ToLandmarkId BIGINT NULL,
+    IsSecondDriver BOOLEAN NOT NULL DEFAULT 0,
+    AssignedBy BIGINT NULL,
+    DateTimeAssigned DATETIME NULL
+);
+
+-- Incentive rules of an organisation, by vehicle type.
+CREATE TABLE IF NOT EXISTS Incentives (
+    IncentiveId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    IncentiveName VARCHAR(100) NOT NULL,
+    VehicleType VARCHAR(50) NULL,
+    NoOfDrivers SMALLINT NULL,
+    RatePerKM DECIMAL(12,2) NULL,
+    OtherAmt DECIMAL(12,2) NULL,
+    FromRange INT NULL,
+    ToRange INT NULL,
+    IsActive BOOLEAN NOT NULL DEFAULT 1,
+    FromTime TIME NULL,
+    ToTime TIME NULL,
+    IsIgnition BOOLEAN NOT NULL DEFAULT 0,
+    ViolationPoints INT NULL,
+    Percentage SMALLINT NULL,
+    IsAllowance BOOLEAN NULL
+);
+
+-- A driver's trip on a vehicle: its distance, the incentive earned and the allowance (batta) due
+-- and issued.
+CREATE TABLE IF NOT EXISTS DriverTrips (
+    TripId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    DriverId BIGINT NOT NULL,
+    BoxId BIGINT NOT NULL,
+    TripStartDate DATETIME NOT NULL,
+    TripEndDate DATETIME NULL,
+    Distance DECIMAL(12,2) NULL,
+    IncentiveId BIGINT NULL,
+    IncentiveAmount DECIMAL(12,2) NULL,
+    BattaAmount DECIMAL(12,2) NULL,
+    IsPartialAmt BOOLEAN NULL,
+    PartialAmt DECIMAL(12,2) NULL,
+    TotalAmt DECIMAL(12,2) NULL
+);
+
+-- Kinds of accident an organisation records.
+CREATE TABLE IF NOT EXISTS AccidentTypes (
+    AccidentTypeId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    AccidentTypeName VARCHAR(100) NOT NULL,
+    Description VARCHAR(500) NULL
+);
+
+-- The rating (points) an organisation gives each kind of message in (BoxMessageTypes).
+CREATE TABLE IF NOT EXISTS DriverRatings (
+    RatingId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    BoxMsgInTypeId INT NOT NULL,
+    Rating SMALLINT NOT NULL,
+    UNIQUE KEY (OrganizationId, BoxMsgInTypeId)
+);
