@@ -2404,7 +2404,8 @@ CREATE TABLE IF NOT EXISTS RouteStops (
     PRIMARY KEY (RouteId, StopNo)
 );
 
--- Tables first needed by ConfigurationFacade.4.cs and ConfigurationFacade.6.cs
+-- Tables first needed by ConfigurationFacade.4.cs and ConfigurationFacade.6.cs. Drivers are the
+-- RFIDDrivers rows (the iButton id is the driver id), as ConfigurationFacade.5.cs has them.
 -- The severity (AlarmLevels) a box's sensor raises.
 ALTER TABLE Sensors ADD COLUMN IF NOT EXISTS SeverityID INT NULL;
 -- A device (Vehicles row): its firmware, protocol and severity template.
@@ -2452,13 +2453,22 @@ CREATE TABLE IF NOT EXISTS FirmwareCategories (
     FwCategotyName VARCHAR(100) NOT NULL
 );
 
+-- Firmware a device hardware type can be sent (over the air from FwOAPPath), and its child firmware.
 CREATE TABLE IF NOT EXISTS Firmwares (
-    FwId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    FwCategoryID INT NOT NULL,
+    FirmwareId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    BoxHwTypeId BIGINT NOT NULL,
+    FwTypeId BIGINT NOT NULL,
     FwName VARCHAR(100) NOT NULL,
-    Paraminfo VARCHAR(500) NULL,
-    FwPath VARCHAR(500) NULL
+    FwLocalPath VARCHAR(500) NULL,
+    FwOAPPath VARCHAR(500) NULL,
+    MaxGeozones INT NULL,
+    OAPPort INT NULL,
+    FirmwareCategoryId INT NULL,
+    ChildId BIGINT NULL,
+    ChildPriority TINYINT NULL
 );
+-- The upgrade command's parameter text for the firmware.
+ALTER TABLE Firmwares ADD COLUMN IF NOT EXISTS Paraminfo VARCHAR(500) NULL;
 
 -- The sensors and outputs a device can have (a box's own are in Sensors and Outputs).
 CREATE TABLE IF NOT EXISTS SensorTypes (
@@ -2479,54 +2489,75 @@ CREATE TABLE IF NOT EXISTS SeverityTemplates (
     OutputIds VARCHAR(1000) NULL
 );
 
+-- A driver's details (RFIDDrivers is the drivers' table), and the groups drivers belong to.
+ALTER TABLE RFIDDrivers ADD COLUMN IF NOT EXISTS DisplayName VARCHAR(100) NULL,
+    ADD COLUMN IF NOT EXISTS DisplayNameAr VARCHAR(100) NULL, ADD COLUMN IF NOT EXISTS Gender BOOLEAN NULL,
+    ADD COLUMN IF NOT EXISTS DateOfBirth DATETIME NULL, ADD COLUMN IF NOT EXISTS MailingAddress VARCHAR(500) NULL,
+    ADD COLUMN IF NOT EXISTS MobileNo VARCHAR(50) NULL, ADD COLUMN IF NOT EXISTS LicenseNo VARCHAR(50) NULL,
+    ADD COLUMN IF NOT EXISTS LicenseType VARCHAR(50) NULL, ADD COLUMN IF NOT EXISTS LicenseIssuedOn DATETIME NULL,
+    ADD COLUMN IF NOT EXISTS LicenseExpiresOn DATETIME NULL, ADD COLUMN IF NOT EXISTS DateOfJoin DATETIME NULL,
+    ADD COLUMN IF NOT EXISTS Experience SMALLINT NULL, ADD COLUMN IF NOT EXISTS KeyType VARCHAR(50) NULL,
+    ADD COLUMN IF NOT EXISTS KeyName VARCHAR(100) NULL, ADD COLUMN IF NOT EXISTS DriverGroupId BIGINT NULL,
+    ADD COLUMN IF NOT EXISTS IsActive BOOLEAN NOT NULL DEFAULT 1, ADD COLUMN IF NOT EXISTS Photo VARCHAR(200) NULL,
+    ADD COLUMN IF NOT EXISTS InsuranceExpiryDate DATETIME NULL, ADD COLUMN IF NOT EXISTS InsuranceRenewDate DATETIME NULL;
+
+-- The driver master as the driver import (SqlBulkCopy) names it: the drivers' table itself.
+CREATE OR REPLACE VIEW rvlfDriverMaster AS
+SELECT IButtonId, OrganizationId, DriverName, DisplayName, MobileNo, LicenseNo, LicenseType,
+       LicenseExpiresOn, MailingAddress, DateOfJoin
+FROM RFIDDrivers;
+
 CREATE TABLE IF NOT EXISTS DriverGroups (
     DriverGroupId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
     GroupName VARCHAR(100) NOT NULL,
     GroupDesc VARCHAR(500) NULL,
-    CreatedBy BIGINT NULL,
-    DateTimeCreated DATETIME NULL DEFAULT CURRENT_TIMESTAMP
+    CreatedBy BIGINT NULL
 );
 
--- Drivers of an organisation (IButtonId: the RFID card of RFIDDrivers; DriverGroupId: the group
--- the driver is assigned to).
-CREATE TABLE IF NOT EXISTS Drivers (
-    DriverId BIGINT AUTO_INCREMENT PRIMARY KEY,
+-- Rules by which drivers earn incentives.
+CREATE TABLE IF NOT EXISTS IncentiveSettings (
+    IncentiveId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
-    DriverName VARCHAR(100) NOT NULL,
-    DisplayName VARCHAR(100) NULL,
-    DisplayNameAr VARCHAR(100) NULL,
-    Gender BOOLEAN NULL,
-    DateOfBirth DATETIME NULL,
-    MailingAddress VARCHAR(500) NULL,
-    MobileNo VARCHAR(30) NULL,
-    LicenseNo VARCHAR(50) NULL,
-    LicenseType VARCHAR(50) NULL,
-    LicenseIssuedOn DATETIME NULL,
-    LicenseExpiresOn DATETIME NULL,
-    DateOfJoin DATETIME NULL,
-    Experience SMALLINT NULL,
-    IButtonId BIGINT NULL,
-    KeyType VARCHAR(50) NULL,
-    IButtonKeyName VARCHAR(100) NULL,
-    DriverGroupId BIGINT NULL,
+    IncentiveName VARCHAR(100) NULL,
+    VehicleType VARCHAR(100) NULL,
+    NoOfDrivers TINYINT NULL,
+    RatePerKM DECIMAL(10,2) NULL,
+    OtherAmt DECIMAL(10,2) NULL,
+    FromRange INT NULL,
+    ToRange INT NULL,
     IsActive BOOLEAN NOT NULL DEFAULT 1,
-    Photo VARCHAR(500) NULL,
-    InsuranceExpiryDate DATETIME NULL,
-    InsuranceRenewDate DATETIME NULL,
-    DateTimeCreated DATETIME NULL DEFAULT CURRENT_TIMESTAMP
+    FromTime TIME NULL,
+    ToTime TIME NULL,
+    Ignition BOOLEAN NOT NULL DEFAULT 0,
+    ViolationPoints INT NULL,
+    Percentage TINYINT NULL,
+    IsAllowance BOOLEAN NULL
 );
 
--- The driver master as the driver import (SqlBulkCopy) names it: the Drivers table itself.
-CREATE OR REPLACE VIEW rvlfDriverMaster AS
-SELECT DriverId, OrganizationId, DriverName, DisplayName, MobileNo, LicenseNo, LicenseType,
-       LicenseExpiresOn, MailingAddress, DateOfJoin, IsActive
-FROM Drivers;
+-- The allowance (batta) issued to a driver for a trip of a vehicle.
+CREATE TABLE IF NOT EXISTS DriverBatta (
+    IButtonId BIGINT NOT NULL,
+    BoxId BIGINT NOT NULL,
+    TripStartDate DATETIME NOT NULL,
+    TripEndDate DATETIME NULL,
+    IsPartialAmt BOOLEAN NULL,
+    PartialAmt DECIMAL(10,2) NULL,
+    TotalAmt DECIMAL(10,2) NULL,
+    DateTimeIssued DATETIME NULL,
+    PRIMARY KEY (IButtonId, BoxId, TripStartDate)
+);
+-- The trip of the batta row: its distance, the allowance due and the incentive earned; the trip sheet.
+ALTER TABLE DriverBatta ADD COLUMN IF NOT EXISTS TripId BIGINT NULL;
+ALTER TABLE DriverBatta ADD COLUMN IF NOT EXISTS Distance DECIMAL(10,2) NULL;
+ALTER TABLE DriverBatta ADD COLUMN IF NOT EXISTS BattaAmount DECIMAL(10,2) NULL;
+ALTER TABLE DriverBatta ADD COLUMN IF NOT EXISTS IncentiveId BIGINT NULL;
+ALTER TABLE DriverBatta ADD COLUMN IF NOT EXISTS IncentiveAmount DECIMAL(10,2) NULL;
 
--- A driver (second driver too) on a vehicle for a period.
+-- A driver given a vehicle for a period (times of day as the user gave them).
 CREATE TABLE IF NOT EXISTS DriverAssignments (
     AssignmentId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    DriverId BIGINT NOT NULL,
+    IButtonId BIGINT NOT NULL,
     BoxId BIGINT NOT NULL,
     FromDate DATETIME NULL,
     ToDate DATETIME NULL,
@@ -2539,42 +2570,19 @@ CREATE TABLE IF NOT EXISTS DriverAssignments (
     DateTimeAssigned DATETIME NULL
 );
 
--- Incentive rules of an organisation, by vehicle type.
-CREATE TABLE IF NOT EXISTS Incentives (
-    IncentiveId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    OrganizationId BIGINT NOT NULL,
-    IncentiveName VARCHAR(100) NOT NULL,
-    VehicleType VARCHAR(50) NULL,
-    NoOfDrivers SMALLINT NULL,
-    RatePerKM DECIMAL(12,2) NULL,
-    OtherAmt DECIMAL(12,2) NULL,
-    FromRange INT NULL,
-    ToRange INT NULL,
-    IsActive BOOLEAN NOT NULL DEFAULT 1,
-    FromTime TIME NULL,
-    ToTime TIME NULL,
-    IsIgnition BOOLEAN NOT NULL DEFAULT 0,
-    ViolationPoints INT NULL,
-    Percentage SMALLINT NULL,
-    IsAllowance BOOLEAN NULL
-);
-
--- A driver's trip on a vehicle: its distance, the incentive earned and the allowance (batta) due
--- and issued.
-CREATE TABLE IF NOT EXISTS DriverTrips (
-    TripId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    OrganizationId BIGINT NOT NULL,
-    DriverId BIGINT NOT NULL,
+-- A vehicle's schedule of the app: from a landmark at a time of day, with a grace time.
+CREATE TABLE IF NOT EXISTS VehicleSchedules (
+    ScheduleId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NULL,
     BoxId BIGINT NOT NULL,
-    TripStartDate DATETIME NOT NULL,
-    TripEndDate DATETIME NULL,
-    Distance DECIMAL(12,2) NULL,
-    IncentiveId BIGINT NULL,
-    IncentiveAmount DECIMAL(12,2) NULL,
-    BattaAmount DECIMAL(12,2) NULL,
-    IsPartialAmt BOOLEAN NULL,
-    PartialAmt DECIMAL(12,2) NULL,
-    TotalAmt DECIMAL(12,2) NULL
+    FleetId BIGINT NULL,
+    FromDate DATETIME NULL,
+    ToDate DATETIME NULL,
+    FromTime TIME NULL,
+    GraceTime TIME NULL,
+    LandmarkId BIGINT NULL,
+    AssignedBy BIGINT NULL,
+    DateTimeAssigned DATETIME NULL
 );
 
 -- Kinds of accident an organisation records.
