@@ -371,3 +371,74 @@ INSERT INTO Landmarks (LandmarkId, OrganizationId, LandmarkName, Latitude, Longi
 VALUES (15001, 15001, 'Head Office', 25.204800, 55.270800), (15002, 15001, 'Pickup Point A', 25.250000, 55.300000);
 INSERT INTO Routes (RouteId, OrganizationId, RouteName, BoxId) VALUES (15001, 15001, 'Morning Pickup North', 15001);
 INSERT INTO RouteStops (RouteId, StopNo, LandmarkId) VALUES (15001, 1, 15002), (15001, 2, 15001);
+-- Rows for ConfigurationFacade.4.cs and ConfigurationFacade.6.cs
+INSERT INTO Organizations (OrganizationId, OrganizationName) VALUES (21000, 'Harbour Haulage'), (21900, 'Closing Couriers');
+INSERT INTO UserGroups (UserGroupId, OrganizationId, UserGroupName) VALUES (21000, 21000, 'Dispatchers'), (21900, 21900, 'Couriers');
+INSERT INTO Users (UserId, OrganizationId, UserName, Password, FirstName, LastName, UserGroupId, DefaultFleetId, MobileNo)
+VALUES (21000, 21000, 'dispatch21', 'Dispatch@21', 'Dana', 'Fields', 21000, 21000, '0509990021'),
+       (21001, 21000, 'nomobile21', 'Nomobile@21', 'Nils', 'Berg', 21000, 21000, NULL),
+       (21900, 21900, 'closing21', 'Closing@21', 'Cleo', 'Marsh', 21900, 21900, NULL);
+INSERT INTO UserLogins (SessionId, UserId, OrganizationId, LoginType, DateTimeLogin)
+VALUES ('session-i21', 21000, 21000, 'Web', '2026-12-05 07:00:00');
+INSERT INTO Fleets (FleetId, OrganizationId, FleetName) VALUES (21000, 21000, 'Harbour Trucks'), (21900, 21900, 'Vans');
+INSERT INTO Vehicles (BoxId, FleetId, VehicleDescription, CustomerName, OrganizationId, CommAddressValue, Email)
+VALUES (21001, 21000, 'Harbour Truck 1', 'Harbour Haulage', 21000, '0501110021', 'truck1@harbour.example'),
+       (21002, 21000, 'Harbour Truck 2', 'Harbour Haulage', 21000, NULL, NULL),
+       (21003, 21000, 'Harbour Spare', 'Harbour Haulage', 21000, NULL, NULL),
+       (21900, 21900, 'Courier Van', 'Closing Couriers', 21900, NULL, NULL);
+INSERT INTO Sensors (BoxId, SensorId, SensorName, SeverityID) VALUES (21001, 1, 'Door', NULL), (21001, 2, 'Ignition', 2);
+INSERT INTO Outputs (BoxId, OutputId, OutputName) VALUES (21001, 1, 'Buzzer');
+-- Device settings: protocols, modes, firmware, sensor and output kinds, a severity template, a model.
+INSERT INTO BoxProtocolTypes (BoxProtocolTypeId, BoxProtocolTypeName) VALUES (21001, 'TK Protocol');
+INSERT INTO CommModes (CommModeId, CommModeName) VALUES (21001, 'GPRS'), (21002, 'SMS');
+INSERT INTO FirmwareCategories (FwCategoryID, FwCategotyName) VALUES (21001, 'Tracker firmware');
+INSERT INTO Firmwares (FirmwareId, BoxHwTypeId, FwTypeId, FwName, FirmwareCategoryId, Paraminfo)
+VALUES (21001, 1, 1, 'TK 2.1', 21001, 'FW=TK-2.1;PORT=9000'), (21002, 1, 1, 'TK 2.2', 21001, 'FW=TK-2.2;PORT=9000');
+INSERT INTO SensorTypes (SensorId, SensorName) VALUES (21001, 'Door'), (21002, 'Ignition'), (21003, 'Panic button');
+INSERT INTO OutputTypes (OutputId, OutputName) VALUES (21001, 'Buzzer'), (21002, 'Immobiliser');
+INSERT INTO SeverityTemplates (SeverityTemplateId, SeverityTemplateName, SensorIds, OutputIds)
+VALUES (21001, 'Standard truck', '21001,21002', '21001');
+INSERT INTO VehicleMakes (MakeId, MakeName) VALUES (21001, 'Volvo');
+INSERT INTO VehicleModels (ModelId, MakeId, ModelName) VALUES (21001, 21001, 'FH16');
+-- Users of the authentication service.
+INSERT INTO UserAuthentications (UserId, UserName, Password, FirstName, LastName, Email, PhoneNo, MobileNo, DisplayName)
+VALUES (21001, 'auth21', 'Secret@21', 'Sara', 'Lee', 'sara@harbour.example', '0421000', '0501000021', 'Sara L');
+-- Drivers, their groups, incentives, trips with batta, accident kinds, assignments and ratings.
+INSERT INTO DriverGroups (DriverGroupId, OrganizationId, GroupName, GroupDesc) VALUES (21001, 21000, 'Day shift', 'Drivers by day'),
+       (21002, 21000, 'Night shift', 'Drivers by night');
+INSERT INTO RFIDDrivers (IButtonId, OrganizationId, DriverName, DisplayName, MobileNo, LicenseNo, DriverGroupId)
+VALUES (21001, 21000, 'Omar Said', 'Omar', '0502100001', 'L-21001', 21001),
+       (21002, 21000, 'Lina Haddad', 'Lina', '0502100002', 'L-21002', NULL),
+       (21003, 21000, 'Yusuf Old', 'Yusuf', NULL, 'L-21003', NULL),
+       (21004, 21000, 'Hamid Import', 'Hamid', NULL, 'L-21004', NULL);
+INSERT INTO IncentiveSettings (IncentiveId, OrganizationId, IncentiveName, VehicleType, RatePerKM)
+VALUES (21001, 21000, 'Long haul', 'Truck', 1.50);
+INSERT INTO DriverBatta (IButtonId, BoxId, TripStartDate, TripEndDate, TripId, Distance, BattaAmount, IncentiveId,
+                         IncentiveAmount, IsPartialAmt, TotalAmt, DateTimeIssued)
+VALUES (21001, 21001, '2026-12-01 06:00:00', '2026-12-01 14:00:00', 21001, 320, 200, 21001, 480, 0, 200, '2026-12-01 15:00:00'),
+       (21002, 21002, '2026-12-02 06:00:00', '2026-12-02 12:00:00', 21002, 150, 150, NULL, NULL, NULL, NULL, NULL);
+INSERT INTO AccidentTypes (AccidentTypeId, OrganizationId, AccidentTypeName, Description)
+VALUES (21001, 21000, 'Rear-end collision', 'Hit from behind'), (21002, 21000, 'Rollover', 'Vehicle overturned');
+INSERT INTO DriverAssignments (AssignmentId, IButtonId, BoxId, FromDate, ToDate, AssignedBy, DateTimeAssigned)
+VALUES (21001, 21001, 21001, '2026-12-01', '2026-12-31', 21000, '2026-12-01 05:00:00');
+INSERT INTO VehicleSchedules (ScheduleId, OrganizationId, BoxId, FleetId, FromDate, ToDate, FromTime, AssignedBy)
+VALUES (21001, 21000, 21002, 21000, '2026-12-01', '2026-12-31', '06:00:00', 21000);
+INSERT INTO BoxMessageTypes (BoxMsgInTypeId, BoxProtocolTypeId, BoxMsgInTypeName, IsViolation, CanSetSeverity)
+VALUES (21001, 21001, 'Harsh braking', 1, 1);
+INSERT INTO DriverRatings (RatingId, OrganizationId, BoxMsgInTypeId, Rating) VALUES (21001, 21000, 21001, 5);
+-- Messages in and out of the organisation's vehicles.
+INSERT INTO BoxMessagesIn (MessageInId, BoxId, BoxMsgInTypeId, Latitude, Longitude, ValidGps, MessageText, DateTimeReceived, IsRead)
+VALUES (21001, 21001, 21001, 25.100000, 55.200000, 1, 'Harsh braking', '2026-12-03 09:00:00', 0),
+       (21002, 21002, 21001, 25.110000, 55.210000, 1, 'Harsh braking', '2026-12-03 10:00:00', 0);
+INSERT INTO SentCommands (MessageId, BoxId, BoxCmdOutTypeCode, CommandText, UserId, DateTimeSent, DateTimeAck, AckText)
+VALUES (21001, 21001, 15001, 'GETPOS', 21000, '2026-12-03 09:05:00', '2026-12-03 09:06:00', 'Position sent');
+-- A route with two stops, scheduled for a driver and a vehicle.
+INSERT INTO Landmarks (LandmarkId, OrganizationId, LandmarkName, Latitude, Longitude)
+VALUES (21001, 21000, 'Harbour Gate', 25.100000, 55.200000), (21002, 21000, 'Airport Cargo', 25.250000, 55.360000);
+INSERT INTO Routes (RouteId, OrganizationId, RouteName, Description) VALUES (21001, 21000, 'Harbour to Airport', 'Cargo run');
+INSERT INTO RouteStops (RouteId, StopNo, LandmarkId, Duration, Distance) VALUES (21001, 1, 21001, '0', '0'), (21001, 2, 21002, '35', '22.5');
+INSERT INTO RouteSchedules (ScheduleId, RouteId, FromDateTime, ToDateTime, OrganizationId, AssignedBy)
+VALUES (21001, 21001, '2026-12-05 06:00:00', '2026-12-05 18:00:00', 21000, 21000);
+INSERT INTO RouteScheduleDrivers (ScheduleId, IButtonId) VALUES (21001, 21001), (21001, 21002);
+INSERT INTO RouteScheduleVehicles (ScheduleId, BoxId) VALUES (21001, 21001);
+INSERT INTO Employees (EmployeeId, OrganizationId, FirstName, LastName, DisplayName) VALUES (21001, 21000, 'Nadia', 'Rahman', 'Nadia R');
