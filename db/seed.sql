@@ -423,13 +423,12 @@ INSERT INTO DriverAssignments (AssignmentId, IButtonId, BoxId, FromDate, ToDate,
 VALUES (21001, 21001, 21001, '2026-12-01', '2026-12-31', 21000, '2026-12-01 05:00:00');
 INSERT INTO VehicleSchedules (ScheduleId, OrganizationId, BoxId, FleetId, FromDate, ToDate, FromTime, AssignedBy)
 VALUES (21001, 21000, 21002, 21000, '2026-12-01', '2026-12-31', '06:00:00', 21000);
-INSERT INTO BoxMessageTypes (BoxMsgInTypeId, BoxProtocolTypeId, BoxMsgInTypeName, IsViolation, CanSetSeverity)
-VALUES (21001, 21001, 'Harsh braking', 1, 1);
-INSERT INTO DriverRatings (RatingId, OrganizationId, BoxMsgInTypeId, Rating) VALUES (21001, 21000, 21001, 5);
+-- The organisation's rating of harsh braking (message type 4 of the seed).
+INSERT INTO DriverRatings (RatingId, OrganizationId, BoxMsgInTypeId, Rating) VALUES (21001, 21000, 4, 5);
 -- Messages in and out of the organisation's vehicles.
 INSERT INTO BoxMessagesIn (MessageInId, BoxId, BoxMsgInTypeId, Latitude, Longitude, ValidGps, MessageText, DateTimeReceived, IsRead)
-VALUES (21001, 21001, 21001, 25.100000, 55.200000, 1, 'Harsh braking', '2026-12-03 09:00:00', 0),
-       (21002, 21002, 21001, 25.110000, 55.210000, 1, 'Harsh braking', '2026-12-03 10:00:00', 0);
+VALUES (21001, 21001, 4, 25.100000, 55.200000, 1, 'Harsh braking', '2026-12-03 09:00:00', 0),
+       (21002, 21002, 4, 25.110000, 55.210000, 1, 'Harsh braking', '2026-12-03 10:00:00', 0);
 INSERT INTO SentCommands (MessageId, BoxId, BoxCmdOutTypeCode, CommandText, UserId, DateTimeSent, DateTimeAck, AckText)
 VALUES (21001, 21001, 15001, 'GETPOS', 21000, '2026-12-03 09:05:00', '2026-12-03 09:06:00', 'Position sent');
 -- A route with two stops, scheduled for a driver and a vehicle.

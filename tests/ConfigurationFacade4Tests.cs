@@ -141,9 +141,9 @@ public class ConfigurationFacade4Tests
         Assert.Equal(480m, ConfigurationFacade.GetDriverTripSheet(21001, 21000, 0, 0).Tables[0].Rows[0]["IncentiveAmount"]);
         Assert.Equal(320m, ConfigurationFacade.GetDriverTripSheet1(21001, 21000, 0, 0, new DateTime(2026, 12, 31), new DateTime(2026, 11, 1), false).Tables[0].Rows[0]["Distance"]);
 
-        ConfigurationFacade.SaveDriverRating(21000, null, 21001, 7);
+        ConfigurationFacade.SaveDriverRating(21000, null, 4, 7);
         DataSet rating = ConfigurationFacade.GetDriverRatingDetails(21000, 21001, null, 21000);
-        Assert.Equal(7, Convert.ToInt32(Row(rating.Tables[0], "MsgInTypeId", 21001)["Rating"]));
+        Assert.Equal(7, Convert.ToInt32(Row(rating.Tables[0], "MsgInTypeId", 4)["Rating"]));
         Assert.Equal(7, Convert.ToInt32(rating.Tables[1].Rows.Cast<DataRow>().Single()["RatingPoints"]));
 
         ConfigurationFacade.DeleteDriverAssignment(21001, true);
