@@ -2406,8 +2406,8 @@ CREATE TABLE IF NOT EXISTS RouteStops (
 
 -- Tables first needed by ConfigurationFacade.4.cs and ConfigurationFacade.6.cs. Drivers are the
 -- RFIDDrivers rows (the iButton id is the driver id), as ConfigurationFacade.5.cs has them.
--- The severity (AlarmLevels) a box's sensor raises.
-ALTER TABLE Sensors ADD COLUMN IF NOT EXISTS SeverityID INT NULL;
+-- The alarm level (severity) a box's sensor raises when it turns on.
+ALTER TABLE Sensors ADD COLUMN IF NOT EXISTS AlarmLevelOnId INT NULL;
 -- A device (Vehicles row): its firmware, protocol and severity template.
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS FwId BIGINT NULL;
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS BoxProtocolTypeId INT NULL;
@@ -2585,13 +2585,13 @@ CREATE TABLE IF NOT EXISTS VehicleSchedules (
     DateTimeAssigned DATETIME NULL
 );
 
--- Kinds of accident an organisation records.
+-- Kinds of accident an organisation records (accident definitions), with what each means.
 CREATE TABLE IF NOT EXISTS AccidentTypes (
     AccidentTypeId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
-    AccidentTypeName VARCHAR(100) NOT NULL,
-    Description VARCHAR(500) NULL
+    AccidentTypeName VARCHAR(100) NOT NULL
 );
+ALTER TABLE AccidentTypes ADD COLUMN IF NOT EXISTS Description VARCHAR(500) NULL;
 
 -- The rating (points) an organisation gives each kind of message in (BoxMessageTypes).
 CREATE TABLE IF NOT EXISTS DriverRatings (

@@ -386,7 +386,7 @@ VALUES (21001, 21000, 'Harbour Truck 1', 'Harbour Haulage', 21000, '0501110021',
        (21002, 21000, 'Harbour Truck 2', 'Harbour Haulage', 21000, NULL, NULL),
        (21003, 21000, 'Harbour Spare', 'Harbour Haulage', 21000, NULL, NULL),
        (21900, 21900, 'Courier Van', 'Closing Couriers', 21900, NULL, NULL);
-INSERT INTO Sensors (BoxId, SensorId, SensorName, SeverityID) VALUES (21001, 1, 'Door', NULL), (21001, 2, 'Ignition', 2);
+INSERT INTO Sensors (BoxId, SensorId, SensorName, AlarmLevelOnId) VALUES (21001, 1, 'Door', NULL), (21001, 2, 'Ignition', 2);
 INSERT INTO Outputs (BoxId, OutputId, OutputName) VALUES (21001, 1, 'Buzzer');
 -- Device settings: protocols, modes, firmware, sensor and output kinds, a severity template, a model.
 INSERT INTO BoxProtocolTypes (BoxProtocolTypeId, BoxProtocolTypeName) VALUES (21001, 'TK Protocol');

@@ -4,9 +4,9 @@ DELIMITER //
 -- The sensors of a box with the severity each raises; then the severities to choose from.
 CREATE OR REPLACE PROCEDURE RVLT_SP_SelectSensorDetails(VehicleId BIGINT)
 BEGIN
-    SELECT s.BoxId AS VehicleId, s.SensorId, s.SensorName, s.SeverityID, l.AlarmLevelName AS SeverityName
+    SELECT s.BoxId AS VehicleId, s.SensorId, s.SensorName, s.AlarmLevelOnId AS SeverityID, l.AlarmLevelName AS SeverityName
     FROM Sensors s
-    LEFT JOIN AlarmLevels l ON l.AlarmLevelId = s.SeverityID
+    LEFT JOIN AlarmLevels l ON l.AlarmLevelId = s.AlarmLevelOnId
     WHERE s.BoxId = VehicleId
     ORDER BY s.SensorId;
     SELECT AlarmLevelId AS SeverityID, AlarmLevelName AS SeverityName FROM AlarmLevels ORDER BY AlarmLevelId;
@@ -15,7 +15,7 @@ END //
 -- Sets the severity a box's sensor raises (0: none).
 CREATE OR REPLACE PROCEDURE RVLT_SP_updateBoxSensorsCfg(VehicleId BIGINT, SensorId INT, SeverityID INT)
 BEGIN
-    UPDATE Sensors s SET s.SeverityID = NULLIF(SeverityID, 0)
+    UPDATE Sensors s SET s.AlarmLevelOnId = NULLIF(SeverityID, 0)
     WHERE s.BoxId = VehicleId AND s.SensorId = SensorId;
 END //
 
@@ -101,7 +101,7 @@ BEGIN
     LEFT JOIN BoxProtocolTypes p ON p.BoxProtocolTypeId = v.BoxProtocolTypeId
     LEFT JOIN CommModes c ON c.CommModeId = v.CommModeId
     WHERE v.BoxId = intBoxId;
-    SELECT s.SensorId, s.SensorName, s.SeverityID FROM Sensors s WHERE s.BoxId = intBoxId ORDER BY s.SensorId;
+    SELECT s.SensorId, s.SensorName, s.AlarmLevelOnId AS SeverityID FROM Sensors s WHERE s.BoxId = intBoxId ORDER BY s.SensorId;
     SELECT o.OutputId, o.OutputName FROM Outputs o WHERE o.BoxId = intBoxId ORDER BY o.OutputId;
 END //
 

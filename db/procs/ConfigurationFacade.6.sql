@@ -73,13 +73,20 @@ BEGIN
     DROP TEMPORARY TABLE tmpBoxes;
 END //
 
--- Deletes a driver of the organisation (bigDriverId, from ConfigurationFacade.5.cs) or the drivers
--- named in vcDriverName (a comma list, before a driver import).
-CREATE OR REPLACE PROCEDURE rvlf_sp_DeleteDriverInfo(bigDriverId BIGINT, vcDriverName VARCHAR(8000), bigOrganizationID BIGINT)
+-- Deletes a driver of the organisation (bigDriverId, as ConfigurationFacade.5.cs's DeleteDriver
+-- asks) or the drivers named in vcDriverName (a comma list, before a driver import), with their
+-- vehicles, assignments and notified people.
+CREATE OR REPLACE PROCEDURE rvlf_sp_DeleteDriverInfo(bigDriverId BIGINT, bigOrganizationID BIGINT, vcDriverName VARCHAR(8000))
 BEGIN
-    DELETE FROM RFIDDrivers
-    WHERE OrganizationId = bigOrganizationID
-      AND ((IFNULL(bigDriverId, 0) <> 0 AND IButtonId = bigDriverId) OR FIND_IN_SET(DriverName, IFNULL(vcDriverName, '')));
+    CREATE OR REPLACE TEMPORARY TABLE tmpDrivers AS
+    SELECT d.IButtonId FROM RFIDDrivers d
+    WHERE d.OrganizationId = bigOrganizationID
+      AND ((IFNULL(bigDriverId, 0) <> 0 AND d.IButtonId = bigDriverId) OR FIND_IN_SET(d.DriverName, IFNULL(vcDriverName, '')));
+    DELETE FROM VehicleRFIDDrivers WHERE IButtonId IN (SELECT IButtonId FROM tmpDrivers);
+    DELETE FROM DriverAssignments WHERE IButtonId IN (SELECT IButtonId FROM tmpDrivers);
+    DELETE FROM Notifications WHERE OwnerType = 'Driver' AND OwnerId IN (SELECT IButtonId FROM tmpDrivers);
+    DELETE FROM RFIDDrivers WHERE IButtonId IN (SELECT IButtonId FROM tmpDrivers);
+    DROP TEMPORARY TABLE tmpDrivers;
 END //
 
 -- The messages the organisation's vehicles sent (messages in) and the commands sent to them
