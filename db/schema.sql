@@ -2756,3 +2756,201 @@ CREATE TABLE IF NOT EXISTS VehicleSchedules (
     AssignedBy BIGINT NULL,
     DateTimeAssigned DATETIME NULL
 );
+
+-- Tables first needed by ConfigurationFacade.4.cs and ConfigurationFacade.6.cs. Drivers are the
+-- RFIDDrivers rows (the iButton id is the driver id), as ConfigurationFacade.5.cs has them.
+-- The alarm level (severity) a box's sensor raises when it turns on.
+ALTER TABLE Sensors ADD COLUMN IF NOT EXISTS AlarmLevelOnId INT NULL;
+-- A device (Vehicles row): its firmware, protocol and severity template.
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS FwId BIGINT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS BoxProtocolTypeId INT NULL;
+ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS SeverityTemplateId INT NULL;
+-- A route's stops carry the leg times and distances; a route may be a round trip.
+ALTER TABLE Routes ADD COLUMN IF NOT EXISTS IsCircularTrip BOOLEAN NOT NULL DEFAULT 0;
+ALTER TABLE RouteStops ADD COLUMN IF NOT EXISTS Duration VARCHAR(20) NULL;
+ALTER TABLE RouteStops ADD COLUMN IF NOT EXISTS DurationSec VARCHAR(20) NULL;
+ALTER TABLE RouteStops ADD COLUMN IF NOT EXISTS TravelDuration VARCHAR(20) NULL;
+ALTER TABLE RouteStops ADD COLUMN IF NOT EXISTS TravelDistance VARCHAR(20) NULL;
+ALTER TABLE RouteStops ADD COLUMN IF NOT EXISTS Distance VARCHAR(20) NULL;
+ALTER TABLE RouteStops ADD COLUMN IF NOT EXISTS TrafficDuration VARCHAR(20) NULL;
+ALTER TABLE RouteStops ADD COLUMN IF NOT EXISTS HaultTime VARCHAR(20) NULL;
+ALTER TABLE RouteStops ADD COLUMN IF NOT EXISTS BufferTime VARCHAR(20) NULL;
+
+-- User records of the authentication service (RVLT_ procedures): not tied to an organisation.
+CREATE TABLE IF NOT EXISTS UserAuthentications (
+    UserId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    UserName VARCHAR(50) NOT NULL,
+    Password VARCHAR(100) NOT NULL,
+    FirstName VARCHAR(50) NULL,
+    LastName VARCHAR(50) NULL,
+    Email VARCHAR(100) NULL,
+    PhoneNo VARCHAR(30) NULL,
+    MobileNo VARCHAR(30) NULL,
+    DisplayName VARCHAR(100) NULL,
+    DateTimeCreated DATETIME NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+-- What a device can be set to: protocols, communication modes, firmware (by category).
+CREATE TABLE IF NOT EXISTS BoxProtocolTypes (
+    BoxProtocolTypeId INT PRIMARY KEY,
+    BoxProtocolTypeName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS CommModes (
+    CommModeId INT PRIMARY KEY,
+    CommModeName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS FirmwareCategories (
+    FwCategoryID INT PRIMARY KEY,
+    FwCategotyName VARCHAR(100) NOT NULL
+);
+
+-- Firmware a device hardware type can be sent (over the air from FwOAPPath), and its child firmware.
+CREATE TABLE IF NOT EXISTS Firmwares (
+    FirmwareId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    BoxHwTypeId BIGINT NOT NULL,
+    FwTypeId BIGINT NOT NULL,
+    FwName VARCHAR(100) NOT NULL,
+    FwLocalPath VARCHAR(500) NULL,
+    FwOAPPath VARCHAR(500) NULL,
+    MaxGeozones INT NULL,
+    OAPPort INT NULL,
+    FirmwareCategoryId INT NULL,
+    ChildId BIGINT NULL,
+    ChildPriority TINYINT NULL
+);
+-- The upgrade command's parameter text for the firmware.
+ALTER TABLE Firmwares ADD COLUMN IF NOT EXISTS Paraminfo VARCHAR(500) NULL;
+
+-- The sensors and outputs a device can have (a box's own are in Sensors and Outputs).
+CREATE TABLE IF NOT EXISTS SensorTypes (
+    SensorId INT PRIMARY KEY,
+    SensorName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS OutputTypes (
+    OutputId INT PRIMARY KEY,
+    OutputName VARCHAR(100) NOT NULL
+);
+
+-- A named set of sensors and outputs given to new devices (comma lists of SensorTypes/OutputTypes ids).
+CREATE TABLE IF NOT EXISTS SeverityTemplates (
+    SeverityTemplateId INT AUTO_INCREMENT PRIMARY KEY,
+    SeverityTemplateName VARCHAR(100) NOT NULL,
+    SensorIds VARCHAR(1000) NULL,
+    OutputIds VARCHAR(1000) NULL
+);
+
+-- A driver's details (RFIDDrivers is the drivers' table), and the groups drivers belong to.
+ALTER TABLE RFIDDrivers ADD COLUMN IF NOT EXISTS DisplayName VARCHAR(100) NULL,
+    ADD COLUMN IF NOT EXISTS DisplayNameAr VARCHAR(100) NULL, ADD COLUMN IF NOT EXISTS Gender BOOLEAN NULL,
+    ADD COLUMN IF NOT EXISTS DateOfBirth DATETIME NULL, ADD COLUMN IF NOT EXISTS MailingAddress VARCHAR(500) NULL,
+    ADD COLUMN IF NOT EXISTS MobileNo VARCHAR(50) NULL, ADD COLUMN IF NOT EXISTS LicenseNo VARCHAR(50) NULL,
+    ADD COLUMN IF NOT EXISTS LicenseType VARCHAR(50) NULL, ADD COLUMN IF NOT EXISTS LicenseIssuedOn DATETIME NULL,
+    ADD COLUMN IF NOT EXISTS LicenseExpiresOn DATETIME NULL, ADD COLUMN IF NOT EXISTS DateOfJoin DATETIME NULL,
+    ADD COLUMN IF NOT EXISTS Experience SMALLINT NULL, ADD COLUMN IF NOT EXISTS KeyType VARCHAR(50) NULL,
+    ADD COLUMN IF NOT EXISTS KeyName VARCHAR(100) NULL, ADD COLUMN IF NOT EXISTS DriverGroupId BIGINT NULL,
+    ADD COLUMN IF NOT EXISTS IsActive BOOLEAN NOT NULL DEFAULT 1, ADD COLUMN IF NOT EXISTS Photo VARCHAR(200) NULL,
+    ADD COLUMN IF NOT EXISTS InsuranceExpiryDate DATETIME NULL, ADD COLUMN IF NOT EXISTS InsuranceRenewDate DATETIME NULL;
+
+-- The driver master as the driver import (SqlBulkCopy) names it: the drivers' table itself.
+CREATE OR REPLACE VIEW rvlfDriverMaster AS
+SELECT IButtonId, OrganizationId, DriverName, DisplayName, MobileNo, LicenseNo, LicenseType,
+       LicenseExpiresOn, MailingAddress, DateOfJoin
+FROM RFIDDrivers;
+
+CREATE TABLE IF NOT EXISTS DriverGroups (
+    DriverGroupId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    GroupName VARCHAR(100) NOT NULL,
+    GroupDesc VARCHAR(500) NULL,
+    CreatedBy BIGINT NULL
+);
+
+-- Rules by which drivers earn incentives.
+CREATE TABLE IF NOT EXISTS IncentiveSettings (
+    IncentiveId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    IncentiveName VARCHAR(100) NULL,
+    VehicleType VARCHAR(100) NULL,
+    NoOfDrivers TINYINT NULL,
+    RatePerKM DECIMAL(10,2) NULL,
+    OtherAmt DECIMAL(10,2) NULL,
+    FromRange INT NULL,
+    ToRange INT NULL,
+    IsActive BOOLEAN NOT NULL DEFAULT 1,
+    FromTime TIME NULL,
+    ToTime TIME NULL,
+    Ignition BOOLEAN NOT NULL DEFAULT 0,
+    ViolationPoints INT NULL,
+    Percentage TINYINT NULL,
+    IsAllowance BOOLEAN NULL
+);
+
+-- The allowance (batta) issued to a driver for a trip of a vehicle.
+CREATE TABLE IF NOT EXISTS DriverBatta (
+    IButtonId BIGINT NOT NULL,
+    BoxId BIGINT NOT NULL,
+    TripStartDate DATETIME NOT NULL,
+    TripEndDate DATETIME NULL,
+    IsPartialAmt BOOLEAN NULL,
+    PartialAmt DECIMAL(10,2) NULL,
+    TotalAmt DECIMAL(10,2) NULL,
+    DateTimeIssued DATETIME NULL,
+    PRIMARY KEY (IButtonId, BoxId, TripStartDate)
+);
+-- The trip of the batta row: its distance, the allowance due and the incentive earned; the trip sheet.
+ALTER TABLE DriverBatta ADD COLUMN IF NOT EXISTS TripId BIGINT NULL;
+ALTER TABLE DriverBatta ADD COLUMN IF NOT EXISTS Distance DECIMAL(10,2) NULL;
+ALTER TABLE DriverBatta ADD COLUMN IF NOT EXISTS BattaAmount DECIMAL(10,2) NULL;
+ALTER TABLE DriverBatta ADD COLUMN IF NOT EXISTS IncentiveId BIGINT NULL;
+ALTER TABLE DriverBatta ADD COLUMN IF NOT EXISTS IncentiveAmount DECIMAL(10,2) NULL;
+
+-- A driver given a vehicle for a period (times of day as the user gave them).
+CREATE TABLE IF NOT EXISTS DriverAssignments (
+    AssignmentId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    IButtonId BIGINT NOT NULL,
+    BoxId BIGINT NOT NULL,
+    FromDate DATETIME NULL,
+    ToDate DATETIME NULL,
+    FromTime TIME NULL,
+    ToTime TIME NULL,
+    FromLandmarkId BIGINT NULL,
+    ToLandmarkId BIGINT NULL,
+    IsSecondDriver BOOLEAN NOT NULL DEFAULT 0,
+    AssignedBy BIGINT NULL,
+    DateTimeAssigned DATETIME NULL
+);
+
+-- A vehicle's schedule of the app: from a landmark at a time of day, with a grace time.
+CREATE TABLE IF NOT EXISTS VehicleSchedules (
+    ScheduleId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NULL,
+    BoxId BIGINT NOT NULL,
+    FleetId BIGINT NULL,
+    FromDate DATETIME NULL,
+    ToDate DATETIME NULL,
+    FromTime TIME NULL,
+    GraceTime TIME NULL,
+    LandmarkId BIGINT NULL,
+    AssignedBy BIGINT NULL,
+    DateTimeAssigned DATETIME NULL
+);
+
+-- Kinds of accident an organisation records (accident definitions), with what each means.
+CREATE TABLE IF NOT EXISTS AccidentTypes (
+    AccidentTypeId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    AccidentTypeName VARCHAR(100) NOT NULL
+);
+ALTER TABLE AccidentTypes ADD COLUMN IF NOT EXISTS Description VARCHAR(500) NULL;
+
+-- The rating (points) an organisation gives each kind of message in (BoxMessageTypes).
+CREATE TABLE IF NOT EXISTS DriverRatings (
+    RatingId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    BoxMsgInTypeId INT NOT NULL,
+    Rating SMALLINT NOT NULL,
+    UNIQUE KEY (OrganizationId, BoxMsgInTypeId)
+);

@@ -73,17 +73,6 @@ BEGIN
     WHERE IncentiveId = nIncentiveId AND OrganizationId = bigOrgId;
 END //
 
--- Deletes a driver of the organisation with its vehicle assignments and notified users.
-CREATE OR REPLACE PROCEDURE rvlf_sp_DeleteDriverInfo(bigDriverId BIGINT, bigOrganizationID BIGINT)
-BEGIN
-    IF EXISTS (SELECT 1 FROM RFIDDrivers WHERE IButtonId = bigDriverId AND OrganizationId = bigOrganizationID) THEN
-        DELETE FROM VehicleRFIDDrivers WHERE IButtonId = bigDriverId;
-        DELETE FROM DriverAssignments WHERE IButtonId = bigDriverId;
-        DELETE FROM Notifications WHERE OwnerType = 'Driver' AND OwnerId = bigDriverId;
-        DELETE FROM RFIDDrivers WHERE IButtonId = bigDriverId;
-    END IF;
-END //
-
 -- Records the allowance (batta) issued to the driver for the vehicle's trip starting at
 -- dtTripStartDate (replacing what was recorded for that trip).
 CREATE OR REPLACE PROCEDURE rvlf_sp_UpdateBattaAmtIssued(bigDriverId BIGINT, bigVehicleId BIGINT,
