@@ -2533,7 +2533,7 @@ ALTER TABLE VehicleModels ADD COLUMN IF NOT EXISTS VehicleTypeId BIGINT NULL;
 -- iButton settings are the RFID drivers' keys: the key code, its name and its type.
 ALTER TABLE RFIDDrivers ADD COLUMN IF NOT EXISTS IButtonKey VARCHAR(50) NULL;
 ALTER TABLE RFIDDrivers ADD COLUMN IF NOT EXISTS IButtonName VARCHAR(100) NULL;
-ALTER TABLE RFIDDrivers ADD COLUMN IF NOT EXISTS KeyType INT NOT NULL DEFAULT 1;
+ALTER TABLE RFIDDrivers ADD COLUMN IF NOT EXISTS KeyType VARCHAR(50) NOT NULL DEFAULT '1';
 
 -- Tables first needed by ShiftMaster: a shift has a name (the page's save goes ahead without one
 -- when its form is posted past the validators, and the insert is then refused).

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
@@ -6,10 +7,37 @@ using Xunit;
 
 /// <summary>The framing of commands for a device (Forms_CommandtoHex).</summary>
 [Collection("Database")]
-public class CommandtoHexTests
+public class CommandtoHexTests : IDisposable
 {
-    private static readonly ILog log = LogManager.GetLogger("LogMessages");
-    private readonly Forms_CommandtoHex framer = new Forms_CommandtoHex();
+    /// <summary>
+    /// The page in an application domain of its own: a page made outside a site lets System.Web
+    /// take over the configuration that the other tests read.
+    /// </summary>
+    public class Framer : MarshalByRefObject
+    {
+        private static readonly ILog log = LogManager.GetLogger("LogMessages");
+        private readonly Forms_CommandtoHex page = new Forms_CommandtoHex();
+
+        public string FrameMessageToDevice(string deviceID, string command, string parameters) { return page.FrameMessageToDevice(deviceID, command, parameters, log).ToString(); }
+        public byte GetChecksum(List<byte> data) { return page.GetChecksum(data); }
+        public byte[] GetReverseData(string parameters, int padLength, bool isCoordinate, int prefix) { return page.GetReverseData(parameters, padLength, isCoordinate, prefix); }
+        public byte[] GetByteData(string parameters, int padLength, bool isCoordinate, int prefix, bool msbFromRight) { return page.GetByteData(parameters, padLength, isCoordinate, prefix, msbFromRight); }
+        public string ToBitArray(int data, int numBits) { return page.ToBitArray(data, numBits); }
+        public byte[] FrameLatOrLon(string value) { return page.FrameLatOrLon(value); }
+    }
+
+    private readonly AppDomain domain = AppDomain.CreateDomain("Framer", null, AppDomain.CurrentDomain.SetupInformation);
+    private readonly Framer framer;
+
+    public CommandtoHexTests()
+    {
+        framer = (Framer)domain.CreateInstanceAndUnwrap(typeof(Framer).Assembly.FullName, typeof(Framer).FullName);
+    }
+
+    public void Dispose()
+    {
+        AppDomain.Unload(domain);
+    }
 
     [Fact]
     public void ThePageFramesItsOutputCommandAndLogsTheFrame()
@@ -26,8 +54,8 @@ public class CommandtoHexTests
     [Fact]
     public void ACommandWithoutParametersIsHeaderDeviceChecksumAndEnd()
     {
-        Assert.Equal("5B 0B 52 30 30 30 31 32 33 59 5D", framer.FrameMessageToDevice("123", "R", "", log).ToString());
-        Assert.Equal("5B 05 41 44 5D", framer.FrameMessageToDevice("999992", "A", "", log).ToString());
+        Assert.Equal("5B 0B 52 30 30 30 31 32 33 59 5D", framer.FrameMessageToDevice("123", "R", ""));
+        Assert.Equal("5B 05 41 44 5D", framer.FrameMessageToDevice("999992", "A", ""));
     }
 
     [Fact]

@@ -46,8 +46,8 @@ public class ReportsFacadeTests
             Assert.Equal(2, Convert.ToInt32(viewed.ExecuteScalar()));
 
         ReportsFacade.AcceptOrCloseAlarm(first.ToString(), true, "1", new DateTime(2026, 12, 13, 9, 0, 0), "");
-        Assert.Equal("Accepted", AlarmOf(18001)["AlarmStatusDesc"]);
-        Assert.Equal("New", AlarmOf(18002)["AlarmStatusDesc"]);
+        Assert.Equal("Acknowledged", AlarmOf(18001)["AlarmStatusDesc"]);
+        Assert.Equal("Pending", AlarmOf(18002)["AlarmStatusDesc"]);
 
         ReportsFacade.AcceptOrCloseAlarm(first + "," + second, false, "1", new DateTime(2026, 12, 13, 10, 0, 0), "Checked with driver");
         Assert.Equal("Checked with driver", AlarmOf(18002)["Remarks"]);

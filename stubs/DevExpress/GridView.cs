@@ -99,7 +99,7 @@ namespace DevExpress.Web
                     columns.Add(new GridViewDataTextColumn { FieldName = column.ColumnName, Caption = column.ColumnName });
             base.Controls.Clear();
             ChildControlsCreated = true;
-            CreateRows();
+            CreateRows(true);
         }
 
         internal static DataTable ToTable(object source)
@@ -125,11 +125,14 @@ namespace DevExpress.Web
         protected override void CreateChildControls()
         {
             base.Controls.Clear();
-            if (ViewState["Rows"] != null) CreateRows();
+            if (ViewState["Rows"] != null) CreateRows(false);
         }
 
-        /// <summary>The templates of the header and of every row, bound to their rows.</summary>
-        private void CreateRows()
+        /// <summary>
+        /// The templates of the header and of every row, bound to their rows when the data is bound
+        /// (on a postback their controls get back their state instead).
+        /// </summary>
+        private void CreateRows(bool bind)
         {
             headers.Clear();
             cells.Clear();
@@ -140,7 +143,7 @@ namespace DevExpress.Web
                 columns[c].HeaderTemplate.InstantiateIn(header);
                 base.Controls.Add(header);
                 headers.Add(header);
-                header.DataBind();
+                if (bind) header.DataBind();
             }
             DataView view = View;
             for (int r = 0; r < view.Count; r++)
@@ -153,7 +156,7 @@ namespace DevExpress.Web
                     column.DataItemTemplate.InstantiateIn(cell);
                     base.Controls.Add(cell);
                     cells.Add(cell);
-                    cell.DataBind();
+                    if (bind) cell.DataBind();
                 }
             }
         }
@@ -206,7 +209,9 @@ namespace DevExpress.Web
             GridViewDataColumn data = column as GridViewDataColumn;
             if (data == null) return;
             ViewState["Sort"] = order == DevExpress.Data.ColumnSortOrder.None ? "" : "[" + data.FieldName + "]" + (order == DevExpress.Data.ColumnSortOrder.Descending ? " DESC" : " ASC");
-            ChildControlsCreated = false;
+            base.Controls.Clear();
+            ChildControlsCreated = true;
+            CreateRows(true);
         }
 
         public void BeginUpdate() { }
@@ -224,7 +229,7 @@ namespace DevExpress.Web
             EnsureChildControls();
             foreach (GridViewDataItemTemplateContainer cell in cells)
             {
-                if (cell.VisibleIndex != visibleIndex || (column != null && cell.Column != column)) continue;
+                if (cell.VisibleIndex != visibleIndex || (column != null && cell.Column != column) || (column == null && !cell.Column.Visible)) continue;
                 Control found = cell.FindControl(id);
                 if (found != null) return found;
             }
