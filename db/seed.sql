@@ -371,3 +371,29 @@ INSERT INTO Landmarks (LandmarkId, OrganizationId, LandmarkName, Latitude, Longi
 VALUES (15001, 15001, 'Head Office', 25.204800, 55.270800), (15002, 15001, 'Pickup Point A', 25.250000, 55.300000);
 INSERT INTO Routes (RouteId, OrganizationId, RouteName, BoxId) VALUES (15001, 15001, 'Morning Pickup North', 15001);
 INSERT INTO RouteStops (RouteId, StopNo, LandmarkId) VALUES (15001, 1, 15002), (15001, 2, 15001);
+-- Rows for SendCommands.aspx: a reefer fleet of two vehicles whose devices (types 3 and 4, the
+-- device types the page knows) have sensors, outputs, firmware, APN settings, ranges and a last
+-- position, and the commands the page frames (report interval, temperature, pressure and current
+-- ranges, EEPROM/APN, RFID drivers).
+INSERT IGNORE INTO VehicleTypes (VehicleTypeId, VehicleTypeName) VALUES (3, 'Reefer trailer'), (4, 'Reefer truck');
+INSERT INTO Fleets (FleetId, OrganizationId, FleetName) VALUES (109001, 1, 'Reefer Fleet');
+INSERT INTO APNSettings (CommModeId, ProviderName, DisplayName, APNName, SystemInstalled, TotalChunks)
+VALUES (109001, 'Reefer Mobile', 'Reefer Mobile APN', 'iot.reefer', 'RF4', '2');
+INSERT INTO Vehicles (BoxId, FleetId, VehicleDescription, CustomerName, LicensePlate, VehicleTypeId, Fantype, IsAddParams,
+       RptInterval, CommModeId, SystemInstalled)
+VALUES (109001, 109001, 'Reefer 01', 'Cold Chain Co', 'DXB 9001', 4, 2, 1, 60, 109001, 'RF4'),
+       (109002, 109001, 'Reefer 02', 'Cold Chain Co', 'DXB 9002', 3, 0, 0, 300, 109001, 'RF4');
+INSERT INTO Positions (MessageInId, BoxId, DateTimeGps, Latitude, Longitude, Speed, Ignition, Odometer, SensorDetails, StreetAddress)
+VALUES ('00109001-0000-0000-0000-000000000001', 109001, '2026-12-11 06:30:00', 25.010000, 55.110000, 42, 1, 18250.5,
+        'Temp 1,4.5 C,Temp 2,5.1 C,Fuel,62 %,Door,Closed,', 'Jebel Ali Free Zone Gate 5'),
+       ('00109002-0000-0000-0000-000000000001', 109002, '2026-12-11 06:00:00', 25.020000, 55.120000, 0, 0, 9100,
+        'Temp 1,-18.2 C,Door,Closed,', 'Cold Store 3, Al Quoz');
+INSERT INTO ParamRanges (BoxId, T1_Min, T1_Max, T2_Min, T2_Max, P3_Min, P3_Max, V1_Min, V1_Max, C1_Min, C1_Max, RC1)
+VALUES (109001, '2.0', '8.0', '-5.0', '12.5', '35', '120', '12', '28', '1.5', '12.5', '2.5');
+INSERT INTO Outputs (BoxId, OutputId, OutputName, OutputOn, OutputOff)
+VALUES (109001, 1, 'Buzzer', 'Sound', 'Silent'), (109001, 2, 'Door lock', 'Locked', 'Unlocked');
+INSERT INTO FirmwareVersions (FwId, VehicleTypeId, FwName, Paraminfo)
+VALUES (109001, 4, 'RF4 v4.2', 'RF4-4.2.bin'), (109002, 3, 'RF3 v3.9', 'RF3-3.9.bin');
+INSERT INTO CommandTypes (BoxCmdOutTypeCode, BoxcmdTypeDesc, CommandCode)
+VALUES (109001, 'Set report interval', 'F'), (109002, 'Set temperature ranges', 'T'), (109003, 'Set pressure ranges', 'P'),
+       (109004, 'Set current ranges', 'E'), (109005, 'Write EEPROM / change APN', 'w'), (109006, 'Add RFID drivers', 'W37');

@@ -518,6 +518,7 @@ public partial class Forms_SendCommands : System.Web.UI.Page
                                         + @"<td class='label'>" + split[2] + @"</td><td class='b'>" + split[3] + @"</td></tr>");
                 stbSensorDetails.Append(@"</table>");
             }
+            pnlSensorStatus.Controls.Add(new LiteralControl(stbSensorDetails.ToString()));
         }
         else
         {

@@ -26,6 +26,15 @@ namespace BusinessFacade
         }
     
         /// <summary>
+        /// Encrypts a query string for a page that reads it with DecryptAES ("Fleet=...&FleetID=..."),
+        /// URL-encoded so that it can follow the '?' of the link.
+        /// </summary>
+        public static string EncryptAES(string plainText)
+        {
+            return HttpUtility.UrlEncode(WebConfigEnDecryption.Encrypt(plainText, QueryStringPassPhrase));
+        }
+
+        /// <summary>
         /// Reads back a query string that a page encrypted for another ("Fleet=...&FleetID=...").
         /// </summary>
         public static string DecryptAES(string cipherText)

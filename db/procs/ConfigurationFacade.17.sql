@@ -20,4 +20,18 @@ BEGIN
     ORDER BY u.UserName;
 END //
 
+-- A vehicle's device (box id, vehicle type 1 to 4, fan count, additional parameters, report
+-- interval) in its organisation; VehicleID 0 gives every vehicle of the fleet bigFleetId.
+CREATE OR REPLACE PROCEDURE rvlf_sp_GetVehicleInfo(VehicleID BIGINT, OrganizationID BIGINT, bigFleetId BIGINT)
+BEGIN
+    SELECT v.BoxId, v.VehicleDescription, t.VehicleTypeName, v.VehicleTypeId, v.Fantype,
+           IF(v.IsAddParams, 'true', 'false') AS isAddParams, v.RptInterval
+    FROM Vehicles v
+    JOIN Fleets f ON f.FleetId = v.FleetId
+    LEFT JOIN VehicleTypes t ON t.VehicleTypeId = v.VehicleTypeId
+    WHERE f.OrganizationId = OrganizationID
+      AND IF(IFNULL(VehicleID, 0) = 0, v.FleetId = bigFleetId, v.BoxId = VehicleID)
+    ORDER BY v.BoxId;
+END //
+
 DELIMITER ;

@@ -12,7 +12,7 @@ BEGIN
     UPDATE Users SET LastLoginIP = vcIPAddress, DateTimeLastLogin = dtLoginDateTime WHERE UserId = nUserId;
     SELECT u.UserId, u.UserName, u.FirstName, u.LastName, u.OrganizationId AS OrgId, o.OrganizationName,
            u.UserGroupId, u.IsTalmelinAdmin, u.DefaultFleetId AS DefaultFleetID, u.UserLang,
-           o.ResourceFileName, '' AS SessionId
+           o.ResourceFileName, '' AS SessionId, o.DistanceUnit AS Distance
     FROM Users u JOIN Organizations o ON o.OrganizationId = u.OrganizationId
     WHERE u.UserId = nUserId;
     SELECT p.ModuleId AS ModuleID, p.OperationTypeId

@@ -430,11 +430,12 @@ BEGIN
 END //
 
 -- The commands a user may send: the administrators' commands only to an administrator (the flag
--- carries whether the user is one), only over-the-air ones for the OTA page (bitIspage).
+-- carries whether the user is one), only over-the-air ones for the OTA page (bitIspage); each by the
+-- code the device understands (CommandCode) where it has one.
 CREATE OR REPLACE PROCEDURE RVLF_SP_GetCommands(bigUserID BIGINT, bigOrganizationID BIGINT,
     bitIsNonTalmelinAdmin BOOLEAN, bitIspage BOOLEAN)
 BEGIN
-    SELECT ct.BoxCmdOutTypeCode, ct.BoxcmdTypeDesc, ct.IsOTA
+    SELECT IFNULL(ct.CommandCode, ct.BoxCmdOutTypeCode) AS BoxCmdOutTypeCode, ct.BoxcmdTypeDesc, ct.IsOTA
     FROM CommandTypes ct
     WHERE (ct.IsAdminOnly = 0 OR IFNULL(bitIsNonTalmelinAdmin, 0) = 1)
       AND (IFNULL(bitIspage, 0) = 0 OR ct.IsOTA = 1)
