@@ -1,6 +1,7 @@
 #!/bin/bash
 # Builds the site and brings up, on this machine: MariaDB (loading db/ when the database is
-# empty), the SQL Server stand-in, fastcgi-mono-server4 and nginx on 127.0.0.1:8080.
+# empty), the SQL Server stand-in, the MQTT broker and the devices' stand-in, fastcgi-mono-server4
+# and nginx on 127.0.0.1:8080.
 set -e
 cd "$(dirname "$0")"
 ROOT="$(pwd)"
@@ -21,6 +22,14 @@ fi
 pkill -f "stubs/SqlServer/bin/Release" || true
 nohup dotnet stubs/SqlServer/bin/Release/net10.0/SqlServer.dll \
     --mysql "Server=127.0.0.1;User ID=fleet;Password=fleet;Database=fleet" >run/sqlserver.log 2>&1 &
+
+# The MQTT broker the SendCommands page publishes device commands to (Debian's mosquitto), and the
+# devices' stand-in that answers them into the database (stubs/Device).
+pkill -f "mosquitto -c $ROOT/run/mosquitto.conf" && sleep 1 || true
+printf 'listener 1883 127.0.0.1\nallow_anonymous true\n' > run/mosquitto.conf
+nohup mosquitto -c "$ROOT/run/mosquitto.conf" >run/mosquitto.log 2>&1 &
+pkill -f "device.py --broker 127.0.0.1:1883 " || true
+nohup /usr/bin/python3 stubs/Device/device.py --broker 127.0.0.1:1883 --db fleet >run/device.log 2>&1 &
 
 pkill -f fastcgi-mono-server4 || true
 nohup fastcgi-mono-server4 /applications=/:"$ROOT/web" /socket=tcp:127.0.0.1:9000 >run/fastcgi.log 2>&1 &
