@@ -20,12 +20,12 @@ BEGIN
     ORDER BY u.UserName;
 END //
 
--- A vehicle of the organisation with its type and report interval; VehicleID 0 stands for the
--- vehicles of the fleet bigFleetId.
+-- A vehicle's device (box id, vehicle type 1 to 4, fan count, additional parameters, report
+-- interval) in its organisation; VehicleID 0 gives every vehicle of the fleet bigFleetId.
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetVehicleInfo(VehicleID BIGINT, OrganizationID BIGINT, bigFleetId BIGINT)
 BEGIN
-    SELECT v.BoxId, v.VehicleDescription, v.LicensePlate, v.VehicleTypeId, t.VehicleTypeName, v.RptInterval,
-           v.FanType AS Fantype, v.IsAddParams AS isAddParams
+    SELECT v.BoxId, v.VehicleDescription, t.VehicleTypeName, v.VehicleTypeId, v.Fantype,
+           IF(v.IsAddParams, 'true', 'false') AS isAddParams, v.RptInterval
     FROM Vehicles v
     JOIN Fleets f ON f.FleetId = v.FleetId
     LEFT JOIN VehicleTypes t ON t.VehicleTypeId = v.VehicleTypeId
