@@ -2403,3 +2403,190 @@ CREATE TABLE IF NOT EXISTS RouteStops (
     LandmarkId BIGINT NOT NULL,
     PRIMARY KEY (RouteId, StopNo)
 );
+
+-- Tables first needed by ConfigurationFacade.12.cs and ConfigurationFacade.16.cs
+-- The packages an organisation can buy, and the ones assigned to (bought by) organisations.
+CREATE TABLE IF NOT EXISTS Packages (
+    PackageId BIGINT PRIMARY KEY,
+    PackageName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS PackageAssignments (
+    PackageAssignmentId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    PackageId BIGINT NOT NULL,
+    PurchasedOn DATETIME NULL,
+    ExpiresOn DATETIME NULL,
+    CreatedBy BIGINT NULL,
+    DateTimeCreated DATETIME NULL
+);
+
+-- The alarm level a box raises for each kind of message it sends.
+CREATE TABLE IF NOT EXISTS BoxMsgSeverities (
+    BoxId BIGINT NOT NULL,
+    BoxMsgInTypeId INT NOT NULL,
+    AlarmLevelId INT NOT NULL,
+    FleetId BIGINT NULL,
+    PRIMARY KEY (BoxId, BoxMsgInTypeId)
+);
+
+-- A sensor's alarm levels and action texts when it turns on and off; an output's action texts.
+ALTER TABLE Sensors ADD COLUMN IF NOT EXISTS AlarmLevelOnId INT NULL;
+ALTER TABLE Sensors ADD COLUMN IF NOT EXISTS AlarmLevelOffId INT NULL;
+ALTER TABLE Sensors ADD COLUMN IF NOT EXISTS ActionOn VARCHAR(100) NULL;
+ALTER TABLE Sensors ADD COLUMN IF NOT EXISTS ActionOff VARCHAR(100) NULL;
+ALTER TABLE Outputs ADD COLUMN IF NOT EXISTS ActionOn VARCHAR(100) NULL;
+ALTER TABLE Outputs ADD COLUMN IF NOT EXISTS ActionOff VARCHAR(100) NULL;
+
+-- Groups of (RFID) drivers and their members.
+CREATE TABLE IF NOT EXISTS DriverGroups (
+    DriverGroupId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    DriverGroupName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS DriverGroupDrivers (
+    DriverGroupId BIGINT NOT NULL,
+    IButtonId BIGINT NOT NULL,
+    PRIMARY KEY (DriverGroupId, IButtonId)
+);
+
+-- What the student and school forms save beyond the columns the other facades use.
+ALTER TABLE rvlfStudentMaster ADD COLUMN IF NOT EXISTS GeozoneId BIGINT NULL;
+ALTER TABLE rvlfStudentMaster ADD COLUMN IF NOT EXISTS SMSSettings VARCHAR(50) NULL;
+ALTER TABLE rvlfStudentMaster ADD COLUMN IF NOT EXISTS FutureUse1 VARCHAR(200) NULL;
+ALTER TABLE rvlfStudentMaster ADD COLUMN IF NOT EXISTS FutureUse2 VARCHAR(200) NULL;
+ALTER TABLE rvlfStudentMaster ADD COLUMN IF NOT EXISTS FutureUse3 VARCHAR(200) NULL;
+ALTER TABLE rvlfStudentMaster ADD COLUMN IF NOT EXISTS CreatedBy BIGINT NULL;
+ALTER TABLE rvlfStudentMaster ADD COLUMN IF NOT EXISTS CreatedDateTime DATETIME NULL;
+ALTER TABLE rvlfStudentMaster ADD COLUMN IF NOT EXISTS ModifiedBy BIGINT NULL;
+ALTER TABLE rvlfStudentMaster ADD COLUMN IF NOT EXISTS ModifiedDate DATETIME NULL;
+ALTER TABLE rvlfSchoolMaster ADD COLUMN IF NOT EXISTS GeozoneId BIGINT NULL;
+ALTER TABLE rvlfSchoolMaster ADD COLUMN IF NOT EXISTS WaitingTime VARCHAR(20) NULL;
+ALTER TABLE rvlfSchoolMaster ADD COLUMN IF NOT EXISTS MobileNo VARCHAR(50) NULL;
+ALTER TABLE rvlfSchoolMaster ADD COLUMN IF NOT EXISTS ReportingPerson VARCHAR(100) NULL;
+ALTER TABLE rvlfSchoolMaster ADD COLUMN IF NOT EXISTS CreatedBy BIGINT NULL;
+ALTER TABLE rvlfSchoolMaster ADD COLUMN IF NOT EXISTS ModifiedBy BIGINT NULL;
+
+-- Accident management: the organisation's accident types, reason groups, reasons and corrective
+-- actions, and the accidents recorded.
+CREATE TABLE IF NOT EXISTS AccidentTypes (
+    AccidentTypeId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    AccidentTypeName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS AccidentGroups (
+    AccidentGroupId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    GroupName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS AccidentReasons (
+    AccidentReasonId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    AccidentGroupId BIGINT NULL,
+    ReasonName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS CorrectiveActions (
+    CorrectiveActionId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    ActionName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS Accidents (
+    AccidentId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    FleetId BIGINT NULL,
+    BoxId BIGINT NULL,
+    DriverId BIGINT NULL,
+    AccidentTypeId BIGINT NULL,
+    AccidentDate DATETIME NULL,
+    Location VARCHAR(200) NULL,
+    Trip INT NULL,
+    RouteName VARCHAR(100) NULL,
+    SupervisorName VARCHAR(100) NULL,
+    AccidentReasonId BIGINT NULL,
+    IsAnyOneInjured BOOLEAN NOT NULL DEFAULT 0,
+    AnyOneInjuredComments VARCHAR(500) NULL,
+    NoOfPassengers INT NULL,
+    NoOfPassengersInjured INT NULL,
+    DamageDetails VARCHAR(500) NULL,
+    DamageCost VARCHAR(50) NULL,
+    CompensationPaid VARCHAR(50) NULL,
+    IsInsuranceCoverage BOOLEAN NOT NULL DEFAULT 0,
+    IsInsuranceClaimed BOOLEAN NOT NULL DEFAULT 0,
+    InsuranceComments VARCHAR(500) NULL,
+    ClaimedCost VARCHAR(50) NULL,
+    ClaimedOn DATETIME NULL,
+    CorrectiveActionId BIGINT NULL,
+    ActionTaken VARCHAR(500) NULL,
+    CreatedBy BIGINT NULL,
+    DateTimeCreated DATETIME NULL
+);
+
+-- Tickets (tokens) that let a temporary user follow some vehicles for a while, and their vehicles.
+CREATE TABLE IF NOT EXISTS TempUserTickets (
+    UniTokenId CHAR(36) PRIMARY KEY,
+    Email VARCHAR(200) NULL,
+    MobileNo VARCHAR(50) NULL,
+    ExpiresFrom DATETIME NULL,
+    ExpiresTo DATETIME NULL,
+    Remarks VARCHAR(500) NULL,
+    IsActive BOOLEAN NOT NULL DEFAULT 1,
+    CreatedBy BIGINT NULL,
+    DateTimeCreated DATETIME NULL,
+    OperationBy BIGINT NULL,
+    DateTimeOperation DATETIME NULL,
+    OperationRemarks VARCHAR(500) NULL
+);
+
+CREATE TABLE IF NOT EXISTS TempUserTicketVehicles (
+    UniTokenId CHAR(36) NOT NULL,
+    BoxId BIGINT NOT NULL,
+    PRIMARY KEY (UniTokenId, BoxId)
+);
+
+-- The sequence number of the last over-the-air (OTA) packet of each box.
+CREATE TABLE IF NOT EXISTS OTASequences (
+    BoxId BIGINT PRIMARY KEY,
+    SeqNo BIGINT NOT NULL,
+    DateTimeUpdated DATETIME NULL
+);
+
+-- The parameters a write-parameter command can set, per vehicle type.
+CREATE TABLE IF NOT EXISTS WriteParams (
+    ParamId BIGINT PRIMARY KEY,
+    VehicleTypeId BIGINT NULL,
+    ParamName VARCHAR(100) NOT NULL
+);
+
+-- Enhanced security protocols (ESPs): an equipment (box) at a site, whose controllers
+-- (Controllers.EspId) it watches; DSCIMId is the controller's DC SIM slot.
+CREATE TABLE IF NOT EXISTS ESPs (
+    EspId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    OrganizationId BIGINT NOT NULL,
+    SiteId BIGINT NULL,
+    BoxId BIGINT NULL,
+    EspName VARCHAR(100) NOT NULL,
+    CreatedBy BIGINT NULL,
+    DateTimeCreated DATETIME NULL
+);
+ALTER TABLE Controllers ADD COLUMN IF NOT EXISTS EspId BIGINT NULL;
+ALTER TABLE Controllers ADD COLUMN IF NOT EXISTS DSCIMId INT NULL;
+
+-- The alert range (minimum, maximum) set for a controller parameter of a vehicle.
+CREATE TABLE IF NOT EXISTS ParamValues (
+    ParamValueId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    ParamId BIGINT NOT NULL,
+    BoxId BIGINT NULL,
+    ControllerId BIGINT NULL,
+    MinLimit VARCHAR(20) NULL,
+    MaxLimit VARCHAR(20) NULL,
+    OrganizationId BIGINT NOT NULL,
+    FleetId BIGINT NULL,
+    IsDeleted BOOLEAN NOT NULL DEFAULT 0,
+    UpdatedBy BIGINT NULL,
+    DateTimeUpdated DATETIME NULL
+);

@@ -371,3 +371,40 @@ INSERT INTO Landmarks (LandmarkId, OrganizationId, LandmarkName, Latitude, Longi
 VALUES (15001, 15001, 'Head Office', 25.204800, 55.270800), (15002, 15001, 'Pickup Point A', 25.250000, 55.300000);
 INSERT INTO Routes (RouteId, OrganizationId, RouteName, BoxId) VALUES (15001, 15001, 'Morning Pickup North', 15001);
 INSERT INTO RouteStops (RouteId, StopNo, LandmarkId) VALUES (15001, 1, 15002), (15001, 2, 15001);
+-- Rows for ConfigurationFacade.12.cs and ConfigurationFacade.16.cs
+INSERT INTO Packages (PackageId, PackageName) VALUES (26001, 'Gold Tracking'), (26002, 'Silver Tracking');
+INSERT INTO VehicleTypes (VehicleTypeId, VehicleTypeName) VALUES (26001, 'Reefer Truck');
+INSERT INTO Fleets (FleetId, OrganizationId, FleetName) VALUES (26001, 1, 'Reefer Fleet');
+INSERT INTO Vehicles (BoxId, FleetId, VehicleDescription, CustomerName, VehicleTypeId)
+VALUES (26001, 26001, 'Reefer 01', 'Cold Chain Co', 26001), (26002, 26001, 'Reefer 02', 'Cold Chain Co', 26001);
+INSERT INTO Sensors (BoxId, SensorId, SensorName) VALUES (26001, 1, 'Door'), (26001, 2, 'Compressor');
+INSERT INTO Outputs (BoxId, OutputId, OutputName) VALUES (26001, 1, 'Siren');
+INSERT INTO BoxMsgSeverities (BoxId, BoxMsgInTypeId, AlarmLevelId, FleetId) VALUES (26001, 4, 2, 26001);
+INSERT INTO RFIDDrivers (IButtonId, OrganizationId, DriverName) VALUES (26001, 1, 'Omar Haddad'), (26002, 1, 'Lena Fischer');
+INSERT INTO VehicleRFIDDrivers (BoxId, IButtonId) VALUES (26001, 26001);
+INSERT INTO DriverGroups (DriverGroupId, OrganizationId, DriverGroupName) VALUES (26001, 1, 'Night Drivers');
+INSERT INTO DriverGroupDrivers (DriverGroupId, IButtonId) VALUES (26001, 26001);
+INSERT INTO PreCannedMessages (CannedId, OrganizationId, MsgType, Message, IsGarmin) VALUES (26001, 1, 1, 'Arrived at the port', 0);
+INSERT INTO rvlfSchoolMaster (SchoolID, SchoolName, City, OrganizationID) VALUES (26001, 'Hillside School', 'Harbour Town', 1);
+INSERT INTO rvlfStudentMaster (StudentMasterID, StudentID, StudentFirstName, StudentLastName, SchoolID, RFID, OrganizationID,
+    ParentUserId, AllowmobAccess)
+VALUES (26001, 'HS-26001', 'Maya', 'Stone', 26001, 'RF-26001', 1, 26001, 0);
+INSERT INTO Refrigerations (RefrigerationId, OrganizationId, RefrigerationName, Active) VALUES (26001, 1, 'Container 26A', 1);
+INSERT INTO AccidentTypes (AccidentTypeId, OrganizationId, AccidentTypeName) VALUES (26001, 1, 'Collision');
+INSERT INTO AccidentGroups (AccidentGroupId, OrganizationId, GroupName) VALUES (26001, 1, 'Driver errors');
+INSERT INTO AccidentReasons (AccidentReasonId, OrganizationId, AccidentGroupId, ReasonName) VALUES (26001, 1, 26001, 'Over speeding');
+INSERT INTO CorrectiveActions (CorrectiveActionId, OrganizationId, ActionName) VALUES (26001, 1, 'Driver training');
+INSERT INTO Positions (MessageInId, BoxId, DateTimeGps, Latitude, Longitude, Speed, StreetAddress)
+VALUES ('26000000-0000-0000-0000-000000000001', 26001, '2026-12-10 09:00:00', 25.100000, 55.200000, 42, 'Port Road 1');
+INSERT INTO Vendors (VendorId, OrganizationId, VendorName) VALUES (26001, 1, 'Reefer Leasing');
+INSERT INTO VendorVehicles (VendorVehicleId, VendorId, BoxId, OrganizationId, ContractFrom, ContractTo)
+VALUES (26001, 26001, 26001, 1, '2026-01-01 00:00:00', '2026-12-31 00:00:00');
+INSERT INTO OTASequences (BoxId, SeqNo, DateTimeUpdated) VALUES (26001, 5, '2026-12-10 09:00:00');
+INSERT INTO WriteParams (ParamId, VehicleTypeId, ParamName) VALUES (26001, 26001, 'Set point'), (26002, NULL, 'Defrost interval');
+INSERT INTO Customers (CustomerId, OrganizationId, CustomerName) VALUES (26001, 1, 'Cold Chain Co');
+INSERT INTO Sites (SiteId, CustomerId, SiteName) VALUES (26001, 26001, 'Port Depot');
+INSERT INTO ESPs (EspId, OrganizationId, SiteId, BoxId, EspName) VALUES (26001, 1, 26001, 26001, 'Port ESP');
+INSERT INTO Controllers (ControllerId, BoxId, ControllerName, EspId, DSCIMId) VALUES (26001, 26001, 'Reefer controller', 26001, 1);
+INSERT INTO TrendParams (ParamId, ControllerId, ParamName, Units) VALUES (26001, 26001, 'Supply air', 'C');
+INSERT INTO ParamValues (ParamValueId, ParamId, BoxId, ControllerId, MinLimit, MaxLimit, OrganizationId, FleetId)
+VALUES (26001, 26001, 26001, 26001, '-20', '5', 1, 26001);

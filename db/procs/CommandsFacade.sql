@@ -66,19 +66,26 @@ BEGIN
     ORDER BY u.MDTUserId;
 END //
 
--- tiOprType 1 adds an MDT user, 2 updates user bigUserId, 3 deletes it.
+-- tiOprType 1 adds an MDT user, 2 updates user bigUserId, 3 deletes it. Without bigUserId and
+-- bigOrganizationId (ConfigurationFacade.12), the user is the vehicle's one of id vcMDTUserId and the
+-- organisation the vehicle's.
 CREATE OR REPLACE PROCEDURE rvlf_sp_SaveMDTUserTable(tiOprType INT, bigVehId BIGINT, vcMDTUserId VARCHAR(50),
     vcMDTUserName VARCHAR(100), vcMDTUserPassword VARCHAR(100), bigUserId BIGINT, bigOrganizationId BIGINT)
 BEGIN
     IF tiOprType = 1 THEN
         INSERT INTO MDTUsers (OrganizationId, BoxId, MDTUserId, MDTUserName, MDTUserPassword)
-        VALUES (bigOrganizationId, NULLIF(bigVehId, 0), vcMDTUserId, vcMDTUserName, vcMDTUserPassword);
+        VALUES (IFNULL(bigOrganizationId, (SELECT f.OrganizationId FROM Vehicles v JOIN Fleets f ON f.FleetId = v.FleetId
+                                           WHERE v.BoxId = bigVehId)),
+                NULLIF(bigVehId, 0), vcMDTUserId, vcMDTUserName, vcMDTUserPassword);
     ELSEIF tiOprType = 2 THEN
         UPDATE MDTUsers SET BoxId = NULLIF(bigVehId, 0), MDTUserId = vcMDTUserId, MDTUserName = vcMDTUserName,
                MDTUserPassword = vcMDTUserPassword
-        WHERE MDTUserRowId = bigUserId AND OrganizationId = bigOrganizationId;
+        WHERE IF(bigUserId IS NULL, BoxId = bigVehId AND MDTUserId = vcMDTUserId,
+                 MDTUserRowId = bigUserId AND OrganizationId = bigOrganizationId);
     ELSE
-        DELETE FROM MDTUsers WHERE MDTUserRowId = bigUserId AND OrganizationId = bigOrganizationId;
+        DELETE FROM MDTUsers
+        WHERE IF(bigUserId IS NULL, BoxId = bigVehId AND MDTUserId = vcMDTUserId,
+                 MDTUserRowId = bigUserId AND OrganizationId = bigOrganizationId);
     END IF;
 END //
 
@@ -135,17 +142,19 @@ BEGIN
     END IF;
 END //
 
--- tiOprType 1 assigns the messages of the comma list to the vehicle, any other unassigns them.
+-- tiOprType 1 assigns the messages of the comma list (or the one message intPrecannedMsgId, which
+-- ConfigurationFacade.12 sends without an organisation) to the vehicle, any other unassigns them.
 CREATE OR REPLACE PROCEDURE rvlf_sp_SaveMDTMessageTable(tiOprType INT, bigVehId BIGINT, tiMsgType INT,
-    vcPrecannedMsgId VARCHAR(4000), bigOrganizationId BIGINT, isGarmin BOOLEAN)
+    vcPrecannedMsgId VARCHAR(4000), bigOrganizationId BIGINT, isGarmin BOOLEAN, intPrecannedMsgId BIGINT)
 BEGIN
+    DECLARE ids VARCHAR(4000) DEFAULT IFNULL(vcPrecannedMsgId, intPrecannedMsgId);
     IF tiOprType = 1 THEN
         INSERT IGNORE INTO VehiclePreCannedMessages (BoxId, CannedId)
         SELECT bigVehId, m.CannedId FROM PreCannedMessages m
-        WHERE m.OrganizationId = bigOrganizationId AND FIND_IN_SET(m.CannedId, vcPrecannedMsgId);
+        WHERE (bigOrganizationId IS NULL OR m.OrganizationId = bigOrganizationId) AND FIND_IN_SET(m.CannedId, ids);
     ELSE
         DELETE FROM VehiclePreCannedMessages
-        WHERE BoxId = bigVehId AND FIND_IN_SET(CannedId, vcPrecannedMsgId);
+        WHERE BoxId = bigVehId AND FIND_IN_SET(CannedId, ids);
     END IF;
 END //
 

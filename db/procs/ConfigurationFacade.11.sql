@@ -273,25 +273,122 @@ BEGIN
     FROM VehicleDocuments WHERE BoxId = bigVehicleID ORDER BY DateTimeUploaded DESC;
 END //
 
--- Mode 2 (the delete that ConfigurationFacade.12's DeleteStudent sends, used by the student import
--- of ConfigurationFacade.13) only: ConfigurationFacade.12's full procedure, loaded later, replaces it.
-CREATE OR REPLACE PROCEDURE rvlf_SP_GetStudentInfo(Mode INT, StudentMasterID VARCHAR(4000), OrganizationID BIGINT)
+-- The students of an organisation, by Mode: 1 the student StudentMasterID (every student when 0);
+-- 2 deletes the students of a comma list (also the student import of ConfigurationFacade.13);
+-- 3 adds a student (the next StudentMasterID when none is given), 4 updates one; 5 Result: how many
+-- other students have StudentID; 6 sets Active; 7 Result: how many other students have RFID;
+-- 8 RFID_Existence: how many students have RFID; 9 sets AllowmobAccess of a parent's students.
+CREATE OR REPLACE PROCEDURE rvlf_SP_GetStudentInfo(Mode INT, StudentMasterID VARCHAR(4000), OrganizationID BIGINT,
+    StudentID VARCHAR(50), StudentFirstName VARCHAR(100), StudentMiddleName VARCHAR(100), StudentLastName VARCHAR(100),
+    FleetName VARCHAR(100), SchoolID BIGINT, Grade VARCHAR(20), Gender VARCHAR(10), GuardianFirstName VARCHAR(100),
+    Relationship VARCHAR(50), ContactNo VARCHAR(50), AlternateContactNo VARCHAR(50), EmailAddress VARCHAR(100),
+    LandmarkName VARCHAR(100), PickupTime VARCHAR(20), DropOffTime VARCHAR(20), AddressLine1 VARCHAR(200),
+    AddressLine2 VARCHAR(200), City VARCHAR(100), Region VARCHAR(100), Street VARCHAR(100), Country VARCHAR(100),
+    ModifiedDate DATETIME, ModifiedBy BIGINT, CreatedBy BIGINT, CreatedDateTime DATETIME, FutureUse1 VARCHAR(200),
+    FutureUse2 VARCHAR(200), FutureUse3 VARCHAR(200), Active BOOLEAN, StationID BIGINT, RFID VARCHAR(50),
+    SMSSettings VARCHAR(50), GeozoneId BIGINT, ParentUserId BIGINT, AllowmobAccess BOOLEAN)
 BEGIN
-    IF Mode = 2 THEN
+    DECLARE masterId BIGINT DEFAULT IF(StudentMasterID REGEXP '^[0-9]+$', CAST(StudentMasterID AS UNSIGNED), NULL);
+    IF Mode = 1 THEN
+        SELECT s.StudentMasterID, s.StudentID, s.StudentFirstName, s.StudentMiddleName, s.StudentLastName, s.FleetName,
+               s.SchoolID, sc.SchoolName, s.StationID, st.StationName, s.Grade, s.Gender, s.GuardianFirstName,
+               s.Relationship, s.ContactNo, s.AlternateContactNo, s.EmailAddress, s.LandmarkName, s.PickupTime,
+               s.DropOffTime, s.AddressLine1, s.AddressLine2, s.Street, s.City, s.Region, s.Country, s.RFID,
+               s.SMSSettings, s.GeozoneId, s.Active, s.ParentUserId, s.AllowmobAccess, s.OrganizationID
+        FROM rvlfStudentMaster s
+        LEFT JOIN rvlfSchoolMaster sc ON sc.SchoolID = s.SchoolID
+        LEFT JOIN Stations st ON st.StationID = s.StationID
+        WHERE s.OrganizationID = OrganizationID AND (IFNULL(masterId, 0) = 0 OR s.StudentMasterID = masterId)
+        ORDER BY s.StudentFirstName, s.StudentMasterID;
+    ELSEIF Mode = 2 THEN
         DELETE FROM rvlfStudentMaster
         WHERE FIND_IN_SET(rvlfStudentMaster.StudentMasterID, REPLACE(StudentMasterID, ' ', ''))
           AND rvlfStudentMaster.OrganizationID = OrganizationID;
+    ELSEIF Mode = 3 THEN
+        INSERT INTO rvlfStudentMaster (StudentMasterID, StudentID, StudentFirstName, StudentMiddleName, StudentLastName,
+            FleetName, SchoolID, StationID, Grade, Gender, GuardianFirstName, Relationship, ContactNo,
+            AlternateContactNo, EmailAddress, LandmarkName, PickupTime, DropOffTime, AddressLine1, AddressLine2,
+            Street, City, Region, Country, RFID, OrganizationID, Active, SMSSettings, GeozoneId, FutureUse1,
+            FutureUse2, FutureUse3, CreatedBy, CreatedDateTime)
+        SELECT IF(IFNULL(masterId, 0) = 0, IFNULL(MAX(m.StudentMasterID), 0) + 1, masterId), StudentID,
+            StudentFirstName, StudentMiddleName, StudentLastName, FleetName, NULLIF(SchoolID, 0), NULLIF(StationID, 0),
+            Grade, Gender, GuardianFirstName, Relationship, ContactNo, AlternateContactNo, EmailAddress, LandmarkName,
+            PickupTime, DropOffTime, AddressLine1, AddressLine2, Street, City, Region, Country, RFID, OrganizationID,
+            IFNULL(Active, 1), SMSSettings, NULLIF(GeozoneId, 0), FutureUse1, FutureUse2, FutureUse3, CreatedBy,
+            IFNULL(CreatedDateTime, UTC_TIMESTAMP())
+        FROM rvlfStudentMaster m;
+    ELSEIF Mode = 4 THEN
+        UPDATE rvlfStudentMaster s SET s.StudentID = StudentID, s.StudentFirstName = StudentFirstName,
+            s.StudentMiddleName = StudentMiddleName, s.StudentLastName = StudentLastName, s.FleetName = FleetName,
+            s.SchoolID = NULLIF(SchoolID, 0), s.StationID = NULLIF(StationID, 0), s.Grade = Grade, s.Gender = Gender,
+            s.GuardianFirstName = GuardianFirstName, s.Relationship = Relationship, s.ContactNo = ContactNo,
+            s.AlternateContactNo = AlternateContactNo, s.EmailAddress = EmailAddress, s.LandmarkName = LandmarkName,
+            s.PickupTime = PickupTime, s.DropOffTime = DropOffTime, s.AddressLine1 = AddressLine1,
+            s.AddressLine2 = AddressLine2, s.Street = Street, s.City = City, s.Region = Region, s.Country = Country,
+            s.RFID = RFID, s.Active = IFNULL(Active, s.Active), s.SMSSettings = SMSSettings,
+            s.GeozoneId = NULLIF(GeozoneId, 0), s.FutureUse1 = FutureUse1, s.FutureUse2 = FutureUse2,
+            s.FutureUse3 = FutureUse3, s.ModifiedBy = ModifiedBy, s.ModifiedDate = IFNULL(ModifiedDate, UTC_TIMESTAMP())
+        WHERE s.StudentMasterID = masterId AND s.OrganizationID = OrganizationID;
+    ELSEIF Mode = 5 THEN
+        SELECT COUNT(*) AS Result FROM rvlfStudentMaster s
+        WHERE s.StudentID = StudentID AND s.StudentMasterID <> IFNULL(masterId, 0);
+    ELSEIF Mode = 6 THEN
+        UPDATE rvlfStudentMaster s SET s.Active = IFNULL(Active, 0)
+        WHERE s.StudentMasterID = masterId AND s.OrganizationID = OrganizationID;
+    ELSEIF Mode = 7 THEN
+        SELECT COUNT(*) AS Result FROM rvlfStudentMaster s
+        WHERE s.RFID = RFID AND s.StudentMasterID <> IFNULL(masterId, 0);
+    ELSEIF Mode = 8 THEN
+        SELECT COUNT(*) AS RFID_Existence FROM rvlfStudentMaster s WHERE s.RFID = RFID;
+    ELSEIF Mode = 9 THEN
+        UPDATE rvlfStudentMaster s SET s.AllowmobAccess = IFNULL(AllowmobAccess, 0)
+        WHERE s.ParentUserId = ParentUserId AND s.OrganizationID = OrganizationID;
     END IF;
 END //
 
--- Mode 2 deletes the schools of a comma list; mode 7 checks that delete: the listed schools with
--- the number of students still in them. Modes ConfigurationFacade.12 sends are its own file's.
-CREATE OR REPLACE PROCEDURE rvlf_SP_GetSchoolInfo(Mode INT, SchoolID VARCHAR(4000), OrganizationID BIGINT)
+-- The schools of an organisation, by Mode: 1 the school SchoolID (every school when 0); 2 deletes the
+-- schools of a comma list; 3 adds a school (the next SchoolID when none is given), 4 updates one;
+-- 5 Result: how many schools have SchoolID; 6 Result: how many other schools (of the organisation,
+-- when given) have SchoolName; 7 checks a delete: the listed schools with their students.
+CREATE OR REPLACE PROCEDURE rvlf_SP_GetSchoolInfo(Mode INT, SchoolID VARCHAR(4000), OrganizationID BIGINT,
+    SchoolName VARCHAR(100), FleetName VARCHAR(100), StationID BIGINT, StartTime VARCHAR(20), EndTime VARCHAR(20),
+    AddressLine1 VARCHAR(200), AddressLine2 VARCHAR(200), City VARCHAR(100), Street VARCHAR(100), Region VARCHAR(100),
+    Country VARCHAR(100), ModifiedBy BIGINT, CreatedBy BIGINT, GeozoneId BIGINT, WaitingTime VARCHAR(20),
+    MobileNo VARCHAR(50), ReportingPerson VARCHAR(100))
 BEGIN
-    IF Mode = 2 THEN
+    DECLARE schoolNo BIGINT DEFAULT IF(SchoolID REGEXP '^[0-9]+$', CAST(SchoolID AS UNSIGNED), NULL);
+    IF Mode = 1 THEN
+        SELECT s.SchoolID, s.SchoolName, s.StationID, st.StationName, s.FleetName, s.StartTime, s.EndTime,
+               s.AddressLine1, s.AddressLine2, s.Street, s.City, s.Region, s.Country, s.GeozoneId, s.WaitingTime,
+               s.MobileNo, s.ReportingPerson, s.OrganizationID
+        FROM rvlfSchoolMaster s LEFT JOIN Stations st ON st.StationID = s.StationID
+        WHERE s.OrganizationID = OrganizationID AND (IFNULL(schoolNo, 0) = 0 OR s.SchoolID = schoolNo)
+        ORDER BY s.SchoolName;
+    ELSEIF Mode = 2 THEN
         DELETE FROM rvlfSchoolMaster
         WHERE FIND_IN_SET(rvlfSchoolMaster.SchoolID, REPLACE(SchoolID, ' ', ''))
           AND rvlfSchoolMaster.OrganizationID = OrganizationID;
+    ELSEIF Mode = 3 THEN
+        INSERT INTO rvlfSchoolMaster (SchoolID, SchoolName, StationID, FleetName, StartTime, EndTime, AddressLine1,
+            AddressLine2, Street, City, Region, Country, OrganizationID, GeozoneId, WaitingTime, MobileNo,
+            ReportingPerson, CreatedBy)
+        SELECT IF(IFNULL(schoolNo, 0) = 0, IFNULL(MAX(m.SchoolID), 0) + 1, schoolNo), SchoolName, NULLIF(StationID, 0),
+            FleetName, StartTime, EndTime, AddressLine1, AddressLine2, Street, City, Region, Country, OrganizationID,
+            NULLIF(GeozoneId, 0), WaitingTime, MobileNo, ReportingPerson, CreatedBy
+        FROM rvlfSchoolMaster m;
+    ELSEIF Mode = 4 THEN
+        UPDATE rvlfSchoolMaster s SET s.SchoolName = SchoolName, s.StationID = NULLIF(StationID, 0),
+            s.FleetName = FleetName, s.StartTime = StartTime, s.EndTime = EndTime, s.AddressLine1 = AddressLine1,
+            s.AddressLine2 = AddressLine2, s.Street = Street, s.City = City, s.Region = Region, s.Country = Country,
+            s.GeozoneId = NULLIF(GeozoneId, 0), s.WaitingTime = WaitingTime, s.MobileNo = MobileNo,
+            s.ReportingPerson = ReportingPerson, s.ModifiedBy = ModifiedBy
+        WHERE s.SchoolID = schoolNo AND s.OrganizationID = OrganizationID;
+    ELSEIF Mode = 5 THEN
+        SELECT COUNT(*) AS Result FROM rvlfSchoolMaster s WHERE s.SchoolID = schoolNo;
+    ELSEIF Mode = 6 THEN
+        SELECT COUNT(*) AS Result FROM rvlfSchoolMaster s
+        WHERE s.SchoolName = SchoolName AND s.SchoolID <> IFNULL(schoolNo, 0)
+          AND (OrganizationID IS NULL OR s.OrganizationID = OrganizationID);
     ELSEIF Mode = 7 THEN
         SELECT s.SchoolID, s.SchoolName,
                (SELECT COUNT(*) FROM rvlfStudentMaster st WHERE st.SchoolID = s.SchoolID) AS StudentCount

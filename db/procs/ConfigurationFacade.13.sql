@@ -1,6 +1,6 @@
 -- Procedures called by ConfigurationFacade.13.cs.
 -- (rvlf_SP_GetSchoolInfo, which ConfigurationFacade.12.cs also calls, is in ConfigurationFacade.11.sql
--- so that ConfigurationFacade.12.sql, loaded after it, may replace it with every mode.)
+-- with every mode.)
 DELIMITER //
 
 -- The stations of the organisation, narrowed to a station, a fleet (by id or name) and a school
