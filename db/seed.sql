@@ -401,10 +401,15 @@ INSERT INTO VendorVehicles (VendorVehicleId, VendorId, BoxId, OrganizationId, Co
 VALUES (26001, 26001, 26001, 1, '2026-01-01 00:00:00', '2026-12-31 00:00:00');
 INSERT INTO OTASequences (BoxId, SeqNo, DateTimeUpdated) VALUES (26001, 5, '2026-12-10 09:00:00');
 INSERT INTO WriteParams (ParamId, VehicleTypeId, ParamName) VALUES (26001, 26001, 'Set point'), (26002, NULL, 'Defrost interval');
-INSERT INTO Customers (CustomerId, OrganizationId, CustomerName) VALUES (26001, 1, 'Cold Chain Co');
+-- The ESPs, controllers and parameter ranges are in an organisation of their own, apart from organisation 1's lists.
+INSERT INTO Organizations (OrganizationId, OrganizationName) VALUES (26000, 'Reefer Services');
+INSERT INTO Fleets (FleetId, OrganizationId, FleetName) VALUES (26000, 26000, 'Cold Fleet');
+INSERT INTO Vehicles (BoxId, FleetId, VehicleDescription, CustomerName)
+VALUES (26003, 26000, 'Reefer 03', 'Cold Chain Co'), (26004, 26000, 'Reefer 04', 'Cold Chain Co');
+INSERT INTO Customers (CustomerId, OrganizationId, CustomerName) VALUES (26001, 26000, 'Cold Chain Co');
 INSERT INTO Sites (SiteId, CustomerId, SiteName) VALUES (26001, 26001, 'Port Depot');
-INSERT INTO ESPs (EspId, OrganizationId, SiteId, BoxId, EspName) VALUES (26001, 1, 26001, 26001, 'Port ESP');
-INSERT INTO Controllers (ControllerId, BoxId, ControllerName, EspId, DSCIMId) VALUES (26001, 26001, 'Reefer controller', 26001, 1);
+INSERT INTO ESPs (EspId, OrganizationId, SiteId, BoxId, EspName) VALUES (26001, 26000, 26001, 26003, 'Port ESP');
+INSERT INTO Controllers (ControllerId, BoxId, ControllerName, EspId, DSCIMId) VALUES (26001, 26003, 'Reefer controller', 26001, 1);
 INSERT INTO TrendParams (ParamId, ControllerId, ParamName, Units) VALUES (26001, 26001, 'Supply air', 'C');
 INSERT INTO ParamValues (ParamValueId, ParamId, BoxId, ControllerId, MinLimit, MaxLimit, OrganizationId, FleetId)
-VALUES (26001, 26001, 26001, 26001, '-20', '5', 1, 26001);
+VALUES (26001, 26001, 26003, 26001, '-20', '5', 26000, 26000);

@@ -96,41 +96,41 @@ public class ConfigurationFacade16Tests
         Assert.Equal(5L, Convert.ToInt64(ConfigurationFacade.GetOTASeqNo("26002", "", "0").Tables[0].Rows[0]["SeqNo"]));
         Assert.Equal(new[] { "Set point", "Defrost interval" }, ConfigurationFacade.GetWriteParam("26001").Tables[0].Rows.Cast<DataRow>().Select(row => (string)row["ParamName"]));
 
-        ConfigurationFacade.SaveUpdateDeleteESPConfigData(new Hashtable { { "@OperationType", "1" }, { "@vcEspName", "Gate ESP" }, { "@bigSiteId", "26001" }, { "@bigEquipmentId", "26002" }, { "@bigOrganizationID", "1" }, { "@bigUserID", "1" } });
-        string espId = Row(ConfigurationFacade.LoadESPConfigData("1", "1").Tables[0], "EspName = 'Gate ESP'")["EspId"].ToString();
-        ConfigurationFacade.SaveUpdateDeleteController(new Hashtable { { "@OperationType", "1" }, { "@bigEquipmentId", "26002" }, { "@vcControllerName", "Gate controller" }, { "@tintDSCIMId", "2" }, { "@bigEspId", espId }, { "@bigUserID", "1" } });
+        // The ESPs, controllers and ranges of the seed are organisation 26000's (equipment 26003 and 26004).
+        ConfigurationFacade.SaveUpdateDeleteESPConfigData(new Hashtable { { "@OperationType", "1" }, { "@vcEspName", "Gate ESP" }, { "@bigSiteId", "26001" }, { "@bigEquipmentId", "26004" }, { "@bigOrganizationID", "26000" }, { "@bigUserID", "1" } });
+        string espId = Row(ConfigurationFacade.LoadESPConfigData("26000", "1").Tables[0], "EspName = 'Gate ESP'")["EspId"].ToString();
+        ConfigurationFacade.SaveUpdateDeleteController(new Hashtable { { "@OperationType", "1" }, { "@bigEquipmentId", "26004" }, { "@vcControllerName", "Gate controller" }, { "@tintDSCIMId", "2" }, { "@bigEspId", espId }, { "@bigUserID", "1" } });
         Assert.Equal("Gate controller", ConfigurationFacade.BindControllerIdsByESP(new Hashtable { { "@bigEspId", espId } }).Tables[0].Rows.Cast<DataRow>().Single()["ControllerName"]);
-        Assert.Equal("Gate controller", ConfigurationFacade.LoadControllersByDCSIM("26002", "2", "1", "1").Tables[0].Rows.Cast<DataRow>().Single()["ControllerName"]);
-        Assert.Contains(espId, ConfigurationFacade.LoadSitesWithESPs("1", "1", false).Tables[1].Rows.Cast<DataRow>().Select(row => row["EspId"].ToString()));
-        DataSet details = ConfigurationFacade.LoadControllerDetails("26001", "26001", "0", "1", "1");
+        Assert.Equal("Gate controller", ConfigurationFacade.LoadControllersByDCSIM("26004", "2", "26000", "1").Tables[0].Rows.Cast<DataRow>().Single()["ControllerName"]);
+        Assert.Contains(espId, ConfigurationFacade.LoadSitesWithESPs("26000", "1", false).Tables[1].Rows.Cast<DataRow>().Select(row => row["EspId"].ToString()));
+        DataSet details = ConfigurationFacade.LoadControllerDetails("26001", "26003", "0", "26000", "1");
         Assert.Equal("Port ESP", details.Tables[0].Rows.Cast<DataRow>().Single()["EspName"]);
         Assert.Equal("-20", details.Tables[1].Rows.Cast<DataRow>().Single()["MinValue"]);
 
-        ConfigurationFacade.SaveParameterDetails("26001", "26002", "26002", "6", "-15", 1, 1, 1, 0, "26001", 0);
-        DataTable ranges = ConfigurationFacade.GetParameterdetails("1", "26001").Tables[0];
-        Assert.Equal("5", Row(ranges, "ParamId = 26001")["MaxValue"]);
-        Assert.Equal("6", Row(ConfigurationFacade.GetParameter("1", "1").Tables[0], "BoxId = 26002")["MaxValue"]);
+        ConfigurationFacade.SaveParameterDetails("26001", "26004", "0", "6", "-15", 26000, 1, 1, 0, "26000", 0);
+        Assert.Equal("5", Row(ConfigurationFacade.GetParameterdetails("26000", "26003").Tables[0], "ParamId = 26001")["MaxValue"]);
+        Assert.Equal("6", Row(ConfigurationFacade.GetParameter("26000", "1").Tables[0], "BoxId = 26004")["MaxValue"]);
         Assert.Equal("Supply air", ConfigurationFacade.GetESPLayout(new Hashtable { { "@bigEspId", "26001" } }).Tables[2].Rows[0]["ParamName"]);
-        Assert.Equal("Supply air", ConfigurationFacade.GetReportParameter(new Dictionary<string, string> { { "@bigOrganizationID", "1" }, { "@bigVehicleID", "26001" } }).Tables[0].Rows.Cast<DataRow>().Single()["ParamName"]);
+        Assert.Equal("Supply air", ConfigurationFacade.GetReportParameter(new Dictionary<string, string> { { "@bigOrganizationID", "26000" }, { "@bigVehicleID", "26003" } }).Tables[0].Rows.Cast<DataRow>().Single()["ParamName"]);
     }
 
     [Fact]
     public void UpdatesAndDeletesTouchOnlyTheirRowsAndDuplicateControllersAreFound()
     {
-        ConfigurationFacade.SaveUpdateDeleteESPConfigData(new Hashtable { { "@OperationType", "1" }, { "@vcEspName", "Spare ESP" }, { "@bigOrganizationID", "1" } });
-        string spare = Row(ConfigurationFacade.LoadESPConfigData("1", "1").Tables[0], "EspName = 'Spare ESP'")["EspId"].ToString();
-        ConfigurationFacade.SaveUpdateDeleteESPConfigData(new Hashtable { { "@OperationType", "3" }, { "@bigEspId", spare }, { "@bigOrganizationID", "1" } });
-        DataTable esps = ConfigurationFacade.LoadESPConfigData("1", "1").Tables[0];
+        ConfigurationFacade.SaveUpdateDeleteESPConfigData(new Hashtable { { "@OperationType", "1" }, { "@vcEspName", "Spare ESP" }, { "@bigOrganizationID", "26000" } });
+        string spare = Row(ConfigurationFacade.LoadESPConfigData("26000", "1").Tables[0], "EspName = 'Spare ESP'")["EspId"].ToString();
+        ConfigurationFacade.SaveUpdateDeleteESPConfigData(new Hashtable { { "@OperationType", "3" }, { "@bigEspId", spare }, { "@bigOrganizationID", "26000" } });
+        DataTable esps = ConfigurationFacade.LoadESPConfigData("26000", "1").Tables[0];
         Assert.Empty(esps.Select("EspName = 'Spare ESP'"));
         Assert.Single(esps.Select("EspId = 26001"));
 
-        Assert.Equal(1L, Convert.ToInt64(ConfigurationFacade.CheckControllerExists(new Hashtable { { "@bigEquipmentId", "26001" }, { "@vcControllerName", "Reefer controller" } }).Tables[0].Rows[0]["Result"]));
-        Assert.Equal(0L, Convert.ToInt64(ConfigurationFacade.CheckControllerExists(new Hashtable { { "@bigEquipmentId", "26001" }, { "@vcControllerName", "Reefer controller" }, { "@bigControllerId", "26001" } }).Tables[0].Rows[0]["Result"]));
+        Assert.Equal(1L, Convert.ToInt64(ConfigurationFacade.CheckControllerExists(new Hashtable { { "@bigEquipmentId", "26003" }, { "@vcControllerName", "Reefer controller" } }).Tables[0].Rows[0]["Result"]));
+        Assert.Equal(0L, Convert.ToInt64(ConfigurationFacade.CheckControllerExists(new Hashtable { { "@bigEquipmentId", "26003" }, { "@vcControllerName", "Reefer controller" }, { "@bigControllerId", "26001" } }).Tables[0].Rows[0]["Result"]));
 
-        ConfigurationFacade.SaveParameterDetails("26001", "26001", "0", "9", "-19", 1, 1, 1, 0, "26001", 0);
-        int rangeId = Convert.ToInt32(Row(ConfigurationFacade.GetParameter("1", "1").Tables[0], "BoxId = 26001 AND MaxValue = '9'")["ParamValueId"]);
-        ConfigurationFacade.SaveParameterDetails("26001", "26001", "0", "9", "-19", 1, 1, 2, rangeId, "26001", 1);
-        DataTable ranges = ConfigurationFacade.GetParameter("1", "1").Tables[0];
+        ConfigurationFacade.SaveParameterDetails("26001", "26003", "0", "9", "-19", 26000, 1, 1, 0, "26000", 0);
+        int rangeId = Convert.ToInt32(Row(ConfigurationFacade.GetParameter("26000", "1").Tables[0], "BoxId = 26003 AND MaxValue = '9'")["ParamValueId"]);
+        ConfigurationFacade.SaveParameterDetails("26001", "26003", "0", "9", "-19", 26000, 1, 2, rangeId, "26000", 1);
+        DataTable ranges = ConfigurationFacade.GetParameter("26000", "1").Tables[0];
         Assert.Empty(ranges.Select("ParamValueId = " + rangeId));
         Assert.Equal("5", Row(ranges, "ParamValueId = 26001")["MaxValue"]);
     }
