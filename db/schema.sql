@@ -2405,21 +2405,25 @@ CREATE TABLE IF NOT EXISTS RouteStops (
 );
 
 -- Tables first needed by ConfigurationFacade.12.cs and ConfigurationFacade.16.cs
--- The packages an organisation can buy, and the ones assigned to (bought by) organisations.
+-- The packages an organisation can buy, and the ones assigned to (bought by) organisations, with
+-- the period bought.
 CREATE TABLE IF NOT EXISTS Packages (
-    PackageId BIGINT PRIMARY KEY,
-    PackageName VARCHAR(100) NOT NULL
-);
-
-CREATE TABLE IF NOT EXISTS PackageAssignments (
-    PackageAssignmentId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    OrganizationId BIGINT NOT NULL,
-    PackageId BIGINT NOT NULL,
-    PurchasedOn DATETIME NULL,
-    ExpiresOn DATETIME NULL,
+    PackageId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    PackageName VARCHAR(100) NOT NULL,
+    PackageDesc VARCHAR(500) NULL,
     CreatedBy BIGINT NULL,
     DateTimeCreated DATETIME NULL
 );
+
+CREATE TABLE IF NOT EXISTS OrganizationPackages (
+    OrganizationId BIGINT NOT NULL,
+    PackageId BIGINT NOT NULL,
+    PRIMARY KEY (OrganizationId, PackageId)
+);
+ALTER TABLE OrganizationPackages ADD COLUMN IF NOT EXISTS PurchasedOn DATETIME NULL;
+ALTER TABLE OrganizationPackages ADD COLUMN IF NOT EXISTS ExpiresOn DATETIME NULL;
+ALTER TABLE OrganizationPackages ADD COLUMN IF NOT EXISTS CreatedBy BIGINT NULL;
+ALTER TABLE OrganizationPackages ADD COLUMN IF NOT EXISTS DateTimeCreated DATETIME NULL;
 
 -- The alarm level a box raises for each kind of message it sends.
 CREATE TABLE IF NOT EXISTS BoxMsgSeverities (
@@ -2435,21 +2439,18 @@ ALTER TABLE Sensors ADD COLUMN IF NOT EXISTS AlarmLevelOnId INT NULL;
 ALTER TABLE Sensors ADD COLUMN IF NOT EXISTS AlarmLevelOffId INT NULL;
 ALTER TABLE Sensors ADD COLUMN IF NOT EXISTS ActionOn VARCHAR(100) NULL;
 ALTER TABLE Sensors ADD COLUMN IF NOT EXISTS ActionOff VARCHAR(100) NULL;
-ALTER TABLE Outputs ADD COLUMN IF NOT EXISTS ActionOn VARCHAR(100) NULL;
-ALTER TABLE Outputs ADD COLUMN IF NOT EXISTS ActionOff VARCHAR(100) NULL;
+ALTER TABLE Outputs ADD COLUMN IF NOT EXISTS OutputOn VARCHAR(50) NULL;
+ALTER TABLE Outputs ADD COLUMN IF NOT EXISTS OutputOff VARCHAR(50) NULL;
 
--- Groups of (RFID) drivers and their members.
+-- Groups of (RFID) drivers; a driver's group is RFIDDrivers.DriverGroupId.
 CREATE TABLE IF NOT EXISTS DriverGroups (
     DriverGroupId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
-    DriverGroupName VARCHAR(100) NOT NULL
+    GroupName VARCHAR(100) NOT NULL,
+    GroupDesc VARCHAR(500) NULL,
+    CreatedBy BIGINT NULL
 );
-
-CREATE TABLE IF NOT EXISTS DriverGroupDrivers (
-    DriverGroupId BIGINT NOT NULL,
-    IButtonId BIGINT NOT NULL,
-    PRIMARY KEY (DriverGroupId, IButtonId)
-);
+ALTER TABLE RFIDDrivers ADD COLUMN IF NOT EXISTS DriverGroupId BIGINT NULL;
 
 -- What the student and school forms save beyond the columns the other facades use.
 ALTER TABLE rvlfStudentMaster ADD COLUMN IF NOT EXISTS GeozoneId BIGINT NULL;
@@ -2557,8 +2558,8 @@ CREATE TABLE IF NOT EXISTS OTASequences (
 
 -- The parameters a write-parameter command can set, per vehicle type.
 CREATE TABLE IF NOT EXISTS WriteParams (
-    ParamId BIGINT PRIMARY KEY,
-    VehicleTypeId BIGINT NULL,
+    ParamId INT PRIMARY KEY,
+    VehicleTypeId BIGINT NOT NULL,
     ParamName VARCHAR(100) NOT NULL
 );
 

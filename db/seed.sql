@@ -380,10 +380,9 @@ VALUES (26001, 26001, 'Reefer 01', 'Cold Chain Co', 26001), (26002, 26001, 'Reef
 INSERT INTO Sensors (BoxId, SensorId, SensorName) VALUES (26001, 1, 'Door'), (26001, 2, 'Compressor');
 INSERT INTO Outputs (BoxId, OutputId, OutputName) VALUES (26001, 1, 'Siren');
 INSERT INTO BoxMsgSeverities (BoxId, BoxMsgInTypeId, AlarmLevelId, FleetId) VALUES (26001, 4, 2, 26001);
-INSERT INTO RFIDDrivers (IButtonId, OrganizationId, DriverName) VALUES (26001, 1, 'Omar Haddad'), (26002, 1, 'Lena Fischer');
+INSERT INTO DriverGroups (DriverGroupId, OrganizationId, GroupName) VALUES (26001, 1, 'Night Drivers');
+INSERT INTO RFIDDrivers (IButtonId, OrganizationId, DriverName, DriverGroupId) VALUES (26001, 1, 'Omar Haddad', 26001), (26002, 1, 'Lena Fischer', NULL);
 INSERT INTO VehicleRFIDDrivers (BoxId, IButtonId) VALUES (26001, 26001);
-INSERT INTO DriverGroups (DriverGroupId, OrganizationId, DriverGroupName) VALUES (26001, 1, 'Night Drivers');
-INSERT INTO DriverGroupDrivers (DriverGroupId, IButtonId) VALUES (26001, 26001);
 INSERT INTO PreCannedMessages (CannedId, OrganizationId, MsgType, Message, IsGarmin) VALUES (26001, 1, 1, 'Arrived at the port', 0);
 INSERT INTO rvlfSchoolMaster (SchoolID, SchoolName, City, OrganizationID) VALUES (26001, 'Hillside School', 'Harbour Town', 1);
 INSERT INTO rvlfStudentMaster (StudentMasterID, StudentID, StudentFirstName, StudentLastName, SchoolID, RFID, OrganizationID,
@@ -400,7 +399,7 @@ INSERT INTO Vendors (VendorId, OrganizationId, VendorName) VALUES (26001, 1, 'Re
 INSERT INTO VendorVehicles (VendorVehicleId, VendorId, BoxId, OrganizationId, ContractFrom, ContractTo)
 VALUES (26001, 26001, 26001, 1, '2026-01-01 00:00:00', '2026-12-31 00:00:00');
 INSERT INTO OTASequences (BoxId, SeqNo, DateTimeUpdated) VALUES (26001, 5, '2026-12-10 09:00:00');
-INSERT INTO WriteParams (ParamId, VehicleTypeId, ParamName) VALUES (26001, 26001, 'Set point'), (26002, NULL, 'Defrost interval');
+INSERT INTO WriteParams (ParamId, VehicleTypeId, ParamName) VALUES (26001, 26001, 'Set point'), (26002, 26001, 'Defrost interval');
 -- The ESPs, controllers and parameter ranges are in an organisation of their own, apart from organisation 1's lists.
 INSERT INTO Organizations (OrganizationId, OrganizationName) VALUES (26000, 'Reefer Services');
 INSERT INTO Fleets (FleetId, OrganizationId, FleetName) VALUES (26000, 26000, 'Cold Fleet');

@@ -53,7 +53,7 @@ public class ConfigurationFacade12Tests
         Assert.Equal(DBNull.Value, Row(ConfigurationFacade.GetBoxSensorSeverity("26001", "26001", "1", "1").Tables[0], "SensorId = 1")["AlarmLevelOnId"]);
 
         ConfigurationFacade.SaveBoxOutputs("26001", "1", "Siren", "Siren on", "Siren off");
-        Assert.Equal("Siren on", Row(ConfigurationFacade.GetBoxOutputs("26001", "26001", "1").Tables[0], "OutputId = 1")["ActionOn"]);
+        Assert.Equal("Siren on", Row(ConfigurationFacade.GetBoxOutputs("26001", "26001", "1").Tables[0], "OutputID = 1")["OutputOn"]);
 
         ConfigurationFacade.SaveMDTUserTable(1, "26002", "MDT-26", "Omar", "secret");
         Assert.Equal("Omar", Scalar("SELECT MDTUserName FROM MDTUsers WHERE BoxId = 26002 AND MDTUserId = 'MDT-26' AND OrganizationId = 1"));

@@ -4,24 +4,30 @@
 -- rvlf_sp_SaveGarminWayOrStopPoint in ConfigurationFacade.13.sql.)
 DELIMITER //
 
--- Assigns (sells) a package to an organisation for a period.
+-- Assigns (sells) a package to an organisation for a period (a new period when it has it already).
 CREATE OR REPLACE PROCEDURE rvlf_sp_AssignPackages(bigOrganizationID BIGINT, bigPackageId BIGINT,
     dtPurchasedOn DATETIME, dtExpiresOn DATETIME, bigCreatedBy BIGINT, dtCreatedDateTime DATETIME)
 BEGIN
-    INSERT INTO PackageAssignments (OrganizationId, PackageId, PurchasedOn, ExpiresOn, CreatedBy, DateTimeCreated)
+    INSERT INTO OrganizationPackages (OrganizationId, PackageId, PurchasedOn, ExpiresOn, CreatedBy, DateTimeCreated)
     VALUES (bigOrganizationID, bigPackageId, dtPurchasedOn, dtExpiresOn, bigCreatedBy,
-            IFNULL(dtCreatedDateTime, UTC_TIMESTAMP()));
+            IFNULL(dtCreatedDateTime, UTC_TIMESTAMP()))
+    ON DUPLICATE KEY UPDATE PurchasedOn = VALUES(PurchasedOn), ExpiresOn = VALUES(ExpiresOn),
+        CreatedBy = VALUES(CreatedBy), DateTimeCreated = VALUES(DateTimeCreated);
 END //
 
--- Every package assignment, with its organisation and package names, the latest first.
-CREATE OR REPLACE PROCEDURE rvlf_sp_GetPackageAssignments()
+-- The packages each organisation holds, with the period bought: every organisation's when no user
+-- is given (ConfigurationFacade.12) or for a Talmelin admin, else the querying user's organisation's
+-- (LicensingFacade).
+CREATE OR REPLACE PROCEDURE rvlf_sp_GetPackageAssignments(bigQueryingUser BIGINT)
 BEGIN
-    SELECT a.PackageAssignmentId, a.OrganizationId, o.OrganizationName, a.PackageId, p.PackageName, a.PurchasedOn,
-           a.ExpiresOn, a.CreatedBy, a.DateTimeCreated
-    FROM PackageAssignments a
-    JOIN Organizations o ON o.OrganizationId = a.OrganizationId
-    LEFT JOIN Packages p ON p.PackageId = a.PackageId
-    ORDER BY a.DateTimeCreated DESC, a.PackageAssignmentId DESC;
+    SELECT o.OrganizationId, o.OrganizationName, p.PackageId, p.PackageName, op.PurchasedOn, op.ExpiresOn,
+           op.CreatedBy, op.DateTimeCreated
+    FROM OrganizationPackages op
+    JOIN Organizations o ON o.OrganizationId = op.OrganizationId
+    JOIN Packages p ON p.PackageId = op.PackageId
+    LEFT JOIN Users u ON u.UserId = bigQueryingUser
+    WHERE bigQueryingUser IS NULL OR u.IsTalmelinAdmin OR u.OrganizationId = op.OrganizationId
+    ORDER BY o.OrganizationName, p.PackageName;
 END //
 
 -- The message types whose severity can be set, with the level the box has for each (NULL: none);
@@ -83,34 +89,39 @@ BEGIN
     END IF;
 END //
 
--- The box's outputs with their action texts.
-CREATE OR REPLACE PROCEDURE rvlf_sp_GetBoxOutputs(bigFleetID BIGINT, intBoxID BIGINT, bigOrganizationID BIGINT)
+-- The outputs of the box (intBoxID, or bigVehicleID as the SendCommands page sends it) of the
+-- organisation, with the texts of their on and off states.
+CREATE OR REPLACE PROCEDURE rvlf_sp_GetBoxOutputs(bigFleetID BIGINT, intBoxID BIGINT, bigOrganizationID BIGINT,
+    bigVehicleID BIGINT)
 BEGIN
-    SELECT OutputId, OutputName, ActionOn, ActionOff FROM Outputs WHERE BoxId = intBoxID ORDER BY OutputId;
+    SELECT o.OutputId AS OutputID, o.OutputName, IFNULL(o.OutputOn, 'On') AS OutputOn,
+           IFNULL(o.OutputOff, 'Off') AS OutputOff
+    FROM Outputs o
+    JOIN Vehicles v ON v.BoxId = o.BoxId
+    JOIN Fleets f ON f.FleetId = v.FleetId
+    WHERE o.BoxId = IFNULL(intBoxID, bigVehicleID) AND f.OrganizationId = bigOrganizationID
+    ORDER BY o.OutputId;
 END //
 
--- Saves an output of the box: its name and action texts.
+-- Saves an output of the box: its name and the texts of its on and off states.
 CREATE OR REPLACE PROCEDURE rvlf_sp_SaveBoxOutputs(intBoxID BIGINT, tiOutputID INT, vcOutputName VARCHAR(100),
-    vcActionOn VARCHAR(100), vcActionOff VARCHAR(100))
+    vcActionOn VARCHAR(50), vcActionOff VARCHAR(50))
 BEGIN
-    INSERT INTO Outputs (BoxId, OutputId, OutputName, ActionOn, ActionOff)
+    INSERT INTO Outputs (BoxId, OutputId, OutputName, OutputOn, OutputOff)
     VALUES (intBoxID, tiOutputID, vcOutputName, vcActionOn, vcActionOff)
-    ON DUPLICATE KEY UPDATE OutputName = vcOutputName, ActionOn = vcActionOn, ActionOff = vcActionOff;
+    ON DUPLICATE KEY UPDATE OutputName = vcOutputName, OutputOn = vcActionOn, OutputOff = vcActionOff;
 END //
 
--- The drivers of a driver group; then the other drivers of its organisation.
+-- The drivers of a driver group; then the drivers of its organisation in no group.
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetDriverGroupAssignment(driverGroupId BIGINT)
 BEGIN
-    SELECT d.IButtonId, d.DriverName, g.DriverGroupId, g.DriverGroupName
-    FROM DriverGroupDrivers gd
-    JOIN DriverGroups g ON g.DriverGroupId = gd.DriverGroupId
-    JOIN RFIDDrivers d ON d.IButtonId = gd.IButtonId
-    WHERE gd.DriverGroupId = driverGroupId
+    SELECT d.IButtonId, d.DriverName, g.DriverGroupId, g.GroupName
+    FROM RFIDDrivers d JOIN DriverGroups g ON g.DriverGroupId = d.DriverGroupId
+    WHERE d.DriverGroupId = driverGroupId
     ORDER BY d.DriverName;
     SELECT d.IButtonId, d.DriverName
     FROM RFIDDrivers d JOIN DriverGroups g ON g.DriverGroupId = driverGroupId AND g.OrganizationId = d.OrganizationId
-    WHERE NOT EXISTS (SELECT 1 FROM DriverGroupDrivers gd WHERE gd.DriverGroupId = driverGroupId
-                      AND gd.IButtonId = d.IButtonId)
+    WHERE d.DriverGroupId IS NULL
     ORDER BY d.DriverName;
 END //
 

@@ -1,6 +1,12 @@
 -- Procedures called by ConfigurationFacade.16.cs.
 DELIMITER //
 
+-- The parameters that can be written to a device of this type (the page sends the vehicle type).
+CREATE OR REPLACE PROCEDURE rvlf_sp_GetWriteParam(bigVehicleID BIGINT)
+BEGIN
+    SELECT w.ParamId AS ParamID, w.ParamName FROM WriteParams w WHERE w.VehicleTypeId = bigVehicleID ORDER BY w.ParamId;
+END //
+
 -- Imports fuel filled into containers (refrigeration units) from the rows of a table as
 -- DataTable.WriteXml writes them (<DataSet><Table><ContainerName/><FuelDate/><FuelQty/><Value/></Table>...):
 -- each row becomes a fuel entry (Mode 2) of the organisation's container of that name.
@@ -281,15 +287,6 @@ BEGIN
         ON DUPLICATE KEY UPDATE SeqNo = VALUES(SeqNo), DateTimeUpdated = VALUES(DateTimeUpdated);
     END IF;
     SELECT o.BoxId, o.SeqNo, o.DateTimeUpdated FROM OTASequences o WHERE o.BoxId = Boxid;
-END //
-
--- The parameters a write-parameter command can set for a vehicle type (SendCommands passes the
--- vehicle's type), with those of every type.
-CREATE OR REPLACE PROCEDURE rvlf_sp_GetWriteParam(bigVehicleID BIGINT)
-BEGIN
-    SELECT ParamId AS ParamID, ParamName FROM WriteParams
-    WHERE VehicleTypeId IS NULL OR VehicleTypeId = bigVehicleID
-    ORDER BY ParamId;
 END //
 
 -- The organisation's ESPs with their site, equipment and number of controllers.
