@@ -1,7 +1,8 @@
 -- Procedures called by ConfigurationFacade.12.cs.
 -- (rvlf_SP_GetStudentInfo and rvlf_SP_GetSchoolInfo are in ConfigurationFacade.11.sql,
 -- rvlf_sp_SaveMDTUserTable, rvlf_sp_SaveMDTMessageTable and rvlf_sp_GenerateMDTMsgID in CommandsFacade.sql,
--- rvlf_sp_SaveGarminWayOrStopPoint in ConfigurationFacade.13.sql.)
+-- rvlf_sp_SaveGarminWayOrStopPoint in ConfigurationFacade.13.sql, rvlf_sp_GetPackageAssignments in
+-- LicensingFacade.sql.)
 DELIMITER //
 
 -- Assigns (sells) a package to an organisation for a period (a new period when it has it already).
@@ -13,21 +14,6 @@ BEGIN
             IFNULL(dtCreatedDateTime, UTC_TIMESTAMP()))
     ON DUPLICATE KEY UPDATE PurchasedOn = VALUES(PurchasedOn), ExpiresOn = VALUES(ExpiresOn),
         CreatedBy = VALUES(CreatedBy), DateTimeCreated = VALUES(DateTimeCreated);
-END //
-
--- The packages each organisation holds, with the period bought: every organisation's when no user
--- is given (ConfigurationFacade.12) or for a Talmelin admin, else the querying user's organisation's
--- (LicensingFacade).
-CREATE OR REPLACE PROCEDURE rvlf_sp_GetPackageAssignments(bigQueryingUser BIGINT)
-BEGIN
-    SELECT o.OrganizationId, o.OrganizationName, p.PackageId, p.PackageName, op.PurchasedOn, op.ExpiresOn,
-           op.CreatedBy, op.DateTimeCreated
-    FROM OrganizationPackages op
-    JOIN Organizations o ON o.OrganizationId = op.OrganizationId
-    JOIN Packages p ON p.PackageId = op.PackageId
-    LEFT JOIN Users u ON u.UserId = bigQueryingUser
-    WHERE bigQueryingUser IS NULL OR u.IsTalmelinAdmin OR u.OrganizationId = op.OrganizationId
-    ORDER BY o.OrganizationName, p.PackageName;
 END //
 
 -- The message types whose severity can be set, with the level the box has for each (NULL: none);
