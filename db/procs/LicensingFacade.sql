@@ -116,15 +116,17 @@ BEGIN
     WHERE o.OrganizationId = bigOrgId;
 END //
 
--- The packages each organisation holds: every organisation's for a Talmelin admin, else the
--- querying user's own organisation's.
+-- The packages each organisation holds, with the period bought (ConfigurationFacade.12 assigns it):
+-- every organisation's for a Talmelin admin or when no user is given (ConfigurationFacade.12), else
+-- the querying user's own organisation's.
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetPackageAssignments(bigQueryingUser BIGINT)
 BEGIN
-    SELECT o.OrganizationId, o.OrganizationName, p.PackageId, p.PackageName
+    SELECT o.OrganizationId, o.OrganizationName, p.PackageId, p.PackageName, op.PurchasedOn, op.ExpiresOn
     FROM OrganizationPackages op
     JOIN Organizations o ON o.OrganizationId = op.OrganizationId
     JOIN Packages p ON p.PackageId = op.PackageId
-    JOIN Users u ON u.UserId = bigQueryingUser AND (u.IsTalmelinAdmin OR u.OrganizationId = op.OrganizationId)
+    LEFT JOIN Users u ON u.UserId = bigQueryingUser
+    WHERE bigQueryingUser IS NULL OR u.IsTalmelinAdmin OR u.OrganizationId = op.OrganizationId
     ORDER BY o.OrganizationName, p.PackageName;
 END //
 
