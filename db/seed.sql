@@ -371,3 +371,19 @@ INSERT INTO Landmarks (LandmarkId, OrganizationId, LandmarkName, Latitude, Longi
 VALUES (15001, 15001, 'Head Office', 25.204800, 55.270800), (15002, 15001, 'Pickup Point A', 25.250000, 55.300000);
 INSERT INTO Routes (RouteId, OrganizationId, RouteName, BoxId) VALUES (15001, 15001, 'Morning Pickup North', 15001);
 INSERT INTO RouteStops (RouteId, StopNo, LandmarkId) VALUES (15001, 1, 15002), (15001, 2, 15001);
+-- Rows for SparesRequest: a customer with two devices, the equipment fitted to the first, and the
+-- spare items of that equipment (category, unit, code, serial number).
+INSERT INTO Customers (CustomerId, OrganizationId, CustomerName) VALUES (111001, 1, 'Harbour Logistics');
+INSERT INTO Vehicles (BoxId, FleetId, VehicleDescription, CustomerName, CustomerId, Sno)
+VALUES (111001, 1, 'Reach Stacker 11', 'Harbour Logistics', 111001, 'SN-111001'),
+       (111002, 1, 'Reach Stacker 12', 'Harbour Logistics', 111001, 'SN-111002');
+INSERT INTO ItemCategories (ItemCategoryId, OrganizationId, ItemCategoryName) VALUES (111001, 1, 'Hydraulics');
+INSERT INTO UOM (UOMId, OrganizationId, UOMName) VALUES (111001, 1, 'Nos');
+INSERT INTO ItemTypes (ItemTypeId, OrganizationId, ItemTypeName) VALUES (111001, 1, 'Lift Cylinder'), (111002, 1, 'Spreader');
+INSERT INTO Items (ItemId, ItemTypeId, ItemName, OrganizationId, ItemCategoryId, UOMId, ItemCode, SlNo, Quantity)
+VALUES (111001, 111001, 'Seal Kit', 1, 111001, 111001, 'SK-11', 'S1101', 12),
+       (111002, 111001, 'Piston Rod', 1, 111001, 111001, 'PR-11', 'S1102', 3),
+       (111003, 111001, 'Hose 2m', 1, 111001, 111001, 'HS-11', 'S1103', 20),
+       (111004, 111002, 'Twistlock', 1, 111001, 111001, 'TL-11', 'S1104', 8);
+INSERT INTO EquipmentAssignments (BoxId, ItemTypeId, AssignedBy, DateTimeAssigned)
+VALUES (111001, 111001, 1, '2026-12-01 00:00:00'), (111001, 111002, 1, '2026-12-01 00:00:00');

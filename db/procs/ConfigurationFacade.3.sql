@@ -170,8 +170,9 @@ BEGIN
 END //
 
 -- tag S: the equipment (item types) fitted to the box (isAssign 1) or not fitted (0), then the
--- box's customer and vehicle type; tag A fits the comma list EquipmentIDs, tag U removes them.
-CREATE OR REPLACE PROCEDURE rvlf_sp_SaveorModifyEquipmentAssign(tag VARCHAR(5), BoxID BIGINT, OrganizationID BIGINT,
+-- box's customer and vehicle type (a BoxID that is no number, a list's placeholder, has none);
+-- tag A fits the comma list EquipmentIDs, tag U removes them.
+CREATE OR REPLACE PROCEDURE rvlf_sp_SaveorModifyEquipmentAssign(tag VARCHAR(5), BoxID VARCHAR(50), OrganizationID BIGINT,
     bigUserid BIGINT, isAssign BOOLEAN, EquipmentIDs VARCHAR(4000))
 BEGIN
     IF tag = 'S' THEN

@@ -58,7 +58,7 @@ END //
 -- Image), then its items as the spares page lists them; 'A' lists the organisation's item types;
 -- 'I' adds one and 'U' updates one (answering its ItemTypeID); 'D' deletes one without items.
 CREATE OR REPLACE PROCEDURE rvlf_Sp_SaveorUpdateItemTypeMaster(tag VARCHAR(5), bigOrganizationId BIGINT,
-    bigUserId BIGINT, ItemTypeID BIGINT, boxID BIGINT, vcItemTypeName VARCHAR(100), vcImage MEDIUMTEXT)
+    bigUserId BIGINT, ItemTypeID BIGINT, boxID VARCHAR(50), vcItemTypeName VARCHAR(100), vcImage MEDIUMTEXT)
 BEGIN
     DECLARE nId BIGINT DEFAULT ItemTypeID;
     IF tag = 'I' THEN

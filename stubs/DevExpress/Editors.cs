@@ -162,7 +162,14 @@ namespace DevExpress.Web
         }
     }
 
-    public class ASPxTextBox : TextBox { }
+    /// <summary>A text box; asked to load its post data under no key, it reads its own (as the pages call it by hand).</summary>
+    public class ASPxTextBox : TextBox
+    {
+        protected override bool LoadPostData(string postDataKey, NameValueCollection postCollection)
+        {
+            return base.LoadPostData(string.IsNullOrEmpty(postDataKey) ? UniqueID : postDataKey, postCollection);
+        }
+    }
 
     /// <summary>A time of day typed as text (HH:mm); DateTime is today at that time.</summary>
     public class ASPxTimeEdit : TextBox

@@ -98,8 +98,10 @@ namespace DevExpress.Web
                 foreach (DataColumn column in rows.Columns)
                     columns.Add(new GridViewDataTextColumn { FieldName = column.ColumnName, Caption = column.ColumnName });
             base.Controls.Clear();
-            CreateRows(true);
+            // Marked created first: a row event that looks up a template control must find the
+            // bound rows, not have them created again unbound.
             ChildControlsCreated = true;
+            CreateRows(true);
         }
 
         internal static DataTable ToTable(object source)
