@@ -1220,7 +1220,7 @@ public partial class Forms_SparesRequest : System.Web.UI.Page
     {
         string strSubscriberEmailTemplate = "";
 
-        using (StreamReader srSubscriberEmailtemplate = new StreamReader(Server.MapPath("~\\EmailTemplates\\SparesRequest2.html")))
+        using (StreamReader srSubscriberEmailtemplate = new StreamReader(Server.MapPath("~/EmailTemplates/SparesRequest2.html")))
         {
             strSubscriberEmailTemplate = srSubscriberEmailtemplate.ReadToEnd();
             strSubscriberEmailTemplate = strSubscriberEmailTemplate.Replace("<#processedby#>", HttpUtility.HtmlEncode(Convert.ToString(ViewState["TitleName"]) + ". " + Convert.ToString(ViewState["UserName"])));
