@@ -372,8 +372,11 @@ INSERT INTO Landmarks (LandmarkId, OrganizationId, LandmarkName, Latitude, Longi
 VALUES (15001, 15001, 'Head Office', 25.204800, 55.270800), (15002, 15001, 'Pickup Point A', 25.250000, 55.300000);
 INSERT INTO Routes (RouteId, OrganizationId, RouteName, BoxId) VALUES (15001, 15001, 'Morning Pickup North', 15001);
 INSERT INTO RouteStops (RouteId, StopNo, LandmarkId) VALUES (15001, 1, 15002), (15001, 2, 15001);
--- Rows for SparesRequest: a customer with two devices, the equipment fitted to the first, and the
--- spare items of that equipment (category, unit, code, serial number).
+-- Rows for SparesRequest: a stores user of the organisation, who picks the customer (the page lets
+-- users whose last name carries the company's mark choose it); a customer with two devices, the
+-- equipment fitted to the first, the spare items of that equipment, and one request already sent.
+INSERT INTO Users (UserId, OrganizationId, UserName, Password, FirstName, LastName, UserGroupId, DefaultFleetId, Email)
+VALUES (111001, 1, 'stores11', 'Stores@123', 'Sam', 'Lorvebex Stores', 1, 1, 'stores11@localhost');
 INSERT INTO Customers (CustomerId, OrganizationId, CustomerName) VALUES (111001, 1, 'Harbour Logistics');
 INSERT INTO Vehicles (BoxId, FleetId, VehicleDescription, CustomerName, CustomerId, Sno)
 VALUES (111001, 1, 'Reach Stacker 11', 'Harbour Logistics', 111001, 'SN-111001'),
@@ -388,3 +391,6 @@ VALUES (111001, 111001, 'Seal Kit', 1, 111001, 111001, 'SK-11', 'S1101', 12),
        (111004, 111002, 'Twistlock', 1, 111001, 111001, 'TL-11', 'S1104', 8);
 INSERT INTO EquipmentAssignments (BoxId, ItemTypeId, AssignedBy, DateTimeAssigned)
 VALUES (111001, 111001, 1, '2026-12-01 00:00:00'), (111001, 111002, 1, '2026-12-01 00:00:00');
+INSERT INTO SparesRequests (RequestID, OrganizationId, RequestBy, RequestDate) VALUES (111001, 1, 111001, '2026-12-06 09:00:00');
+INSERT INTO SparesRequestItems (RequestID, DeviceID, EquipmentID, ItemsID, TotalQty)
+VALUES (111001, 111001, 111001, '111001,111003', '111001,111003$2,6');

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Text;
@@ -34,11 +35,17 @@ public class SiteBrowser
     /// <summary>Posts the form of the last page with these fields changed or added.</summary>
     public HttpResponseMessage Post(string page, IDictionary<string, string> changes)
     {
+        return Post(page, changes, new KeyValuePair<string, string>[0]);
+    }
+
+    /// <summary>The same, with these fields added too: a name given more than once posts each value, as ticked check boxes do.</summary>
+    public HttpResponseMessage Post(string page, IDictionary<string, string> changes, IEnumerable<KeyValuePair<string, string>> added)
+    {
         var fields = new Dictionary<string, string>();
         foreach (Match hidden in Regex.Matches(Html ?? "", "<input type=\"hidden\" name=\"([^\"]+)\" id=\"[^\"]+\" value=\"([^\"]*)\""))
             fields[hidden.Groups[1].Value] = WebUtility.HtmlDecode(hidden.Groups[2].Value);
         foreach (var change in changes) fields[change.Key] = change.Value;
-        var request = new HttpRequestMessage(HttpMethod.Post, page) { Content = new FormUrlEncodedContent(fields) };
+        var request = new HttpRequestMessage(HttpMethod.Post, page) { Content = new FormUrlEncodedContent(fields.Concat(added)) };
         request.Headers.Referrer = new Uri(Site + page);
         return Keep(client.SendAsync(request).Result);
     }
