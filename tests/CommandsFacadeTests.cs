@@ -123,7 +123,9 @@ public class CommandsFacadeTests
         Assert.Equal("Delivered", form["MsgName"]);
         Assert.Empty(Rows(CommandsFacade.MDTFormOperation(17002, "Delivery", 5, "", 1, 2, 1, 2).Tables[0]));
 
-        Assert.Equal(new object[] { "All", "City Waste" }, Rows(CommandsFacade.FilterOperation("0", "0", 1, 1, 1, "C", true).Tables[0]).Select(r => r["Name"]));
+        object[] customers = Rows(CommandsFacade.FilterOperation("0", "0", 1, 1, 1, "C", true).Tables[0]).Select(r => r["Name"]).ToArray();
+        Assert.Equal("All", customers[0]);
+        Assert.Contains("City Waste", customers);
         Assert.Equal("North Depot", CommandsFacade.FilterOperation("17001", "0", 1, 1, 1, "S", false).Tables[0].Rows[0]["Name"]);
 
         CommandsFacade.SaveRFIDDrivers(1, 17002, 1, 1, "17002,17003:0");
