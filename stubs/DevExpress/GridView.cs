@@ -1,8 +1,8 @@
 // Stand-in for DevExpress's ASPxGridView (DevExpress.Web), which no package registry here serves:
 // only the members this project calls. It is a plain System.Web control that keeps its bound rows
-// in view state, renders them as an HTML table, instantiates the columns' templates per row, keeps
-// the selection posted by its check boxes, and raises its server events through ordinary
-// postbacks: __doPostBack('<UniqueID>', 'CustomCallback:<argument>').
+// and its columns' visibility in view state, renders them as an HTML table, instantiates the
+// columns' templates per row, keeps the selection posted by its check boxes, and raises its server
+// events through ordinary postbacks: __doPostBack('<UniqueID>', 'CustomCallback:<argument>').
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -98,10 +98,8 @@ namespace DevExpress.Web
                 foreach (DataColumn column in rows.Columns)
                     columns.Add(new GridViewDataTextColumn { FieldName = column.ColumnName, Caption = column.ColumnName });
             base.Controls.Clear();
-            // Marked created first: a row event that looks up a template control must find the
-            // bound rows, not have them created again unbound.
             ChildControlsCreated = true;
-            CreateRows(true);
+            CreateRows();
         }
 
         internal static DataTable ToTable(object source)
@@ -127,10 +125,11 @@ namespace DevExpress.Web
         protected override void CreateChildControls()
         {
             base.Controls.Clear();
-            if (ViewState["Rows"] != null) CreateRows(false);
+            if (ViewState["Rows"] != null) CreateRows();
         }
 
-        private void CreateRows(bool binding)
+        /// <summary>The templates of the header and of every row, bound to their rows.</summary>
+        private void CreateRows()
         {
             headers.Clear();
             cells.Clear();
@@ -141,7 +140,7 @@ namespace DevExpress.Web
                 columns[c].HeaderTemplate.InstantiateIn(header);
                 base.Controls.Add(header);
                 headers.Add(header);
-                if (binding) header.DataBind();
+                header.DataBind();
             }
             DataView view = View;
             for (int r = 0; r < view.Count; r++)
@@ -154,11 +153,19 @@ namespace DevExpress.Web
                     column.DataItemTemplate.InstantiateIn(cell);
                     base.Controls.Add(cell);
                     cells.Add(cell);
-                    if (binding) cell.DataBind();
+                    cell.DataBind();
                 }
-                if (HtmlRowCreated != null)
-                    HtmlRowCreated(this, new ASPxGridViewTableRowEventArgs(this, r, GridViewRowType.Data));
             }
+        }
+
+        /// <summary>The rows are created for rendering: HtmlRowCreated is raised for each.</summary>
+        protected override void OnPreRender(EventArgs e)
+        {
+            base.OnPreRender(e);
+            EnsureChildControls();
+            if (HtmlRowCreated != null)
+                for (int r = 0; r < View.Count; r++)
+                    HtmlRowCreated(this, new ASPxGridViewTableRowEventArgs(this, r, GridViewRowType.Data));
         }
 
         public object GetRow(int visibleIndex)
@@ -264,6 +271,7 @@ namespace DevExpress.Web
         protected override object SaveViewState()
         {
             ViewState["Selection"] = Selection.Keys.ToArray();
+            ViewState["ColumnsVisible"] = columns.Select(c => c.Visible).ToArray();
             return base.SaveViewState();
         }
 
@@ -272,6 +280,8 @@ namespace DevExpress.Web
             base.LoadViewState(savedState);
             Selection.Keys.Clear();
             foreach (string key in (string[])ViewState["Selection"] ?? new string[0]) Selection.Keys.Add(key);
+            bool[] visible = ViewState["ColumnsVisible"] as bool[];
+            for (int c = 0; visible != null && c < visible.Length && c < columns.Count; c++) columns[c].Visible = visible[c];
         }
 
         protected override void AddAttributesToRender(HtmlTextWriter writer)
