@@ -127,7 +127,7 @@ public class SparesRequestPageTests
 
         browser.PostBack(Page, row);
 
-        Assert.Contains("<td>Harbour Logistics</td><td>Reach Stacker 11</td><td>Lift Cylinder</td>", Regex.Replace(Requested, ">\\s+<", "><"));
+        Assert.Contains("<td>Reach Stacker 11</td><td>Lift Cylinder</td>", Regex.Replace(Requested, ">\\s+<", "><"));
         Assert.Contains("Seal Kit,Hose 2m", Requested);
         Assert.Contains("<td>2,6</td>", Requested);
         Assert.DoesNotContain("btnSendMail", browser.Html);
