@@ -416,6 +416,156 @@ VALUES (23001, 23000, 'Omar Ali', '01A2B3C4D5E6', 'Key Omar', 1), (23002, 23000,
 INSERT INTO VehicleRFIDDrivers (BoxId, IButtonId) VALUES (23001, 23001);
 INSERT INTO BoxMessagesIn (MessageInId, BoxId, MessageText, DateTimeReceived, IsRead)
 VALUES (23001, 23001, 'Door open', '2026-12-05 07:00:00', 0);
+-- Rows for ShiftMaster and TripSheetMenu: the Shift Master menu entry; a shift of organisation 1
+-- and two of its employees with approved scheduled trips in December 2026 (one both ways, one
+-- pick-up only).
+INSERT INTO Modules (ModuleId, ModuleName, PageUrl) VALUES (110001, 'Shift Master', '~/Forms/ShiftMaster.aspx');
+INSERT INTO UserGroupPrivileges (UserGroupId, ModuleId, OperationTypeId)
+SELECT 1, 110001, p.OperationTypeId FROM UserGroupPrivileges p WHERE p.UserGroupId = 1 AND p.ModuleId = 7;
+INSERT INTO Shifts (ShiftId, OrganizationId, ShiftName, ShiftInTime, ShiftOutTime)
+VALUES (110001, 1, 'General', '09:00:00', '18:00:00');
+INSERT INTO Employees (EmployeeId, OrganizationId, EmployeeCode, FirstName, LastName, MobileNumber, Address, ShiftId)
+VALUES (110001, 1, 'E110001', 'Lena', 'Fischer', '9800110001', 'Park Road 1', 110001),
+       (110002, 1, 'E110002', 'Omar', 'Haddad', '9800110002', 'Hill Street 2', 110001);
+INSERT INTO VehicleRequisitions (RequisitionId, EmployeeId, IsScheduled, RequisitionDate, RequisitionToDate,
+    RequisitionService, ManagerAction)
+VALUES (110001, 110001, 1, '2026-12-01', '2026-12-31', 'Both', 'A'),
+       (110002, 110002, 1, '2026-12-01', '2026-12-31', 'Pickup', 'A');
+-- Rows for VehicleMaintenanceHistory and ManageFares: a fleet of two vehicles, each with a closed
+-- service of the last weeks and its two documents (files in web/UploadedFiles/ServiceDocuments/);
+-- a vendor hiring out both vehicles, with three fares of yesterday; ManageFares' menu entry.
+INSERT INTO Modules (ModuleId, ModuleName, PageUrl) VALUES (112001, 'Manage Fares', '~/Forms/ManageFares.aspx');
+INSERT INTO UserGroupPrivileges (UserGroupId, ModuleId, OperationTypeId)
+SELECT 1, 112001, OperationTypeId FROM UserGroupPrivileges WHERE UserGroupId = 1 AND ModuleId = 29;
+INSERT INTO Fleets (FleetId, OrganizationId, FleetName) VALUES (112001, 1, 'Service Fleet');
+INSERT INTO FleetUsers (FleetId, UserId, AssignedBy, DateTimeAssigned) VALUES (112001, 1, 1, '2026-12-01 08:00:00');
+INSERT INTO Vehicles (BoxId, FleetId, VehicleDescription, CustomerName) VALUES
+    (112001, 112001, 'Van 112', 'Demo Customer'), (112002, 112001, 'Truck 112', 'Demo Customer');
+INSERT INTO VehicleServices (ServiceDetailsId, BoxId, PlanId, ServiceCategoryId, ServiceType, Status, DueOnDate,
+    ExecutionOnDate, CurrentReading, TotalPlannedCost, TotalActualCost, Comments, Image1, Image2)
+VALUES (112001, 112001, 16001, 16001, 1, 2, UTC_DATE() - INTERVAL 10 DAY, UTC_DATE() - INTERVAL 10 DAY + INTERVAL 9 HOUR,
+        4800, 50, 60, 'Oil and filter changed', 'van112-invoice.txt', 'van112-insurance.txt'),
+       (112002, 112002, NULL, NULL, 2, 2, UTC_DATE() - INTERVAL 5 DAY, UTC_DATE() - INTERVAL 5 DAY + INTERVAL 14 HOUR,
+        NULL, NULL, 120, 'Brakes repaired after a call', 'truck112-invoice.txt', 'truck112-insurance.txt');
+INSERT INTO VehicleServiceItems (ServiceDetailsId, ServiceId, PlannedCost, ActualCost, IsServiced, ServicedOn)
+VALUES (112001, 16001, 50, 60, 1, UTC_DATE() - INTERVAL 10 DAY + INTERVAL 9 HOUR), (112002, 16002, NULL, 120, 1, NULL);
+INSERT INTO Vendors (VendorId, OrganizationId, VendorName, FuelCostPerLit, LiterPerKm) VALUES (112001, 1, 'Airport Cabs', 2.40, 0.1000);
+INSERT INTO VendorVehicles (VendorId, BoxId, OrganizationId) VALUES (112001, 112001, 1), (112001, 112002, 1);
+INSERT INTO TripFares (TripId, VendorId, BoxId, TripDate, PackageLocation, UsersDepartment, TotalDistance, TollCharge,
+    MaintFare, FuelRate, IsMaintenance)
+VALUES (112001, 112001, 112001, UTC_DATE() - INTERVAL 1 DAY + INTERVAL 8 HOUR, 'Terminal 1', 'Sales', 42.00, 6.00, 0, 2.40, 0),
+       (112002, 112001, 112002, UTC_DATE() - INTERVAL 1 DAY + INTERVAL 9 HOUR, 'Cargo Village', 'Logistics', 65.00, 8.00, 15.00, 2.40, 1),
+       (112003, 112001, 112001, UTC_DATE() - INTERVAL 1 DAY + INTERVAL 17 HOUR, 'Terminal 3', 'Finance', 38.00, 4.00, 0, 2.40, 0);
+-- Rows for LicensingFacade.cs, TalmelinAdminProcessFacade.cs, ConfigurationFacade.cs,
+-- ConfigurationFacade.5.cs and ConfigurationFacade.17.cs: organisation 19001 with a package of
+-- modules, a fleet of two vehicles, a driver, its group and assignment.
+INSERT INTO Countries (CountryId, CountryName) VALUES (19001, 'India'), (19002, 'United Arab Emirates');
+INSERT INTO Solutions (SolutionId, SolutionName) VALUES (19001, 'Cold Chain');
+INSERT INTO LogoOptions (LogoOptionId, LogoOptionName) VALUES (19001, 'Header'), (19002, 'Reports');
+INSERT INTO Organizations (OrganizationId, OrganizationName, OrganizationDisplayName, OrganizationCode, VATNumber,
+       CountryId, TotalNoOfVehicles, SolutionId)
+VALUES (19001, 'Licensed Logistics', 'LL Logistics', 'LL19', 'VAT-19001', 19001, 2, 19001);
+INSERT INTO UserGroups (UserGroupId, OrganizationId, UserGroupName) VALUES (19001, 19001, 'Dispatchers');
+INSERT INTO Users (UserId, OrganizationId, UserName, Password, UserGroupId, IsTalmelinAdmin)
+VALUES (19001, 19001, 'dispatch19', 'Disp@19', 19001, 0), (19002, 19001, 'talmelin19', 'Talm@19', 19001, 1),
+       (19003, 19001, 'leaver19', 'Leave@19', 19001, 0);
+INSERT INTO Partners (PartnerId, PartnerName, IsReseller, ContactPerson) VALUES (19001, 'Cool Services', 0, 'Kiran');
+INSERT INTO OrganizationPartners (OrganizationId, PartnerId) VALUES (19001, 19001);
+INSERT INTO OrganizationLogoOptions (OrganizationId, LogoOptionId) VALUES (19001, 19002);
+INSERT INTO OperationTypes (OperationTypeId, OperationTypeName) VALUES (19001, 'View'), (19002, 'Add'), (19003, 'Delete');
+INSERT INTO ModuleOperations (ModuleId, OperationTypeId) VALUES (4, 19001), (4, 19002), (4, 19003), (7, 19001);
+INSERT INTO Packages (PackageId, PackageName, PackageDesc) VALUES (19001, 'Basic Tracking', 'Alerts and route panel');
+INSERT INTO PackageOperations (PackageId, ModuleId, OperationTypeId) VALUES (19001, 4, 19001), (19001, 7, 19001);
+INSERT INTO OrganizationPackages (OrganizationId, PackageId) VALUES (19001, 19001);
+INSERT INTO UserGroupPrivileges (UserGroupId, ModuleId, OperationTypeId) VALUES (19001, 4, 19001);
+INSERT INTO VehicleTypes (VehicleTypeId, VehicleTypeName) VALUES (19001, 'Reefer Truck');
+INSERT INTO VehicleMakes (MakeId, MakeName) VALUES (19001, 'Ashok');
+INSERT INTO VehicleModels (ModelId, MakeId, ModelName) VALUES (19001, 19001, 'Reefer 16T');
+INSERT INTO Fleets (FleetId, OrganizationId, FleetName) VALUES (19001, 19001, 'Reefers');
+INSERT INTO Vehicles (BoxId, FleetId, VehicleDescription, VehicleTypeId, RptInterval, FanType, IsAddParams)
+VALUES (19001, 19001, 'Reefer 01', 19001, 60, 'Dual', 1), (19002, 19001, 'Reefer 02', 19001, 120, NULL, 0);
+INSERT INTO Sensors (BoxId, SensorId, SensorName) VALUES (19001, 1, 'Door'), (19001, 2, 'Temperature');
+INSERT INTO SentCommands (MessageId, BoxId, BoxCmdOutTypeCode, CommandCode, UserId, DateTimeSent)
+VALUES (19001, 19001, 17001, 'n', 19001, '2026-12-10 09:00:00');
+INSERT INTO ReportingIntervals (Sno, OrganizationId, Value, IsRptInterval) VALUES (19001, 19001, 60, 1), (19002, 19001, 300, 0);
+INSERT INTO Landmarks (LandmarkId, OrganizationId, LandmarkName, Latitude, Longitude) VALUES (19001, 19001, 'Cold Store', 12.970000, 77.590000);
+INSERT INTO Shifts (ShiftId, OrganizationId, ShiftName, ShiftInTime, ShiftOutTime) VALUES (19001, 19001, 'Day', '08:00:00', '16:00:00');
+INSERT INTO DriverGroups (DriverGroupId, OrganizationId, GroupName) VALUES (19001, 19001, 'Night drivers');
+INSERT INTO RFIDDrivers (IButtonId, OrganizationId, DriverName, DriverGroupId) VALUES (19001, 19001, 'Ravi', 19001);
+INSERT INTO IncentiveSettings (IncentiveId, OrganizationId, IncentiveName, RatePerKM, IsActive)
+VALUES (19001, 19001, 'Night run', 1.50, 1), (19002, 19001, 'Old rule', 0.50, 0);
+INSERT INTO DriverAssignments (AssignmentId, IButtonId, BoxId, FromDate, ToDate, FromTime, ToTime)
+VALUES (19001, 19001, 19002, '2026-12-01 00:00:00', '2026-12-05 00:00:00', '08:00:00', '16:00:00');
+-- Rows for ConfigurationFacade.4.cs and ConfigurationFacade.6.cs
+INSERT INTO Organizations (OrganizationId, OrganizationName) VALUES (21000, 'Harbour Haulage'), (21900, 'Closing Couriers');
+INSERT INTO UserGroups (UserGroupId, OrganizationId, UserGroupName) VALUES (21000, 21000, 'Dispatchers'), (21900, 21900, 'Couriers');
+INSERT INTO Users (UserId, OrganizationId, UserName, Password, FirstName, LastName, UserGroupId, DefaultFleetId, MobileNo)
+VALUES (21000, 21000, 'dispatch21', 'Dispatch@21', 'Dana', 'Fields', 21000, 21000, '0509990021'),
+       (21001, 21000, 'nomobile21', 'Nomobile@21', 'Nils', 'Berg', 21000, 21000, NULL),
+       (21900, 21900, 'closing21', 'Closing@21', 'Cleo', 'Marsh', 21900, 21900, NULL);
+INSERT INTO UserLogins (SessionId, UserId, OrganizationId, LoginType, DateTimeLogin)
+VALUES ('session-i21', 21000, 21000, 'Web', '2026-12-05 07:00:00');
+INSERT INTO Fleets (FleetId, OrganizationId, FleetName) VALUES (21000, 21000, 'Harbour Trucks'), (21900, 21900, 'Vans');
+INSERT INTO Vehicles (BoxId, FleetId, VehicleDescription, CustomerName, OrganizationId, CommAddressValue, Email)
+VALUES (21001, 21000, 'Harbour Truck 1', 'Harbour Haulage', 21000, '0501110021', 'truck1@harbour.example'),
+       (21002, 21000, 'Harbour Truck 2', 'Harbour Haulage', 21000, NULL, NULL),
+       (21003, 21000, 'Harbour Spare', 'Harbour Haulage', 21000, NULL, NULL),
+       (21900, 21900, 'Courier Van', 'Closing Couriers', 21900, NULL, NULL);
+INSERT INTO Sensors (BoxId, SensorId, SensorName, AlarmLevelOnId) VALUES (21001, 1, 'Door', NULL), (21001, 2, 'Ignition', 2);
+INSERT INTO Outputs (BoxId, OutputId, OutputName) VALUES (21001, 1, 'Buzzer');
+-- Device settings: protocols, modes, firmware, sensor and output kinds, a severity template, a model.
+INSERT INTO BoxProtocolTypes (BoxProtocolTypeId, BoxProtocolTypeName) VALUES (21001, 'TK Protocol');
+INSERT INTO CommModes (CommModeId, CommModeName) VALUES (21001, 'GPRS'), (21002, 'SMS');
+INSERT INTO FirmwareCategories (FwCategoryID, FwCategotyName) VALUES (21001, 'Tracker firmware');
+INSERT INTO Firmwares (FirmwareId, BoxHwTypeId, FwTypeId, FwName, FirmwareCategoryId, Paraminfo)
+VALUES (21001, 1, 1, 'TK 2.1', 21001, 'FW=TK-2.1;PORT=9000'), (21002, 1, 1, 'TK 2.2', 21001, 'FW=TK-2.2;PORT=9000');
+INSERT INTO SensorTypes (SensorId, SensorName) VALUES (21001, 'Door'), (21002, 'Ignition'), (21003, 'Panic button');
+INSERT INTO OutputTypes (OutputId, OutputName) VALUES (21001, 'Buzzer'), (21002, 'Immobiliser');
+INSERT INTO SeverityTemplates (SeverityTemplateId, SeverityTemplateName, SensorIds, OutputIds)
+VALUES (21001, 'Standard truck', '21001,21002', '21001');
+INSERT INTO VehicleMakes (MakeId, MakeName) VALUES (21001, 'Volvo');
+INSERT INTO VehicleModels (ModelId, MakeId, ModelName) VALUES (21001, 21001, 'FH16');
+-- Users of the authentication service.
+INSERT INTO UserAuthentications (UserId, UserName, Password, FirstName, LastName, Email, PhoneNo, MobileNo, DisplayName)
+VALUES (21001, 'auth21', 'Secret@21', 'Sara', 'Lee', 'sara@harbour.example', '0421000', '0501000021', 'Sara L');
+-- Drivers, their groups, incentives, trips with batta, accident kinds, assignments and ratings.
+INSERT INTO DriverGroups (DriverGroupId, OrganizationId, GroupName, GroupDesc) VALUES (21001, 21000, 'Day shift', 'Drivers by day'),
+       (21002, 21000, 'Night shift', 'Drivers by night');
+INSERT INTO RFIDDrivers (IButtonId, OrganizationId, DriverName, DisplayName, MobileNo, LicenseNo, DriverGroupId)
+VALUES (21001, 21000, 'Omar Said', 'Omar', '0502100001', 'L-21001', 21001),
+       (21002, 21000, 'Lina Haddad', 'Lina', '0502100002', 'L-21002', NULL),
+       (21003, 21000, 'Yusuf Old', 'Yusuf', NULL, 'L-21003', NULL),
+       (21004, 21000, 'Hamid Import', 'Hamid', NULL, 'L-21004', NULL);
+INSERT INTO IncentiveSettings (IncentiveId, OrganizationId, IncentiveName, VehicleType, RatePerKM)
+VALUES (21001, 21000, 'Long haul', 'Truck', 1.50);
+INSERT INTO DriverBatta (IButtonId, BoxId, TripStartDate, TripEndDate, TripId, Distance, BattaAmount, IncentiveId,
+                         IncentiveAmount, IsPartialAmt, TotalAmt, DateTimeIssued)
+VALUES (21001, 21001, '2026-12-01 06:00:00', '2026-12-01 14:00:00', 21001, 320, 200, 21001, 480, 0, 200, '2026-12-01 15:00:00'),
+       (21002, 21002, '2026-12-02 06:00:00', '2026-12-02 12:00:00', 21002, 150, 150, NULL, NULL, NULL, NULL, NULL);
+INSERT INTO AccidentTypes (AccidentTypeId, OrganizationId, AccidentTypeName, Description)
+VALUES (21001, 21000, 'Rear-end collision', 'Hit from behind'), (21002, 21000, 'Rollover', 'Vehicle overturned');
+INSERT INTO DriverAssignments (AssignmentId, IButtonId, BoxId, FromDate, ToDate, AssignedBy, DateTimeAssigned)
+VALUES (21001, 21001, 21001, '2026-12-01', '2026-12-31', 21000, '2026-12-01 05:00:00');
+INSERT INTO VehicleSchedules (ScheduleId, OrganizationId, BoxId, FleetId, FromDate, ToDate, FromTime, AssignedBy)
+VALUES (21001, 21000, 21002, 21000, '2026-12-01', '2026-12-31', '06:00:00', 21000);
+-- The organisation's rating of harsh braking (message type 4 of the seed).
+INSERT INTO DriverRatings (RatingId, OrganizationId, BoxMsgInTypeId, Rating) VALUES (21001, 21000, 4, 5);
+-- Messages in and out of the organisation's vehicles.
+INSERT INTO BoxMessagesIn (MessageInId, BoxId, BoxMsgInTypeId, Latitude, Longitude, ValidGps, MessageText, DateTimeReceived, IsRead)
+VALUES (21001, 21001, 4, 25.100000, 55.200000, 1, 'Harsh braking', '2026-12-03 09:00:00', 0),
+       (21002, 21002, 4, 25.110000, 55.210000, 1, 'Harsh braking', '2026-12-03 10:00:00', 0);
+INSERT INTO SentCommands (MessageId, BoxId, BoxCmdOutTypeCode, CommandText, UserId, DateTimeSent, DateTimeAck, AckText)
+VALUES (21001, 21001, 15001, 'GETPOS', 21000, '2026-12-03 09:05:00', '2026-12-03 09:06:00', 'Position sent');
+-- A route with two stops, scheduled for a driver and a vehicle.
+INSERT INTO Landmarks (LandmarkId, OrganizationId, LandmarkName, Latitude, Longitude)
+VALUES (21001, 21000, 'Harbour Gate', 25.100000, 55.200000), (21002, 21000, 'Airport Cargo', 25.250000, 55.360000);
+INSERT INTO Routes (RouteId, OrganizationId, RouteName, Description) VALUES (21001, 21000, 'Harbour to Airport', 'Cargo run');
+INSERT INTO RouteStops (RouteId, StopNo, LandmarkId, Duration, Distance) VALUES (21001, 1, 21001, '0', '0'), (21001, 2, 21002, '35', '22.5');
+INSERT INTO RouteSchedules (ScheduleId, RouteId, FromDateTime, ToDateTime, OrganizationId, AssignedBy)
+VALUES (21001, 21001, '2026-12-05 06:00:00', '2026-12-05 18:00:00', 21000, 21000);
+INSERT INTO RouteScheduleDrivers (ScheduleId, IButtonId) VALUES (21001, 21001), (21001, 21002);
+INSERT INTO RouteScheduleVehicles (ScheduleId, BoxId) VALUES (21001, 21001);
+INSERT INTO Employees (EmployeeId, OrganizationId, FirstName, LastName, DisplayName) VALUES (21001, 21000, 'Nadia', 'Rahman', 'Nadia R');
 
 -- Rows for SparesRequest: a stores user of the organisation, who picks the customer (the page lets
 -- users whose last name carries the company's mark choose it); a customer with two devices, the
