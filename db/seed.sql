@@ -633,3 +633,26 @@ INSERT INTO Controllers (ControllerId, BoxId, ControllerName, EspId, DSCIMId) VA
 INSERT INTO TrendParams (ParamId, ControllerId, ParamName, Units) VALUES (26001, 26001, 'Supply air', 'C');
 INSERT INTO ParamValues (ParamValueId, ParamId, BoxId, ControllerId, MinLimit, MaxLimit, OrganizationId, FleetId)
 VALUES (26001, 26001, 26003, 26001, '-20', '5', 26000, 26000);
+
+-- Rows for SparesRequest: a stores user of the organisation, who picks the customer (the page lets
+-- users whose last name carries the company's mark choose it); a customer with two devices, the
+-- equipment fitted to the first, the spare items of that equipment, and one request already sent.
+INSERT INTO Users (UserId, OrganizationId, UserName, Password, FirstName, LastName, UserGroupId, DefaultFleetId, Email)
+VALUES (111001, 1, 'stores11', 'Stores@123', 'Sam', 'Lorvebex Stores', 1, 1, 'stores11@localhost');
+INSERT INTO Customers (CustomerId, OrganizationId, CustomerName) VALUES (111001, 1, 'Harbour Logistics');
+INSERT INTO Vehicles (BoxId, FleetId, VehicleDescription, CustomerName, CustomerId, Sno)
+VALUES (111001, 1, 'Reach Stacker 11', 'Harbour Logistics', 111001, 'SN-111001'),
+       (111002, 1, 'Reach Stacker 12', 'Harbour Logistics', 111001, 'SN-111002');
+INSERT INTO ItemCategories (ItemCategoryId, OrganizationId, ItemCategoryName) VALUES (111001, 1, 'Hydraulics');
+INSERT INTO UOM (UOMId, OrganizationId, UOMName) VALUES (111001, 1, 'Nos');
+INSERT INTO ItemTypes (ItemTypeId, OrganizationId, ItemTypeName) VALUES (111001, 1, 'Lift Cylinder'), (111002, 1, 'Spreader');
+INSERT INTO Items (ItemId, ItemTypeId, ItemName, OrganizationId, ItemCategoryId, UOMId, ItemCode, SlNo, Quantity)
+VALUES (111001, 111001, 'Seal Kit', 1, 111001, 111001, 'SK-11', 'S1101', 12),
+       (111002, 111001, 'Piston Rod', 1, 111001, 111001, 'PR-11', 'S1102', 3),
+       (111003, 111001, 'Hose 2m', 1, 111001, 111001, 'HS-11', 'S1103', 20),
+       (111004, 111002, 'Twistlock', 1, 111001, 111001, 'TL-11', 'S1104', 8);
+INSERT INTO EquipmentAssignments (BoxId, ItemTypeId, AssignedBy, DateTimeAssigned)
+VALUES (111001, 111001, 1, '2026-12-01 00:00:00'), (111001, 111002, 1, '2026-12-01 00:00:00');
+INSERT INTO SparesRequests (RequestID, OrganizationId, RequestBy, RequestDate) VALUES (111001, 1, 111001, '2026-12-06 09:00:00');
+INSERT INTO SparesRequestItems (RequestID, DeviceID, EquipmentID, ItemsID, TotalQty)
+VALUES (111001, 111001, 111001, '111001,111003', '111001,111003$2,6');
