@@ -1,3 +1,4 @@
+using System;
 using System.Diagnostics;
 using System.IO;
 using Xunit;
@@ -16,6 +17,11 @@ public class FleetDatabase
             process.WaitForExit();
             Assert.Equal(0, process.ExitCode);
         }
+        // The facades read their connection string once, when first used; reading it now keeps it
+        // from tests after which Mono's System.Web or WCF have taken the configuration away.
+        foreach (Type facade in typeof(BusinessFacade.ConfigurationFacade).Assembly.GetTypes())
+            if (facade.Namespace == "BusinessFacade" && !facade.IsGenericTypeDefinition)
+                System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(facade.TypeHandle);
     }
 
     public static string RepositoryRoot

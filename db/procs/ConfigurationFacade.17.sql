@@ -24,7 +24,7 @@ END //
 -- interval) in its organisation; VehicleID 0 gives every vehicle of the fleet bigFleetId.
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetVehicleInfo(VehicleID BIGINT, OrganizationID BIGINT, bigFleetId BIGINT)
 BEGIN
-    SELECT v.BoxId, v.VehicleDescription, t.VehicleTypeName, v.VehicleTypeId, v.Fantype,
+    SELECT v.BoxId, v.VehicleDescription, v.LicensePlate, t.VehicleTypeName, v.VehicleTypeId, v.Fantype,
            IF(v.IsAddParams, 'true', 'false') AS isAddParams, v.RptInterval
     FROM Vehicles v
     JOIN Fleets f ON f.FleetId = v.FleetId
