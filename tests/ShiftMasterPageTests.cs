@@ -48,17 +48,17 @@ public class ShiftMasterPageTests
         Assert.Contains("<td>General</td><td>09:00</td><td>18:00</td>", browser.Html);
         browser.PostBack(Page, "lbtnAddShift");
 
-        string added = PostForm(Shift("Evening", "14", "30", "22", "30", "ibtnAddShift"));
+        string added = PostForm(Shift("Dusk", "14", "30", "22", "30", "ibtnAddShift"));
         Assert.Contains("alert('Shift details have been saved successfully.');", added);
-        Assert.Contains("<td>Evening</td><td>14:30</td><td>22:30</td>", added);
+        Assert.Contains("<td>Dusk</td><td>14:30</td><td>22:30</td>", added);
 
-        string form = Edit("Evening");
-        Assert.Contains("value=\"Evening\"", form);
+        string form = Edit("Dusk");
+        Assert.Contains("value=\"Dusk\"", form);
         Assert.Contains("<option selected=\"selected\" value=\"14\">", form);
         string updated = PostForm(Shift("Late", "15", "00", "23", "45", "ibtnUpdateShift"));
         Assert.Contains("alert('Shift details have been updated successfully.');", updated);
         Assert.Contains("<td>Late</td><td>15:00</td><td>23:45</td>", updated);
-        Assert.DoesNotContain("<td>Evening</td>", updated);
+        Assert.DoesNotContain("<td>Dusk</td>", updated);
     }
 
     [Fact]
