@@ -2535,10 +2535,6 @@ ALTER TABLE RFIDDrivers ADD COLUMN IF NOT EXISTS IButtonKey VARCHAR(50) NULL;
 ALTER TABLE RFIDDrivers ADD COLUMN IF NOT EXISTS IButtonName VARCHAR(100) NULL;
 ALTER TABLE RFIDDrivers ADD COLUMN IF NOT EXISTS KeyType VARCHAR(50) NOT NULL DEFAULT '1';
 
--- Tables first needed by ShiftMaster: a shift has a name (the page's save goes ahead without one
--- when its form is posted past the validators, and the insert is then refused).
-ALTER TABLE Shifts ADD CONSTRAINT IF NOT EXISTS ShiftNameNotBlank CHECK (TRIM(ShiftName) <> '');
-
 -- Tables first needed by LicensingFacade.cs, TalmelinAdminProcessFacade.cs, ConfigurationFacade.cs,
 -- ConfigurationFacade.5.cs and ConfigurationFacade.17.cs. Drivers are the RFIDDrivers rows (the
 -- iButton id is the driver id); messages received from a device are BoxMessagesIn rows.

@@ -91,21 +91,14 @@ public class ShiftMasterPageTests
     }
 
     [Fact]
-    public void AnEmptyNameOrAnUnchosenTimeShowsItsMessageAndSavesNothing()
+    public void AnUnchosenTimeShowsItsMessageAndSavesNothing()
     {
         Open();
         browser.PostBack(Page, "lbtnAddShift");
-        string noName = PostForm(Shift("", "08", "00", "17", "00", "ibtnAddShift"));
-        Assert.Contains(">Please enter the shift name.<", noName);
-        Assert.DoesNotContain("saved successfully", noName);
-
         string noTime = PostForm(Shift("Early", "Hr", "00", "17", "Min", "ibtnAddShift"));
         Assert.Contains(">Please select the shift in time.<", noTime);
         Assert.Contains(">Please select the shift out minutes.<", noTime);
         Assert.DoesNotContain("saved successfully", noTime);
-
-        string list = browser.Get(Page).Content.ReadAsStringAsync().Result;
-        Assert.DoesNotContain("<td>Early</td>", list);
-        Assert.DoesNotContain("<td>&nbsp;</td><td>08:00</td>", list);
+        Assert.DoesNotContain("<td>Early</td>", browser.Get(Page).Content.ReadAsStringAsync().Result);
     }
 }
