@@ -526,29 +526,6 @@ CREATE TABLE IF NOT EXISTS GeozoneDelayNotifications (
     PRIMARY KEY (BoxId, GeozoneNo, TripNo)
 );
 
--- Who is told about a geozone, landmark or scheduled report (OwnerType names which).
-CREATE TABLE IF NOT EXISTS Notifications (
-    NotificationId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    OwnerType VARCHAR(20) NOT NULL,
-    OwnerId BIGINT NOT NULL,
-    UserId BIGINT NULL,
-    Email VARCHAR(200) NULL,
-    MobileNo VARCHAR(50) NULL
-);
-
--- RFID cards (iButtons) of the drivers, and the vehicles each is assigned to.
-CREATE TABLE IF NOT EXISTS RFIDDrivers (
-    IButtonId BIGINT PRIMARY KEY,
-    OrganizationId BIGINT NOT NULL,
-    DriverName VARCHAR(100) NOT NULL
-);
-
-CREATE TABLE IF NOT EXISTS VehicleRFIDDrivers (
-    BoxId BIGINT NOT NULL,
-    IButtonId BIGINT NOT NULL,
-    PRIMARY KEY (BoxId, IButtonId)
-);
-
 -- The kinds of message a device sends, and the messages received (a command's reply among them).
 CREATE TABLE IF NOT EXISTS BoxMessageTypes (
     BoxMsgInTypeId INT PRIMARY KEY,
@@ -761,16 +738,6 @@ ALTER TABLE Users ADD COLUMN IF NOT EXISTS IsLocked BOOLEAN NOT NULL DEFAULT 0;
 ALTER TABLE Users ADD COLUMN IF NOT EXISTS IsSMSBasedActive BOOLEAN NOT NULL DEFAULT 0;
 ALTER TABLE Users ADD COLUMN IF NOT EXISTS LandingModuleId INT NULL;
 
--- Alert recipients of a fleet (OwnerType 'Fleet') or vehicle ('Vehicle'): e-mails and mobile numbers.
-CREATE TABLE IF NOT EXISTS Notifications (
-    NotificationId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    OwnerType VARCHAR(20) NOT NULL,
-    OwnerId BIGINT NOT NULL,
-    UserId BIGINT NULL,
-    Email VARCHAR(200) NULL,
-    MobileNo VARCHAR(50) NULL
-);
-
 -- Users linked to a fleet.
 CREATE TABLE IF NOT EXISTS FleetUsers (
     FleetId BIGINT NOT NULL,
@@ -840,27 +807,10 @@ CREATE TABLE IF NOT EXISTS Titles (
     TitleName VARCHAR(20) NOT NULL
 );
 
--- Kinds of equipment (item types) and the items each holds.
-CREATE TABLE IF NOT EXISTS ItemTypes (
-    ItemTypeId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    OrganizationId BIGINT NOT NULL,
-    ItemTypeName VARCHAR(100) NOT NULL,
-    Image MEDIUMTEXT NULL
-);
-
 CREATE TABLE IF NOT EXISTS Items (
     ItemId BIGINT AUTO_INCREMENT PRIMARY KEY,
     ItemTypeId BIGINT NOT NULL,
     ItemName VARCHAR(100) NOT NULL
-);
-
--- Equipment fitted to a box, and which of its items the box holds.
-CREATE TABLE IF NOT EXISTS EquipmentAssignments (
-    BoxId BIGINT NOT NULL,
-    ItemTypeId BIGINT NOT NULL,
-    AssignedBy BIGINT NULL,
-    DateTimeAssigned DATETIME NULL,
-    PRIMARY KEY (BoxId, ItemTypeId)
 );
 
 CREATE TABLE IF NOT EXISTS EquipmentItems (
@@ -916,17 +866,7 @@ CREATE TABLE IF NOT EXISTS StudentEvents (
 
 -- Tables first needed by ConfigurationFacade.7.cs and configurationFacade.8.cs (employee transport:
 -- employees, their shifts, localities, zones, routes, offices, requisitions, leave and trip sheets).
--- A branch (bigBranchId) is an organisation. Shifts, Employees and Routes are also HistoryFacade's,
--- UserLogins FleetMaintenanceFacade's, VehicleTypes ConfigurationFacade.2's and VendorVehicles
--- ConfigurationFacade.14's (same definitions, so whichever block comes first creates them).
-CREATE TABLE IF NOT EXISTS Shifts (
-    ShiftId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    OrganizationId BIGINT NOT NULL,
-    ShiftName VARCHAR(100) NOT NULL,
-    ShiftInTime TIME NOT NULL,
-    ShiftOutTime TIME NOT NULL
-);
-
+-- A branch (bigBranchId) is an organisation.
 CREATE TABLE IF NOT EXISTS Employees (
     EmployeeId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
@@ -991,11 +931,6 @@ CREATE TABLE IF NOT EXISTS UserLogins (
     LoginType VARCHAR(50) NULL,
     DateTimeLogin DATETIME NOT NULL,
     DateTimeLogOff DATETIME NULL
-);
-
-CREATE TABLE IF NOT EXISTS VehicleTypes (
-    VehicleTypeId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    VehicleTypeName VARCHAR(100) NOT NULL
 );
 
 CREATE TABLE IF NOT EXISTS VendorVehicles (
@@ -1138,58 +1073,7 @@ ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS AppVehicleName VARCHAR(100) NULL;
 ALTER TABLE Organizations ADD COLUMN IF NOT EXISTS PasswordExpiryMonths TINYINT NULL;
 
 -- Tables first needed by ConfigurationFacade.14.cs and ConfigurationFacade.15.cs
--- Landmarks as LandMarkFacade.cs defines them, and positions as HistoryFacade.cs defines them
--- (IF NOT EXISTS: the same tables, whichever block comes first).
-CREATE TABLE IF NOT EXISTS Landmarks (
-    LandmarkId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    OrganizationId BIGINT NOT NULL,
-    LandmarkName VARCHAR(100) NOT NULL,
-    LandmarkType INT NOT NULL DEFAULT 0,
-    Latitude DECIMAL(10,6) NOT NULL,
-    Longitude DECIMAL(10,6) NOT NULL,
-    Description VARCHAR(500) NULL,
-    Radius INT NOT NULL DEFAULT 0,
-    Email VARCHAR(1000) NULL,
-    SMS VARCHAR(1000) NULL,
-    TimeZoneId INT NULL,
-    StreetAddress VARCHAR(200) NULL,
-    Notify INT NOT NULL DEFAULT 0,
-    Warning INT NOT NULL DEFAULT 0,
-    Critical INT NOT NULL DEFAULT 0,
-    CategoryId BIGINT NULL,
-    CreatedBy BIGINT NULL,
-    DateTimeCreated DATETIME NULL,
-    ModifiedBy BIGINT NULL,
-    DateTimeModified DATETIME NULL
-);
 ALTER TABLE Landmarks ADD COLUMN IF NOT EXISTS Radius INT NOT NULL DEFAULT 0;
-
-CREATE TABLE IF NOT EXISTS Positions (
-    PositionId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    MessageInId CHAR(36) NOT NULL UNIQUE,
-    BoxId BIGINT NOT NULL,
-    MessageInTypeId INT NOT NULL DEFAULT 1,
-    DateTimeGps DATETIME NOT NULL,
-    Latitude DECIMAL(10,6) NOT NULL,
-    Longitude DECIMAL(10,6) NOT NULL,
-    Speed DECIMAL(8,2) NOT NULL DEFAULT 0,
-    Direction INT NOT NULL DEFAULT 0,
-    Ignition BOOLEAN NOT NULL DEFAULT 0,
-    ValidGps BOOLEAN NOT NULL DEFAULT 1,
-    Odometer DECIMAL(12,2) NOT NULL DEFAULT 0,
-    Temperature DECIMAL(6,2) NULL,
-    MessageText VARCHAR(500) NULL,
-    SensorDetails VARCHAR(500) NULL,
-    StreetAddress VARCHAR(300) NULL,
-    NearestLandmark VARCHAR(200) NULL,
-    Weather VARCHAR(100) NULL,
-    KEY (BoxId, DateTimeGps)
-);
-
-CREATE TABLE IF NOT EXISTS VehicleTypes (
-    VehicleTypeId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    VehicleTypeName VARCHAR(100) NOT NULL
-);
 
 -- Vendors of an organisation, as ConfigurationFacade.13.cs defines them: vehicle (transport)
 -- vendors and tyre vendors, told apart by VendorType.
@@ -1221,33 +1105,6 @@ ALTER TABLE Vendors ADD COLUMN IF NOT EXISTS EmailId VARCHAR(200) NULL;
 ALTER TABLE Vendors ADD COLUMN IF NOT EXISTS EmailId1 VARCHAR(200) NULL;
 ALTER TABLE Vendors ADD COLUMN IF NOT EXISTS EmailId2 VARCHAR(200) NULL;
 ALTER TABLE Vendors ADD COLUMN IF NOT EXISTS DateTimeCreated DATETIME NULL;
-
--- The vehicles hired from a vendor, under one contract each; unassigning deactivates the row.
-CREATE TABLE IF NOT EXISTS VendorVehicles (
-    VendorVehicleId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    VendorId BIGINT NOT NULL,
-    BoxId BIGINT NOT NULL,
-    OrganizationId BIGINT NOT NULL,
-    ContractFrom DATETIME NULL,
-    ContractTo DATETIME NULL,
-    ExpNotificationType INT NULL,
-    ExpNotification1 INT NULL,
-    ExpNotification2 INT NULL,
-    MonthlyRunningDist INT NULL,
-    IsDistanceNotify BOOLEAN NOT NULL DEFAULT 0,
-    MonthlyEngineHrs INT NULL,
-    IsEngineHrsNotify BOOLEAN NOT NULL DEFAULT 0,
-    IsRenew BOOLEAN NOT NULL DEFAULT 0,
-    Remarks VARCHAR(500) NULL,
-    Email VARCHAR(500) NULL,
-    AssignedBy BIGINT NULL,
-    DateTimeAssigned DATETIME NULL,
-    CreatedBy BIGINT NULL,
-    DateTimeCreated DATETIME NULL,
-    IsActive BOOLEAN NOT NULL DEFAULT 1,
-    DeactivatedBy BIGINT NULL,
-    DateTimeDeactivated DATETIME NULL
-);
 
 -- The fare of each trip of a vendor's vehicle (ManageFares).
 CREATE TABLE IF NOT EXISTS TripFares (
@@ -1423,22 +1280,6 @@ ALTER TABLE Organizations ADD COLUMN IF NOT EXISTS FuelUnit VARCHAR(20) NOT NULL
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS VehicleTypeId INT NULL;
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS CustomerId BIGINT NULL;
 
-CREATE TABLE IF NOT EXISTS Titles (
-    TitleId INT PRIMARY KEY,
-    TitleName VARCHAR(20) NOT NULL
-);
-
--- One row per login session: the web session id, its user and organisation, and when it ended.
-CREATE TABLE IF NOT EXISTS UserLogins (
-    LoginId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    SessionId VARCHAR(100) NOT NULL,
-    UserId BIGINT NULL,
-    OrganizationId BIGINT NULL,
-    LoginType VARCHAR(50) NULL,
-    DateTimeLogin DATETIME NOT NULL,
-    DateTimeLogOff DATETIME NULL
-);
-
 -- Maintenance: services, their categories, and which services a category holds.
 CREATE TABLE IF NOT EXISTS MaintenanceServices (
     ServiceId BIGINT AUTO_INCREMENT PRIMARY KEY,
@@ -1498,16 +1339,6 @@ CREATE TABLE IF NOT EXISTS MaintenancePlanServices (
     PRIMARY KEY (PlanId, ServiceCategoryId, ServiceId)
 );
 
--- Who is told about a thing (OwnerType 'MaintenanceService', 'MaintenancePlan', 'Item': OwnerId is its id).
-CREATE TABLE IF NOT EXISTS Notifications (
-    NotificationId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    OwnerType VARCHAR(20) NOT NULL,
-    OwnerId BIGINT NOT NULL,
-    UserId BIGINT NULL,
-    Email VARCHAR(200) NULL,
-    MobileNo VARCHAR(50) NULL
-);
-
 -- Plans assigned to vehicles, and each service due or done on a vehicle (planned or ad hoc)
 -- with its line items.
 CREATE TABLE IF NOT EXISTS VehicleMaintenancePlans (
@@ -1517,31 +1348,6 @@ CREATE TABLE IF NOT EXISTS VehicleMaintenancePlans (
     IsActive BOOLEAN NOT NULL DEFAULT 1,
     AssignedBy BIGINT NULL,
     AssignedDate DATETIME NULL
-);
-
-CREATE TABLE IF NOT EXISTS VehicleServices (
-    ServiceDetailsId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    BoxId BIGINT NOT NULL,
-    VehiclePlanId BIGINT NULL,
-    PlanId BIGINT NULL,
-    ServiceCategoryId BIGINT NULL,
-    ServiceType TINYINT NOT NULL DEFAULT 1,
-    Status TINYINT NOT NULL DEFAULT 1,
-    ScheduledFromDate DATETIME NULL,
-    DueOnDate DATETIME NULL,
-    StartReading BIGINT NULL,
-    DueOnReading BIGINT NULL,
-    ExecutionOnDate DATETIME NULL,
-    CurrentReading BIGINT NULL,
-    TotalPlannedCost DECIMAL(18,2) NULL,
-    TotalActualCost DECIMAL(18,2) NULL,
-    Comments VARCHAR(500) NULL,
-    RescheduledDate DATETIME NULL,
-    Image1 VARCHAR(500) NULL,
-    Image2 VARCHAR(500) NULL,
-    ServicedBy INT NULL,
-    ModifiedBy BIGINT NULL,
-    ModifiedDateTime DATETIME NULL
 );
 
 CREATE TABLE IF NOT EXISTS VehicleServiceItems (
@@ -1583,11 +1389,6 @@ CREATE TABLE IF NOT EXISTS UnregisteredUsers (
     ModifiedDateTime DATETIME NULL
 );
 
-CREATE TABLE IF NOT EXISTS Vendors (
-    VendorId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    OrganizationId BIGINT NOT NULL,
-    VendorName VARCHAR(100) NOT NULL
-);
 ALTER TABLE Vendors ADD COLUMN IF NOT EXISTS Email VARCHAR(100) NULL;
 
 CREATE TABLE IF NOT EXISTS WorkOrderTypes (
@@ -1636,18 +1437,6 @@ CREATE TABLE IF NOT EXISTS ItemCategories (
     ItemCategoryName VARCHAR(100) NOT NULL
 );
 
-CREATE TABLE IF NOT EXISTS ItemTypes (
-    ItemTypeId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    OrganizationId BIGINT NOT NULL,
-    ItemTypeName VARCHAR(100) NOT NULL,
-    Image MEDIUMTEXT NULL
-);
-
-CREATE TABLE IF NOT EXISTS Items (
-    ItemId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    ItemTypeId BIGINT NOT NULL,
-    ItemName VARCHAR(100) NOT NULL
-);
 ALTER TABLE Items ADD COLUMN IF NOT EXISTS OrganizationId BIGINT NULL;
 ALTER TABLE Items ADD COLUMN IF NOT EXISTS ItemCategoryId BIGINT NULL;
 ALTER TABLE Items ADD COLUMN IF NOT EXISTS UOMId BIGINT NULL;
@@ -1656,15 +1445,6 @@ ALTER TABLE Items ADD COLUMN IF NOT EXISTS SlNo VARCHAR(50) NULL;
 ALTER TABLE Items ADD COLUMN IF NOT EXISTS Image MEDIUMTEXT NULL;
 ALTER TABLE Items ADD COLUMN IF NOT EXISTS Quantity DECIMAL(18,2) NOT NULL DEFAULT 0;
 ALTER TABLE Items ADD COLUMN IF NOT EXISTS ReorderLevel DECIMAL(18,2) NULL;
-
--- Equipment (item types) fitted to a box.
-CREATE TABLE IF NOT EXISTS EquipmentAssignments (
-    BoxId BIGINT NOT NULL,
-    ItemTypeId BIGINT NOT NULL,
-    AssignedBy BIGINT NULL,
-    DateTimeAssigned DATETIME NULL,
-    PRIMARY KEY (BoxId, ItemTypeId)
-);
 
 -- Invoices from vendors (one item each), order requests to vendors, and spares requests for a
 -- device's equipment (ItemsID and TotalQty as the page sends them: "ids" and "ids$qtys").
@@ -1689,22 +1469,6 @@ CREATE TABLE IF NOT EXISTS OrderRequests (
     Status VARCHAR(20) NOT NULL DEFAULT 'Requested',
     RequestedBy BIGINT NULL,
     RequestDate DATETIME NULL
-);
-
-CREATE TABLE IF NOT EXISTS SparesRequests (
-    RequestID BIGINT AUTO_INCREMENT PRIMARY KEY,
-    OrganizationId BIGINT NOT NULL,
-    RequestBy BIGINT NULL,
-    RequestDate DATETIME NULL,
-    Status VARCHAR(20) NOT NULL DEFAULT 'Requested'
-);
-
-CREATE TABLE IF NOT EXISTS SparesRequestItems (
-    RequestID BIGINT NOT NULL,
-    DeviceID BIGINT NOT NULL,
-    EquipmentID BIGINT NOT NULL,
-    ItemsID VARCHAR(1000) NOT NULL,
-    TotalQty VARCHAR(1000) NULL
 );
 
 -- Settings of an organisation saved by key.
@@ -1773,37 +1537,11 @@ ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS ControllerType SMALLINT NULL;
 ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS ProcessedBy BIGINT NULL;
 ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS DateTimeProcessed DATETIME NULL;
 
--- Mail addresses and numbers told of a fleet's, vehicle's, geozone's ... alerts (OwnerType 'Fleet' for a fleet).
-CREATE TABLE IF NOT EXISTS Notifications (
-    NotificationId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    OwnerType VARCHAR(20) NOT NULL,
-    OwnerId BIGINT NOT NULL,
-    UserId BIGINT NULL,
-    Email VARCHAR(200) NULL,
-    MobileNo VARCHAR(50) NULL
-);
-
-CREATE TABLE IF NOT EXISTS Titles (
-    TitleId INT PRIMARY KEY,
-    TitleName VARCHAR(20) NOT NULL
-);
-
 -- Mail and message templates.
 CREATE TABLE IF NOT EXISTS Templates (
     TemplateId BIGINT AUTO_INCREMENT PRIMARY KEY,
     TemplateName VARCHAR(100) NOT NULL,
     Template TEXT NOT NULL
-);
-
--- One row per login session: the web session id, its user and organisation, and when it ended.
-CREATE TABLE IF NOT EXISTS UserLogins (
-    LoginId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    SessionId VARCHAR(100) NOT NULL,
-    UserId BIGINT NULL,
-    OrganizationId BIGINT NULL,
-    LoginType VARCHAR(50) NULL,
-    DateTimeLogin DATETIME NOT NULL,
-    DateTimeLogOff DATETIME NULL
 );
 
 -- Vehicles and users assigned to a fleet (besides a vehicle's own fleet, Vehicles.FleetId).
@@ -1813,29 +1551,6 @@ CREATE TABLE IF NOT EXISTS FleetVehicles (
     AssignedBy BIGINT NULL,
     DateTimeAssigned DATETIME NULL,
     PRIMARY KEY (FleetId, BoxId)
-);
-
-CREATE TABLE IF NOT EXISTS FleetUsers (
-    FleetId BIGINT NOT NULL,
-    UserId BIGINT NOT NULL,
-    AssignedBy BIGINT NULL,
-    DateTimeAssigned DATETIME NULL,
-    PRIMARY KEY (FleetId, UserId)
-);
-
-CREATE TABLE IF NOT EXISTS RFIDDrivers (
-    IButtonId BIGINT PRIMARY KEY,
-    OrganizationId BIGINT NOT NULL,
-    DriverName VARCHAR(100) NOT NULL
-);
-
-CREATE TABLE IF NOT EXISTS Routes (
-    RouteId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    OrganizationId BIGINT NOT NULL,
-    RouteName VARCHAR(100) NOT NULL,
-    DisplayName VARCHAR(100) NULL,
-    Description VARCHAR(500) NULL,
-    VendorId BIGINT NULL
 );
 
 -- A route given to vehicles and drivers for a period, and how often it repeats.
@@ -1911,15 +1626,6 @@ CREATE TABLE IF NOT EXISTS Partners (
     Phone VARCHAR(50) NULL
 );
 
-CREATE TABLE IF NOT EXISTS VehicleDocuments (
-    DocumentId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    BoxId BIGINT NOT NULL,
-    DocumentName VARCHAR(200) NOT NULL,
-    FilePath VARCHAR(300) NOT NULL,
-    UploadedBy BIGINT NULL,
-    DateTimeUploaded DATETIME NOT NULL
-);
-
 -- (ConfigurationFacade.13.cs)
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS AppVehicleName VARCHAR(100) NULL;
 
@@ -1938,38 +1644,6 @@ CREATE TABLE IF NOT EXISTS rvlfSchoolMaster (
     Region VARCHAR(100) NULL,
     Country VARCHAR(100) NULL,
     OrganizationID BIGINT NOT NULL
-);
-
-CREATE TABLE IF NOT EXISTS rvlfStudentMaster (
-    StudentMasterID BIGINT PRIMARY KEY,
-    StudentID VARCHAR(50) NOT NULL,
-    StudentFirstName VARCHAR(100) NOT NULL,
-    StudentMiddleName VARCHAR(100) NULL,
-    StudentLastName VARCHAR(100) NULL,
-    FleetName VARCHAR(100) NULL,
-    SchoolID BIGINT NULL,
-    StationID BIGINT NULL,
-    Grade VARCHAR(20) NULL,
-    Gender VARCHAR(10) NULL,
-    GuardianFirstName VARCHAR(100) NULL,
-    Relationship VARCHAR(50) NULL,
-    ContactNo VARCHAR(50) NULL,
-    AlternateContactNo VARCHAR(50) NULL,
-    EmailAddress VARCHAR(100) NULL,
-    LandmarkName VARCHAR(100) NULL,
-    PickupTime VARCHAR(20) NULL,
-    DropOffTime VARCHAR(20) NULL,
-    AddressLine1 VARCHAR(200) NULL,
-    AddressLine2 VARCHAR(200) NULL,
-    Street VARCHAR(100) NULL,
-    City VARCHAR(100) NULL,
-    Region VARCHAR(100) NULL,
-    Country VARCHAR(100) NULL,
-    RFID VARCHAR(50) NULL,
-    OrganizationID BIGINT NOT NULL,
-    Active BOOLEAN NOT NULL DEFAULT 1,
-    ParentUserId BIGINT NULL,
-    AllowmobAccess BOOLEAN NOT NULL DEFAULT 0
 );
 
 -- Pick-up and drop stations of a fleet's school runs.
@@ -2008,29 +1682,6 @@ CREATE TABLE IF NOT EXISTS AppModels (
     CreatedBy BIGINT NULL
 );
 
-CREATE TABLE IF NOT EXISTS Landmarks (
-    LandmarkId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    OrganizationId BIGINT NOT NULL,
-    LandmarkName VARCHAR(100) NOT NULL,
-    LandmarkType INT NOT NULL DEFAULT 0,
-    Latitude DECIMAL(10,6) NOT NULL,
-    Longitude DECIMAL(10,6) NOT NULL,
-    Description VARCHAR(500) NULL,
-    Radius INT NOT NULL DEFAULT 0,
-    Email VARCHAR(1000) NULL,
-    SMS VARCHAR(1000) NULL,
-    TimeZoneId INT NULL,
-    StreetAddress VARCHAR(200) NULL,
-    Notify INT NOT NULL DEFAULT 0,
-    Warning INT NOT NULL DEFAULT 0,
-    Critical INT NOT NULL DEFAULT 0,
-    CategoryId BIGINT NULL,
-    CreatedBy BIGINT NULL,
-    DateTimeCreated DATETIME NULL,
-    ModifiedBy BIGINT NULL,
-    DateTimeModified DATETIME NULL
-);
-
 -- Stop points and way points sent to a vehicle's Garmin unit, and their statuses.
 CREATE TABLE IF NOT EXISTS GarminStopStatuses (
     StatusId INT PRIMARY KEY,
@@ -2050,60 +1701,6 @@ CREATE TABLE IF NOT EXISTS GarminStops (
     DateTimeSent DATETIME NULL
 );
 
-CREATE TABLE IF NOT EXISTS Geozones (
-    GeozoneNo BIGINT AUTO_INCREMENT PRIMARY KEY,
-    OrganizationId BIGINT NOT NULL,
-    GeozoneName VARCHAR(100) NOT NULL,
-    GeozoneType INT NOT NULL DEFAULT 0,
-    Direction INT NOT NULL DEFAULT 0,
-    SeverityId INT NULL,
-    Description VARCHAR(500) NULL,
-    Email VARCHAR(1000) NULL,
-    SMS VARCHAR(1000) NULL,
-    DayLight INT NOT NULL DEFAULT 0,
-    Notify INT NOT NULL DEFAULT 0,
-    Warning INT NOT NULL DEFAULT 0,
-    Critical INT NOT NULL DEFAULT 0,
-    AutoAdjust INT NOT NULL DEFAULT 0,
-    TimeZoneId INT NULL,
-    CategoryId BIGINT NULL,
-    LandmarkId BIGINT NULL,
-    Radius DECIMAL(12,2) NULL,
-    CreatedBy BIGINT NULL,
-    DateTimeCreated DATETIME NOT NULL
-);
-
-CREATE TABLE IF NOT EXISTS GeozoneVehicles (
-    BoxId BIGINT NOT NULL,
-    GeozoneNo BIGINT NOT NULL,
-    IsRestricted BOOLEAN NOT NULL DEFAULT 0,
-    FromDate DATE NULL,
-    ToDate DATE NULL,
-    FromTime TIME NULL,
-    ToTime TIME NULL,
-    FromTime1 TIME NULL,
-    ToTime1 TIME NULL,
-    RecurrenceDays VARCHAR(50) NULL,
-    PRIMARY KEY (BoxId, GeozoneNo)
-);
-
--- Hired-vehicle vendors, their contract rates and vehicles, and the tyre stock.
-CREATE TABLE IF NOT EXISTS Vendors (
-    VendorId INT AUTO_INCREMENT PRIMARY KEY,
-    OrganizationId BIGINT NOT NULL,
-    VendorName VARCHAR(100) NOT NULL,
-    WorkOrder VARCHAR(100) NULL,
-    ContractFrom DATETIME NULL,
-    ContractTo DATETIME NULL,
-    FxCostPerMonth DECIMAL(12,2) NULL,
-    FxKMPerMonth DECIMAL(12,2) NULL,
-    DutyHourType VARCHAR(20) NULL,
-    FuelCostPerLit DECIMAL(12,2) NULL,
-    LiterPerKm DECIMAL(12,4) NULL,
-    ExCostPerKm DECIMAL(12,2) NULL,
-    ExCostPerHr DECIMAL(12,2) NULL,
-    CreatedBy BIGINT NULL
-);
 ALTER TABLE Vendors ADD COLUMN IF NOT EXISTS WorkOrder VARCHAR(100) NULL;
 ALTER TABLE Vendors ADD COLUMN IF NOT EXISTS ContractFrom DATETIME NULL;
 ALTER TABLE Vendors ADD COLUMN IF NOT EXISTS ContractTo DATETIME NULL;
@@ -2116,41 +1713,6 @@ ALTER TABLE Vendors ADD COLUMN IF NOT EXISTS ExCostPerKm DECIMAL(12,2) NULL;
 ALTER TABLE Vendors ADD COLUMN IF NOT EXISTS ExCostPerHr DECIMAL(12,2) NULL;
 ALTER TABLE Vendors ADD COLUMN IF NOT EXISTS CreatedBy BIGINT NULL;
 
-CREATE TABLE IF NOT EXISTS VendorVehicles (
-    VendorVehicleId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    VendorId BIGINT NOT NULL,
-    BoxId BIGINT NOT NULL,
-    OrganizationId BIGINT NOT NULL,
-    ContractFrom DATETIME NULL,
-    ContractTo DATETIME NULL,
-    ExpNotificationType INT NULL,
-    ExpNotification1 INT NULL,
-    ExpNotification2 INT NULL,
-    MonthlyRunningDist INT NULL,
-    IsDistanceNotify BOOLEAN NOT NULL DEFAULT 0,
-    MonthlyEngineHrs INT NULL,
-    IsEngineHrsNotify BOOLEAN NOT NULL DEFAULT 0,
-    IsRenew BOOLEAN NOT NULL DEFAULT 0,
-    Remarks VARCHAR(500) NULL,
-    Email VARCHAR(500) NULL,
-    AssignedBy BIGINT NULL,
-    DateTimeAssigned DATETIME NULL,
-    CreatedBy BIGINT NULL,
-    DateTimeCreated DATETIME NULL,
-    IsActive BOOLEAN NOT NULL DEFAULT 1,
-    DeactivatedBy BIGINT NULL,
-    DateTimeDeactivated DATETIME NULL
-);
-
-CREATE TABLE IF NOT EXISTS TyreStock (
-    TyreStockId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    OrganizationId BIGINT NOT NULL,
-    VendorId INT NULL,
-    TyreMake VARCHAR(100) NOT NULL,
-    TyreSize VARCHAR(50) NULL,
-    Quantity INT NOT NULL DEFAULT 0
-);
-
 -- Tables first needed by HistoryFacade.cs, MobileFacade.cs and RoutingFacade.cs
 -- (IF NOT EXISTS: tables other blocks define too (Geozones, Landmarks, BoxMessageTypes and BoxMessagesIn
 -- as GeozoneFacade.cs's block, UserLogins as FleetMaintenanceFacade.cs's, Shifts, Zones, Employees and
@@ -2161,149 +1723,7 @@ ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS LicensePlate VARCHAR(50) NULL;
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS IsAsset BOOLEAN NOT NULL DEFAULT 0;
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS CompactorType VARCHAR(50) NULL;
 
-CREATE TABLE IF NOT EXISTS Geozones (
-    GeozoneNo BIGINT AUTO_INCREMENT PRIMARY KEY,
-    OrganizationId BIGINT NOT NULL,
-    GeozoneName VARCHAR(100) NOT NULL,
-    GeozoneType INT NOT NULL DEFAULT 0,
-    Direction INT NOT NULL DEFAULT 0,
-    SeverityId INT NULL,
-    Description VARCHAR(500) NULL,
-    Email VARCHAR(1000) NULL,
-    SMS VARCHAR(1000) NULL,
-    DayLight INT NOT NULL DEFAULT 0,
-    Notify INT NOT NULL DEFAULT 0,
-    Warning INT NOT NULL DEFAULT 0,
-    Critical INT NOT NULL DEFAULT 0,
-    AutoAdjust INT NOT NULL DEFAULT 0,
-    TimeZoneId INT NULL,
-    CategoryId BIGINT NULL,
-    LandmarkId BIGINT NULL,
-    Radius DECIMAL(12,2) NULL,
-    CreatedBy BIGINT NULL,
-    DateTimeCreated DATETIME NOT NULL
-);
-
-CREATE TABLE IF NOT EXISTS Landmarks (
-    LandmarkId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    OrganizationId BIGINT NOT NULL,
-    LandmarkName VARCHAR(100) NOT NULL,
-    LandmarkType INT NOT NULL DEFAULT 0,
-    Latitude DECIMAL(10,6) NOT NULL,
-    Longitude DECIMAL(10,6) NOT NULL,
-    Description VARCHAR(500) NULL,
-    Radius INT NOT NULL DEFAULT 0,
-    Email VARCHAR(1000) NULL,
-    SMS VARCHAR(1000) NULL,
-    TimeZoneId INT NULL,
-    StreetAddress VARCHAR(200) NULL,
-    Notify INT NOT NULL DEFAULT 0,
-    Warning INT NOT NULL DEFAULT 0,
-    Critical INT NOT NULL DEFAULT 0,
-    CategoryId BIGINT NULL,
-    CreatedBy BIGINT NULL,
-    DateTimeCreated DATETIME NULL,
-    ModifiedBy BIGINT NULL,
-    DateTimeModified DATETIME NULL
-);
-
--- The kinds of message a device sends (some shown to administrators only), and the messages received.
-CREATE TABLE IF NOT EXISTS BoxMessageTypes (
-    BoxMsgInTypeId INT PRIMARY KEY,
-    BoxProtocolTypeId INT NOT NULL,
-    BoxMsgInTypeName VARCHAR(100) NOT NULL,
-    IsViolation BOOLEAN NOT NULL DEFAULT 0,
-    CanSetSeverity BOOLEAN NOT NULL DEFAULT 0
-);
 ALTER TABLE BoxMessageTypes ADD COLUMN IF NOT EXISTS IsAdminOnly BOOLEAN NOT NULL DEFAULT 0;
-
-CREATE TABLE IF NOT EXISTS BoxMessagesIn (
-    MessageInId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    BoxId BIGINT NOT NULL,
-    BoxMsgInTypeId INT NULL,
-    Latitude DECIMAL(10,6) NULL,
-    Longitude DECIMAL(10,6) NULL,
-    ValidGps BOOLEAN NOT NULL DEFAULT 1,
-    MessageText VARCHAR(500) NULL,
-    DateTimeReceived DATETIME NOT NULL,
-    IsRead BOOLEAN NOT NULL DEFAULT 0
-);
-
--- Every position a device sent (MessageInTypeId a BoxMessageTypes id): where it was, how fast, the
--- driver terminal's text if any, and the address and weather found for it later.
-CREATE TABLE IF NOT EXISTS Positions (
-    PositionId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    MessageInId CHAR(36) NOT NULL UNIQUE,
-    BoxId BIGINT NOT NULL,
-    MessageInTypeId INT NOT NULL DEFAULT 1,
-    DateTimeGps DATETIME NOT NULL,
-    Latitude DECIMAL(10,6) NOT NULL,
-    Longitude DECIMAL(10,6) NOT NULL,
-    Speed DECIMAL(8,2) NOT NULL DEFAULT 0,
-    Direction INT NOT NULL DEFAULT 0,
-    Ignition BOOLEAN NOT NULL DEFAULT 0,
-    ValidGps BOOLEAN NOT NULL DEFAULT 1,
-    Odometer DECIMAL(12,2) NOT NULL DEFAULT 0,
-    Temperature DECIMAL(6,2) NULL,
-    MessageText VARCHAR(500) NULL,
-    SensorDetails VARCHAR(500) NULL,
-    StreetAddress VARCHAR(300) NULL,
-    NearestLandmark VARCHAR(200) NULL,
-    Weather VARCHAR(100) NULL,
-    KEY (BoxId, DateTimeGps)
-);
-
--- The controllers fitted to a vehicle, the parameters each one reports, and the values reported.
-CREATE TABLE IF NOT EXISTS Controllers (
-    ControllerId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    BoxId BIGINT NOT NULL,
-    ControllerName VARCHAR(100) NOT NULL
-);
-
-CREATE TABLE IF NOT EXISTS TrendParams (
-    ParamId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    ControllerId BIGINT NOT NULL,
-    ParamName VARCHAR(100) NOT NULL,
-    Units VARCHAR(20) NULL
-);
-
-CREATE TABLE IF NOT EXISTS TrendValues (
-    TrendValueId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    ParamId BIGINT NOT NULL,
-    DateTimeGps DATETIME NOT NULL,
-    ParamValue DECIMAL(12,3) NOT NULL
-);
-
--- The commands that can be sent to a device (some over the air, some for administrators only), and
--- each command sent with the device's acknowledgement.
-CREATE TABLE IF NOT EXISTS CommandTypes (
-    BoxCmdOutTypeCode INT PRIMARY KEY,
-    BoxcmdTypeDesc VARCHAR(100) NOT NULL,
-    IsOTA BOOLEAN NOT NULL DEFAULT 0,
-    IsAdminOnly BOOLEAN NOT NULL DEFAULT 0
-);
-
-CREATE TABLE IF NOT EXISTS SentCommands (
-    MessageId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    BoxId BIGINT NOT NULL,
-    BoxCmdOutTypeCode INT NOT NULL,
-    CommandText VARCHAR(500) NULL,
-    UserId BIGINT NULL,
-    DateTimeSent DATETIME NOT NULL,
-    DateTimeAck DATETIME NULL,
-    AckText VARCHAR(500) NULL
-);
-
--- One row per login session (a mobile login: LoginType 'Mobile', SessionId the device's id).
-CREATE TABLE IF NOT EXISTS UserLogins (
-    LoginId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    SessionId VARCHAR(100) NOT NULL,
-    UserId BIGINT NULL,
-    OrganizationId BIGINT NULL,
-    LoginType VARCHAR(50) NULL,
-    DateTimeLogin DATETIME NOT NULL,
-    DateTimeLogOff DATETIME NULL
-);
 
 -- What users wrote from the mobile app, and the reply.
 CREATE TABLE IF NOT EXISTS UserFeedbacks (
@@ -2328,73 +1748,6 @@ CREATE TABLE IF NOT EXISTS Departments (
     DepartmentName VARCHAR(100) NOT NULL
 );
 
-CREATE TABLE IF NOT EXISTS Shifts (
-    ShiftId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    OrganizationId BIGINT NOT NULL,
-    ShiftName VARCHAR(100) NOT NULL,
-    ShiftInTime TIME NOT NULL,
-    ShiftOutTime TIME NOT NULL
-);
-
-CREATE TABLE IF NOT EXISTS Zones (
-    ZoneId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    OrganizationId BIGINT NOT NULL,
-    ZoneName VARCHAR(100) NOT NULL
-);
-
-CREATE TABLE IF NOT EXISTS Employees (
-    EmployeeId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    OrganizationId BIGINT NOT NULL,
-    EmployeeCode VARCHAR(50) NULL,
-    TitleId BIGINT NULL,
-    FirstName VARCHAR(50) NOT NULL,
-    LastName VARCHAR(50) NULL,
-    DisplayName VARCHAR(100) NULL,
-    DateOfBirth DATETIME NULL,
-    Sex BOOLEAN NULL,
-    MobileNumber VARCHAR(30) NULL,
-    PhoneNumber VARCHAR(30) NULL,
-    Address VARCHAR(500) NULL,
-    LandmarkId BIGINT NULL,
-    Latitude DOUBLE NULL,
-    Longitude DOUBLE NULL,
-    LocalityId BIGINT NULL,
-    ZoneId BIGINT NULL,
-    OfficeLocationId BIGINT NULL,
-    DateOfJoin DATETIME NULL,
-    Available BOOLEAN NOT NULL DEFAULT 1,
-    DivisionId BIGINT NULL,
-    DepartmentId BIGINT NULL,
-    ShiftId BIGINT NULL,
-    EmailId VARCHAR(100) NULL,
-    ReportTo BIGINT NULL,
-    ContactName VARCHAR(100) NULL,
-    ContactName1 VARCHAR(100) NULL,
-    ContactPhoneNo VARCHAR(30) NULL,
-    ContactPhoneNo1 VARCHAR(30) NULL,
-    ContactRelation VARCHAR(50) NULL,
-    ContactRelation1 VARCHAR(50) NULL,
-    ContactMobileNo VARCHAR(30) NULL,
-    ContactMobileNo1 VARCHAR(30) NULL,
-    UserName VARCHAR(50) NULL,
-    Password VARCHAR(100) NULL,
-    UserGroupId BIGINT NULL,
-    CubicleNumber VARCHAR(30) NULL,
-    ExtentionNumber VARCHAR(30) NULL,
-    Building VARCHAR(100) NULL,
-    CreatedOn DATETIME NULL,
-    CreatedBy BIGINT NULL
-);
-
--- Routes, the vehicle each is assigned to, and their stops (landmarks) in order.
-CREATE TABLE IF NOT EXISTS Routes (
-    RouteId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    OrganizationId BIGINT NOT NULL,
-    RouteName VARCHAR(100) NOT NULL,
-    DisplayName VARCHAR(100) NULL,
-    Description VARCHAR(500) NULL,
-    VendorId BIGINT NULL
-);
 ALTER TABLE Routes ADD COLUMN IF NOT EXISTS BoxId BIGINT NULL;
 
 CREATE TABLE IF NOT EXISTS RouteStops (
@@ -2802,20 +2155,6 @@ CREATE TABLE IF NOT EXISTS FirmwareCategories (
     FwCategotyName VARCHAR(100) NOT NULL
 );
 
--- Firmware a device hardware type can be sent (over the air from FwOAPPath), and its child firmware.
-CREATE TABLE IF NOT EXISTS Firmwares (
-    FirmwareId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    BoxHwTypeId BIGINT NOT NULL,
-    FwTypeId BIGINT NOT NULL,
-    FwName VARCHAR(100) NOT NULL,
-    FwLocalPath VARCHAR(500) NULL,
-    FwOAPPath VARCHAR(500) NULL,
-    MaxGeozones INT NULL,
-    OAPPort INT NULL,
-    FirmwareCategoryId INT NULL,
-    ChildId BIGINT NULL,
-    ChildPriority TINYINT NULL
-);
 -- The upgrade command's parameter text for the firmware.
 ALTER TABLE Firmwares ADD COLUMN IF NOT EXISTS Paraminfo VARCHAR(500) NULL;
 
@@ -2856,83 +2195,12 @@ SELECT IButtonId, OrganizationId, DriverName, DisplayName, MobileNo, LicenseNo, 
        LicenseExpiresOn, MailingAddress, DateOfJoin
 FROM RFIDDrivers;
 
-CREATE TABLE IF NOT EXISTS DriverGroups (
-    DriverGroupId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    OrganizationId BIGINT NOT NULL,
-    GroupName VARCHAR(100) NOT NULL,
-    GroupDesc VARCHAR(500) NULL,
-    CreatedBy BIGINT NULL
-);
-
--- Rules by which drivers earn incentives.
-CREATE TABLE IF NOT EXISTS IncentiveSettings (
-    IncentiveId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    OrganizationId BIGINT NOT NULL,
-    IncentiveName VARCHAR(100) NULL,
-    VehicleType VARCHAR(100) NULL,
-    NoOfDrivers TINYINT NULL,
-    RatePerKM DECIMAL(10,2) NULL,
-    OtherAmt DECIMAL(10,2) NULL,
-    FromRange INT NULL,
-    ToRange INT NULL,
-    IsActive BOOLEAN NOT NULL DEFAULT 1,
-    FromTime TIME NULL,
-    ToTime TIME NULL,
-    Ignition BOOLEAN NOT NULL DEFAULT 0,
-    ViolationPoints INT NULL,
-    Percentage TINYINT NULL,
-    IsAllowance BOOLEAN NULL
-);
-
--- The allowance (batta) issued to a driver for a trip of a vehicle.
-CREATE TABLE IF NOT EXISTS DriverBatta (
-    IButtonId BIGINT NOT NULL,
-    BoxId BIGINT NOT NULL,
-    TripStartDate DATETIME NOT NULL,
-    TripEndDate DATETIME NULL,
-    IsPartialAmt BOOLEAN NULL,
-    PartialAmt DECIMAL(10,2) NULL,
-    TotalAmt DECIMAL(10,2) NULL,
-    DateTimeIssued DATETIME NULL,
-    PRIMARY KEY (IButtonId, BoxId, TripStartDate)
-);
 -- The trip of the batta row: its distance, the allowance due and the incentive earned; the trip sheet.
 ALTER TABLE DriverBatta ADD COLUMN IF NOT EXISTS TripId BIGINT NULL;
 ALTER TABLE DriverBatta ADD COLUMN IF NOT EXISTS Distance DECIMAL(10,2) NULL;
 ALTER TABLE DriverBatta ADD COLUMN IF NOT EXISTS BattaAmount DECIMAL(10,2) NULL;
 ALTER TABLE DriverBatta ADD COLUMN IF NOT EXISTS IncentiveId BIGINT NULL;
 ALTER TABLE DriverBatta ADD COLUMN IF NOT EXISTS IncentiveAmount DECIMAL(10,2) NULL;
-
--- A driver given a vehicle for a period (times of day as the user gave them).
-CREATE TABLE IF NOT EXISTS DriverAssignments (
-    AssignmentId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    IButtonId BIGINT NOT NULL,
-    BoxId BIGINT NOT NULL,
-    FromDate DATETIME NULL,
-    ToDate DATETIME NULL,
-    FromTime TIME NULL,
-    ToTime TIME NULL,
-    FromLandmarkId BIGINT NULL,
-    ToLandmarkId BIGINT NULL,
-    IsSecondDriver BOOLEAN NOT NULL DEFAULT 0,
-    AssignedBy BIGINT NULL,
-    DateTimeAssigned DATETIME NULL
-);
-
--- A vehicle's schedule of the app: from a landmark at a time of day, with a grace time.
-CREATE TABLE IF NOT EXISTS VehicleSchedules (
-    ScheduleId BIGINT AUTO_INCREMENT PRIMARY KEY,
-    OrganizationId BIGINT NULL,
-    BoxId BIGINT NOT NULL,
-    FleetId BIGINT NULL,
-    FromDate DATETIME NULL,
-    ToDate DATETIME NULL,
-    FromTime TIME NULL,
-    GraceTime TIME NULL,
-    LandmarkId BIGINT NULL,
-    AssignedBy BIGINT NULL,
-    DateTimeAssigned DATETIME NULL
-);
 
 -- Kinds of accident an organisation records (accident definitions), with what each means.
 CREATE TABLE IF NOT EXISTS AccidentTypes (
@@ -3168,13 +2436,6 @@ CREATE TABLE IF NOT EXISTS OTASequences (
     BoxId BIGINT PRIMARY KEY,
     SeqNo BIGINT NOT NULL,
     DateTimeUpdated DATETIME NULL
-);
-
--- The parameters a write-parameter command can set, per vehicle type.
-CREATE TABLE IF NOT EXISTS WriteParams (
-    ParamId INT PRIMARY KEY,
-    VehicleTypeId BIGINT NOT NULL,
-    ParamName VARCHAR(100) NOT NULL
 );
 
 -- Enhanced security protocols (ESPs): an equipment (box) at a site, whose controllers
