@@ -41,12 +41,14 @@ pkill -f "device.py --broker 127.0.0.1:1883 " || true
 nohup /usr/bin/python3 stubs/Device/device.py --broker 127.0.0.1:1883 --db fleet >run/device.log 2>&1 &
 
 pkill -f fastcgi-mono-server4 || true
+# The old server must have let go of its port before the new one listens.
+for i in $(seq 20); do pgrep -f fastcgi-mono-server4 >/dev/null || break; sleep 0.5; done
 nohup fastcgi-mono-server4 /applications=/:"$ROOT/web" /socket=tcp:127.0.0.1:9000 >run/fastcgi.log 2>&1 &
 if [ -f run/nginx.pid ]; then nginx -p "$ROOT/" -c "$ROOT/nginx.conf" -s stop 2>/dev/null || true; sleep 1; fi
 nginx -p "$ROOT/" -c "$ROOT/nginx.conf"
 
 for i in $(seq 60); do
-    curl -s -o /dev/null http://127.0.0.1:8080/Login.aspx && break
+    curl -sf -o /dev/null http://127.0.0.1:8080/Login.aspx && break
     sleep 1
 done
 echo "Fleet tracking is up: http://127.0.0.1:8080/Login.aspx"

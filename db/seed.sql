@@ -374,10 +374,11 @@ INSERT INTO Routes (RouteId, OrganizationId, RouteName, BoxId) VALUES (15001, 15
 INSERT INTO RouteStops (RouteId, StopNo, LandmarkId) VALUES (15001, 1, 15002), (15001, 2, 15001);
 
 -- Rows for RFIDAssignment: the device of Truck 01 (reached at ip:port through the SLS service),
--- two cards assigned to it and one that is not.
+-- two cards assigned to it and four that are not.
 UPDATE Vehicles SET CommAddressValue = '127.0.0.1:5001', SystemInstalled = 'DCL01' WHERE BoxId = 1001;
 INSERT INTO RFIDDrivers (IButtonId, OrganizationId, DriverName, IButtonKey)
-VALUES (114001, 1, 'Omar Haddad', '0A1B2C3D'), (114002, 1, 'Lena Park', '0A1B2C3E'), (114003, 1, 'Sami Aziz', '0A1B2C3F');
+VALUES (114001, 1, 'Omar Haddad', '0A1B2C3D'), (114002, 1, 'Lena Park', '0A1B2C3E'), (114003, 1, 'Sami Aziz', '0A1B2C3F'),
+       (114004, 1, 'Nour Saleh', '0A1B2C40'), (114005, 1, 'Ivan Petrov', '0A1B2C41'), (114006, 1, 'Maya Chen', '0A1B2C42');
 INSERT INTO VehicleRFIDDrivers (BoxId, IButtonId) VALUES (1001, 114001), (1001, 114003);
 
 -- Rows for AlertsPage: alarms of Truck 01 in October, of each severity and state.

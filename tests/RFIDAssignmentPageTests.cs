@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net.Http;
 using System.ServiceModel;
 using System.Text;
@@ -57,11 +58,18 @@ public class RFIDAssignmentPageTests
     }
 
     [Fact]
-    public void NothingSelectedIsRefusedAndNoCommandIsSent()
+    public void NothingSelectedOrMoreCardsThanTheLimitAreRefusedAndNoCommandIsSent()
     {
         browser.PostBack(Page, "lnkAssign", "", Form());
-
         Assert.Contains("Please select the RFID(s) to assign", browser.Html);
+
+        var cards = Regex.Matches(browser.Html, "name=\"gvUnAssignedRFID\\$Sel\" value=\"(\\d+)\"").Cast<Match>()
+            .Select(card => new KeyValuePair<string, string>("gvUnAssignedRFID$Sel", card.Groups[1].Value)).ToList();
+        Assert.True(cards.Count > 10);
+        var changes = Form("__EVENTTARGET", "lnkAssign", "__EVENTARGUMENT", "");
+        browser.Post(Page, changes, cards);
+
+        Assert.Contains("You can select a maximum of 10 RFID(s) at a time", browser.Html);
         Assert.DoesNotContain("\"enabled\":true", browser.Html);
     }
 
