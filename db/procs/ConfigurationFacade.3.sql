@@ -80,22 +80,17 @@ BEGIN
     WHERE v.BoxId = VehicleId;
 END //
 
--- The vehicles in the fleet.
+-- The vehicles in the fleet (as ConfigurationFacade.2.cs's rvlf_sp_GetAllVehicles gives them).
 CREATE OR REPLACE PROCEDURE RVLT_SP_getassignedvechiles(FleetId BIGINT)
 BEGIN
-    SELECT v.BoxId AS VehicleId, v.BoxId, v.VehicleDescription, v.LicensePlate
-    FROM Vehicles v WHERE v.FleetId = FleetId ORDER BY v.VehicleDescription;
+    CALL rvlf_sp_GetAllVehicles(FleetId);
 END //
 
--- The vehicles of the fleet's organisation (or of none) that are not in the fleet.
+-- The vehicles of the fleet's organisation (or of none) that are not in the fleet (as
+-- ConfigurationFacade.2.cs's rvlf_sp_GetUnassignedFleetVehicles gives them).
 CREATE OR REPLACE PROCEDURE RVLT_SP_getunassignedvechiles(FleetId BIGINT)
 BEGIN
-    SELECT v.BoxId AS VehicleId, v.BoxId, v.VehicleDescription, v.LicensePlate
-    FROM Vehicles v JOIN Fleets f ON f.FleetId = FleetId
-    LEFT JOIN Fleets vf ON vf.FleetId = v.FleetId
-    WHERE v.FleetId <> FleetId
-      AND IFNULL(IFNULL(vf.OrganizationId, v.OrganizationId), f.OrganizationId) = f.OrganizationId
-    ORDER BY v.VehicleDescription;
+    CALL rvlf_sp_GetUnassignedFleetVehicles(FleetId);
 END //
 
 -- Takes every vehicle out of the fleet.
