@@ -10,16 +10,6 @@ public class CommandsFacadeTests
 {
     private static DataRow[] Rows(DataTable table) { return table.Rows.Cast<DataRow>().ToArray(); }
 
-    private static object Scalar(string sql)
-    {
-        using (SqlConnection connection = new SqlConnection(CommandsFacade.sqlConnection))
-        using (SqlCommand command = new SqlCommand(sql, connection))
-        {
-            connection.Open();
-            return command.ExecuteScalar();
-        }
-    }
-
     [Fact]
     public void ACommandIsFramedWithTheBoxAddressAndItsParameterRanges()
     {
@@ -129,9 +119,9 @@ public class CommandsFacadeTests
         Assert.Equal("North Depot", CommandsFacade.FilterOperation("17001", "0", 1, 1, 1, "S", false).Tables[0].Rows[0]["Name"]);
 
         CommandsFacade.SaveRFIDDrivers(1, 17002, 1, 1, "17002,17003:0");
-        Assert.Equal("17002,17003", Scalar("SELECT GROUP_CONCAT(IButtonId ORDER BY IButtonId) FROM VehicleRFIDDrivers WHERE BoxId = 17002"));
+        Assert.Equal("17002,17003", FleetDatabase.Scalar("SELECT GROUP_CONCAT(IButtonId ORDER BY IButtonId) FROM VehicleRFIDDrivers WHERE BoxId = 17002"));
         CommandsFacade.SaveRFIDDrivers(1, 17002, 1, 2, "17003:0");
-        Assert.Equal("17002", Scalar("SELECT GROUP_CONCAT(IButtonId ORDER BY IButtonId) FROM VehicleRFIDDrivers WHERE BoxId = 17002"));
+        Assert.Equal("17002", FleetDatabase.Scalar("SELECT GROUP_CONCAT(IButtonId ORDER BY IButtonId) FROM VehicleRFIDDrivers WHERE BoxId = 17002"));
     }
 
     [Fact]

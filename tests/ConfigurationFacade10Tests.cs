@@ -13,19 +13,6 @@ public class ConfigurationFacade10Tests
 {
     private const long Branch = 23000;
 
-    /// <summary>One value read straight from MariaDB, for what no procedure of the facade reads back.</summary>
-    internal static string Scalar(string query)
-    {
-        ProcessStartInfo start = new ProcessStartInfo("mariadb", "-u root -N -B -e \"" + query + "\" " +
-            (Environment.GetEnvironmentVariable("FLEET_DB") ?? "fleet")) { UseShellExecute = false, RedirectStandardOutput = true };
-        using (Process process = Process.Start(start))
-        {
-            string output = process.StandardOutput.ReadToEnd().Trim();
-            process.WaitForExit();
-            return output;
-        }
-    }
-
     private static IEnumerable<string> Column(DataTable table, string column)
     {
         return ConfigurationFacade2Tests.Column(table, column);
@@ -102,18 +89,18 @@ public class ConfigurationFacade10Tests
         DataSet schedule = Sheet(new[] { "ModelName", "FromTime(hh:mm)", "GraceTime(Mins)" }, new[] { "Morning run", "07:15", "10" });
         ConfigurationFacade.ImportData(ref schedule, "23000", "23001");
 
-        Assert.Equal("Transport head", Scalar("SELECT Designation FROM Contacts WHERE OrganizationId = 23000 AND ContactName = 'Nina Roy'"));
-        Assert.Equal("150", Scalar("SELECT Radius FROM Landmarks WHERE OrganizationId = 23000 AND LandmarkName = 'Library'"));
-        Assert.Equal("2 3", Scalar("SELECT CONCAT(MIN(g.GeozoneType), ' ', COUNT(*)) FROM Geozones g JOIN GeozoneCoordinates c ON c.GeozoneNo = g.GeozoneNo WHERE g.OrganizationId = 23000 AND g.GeozoneName = 'Campus'"));
-        Assert.Equal("1", Scalar("SELECT IsRead FROM BoxMessagesIn WHERE MessageInId = 23001"));
-        Assert.Equal("07:15:00 10", Scalar("SELECT CONCAT(FromTime, ' ', GraceTime) FROM ModelSchedules WHERE ModelId = 23001"));
+        Assert.Equal("Transport head", FleetDatabase.Query("SELECT Designation FROM Contacts WHERE OrganizationId = 23000 AND ContactName = 'Nina Roy'"));
+        Assert.Equal("150", FleetDatabase.Query("SELECT Radius FROM Landmarks WHERE OrganizationId = 23000 AND LandmarkName = 'Library'"));
+        Assert.Equal("2 3", FleetDatabase.Query("SELECT CONCAT(MIN(g.GeozoneType), ' ', COUNT(*)) FROM Geozones g JOIN GeozoneCoordinates c ON c.GeozoneNo = g.GeozoneNo WHERE g.OrganizationId = 23000 AND g.GeozoneName = 'Campus'"));
+        Assert.Equal("1", FleetDatabase.Query("SELECT IsRead FROM BoxMessagesIn WHERE MessageInId = 23001"));
+        Assert.Equal("07:15:00 10", FleetDatabase.Query("SELECT CONCAT(FromTime, ' ', GraceTime) FROM ModelSchedules WHERE ModelId = 23001"));
     }
 
     [Fact]
     public void FirmwareCarMakesAndModelsTimeDifferenceAndIButtonKeysAreKept()
     {
         ConfigurationFacade.SaveFirmware(3, 1, "FW-23.1", "/fw/fw-23.1.bin", 20, 5023, 1, 0, 0);
-        Assert.Equal("5023", Scalar("SELECT OAPPort FROM Firmwares WHERE FwName = 'FW-23.1'"));
+        Assert.Equal("5023", FleetDatabase.Query("SELECT OAPPort FROM Firmwares WHERE FwName = 'FW-23.1'"));
 
         ConfigurationFacade.SaveAndUpdateCarMakeSettings(0, 0, "Eicher");
         int make = Convert.ToInt32(ConfigurationFacade.GetCarMakeandModelDetails(null, true, false, null).Tables[0].Select("MakeName = 'Eicher'")[0]["MakeId"]);

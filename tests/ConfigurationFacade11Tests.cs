@@ -8,13 +8,6 @@ using Xunit;
 [Collection("Database")]
 public class ConfigurationFacade11Tests
 {
-    // Reads one value with a plain query through the stand-in, for what no procedure of these files returns.
-    private static object Scalar(string sql)
-    {
-        using (SqlConnection connection = ConfigurationFacade.GetConnection())
-            return new SqlCommand(sql, connection).ExecuteScalar();
-    }
-
     private static long[] Ids(DataTable table, string column)
     {
         return table.Rows.Cast<DataRow>().Select(row => Convert.ToInt64(row[column])).ToArray();
@@ -33,7 +26,7 @@ public class ConfigurationFacade11Tests
         Assert.Equal(templateId, Convert.ToInt32(ConfigurationFacade.ChkDuplicateTemplnameName("Trip mail 24", 3).Tables[0].Rows[0]["TemplateId"]));
 
         ConfigurationFacade.SaveUserLoginDetails("session-24", "Mobile", "1");
-        Assert.Equal("Mobile", Scalar("SELECT LoginType FROM UserLogins WHERE SessionId = 'session-24'"));
+        Assert.Equal("Mobile", FleetDatabase.Scalar("SELECT LoginType FROM UserLogins WHERE SessionId = 'session-24'"));
         DataTable login = null;
         ConfigurationFacade.LoadLoginDetails("session-24", ref login);
         Assert.Equal("dispatcher24", login.Rows[0]["UserName"]);
@@ -110,7 +103,7 @@ public class ConfigurationFacade11Tests
     [Fact]
     public void TheErrorPageLogOutEndsTheLogin()
     {
-        ConfigurationFacade.ErrorPageLogOut(Scalar("SELECT LoginId FROM UserLogins WHERE SessionId = 'seed-session'").ToString());
+        ConfigurationFacade.ErrorPageLogOut(FleetDatabase.Scalar("SELECT LoginId FROM UserLogins WHERE SessionId = 'seed-session'").ToString());
 
         DataTable login = null;
         ConfigurationFacade.LoadLoginDetails("seed-session", ref login);
@@ -127,7 +120,7 @@ public class ConfigurationFacade11Tests
 
         ConfigurationFacade.BulkLoad(employees);
 
-        Assert.Equal("Ann|v25|1|1|24001", Scalar("SELECT CONCAT_WS('|', FirstName, Remarks, IsActive, OrganizationId, CreatedBy) FROM rvlfEmployee WHERE EmployeeCode = 'E-24'"));
+        Assert.Equal("Ann|v25|1|1|24001", FleetDatabase.Scalar("SELECT CONCAT_WS('|', FirstName, Remarks, IsActive, OrganizationId, CreatedBy) FROM rvlfEmployee WHERE EmployeeCode = 'E-24'"));
     }
 
     [Fact]

@@ -9,13 +9,6 @@ using Xunit;
 [Collection("Database")]
 public class ConfigurationFacade12Tests
 {
-    // Reads one value with a plain query through the stand-in, for what no procedure of this file returns.
-    private static object Scalar(string sql)
-    {
-        using (SqlConnection connection = ConfigurationFacade.GetConnection())
-            return new SqlCommand(sql, connection).ExecuteScalar();
-    }
-
     private static DataRow Row(DataTable table, string filter)
     {
         return table.Select(filter).Single();
@@ -56,9 +49,9 @@ public class ConfigurationFacade12Tests
         Assert.Equal("Siren on", Row(ConfigurationFacade.GetBoxOutputs("26001", "26001", "1").Tables[0], "OutputID = 1")["OutputOn"]);
 
         ConfigurationFacade.SaveMDTUserTable(1, "26002", "MDT-26", "Omar", "secret");
-        Assert.Equal("Omar", Scalar("SELECT MDTUserName FROM MDTUsers WHERE BoxId = 26002 AND MDTUserId = 'MDT-26' AND OrganizationId = 1"));
+        Assert.Equal("Omar", FleetDatabase.Scalar("SELECT MDTUserName FROM MDTUsers WHERE BoxId = 26002 AND MDTUserId = 'MDT-26' AND OrganizationId = 1"));
         ConfigurationFacade.SaveMDTMessageTable(1, "26002", 1, 26001);
-        Assert.Equal(1L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM VehiclePreCannedMessages WHERE BoxId = 26002 AND CannedId = 26001")));
+        Assert.Equal(1L, Convert.ToInt64(FleetDatabase.Scalar("SELECT COUNT(*) FROM VehiclePreCannedMessages WHERE BoxId = 26002 AND CannedId = 26001")));
         long first = Convert.ToInt64(ConfigurationFacade.SaveMDTMessageTable("26002").Tables[0].Rows[0]["MsgID"]);
         Assert.Equal(first + 1, Convert.ToInt64(ConfigurationFacade.SaveMDTMessageTable("26002").Tables[0].Rows[0]["MsgID"]));
     }
@@ -72,7 +65,7 @@ public class ConfigurationFacade12Tests
         Assert.Equal("Reefer 01", ConfigurationFacade.GetDriverAssignment("26001").Tables[0].Rows.Cast<DataRow>().Single()["VehicleDescription"]);
 
         ConfigurationFacade.SaveGarminWayOrStopPoint(new Hashtable { { "@StopId", "26001" }, { "@intBoxId", "26001" }, { "@LandmarkId", "0" }, { "@Message", "Deliver at gate 3" }, { "@bitIsStopPoint", "0" }, { "@bigOrganizationID", "1" }, { "@bigUserId", "1" } });
-        Assert.Equal("Deliver at gate 3 0", Scalar("SELECT CONCAT(Message, ' ', IsStopPoint) FROM GarminStops WHERE StopId = 26001 AND BoxId = 26001"));
+        Assert.Equal("Deliver at gate 3 0", FleetDatabase.Scalar("SELECT CONCAT(Message, ' ', IsStopPoint) FROM GarminStops WHERE StopId = 26001 AND BoxId = 26001"));
     }
 
     [Fact]

@@ -36,15 +36,8 @@ public class ConfigurationFacade14Tests
     // The active vendor assignments as "VendorId:BoxId" lines, read straight from the database.
     private static string[] ActiveVendorVehicles()
     {
-        var info = new ProcessStartInfo("mariadb", "-u root -N -B " + (Environment.GetEnvironmentVariable("FLEET_DB") ?? "fleet")
-            + " -e \"SELECT CONCAT(VendorId, ':', BoxId) FROM VendorVehicles WHERE IsActive = 1 AND VendorId = 25001 ORDER BY BoxId\"")
-            { UseShellExecute = false, RedirectStandardOutput = true };
-        using (Process mariadb = Process.Start(info))
-        {
-            string output = mariadb.StandardOutput.ReadToEnd();
-            mariadb.WaitForExit();
-            return output.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
-        }
+        return FleetDatabase.Query("SELECT CONCAT(VendorId, ':', BoxId) FROM VendorVehicles WHERE IsActive = 1 AND VendorId = 25001 ORDER BY BoxId")
+            .Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
     }
 
     [Fact]

@@ -10,13 +10,6 @@ using Xunit;
 [Collection("Database")]
 public class ConfigurationFacade16Tests
 {
-    // Reads one value with a plain query through the stand-in, for what no procedure of this file returns.
-    private static object Scalar(string sql)
-    {
-        using (SqlConnection connection = ConfigurationFacade.GetConnection())
-            return new SqlCommand(sql, connection).ExecuteScalar();
-    }
-
     private static DataRow Row(DataTable table, string filter)
     {
         return table.Select(filter).Single();
@@ -39,10 +32,10 @@ public class ConfigurationFacade16Tests
         fuel.Rows.Add("Container 26A", "2026-12-11 08:00:00", "120.5", "301.25");
         fuel.Rows.Add("Container 26A", "2026-12-12 08:00:00", "80", "200");
         ConfigurationFacade.ImportContainerFuelDetails(ref import, "1", "1");
-        Assert.Equal(200.5m, Convert.ToDecimal(Scalar("SELECT SUM(FuelQty) FROM FuelEntries WHERE Mode = 2 AND RefId = 26001")));
+        Assert.Equal(200.5m, Convert.ToDecimal(FleetDatabase.Scalar("SELECT SUM(FuelQty) FROM FuelEntries WHERE Mode = 2 AND RefId = 26001")));
 
         ConfigurationFacade.SaveAMS(1, 0, 26001, 26002, 26001, 26001, "12/09/2026 16:30:00", "Port Road", 2, "Port loop", "Sam", 26001, true, "Driver bruised", 0, 0, "Bumper", "1500", "0", true, false, "Policy 7", "0", "", 26001, "Retrained", 1, 1);
-        Assert.Equal("2026-12-09 16:30:00 1 Retrained", Scalar("SELECT CONCAT(AccidentDate, ' ', IsInsuranceCoverage, ' ', ActionTaken) FROM Accidents WHERE BoxId = 26002"));
+        Assert.Equal("2026-12-09 16:30:00 1 Retrained", FleetDatabase.Scalar("SELECT CONCAT(AccidentDate, ' ', IsInsuranceCoverage, ' ', ActionTaken) FROM Accidents WHERE BoxId = 26002"));
 
         ConfigurationFacade.funAMSType(Keys("@Operation", "I", "@vName", "Rollover"), "I");
         Assert.Contains("Rollover", ConfigurationFacade.funAMSType(Keys("@Operation", "S"), "S").Tables[0].Rows.Cast<DataRow>().Select(row => row["AccidentTypeName"]));
@@ -139,7 +132,7 @@ public class ConfigurationFacade16Tests
     public void AnExpiredTicketShowsNothingToItsUserAndABadValueIsASqlException()
     {
         ConfigurationFacade.AssignTempUserVehicles("26002", "late@example.com", null, new DateTime(2026, 1, 1), new DateTime(2026, 1, 2), "Past visit", 1, null);
-        string token = (string)Scalar("SELECT UniTokenId FROM TempUserTickets WHERE Email = 'late@example.com'");
+        string token = (string)FleetDatabase.Scalar("SELECT UniTokenId FROM TempUserTickets WHERE Email = 'late@example.com'");
         DataSet temp = ConfigurationFacade.GetTicketLiveDataTempUser(token);
         Assert.False((bool)temp.Tables[0].Rows[0]["IsValid"]);
         Assert.Equal(0, temp.Tables[1].Rows.Count);

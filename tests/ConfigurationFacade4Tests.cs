@@ -11,12 +11,6 @@ using Xunit;
 [Collection("Database")]
 public class ConfigurationFacade4Tests
 {
-    private static object Scalar(string sql)
-    {
-        using (SqlConnection connection = ConfigurationFacade.GetConnection())
-            return new SqlCommand(sql, connection).ExecuteScalar();
-    }
-
     private static DataRow Row(DataTable table, string column, long id)
     {
         return table.Rows.Cast<DataRow>().Single(row => Convert.ToInt64(row[column]) == id);
@@ -45,7 +39,7 @@ public class ConfigurationFacade4Tests
     {
         ConfigurationFacade.Insert_userAuthendication(AuthUser("tom21", "0501000022"));
         long userId = Convert.ToInt64(ConfigurationFacade.GetAllUserAuthendicationdetails().Tables[0].Select("UserName = 'tom21'").Single()["UserId"]);
-        Assert.Equal("Start@21", Scalar("SELECT Password FROM UserAuthentications WHERE UserName = 'tom21'"));
+        Assert.Equal("Start@21", FleetDatabase.Scalar("SELECT Password FROM UserAuthentications WHERE UserName = 'tom21'"));
 
         Dictionary<string, string> changed = AuthUser("tom21", "0501000023");
         changed["UserId"] = userId.ToString();
@@ -57,7 +51,7 @@ public class ConfigurationFacade4Tests
             Assert.Equal("0501000023", reader["MobileNo"]);
             Assert.Equal("Kerr", reader["LastName"]);
         }
-        Assert.Equal("Next@21", Scalar("SELECT Password FROM UserAuthentications WHERE UserName = 'tom21'"));
+        Assert.Equal("Next@21", FleetDatabase.Scalar("SELECT Password FROM UserAuthentications WHERE UserName = 'tom21'"));
 
         using (SqlDataReader reader = ConfigurationFacade.CheckMobileNo(21000))
         {
@@ -73,7 +67,7 @@ public class ConfigurationFacade4Tests
         SqlException error = Assert.Throws<SqlException>(() => ConfigurationFacade.UpdateUserPassword(
             new Dictionary<string, string> { { "UserId", "21001" }, { "Password", "Other@21" }, { "OldPassword", "wrong" } }));
         Assert.Contains("old password", error.Message);
-        Assert.Equal("Secret@21", Scalar("SELECT Password FROM UserAuthentications WHERE UserId = 21001"));
+        Assert.Equal("Secret@21", FleetDatabase.Scalar("SELECT Password FROM UserAuthentications WHERE UserId = 21001"));
 
         using (SqlDataReader reader = ConfigurationFacade.CheckMobileNo(21001))
         {
@@ -148,7 +142,7 @@ public class ConfigurationFacade4Tests
 
         ConfigurationFacade.DeleteDriverAssignment(21001, true);
         ConfigurationFacade.DeleteDriverAssignment(21001, false);
-        Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT (SELECT COUNT(*) FROM DriverAssignments WHERE AssignmentId = 21001) + (SELECT COUNT(*) FROM VehicleSchedules WHERE ScheduleId = 21001)")));
+        Assert.Equal(0L, Convert.ToInt64(FleetDatabase.Scalar("SELECT (SELECT COUNT(*) FROM DriverAssignments WHERE AssignmentId = 21001) + (SELECT COUNT(*) FROM VehicleSchedules WHERE ScheduleId = 21001)")));
     }
 
     [Fact]
@@ -196,11 +190,11 @@ public class ConfigurationFacade4Tests
     public void DeletingAVehicleKeepsTheOrganisationAndDeletingTheOrganisationTakesItsRows()
     {
         ConfigurationFacade.DeleteOrgorVehicle(21000, 21003, "");
-        Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM Vehicles WHERE BoxId = 21003")));
-        Assert.Equal(1L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM Vehicles WHERE BoxId = 21001")));
+        Assert.Equal(0L, Convert.ToInt64(FleetDatabase.Scalar("SELECT COUNT(*) FROM Vehicles WHERE BoxId = 21003")));
+        Assert.Equal(1L, Convert.ToInt64(FleetDatabase.Scalar("SELECT COUNT(*) FROM Vehicles WHERE BoxId = 21001")));
 
         ConfigurationFacade.DeleteOrgorVehicle(21900, null, "");
-        Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT (SELECT COUNT(*) FROM Organizations WHERE OrganizationId = 21900) + (SELECT COUNT(*) FROM Vehicles WHERE BoxId = 21900) + (SELECT COUNT(*) FROM Users WHERE UserId = 21900)")));
+        Assert.Equal(0L, Convert.ToInt64(FleetDatabase.Scalar("SELECT (SELECT COUNT(*) FROM Organizations WHERE OrganizationId = 21900) + (SELECT COUNT(*) FROM Vehicles WHERE BoxId = 21900) + (SELECT COUNT(*) FROM Users WHERE UserId = 21900)")));
     }
 
     [Fact]
@@ -226,6 +220,6 @@ public class ConfigurationFacade4Tests
         ConfigurationFacade.UpdateEmployee(21001, null, "Nadia", "Rahim", new DateTime(1990, 5, 1), false, "0503000021", "", "Dock Road 2", 21001, 25.1, 55.2,
             new DateTime(2026, 1, 10), true, null, null, null, "nadia@harbour.example", null, "Sami", "", "", "", "Brother", "", "0503000022", "",
             "Nadia R", "nadia21", "Nadia@21", 21000, "C-12", "212", "Block B", new DateTime(2026, 12, 5), 21000, null, 0, null, "Dock Area", 25.1, 55.2, "E-21001");
-        Assert.Equal("Rahim|Dock Area|E-21001", Scalar("SELECT CONCAT(e.LastName, '|', l.LocalityName, '|', e.EmployeeCode) FROM Employees e JOIN Localities l ON l.LocalityId = e.LocalityId WHERE e.EmployeeId = 21001"));
+        Assert.Equal("Rahim|Dock Area|E-21001", FleetDatabase.Scalar("SELECT CONCAT(e.LastName, '|', l.LocalityName, '|', e.EmployeeCode) FROM Employees e JOIN Localities l ON l.LocalityId = e.LocalityId WHERE e.EmployeeId = 21001"));
     }
 }

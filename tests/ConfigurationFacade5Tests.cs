@@ -12,12 +12,6 @@ public class ConfigurationFacade5Tests
 {
     private static readonly DateTime From = new DateTime(2026, 12, 1), To = new DateTime(2026, 12, 31);
 
-    private static object Scalar(string sql)
-    {
-        using (SqlConnection connection = ConfigurationFacade.GetConnection())
-            return new SqlCommand(sql, connection).ExecuteScalar();
-    }
-
     private static DataTable Notified(params string[] emails)
     {
         DataTable list = new DataTable();
@@ -37,17 +31,17 @@ public class ConfigurationFacade5Tests
     public void ADriverIsSavedWithTheUsersNotifiedUpdatedAndDeleted()
     {
         SaveDriver(null, "Suresh", "DL-19", Notified("ops@ll.example", "night@ll.example"));
-        Assert.Equal("Suresh|DL-19|1990-05-04 00:00:00|19001", Scalar("SELECT CONCAT_WS('|', DriverName, LicenseNo, DateOfBirth, DriverGroupId, DateOfJoin) FROM RFIDDrivers WHERE IButtonId = 19050"));
-        Assert.Equal("ops@ll.example,night@ll.example", Scalar("SELECT GROUP_CONCAT(Email ORDER BY NotificationId) FROM Notifications WHERE OwnerType = 'Driver' AND OwnerId = 19050"));
+        Assert.Equal("Suresh|DL-19|1990-05-04 00:00:00|19001", FleetDatabase.Scalar("SELECT CONCAT_WS('|', DriverName, LicenseNo, DateOfBirth, DriverGroupId, DateOfJoin) FROM RFIDDrivers WHERE IButtonId = 19050"));
+        Assert.Equal("ops@ll.example,night@ll.example", FleetDatabase.Scalar("SELECT GROUP_CONCAT(Email ORDER BY NotificationId) FROM Notifications WHERE OwnerType = 'Driver' AND OwnerId = 19050"));
 
         SaveDriver(19050, "Suresh", "DL-20", Notified("day@ll.example"));
-        Assert.Equal("DL-20", Scalar("SELECT LicenseNo FROM RFIDDrivers WHERE IButtonId = 19050"));
-        Assert.Equal("day@ll.example", Scalar("SELECT GROUP_CONCAT(Email) FROM Notifications WHERE OwnerType = 'Driver' AND OwnerId = 19050"));
+        Assert.Equal("DL-20", FleetDatabase.Scalar("SELECT LicenseNo FROM RFIDDrivers WHERE IButtonId = 19050"));
+        Assert.Equal("day@ll.example", FleetDatabase.Scalar("SELECT GROUP_CONCAT(Email) FROM Notifications WHERE OwnerType = 'Driver' AND OwnerId = 19050"));
 
         ConfigurationFacade.DeleteDriver(19050, 1);
-        Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM RFIDDrivers WHERE IButtonId = 19050")));
+        Assert.Equal(1, Convert.ToInt32(FleetDatabase.Scalar("SELECT COUNT(*) FROM RFIDDrivers WHERE IButtonId = 19050")));
         ConfigurationFacade.DeleteDriver(19050, 19001);
-        Assert.Equal(0, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM RFIDDrivers WHERE IButtonId = 19050")));
+        Assert.Equal(0, Convert.ToInt32(FleetDatabase.Scalar("SELECT COUNT(*) FROM RFIDDrivers WHERE IButtonId = 19050")));
     }
 
     [Fact]
@@ -70,7 +64,7 @@ public class ConfigurationFacade5Tests
         ConfigurationFacade.UpdateDriverBattaDetails(19001, 19002, new DateTime(2026, 12, 1, 8, 0, 0), null, true, 250.5, 500);
         ConfigurationFacade.UpdateDriverBattaDetails(19001, 19002, new DateTime(2026, 12, 1, 8, 0, 0), new DateTime(2026, 12, 1, 18, 0, 0), false, null, 500);
 
-        Assert.Equal("1|2026-12-01 18:00:00|0|0.00|500.00", Scalar("SELECT CONCAT_WS('|', COUNT(*), MAX(TripEndDate), MAX(IsPartialAmt), MAX(PartialAmt), MAX(TotalAmt)) FROM DriverBatta WHERE IButtonId = 19001"));
+        Assert.Equal("1|2026-12-01 18:00:00|0|0.00|500.00", FleetDatabase.Scalar("SELECT CONCAT_WS('|', COUNT(*), MAX(TripEndDate), MAX(IsPartialAmt), MAX(PartialAmt), MAX(TotalAmt)) FROM DriverBatta WHERE IButtonId = 19001"));
     }
 
     [Fact]

@@ -12,19 +12,6 @@ public class ConfigurationFacade8Tests
 {
     private const long Branch = 22000;
 
-    /// <summary>One value read straight from MariaDB, for what no procedure of the facade reads back.</summary>
-    private static string Scalar(string query)
-    {
-        ProcessStartInfo start = new ProcessStartInfo("mariadb", "-u root -N -B -e \"" + query + "\" " +
-            (Environment.GetEnvironmentVariable("FLEET_DB") ?? "fleet")) { UseShellExecute = false, RedirectStandardOutput = true };
-        using (Process process = Process.Start(start))
-        {
-            string output = process.StandardOutput.ReadToEnd().Trim();
-            process.WaitForExit();
-            return output;
-        }
-    }
-
     [Fact]
     public void AVehicleIsSavedFoundAsDuplicateAndUpdated()
     {
@@ -69,7 +56,7 @@ public class ConfigurationFacade8Tests
 
         Assert.Equal("Head Office", ConfigurationFacade.GetOfficeDetails(22001).Tables[0].Rows[0]["OfficeName"]);
         ConfigurationFacade.SavePasswordConfig(Branch, 6);
-        Assert.Equal("6", Scalar("SELECT PasswordExpiryMonths FROM Organizations WHERE OrganizationId = 22000"));
+        Assert.Equal("6", FleetDatabase.Query("SELECT PasswordExpiryMonths FROM Organizations WHERE OrganizationId = 22000"));
     }
 
     [Fact]
@@ -86,7 +73,7 @@ public class ConfigurationFacade8Tests
         Assert.Equal(0, ConfigurationFacade.GetReportDetails(day, "Drop", 22001, Branch, "22003").Tables[0].Rows.Count);
 
         ConfigurationFacade.SaveTripSheetGeneration(day.AddHours(9), 22001, 1, "Pickup", new DateTime(2026, 12, 14, 18, 0, 0));
-        Assert.Equal("1", Scalar("SELECT NoOfEmployees FROM TripSheets WHERE TripDateTime = '2026-12-15 09:00:00' AND TripType = 'Pickup'"));
+        Assert.Equal("1", FleetDatabase.Query("SELECT NoOfEmployees FROM TripSheets WHERE TripDateTime = '2026-12-15 09:00:00' AND TripType = 'Pickup'"));
     }
 
     [Fact]

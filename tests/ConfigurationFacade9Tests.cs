@@ -26,7 +26,7 @@ public class ConfigurationFacade9Tests
         DataRow request = ConfigurationFacade.GetScheduledVehicleRequisition(23001).Tables[0].Rows[0];
         Assert.Equal(new DateTime(2027, 1, 1), request["RequisitionFromDate"]);
         Assert.Equal("Both", request["RequisitionService"]);
-        Assert.Equal("08:30:00 12", ConfigurationFacade10Tests.Scalar("SELECT CONCAT(MondayShiftIn, ' ', DistanceKM) FROM VehicleRequisitions WHERE EmployeeId = 23001"));
+        Assert.Equal("08:30:00 12", FleetDatabase.Query("SELECT CONCAT(MondayShiftIn, ' ', DistanceKM) FROM VehicleRequisitions WHERE EmployeeId = 23001"));
 
         ConfigurationFacade.SaveAndUpdateVendorDetails(null, "City Cabs", "City", "5 Ring Rd", true, "011-2300", "9800023002", "",
             "ops@citycabs.example", "", "India", "Delhi", "110001", new DateTime(2027, 6, 30), Branch);
@@ -41,7 +41,7 @@ public class ConfigurationFacade9Tests
 
         ConfigurationFacade.SaveAndUpdateDriverDetails(null, "Ravi Sen", "Ravi", "Sector 4", true, "", "9800023010",
             new DateTime(1990, 5, 4), "DL-23-0042", new DateTime(2028, 5, 3), vendorId, Branch);
-        Assert.Equal(vendorId + " 2028-05-03", ConfigurationFacade10Tests.Scalar("SELECT CONCAT(VendorId, ' ', LicenseExpiresOn) FROM Drivers WHERE LicenseNo = 'DL-23-0042'"));
+        Assert.Equal(vendorId + " 2028-05-03", FleetDatabase.Query("SELECT CONCAT(VendorId, ' ', LicenseExpiresOn) FROM Drivers WHERE LicenseNo = 'DL-23-0042'"));
     }
 
     [Fact]

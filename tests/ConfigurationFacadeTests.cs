@@ -12,12 +12,6 @@ using Xunit;
 [Collection("Database")]
 public class ConfigurationFacadeTests
 {
-    private static object Scalar(string sql)
-    {
-        using (SqlConnection connection = ConfigurationFacade.GetConnection())
-            return new SqlCommand(sql, connection).ExecuteScalar();
-    }
-
     private static DataRow Vehicle(string vehicleId)
     {
         return ConfigurationFacade.GetVehicleInfo(new Dictionary<string, string> { { "VehicleID", vehicleId }, { "OrganizationID", "19001" }, { "bigFleetId", "19001" } }).Tables[0].Rows[0];
@@ -31,19 +25,19 @@ public class ConfigurationFacadeTests
             { "lat", "12.97" }, { "lon", "77.59" }, { "speed", "42" }, { "heading", "90" }, { "Param", "T1=4.5" }, { "seqN", "77" },
             { "isArmed", "0" }, { "priority", "1" }, { "Ignition", "1" }, { "Odometer", "12345" } };
         ConfigurationFacade.InsertDataInMessageHistory(packet, true, false, false);
-        Assert.Equal("12|2026-12-13 14:15:30|42|1|12345", Scalar("SELECT CONCAT_WS('|', BoxMsgInTypeId, OriginDateTime, Speed, IsAlarm, OdometerReading) FROM BoxMessagesIn WHERE BoxId = 19002"));
+        Assert.Equal("12|2026-12-13 14:15:30|42|1|12345", FleetDatabase.Scalar("SELECT CONCAT_WS('|', BoxMsgInTypeId, OriginDateTime, Speed, IsAlarm, OdometerReading) FROM BoxMessagesIn WHERE BoxId = 19002"));
 
         ConfigurationFacade.UpdateMessageACKOrExpiry("19001", new DateTime(2026, 12, 10, 9, 0, 0), "NA");
-        Assert.Equal("NA", Scalar("SELECT AckText FROM SentCommands WHERE MessageId = 19001"));
+        Assert.Equal("NA", FleetDatabase.Scalar("SELECT AckText FROM SentCommands WHERE MessageId = 19001"));
     }
 
     [Fact]
     public void AUserIsDeletedFromItsOwnOrganisationOnly()
     {
         ConfigurationFacade.DeleteUser(19003, 1, "1");
-        Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM Users WHERE UserId = 19003")));
+        Assert.Equal(1, Convert.ToInt32(FleetDatabase.Scalar("SELECT COUNT(*) FROM Users WHERE UserId = 19003")));
         ConfigurationFacade.DeleteUser(19003, 19001, "1");
-        Assert.Equal(0, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM Users WHERE UserId = 19003")));
+        Assert.Equal(0, Convert.ToInt32(FleetDatabase.Scalar("SELECT COUNT(*) FROM Users WHERE UserId = 19003")));
     }
 
     [Fact]
@@ -73,17 +67,17 @@ public class ConfigurationFacadeTests
     {
         ConfigurationFacade.SaveEmployee(0, 0, "Nila", "Rao", 31, "1", "98-19", "", "Pune", 0, 12.97, 77.59, new DateTime(2026, 1, 5), 1, 0, 0,
             19001, "nila@ll.example", 0, "Raj", null, "98-20", null, "Brother", null, null, null, "Nila Rao", 19001);
-        long id = Convert.ToInt64(Scalar("SELECT EmployeeId FROM Employees WHERE DisplayName = 'Nila Rao'"));
+        long id = Convert.ToInt64(FleetDatabase.Scalar("SELECT EmployeeId FROM Employees WHERE DisplayName = 'Nila Rao'"));
         ConfigurationFacade.UpdateEmployee(id, null, "Nila", "Iyer", 32, "1", "98-21", null, "Mumbai", null, 19.07, 72.87, new DateTime(2026, 1, 5), 1,
             null, null, 19001, "nila@ll.example", null, null, null, null, null, null, null, null, null, "Nila Iyer", 19001);
-        Assert.Equal("Iyer|32|Mumbai|19001|2026-01-05 00:00:00", Scalar("SELECT CONCAT_WS('|', LastName, Age, Address, ShiftId, DateOfJoin) FROM Employees WHERE EmployeeId = " + id));
+        Assert.Equal("Iyer|32|Mumbai|19001|2026-01-05 00:00:00", FleetDatabase.Scalar("SELECT CONCAT_WS('|', LastName, Age, Address, ShiftId, DateOfJoin) FROM Employees WHERE EmployeeId = " + id));
 
         DataTable bulk = new DataTable();
         for (int i = 0; i < 28; i++) bulk.Columns.Add("c" + i);
         DataRow row = bulk.Rows.Add();
         row[0] = "E-19"; row[1] = "Asha"; row[26] = "19001"; row[27] = "1";
         ConfigurationFacade.SaveBulkEmployee(bulk);
-        Assert.Equal("Asha", Scalar("SELECT FirstName FROM rvlfEmployee WHERE EmployeeCode = 'E-19' AND OrganizationId = 19001"));
+        Assert.Equal("Asha", FleetDatabase.Scalar("SELECT FirstName FROM rvlfEmployee WHERE EmployeeCode = 'E-19' AND OrganizationId = 19001"));
     }
 
     [Fact]
@@ -92,7 +86,7 @@ public class ConfigurationFacadeTests
         ConfigurationFacade.EditUserGroup(0, "Planners", "Plan routes", 0, 19001, 1, new DateTime(2026, 12, 13), null, null);
         Assert.True(ConfigurationFacade.CheckDuplicateUserGroup(null, "Planners", 19001));
         Assert.False(ConfigurationFacade.CheckDuplicateUserGroup(null, "Planners", 1));
-        int id = Convert.ToInt32(Scalar("SELECT UserGroupId FROM UserGroups WHERE UserGroupName = 'Planners' AND OrganizationId = 19001"));
+        int id = Convert.ToInt32(FleetDatabase.Scalar("SELECT UserGroupId FROM UserGroups WHERE UserGroupName = 'Planners' AND OrganizationId = 19001"));
         Assert.False(ConfigurationFacade.CheckDuplicateUserGroup(id, "Planners", 19001));
 
         ConfigurationFacade.EditUserGroup(id, "Planners", "Plan all routes", 1, 19001, null, null, 1, new DateTime(2026, 12, 14));
@@ -119,6 +113,6 @@ public class ConfigurationFacadeTests
         ConfigurationFacade.BulkVehUpdate(19001, "Elsewhere", null, null, null, null, null, null, null, null, null, null, null, null, 1, 1, null);
         Assert.Equal("KA-19-2", Vehicle("19002")["LicensePlate"]);
         Assert.Equal("Reefer 01", Vehicle("19001")["VehicleDescription"]);
-        Assert.Equal("Reefer 02B|19001|2027-03-01 00:00:00", Scalar("SELECT CONCAT_WS('|', VehicleDescription, ModelId, InsuranceExpired, PermitExpired) FROM Vehicles WHERE BoxId = 19002"));
+        Assert.Equal("Reefer 02B|19001|2027-03-01 00:00:00", FleetDatabase.Scalar("SELECT CONCAT_WS('|', VehicleDescription, ModelId, InsuranceExpired, PermitExpired) FROM Vehicles WHERE BoxId = 19002"));
     }
 }

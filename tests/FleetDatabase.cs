@@ -24,6 +24,30 @@ public class FleetDatabase
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(facade.TypeHandle);
     }
 
+    /// <summary>One value read through the SQL Server stand-in, for what no procedure reads back.</summary>
+    public static object Scalar(string sql)
+    {
+        // The connection string the facade read first: the configuration may be gone by now.
+        using (System.Data.SqlClient.SqlConnection connection = new System.Data.SqlClient.SqlConnection(BusinessFacade.ConfigurationFacade.sqlConnection))
+        {
+            connection.Open();
+            return new System.Data.SqlClient.SqlCommand(sql, connection).ExecuteScalar();
+        }
+    }
+
+    /// <summary>What MariaDB prints for a query (a line a row, tab-separated), read straight from the database.</summary>
+    public static string Query(string query)
+    {
+        ProcessStartInfo start = new ProcessStartInfo("mariadb", "-u root -N -B -e \"" + query + "\" " +
+            (Environment.GetEnvironmentVariable("FLEET_DB") ?? "fleet")) { UseShellExecute = false, RedirectStandardOutput = true };
+        using (Process process = Process.Start(start))
+        {
+            string output = process.StandardOutput.ReadToEnd().Trim();
+            process.WaitForExit();
+            return output;
+        }
+    }
+
     public static string RepositoryRoot
     {
         get { return Path.GetFullPath(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "../../../..")); }

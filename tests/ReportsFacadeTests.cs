@@ -41,9 +41,7 @@ public class ReportsFacadeTests
     {
         long first = Convert.ToInt64(AlarmOf(18001)["AlarmID"]), second = Convert.ToInt64(AlarmOf(18002)["AlarmID"]);
         ReportsFacade.UpdateAlarmsByID(first + "," + second, 1);
-        using (SqlConnection connection = ReportsFacade.GetConnection())
-        using (SqlCommand viewed = new SqlCommand("SELECT SUM(IsViewed) FROM Alarms WHERE BoxId IN (18001, 18002)", connection))
-            Assert.Equal(2, Convert.ToInt32(viewed.ExecuteScalar()));
+        Assert.Equal(2, Convert.ToInt32(FleetDatabase.Scalar("SELECT SUM(IsViewed) FROM Alarms WHERE BoxId IN (18001, 18002)")));
 
         ReportsFacade.AcceptOrCloseAlarm(first.ToString(), true, "1", new DateTime(2026, 12, 13, 9, 0, 0), "");
         Assert.Equal("Acknowledged", AlarmOf(18001)["AlarmStatusDesc"]);

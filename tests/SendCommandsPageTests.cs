@@ -56,12 +56,7 @@ public class SendCommandsPageTests
 
     private static string LastSent(int box)
     {
-        using (SqlConnection connection = new SqlConnection(ConfigurationFacade.sqlConnection))
-        using (SqlCommand command = new SqlCommand("SELECT CONCAT(CommandCode, ' ', IFNULL(CommandText, '')) FROM SentCommands WHERE BoxId = " + box + " ORDER BY MessageId DESC LIMIT 1", connection))
-        {
-            connection.Open();
-            return Convert.ToString(command.ExecuteScalar());
-        }
+        return Convert.ToString(FleetDatabase.Scalar("SELECT CONCAT(CommandCode, ' ', IFNULL(CommandText, '')) FROM SentCommands WHERE BoxId = " + box + " ORDER BY MessageId DESC LIMIT 1"));
     }
 
     /// <summary>Lets the page's timer tick until it shows a message or its deadline is long past.</summary>
