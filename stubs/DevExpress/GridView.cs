@@ -25,6 +25,7 @@ namespace DevExpress.Web
     {
         private readonly GridViewColumnCollection columns = new GridViewColumnCollection();
         private DataTable rows;
+        private DataView view;
         private readonly List<GridViewHeaderTemplateContainer> headers = new List<GridViewHeaderTemplateContainer>();
         private readonly List<GridViewDataItemTemplateContainer> cells = new List<GridViewDataItemTemplateContainer>();
 
@@ -49,7 +50,7 @@ namespace DevExpress.Web
         public DevExpress.Utils.DefaultBoolean RightToLeft { get; set; } = DevExpress.Utils.DefaultBoolean.Default;
         public int PageIndex { get { return (int)(ViewState["PageIndex"] ?? 0); } set { ViewState["PageIndex"] = value; } }
         public int FocusedRowIndex { get { return (int)(ViewState["FocusedRowIndex"] ?? -1); } set { ViewState["FocusedRowIndex"] = value; } }
-        public string FilterExpression { get { return (string)ViewState["FilterExpression"] ?? ""; } set { ViewState["FilterExpression"] = value; } }
+        public string FilterExpression { get { return (string)ViewState["FilterExpression"] ?? ""; } set { ViewState["FilterExpression"] = value; view = null; } }
 
         [PersistenceMode(PersistenceMode.InnerProperty), DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public GridViewSettings Settings { get; private set; }
@@ -71,13 +72,14 @@ namespace DevExpress.Web
         public event ASPxGridViewCustomCallbackEventHandler CustomCallback;
         public event ASPxGridViewAfterPerformCallbackEventHandler AfterPerformCallback;
 
-        /// <summary>The bound rows, sorted and filtered as the grid shows them.</summary>
+        /// <summary>The bound rows, sorted and filtered as the grid shows them (made again when the rows, sort or filter change).</summary>
         internal DataView View
         {
             get
             {
+                if (view != null) return view;
                 DataTable table = rows ?? (rows = ViewState["Rows"] as DataTable) ?? new DataTable();
-                DataView view = new DataView(table);
+                view = new DataView(table);
                 view.Sort = (string)ViewState["Sort"] ?? "";
                 try { view.RowFilter = FilterExpression; }
                 catch (Exception) { view.RowFilter = ""; }
@@ -93,6 +95,7 @@ namespace DevExpress.Web
         {
             OnDataBinding(EventArgs.Empty);
             rows = ToTable(DataSource);
+            view = null;
             ViewState["Rows"] = rows;
             if (AutoGenerateColumns && columns.Count == 0)
                 foreach (DataColumn column in rows.Columns)
@@ -209,6 +212,7 @@ namespace DevExpress.Web
             GridViewDataColumn data = column as GridViewDataColumn;
             if (data == null) return;
             ViewState["Sort"] = order == DevExpress.Data.ColumnSortOrder.None ? "" : "[" + data.FieldName + "]" + (order == DevExpress.Data.ColumnSortOrder.Descending ? " DESC" : " ASC");
+            view = null;
             base.Controls.Clear();
             ChildControlsCreated = true;
             CreateRows(true);
@@ -318,6 +322,8 @@ namespace DevExpress.Web
             }
             writer.Write("</tr>");
             DataView view = View;
+            Dictionary<Tuple<int, GridViewColumn>, GridViewDataItemTemplateContainer> cellOf =
+                cells.ToDictionary(x => Tuple.Create(x.VisibleIndex, (GridViewColumn)x.Column));
             if (view.Count == 0)
                 writer.Write("<tr><td colspan=\"{0}\">{1}</td></tr>", Math.Max(visible.Count, 1), HttpUtility.HtmlEncode(SettingsText.EmptyDataRow));
             for (int r = 0; r < view.Count; r++)
@@ -328,8 +334,8 @@ namespace DevExpress.Web
                     writer.Write("<td>");
                     GridViewDataColumn data = column as GridViewDataColumn;
                     GridViewCommandColumn command = column as GridViewCommandColumn;
-                    GridViewDataItemTemplateContainer cell = cells.FirstOrDefault(x => x.VisibleIndex == r && x.Column == column);
-                    if (cell != null) cell.RenderControl(writer);
+                    GridViewDataItemTemplateContainer cell;
+                    if (cellOf.TryGetValue(Tuple.Create(r, column), out cell)) cell.RenderControl(writer);
                     else if (command != null && command.ShowSelectCheckbox)
                         writer.Write("<input type=\"checkbox\" name=\"{0}$Sel\" value=\"{1}\"{2} />", UniqueID, HttpUtility.HtmlAttributeEncode(KeyOf(r)), Selection.IsRowSelected(r) ? " checked=\"checked\"" : "");
                     else if (data != null && view.Table.Columns.Contains(data.FieldName))
