@@ -333,6 +333,7 @@ CREATE TABLE IF NOT EXISTS Notifications (
     OwnerType VARCHAR(20) NOT NULL,
     OwnerId BIGINT NOT NULL,
     UserId BIGINT NULL,
+    IsRegistered BOOLEAN NOT NULL DEFAULT 1,
     Email VARCHAR(200) NULL,
     MobileNo VARCHAR(50) NULL
 );
@@ -1589,7 +1590,8 @@ CREATE TABLE IF NOT EXISTS Partners (
     IsReseller BOOLEAN NOT NULL DEFAULT 0,
     ContactPerson VARCHAR(100) NULL,
     Email VARCHAR(100) NULL,
-    Phone VARCHAR(50) NULL
+    Phone VARCHAR(50) NULL,
+    Address VARCHAR(200) NULL
 );
 
 -- Schools and students (names fixed by the imports' SqlBulkCopy, columns matched by name).

@@ -470,15 +470,17 @@ INSERT INTO UserGroups (UserGroupId, OrganizationId, UserGroupName) VALUES (1900
 INSERT INTO Users (UserId, OrganizationId, UserName, Password, UserGroupId, IsTalmelinAdmin)
 VALUES (19001, 19001, 'dispatch19', 'Disp@19', 19001, 0), (19002, 19001, 'talmelin19', 'Talm@19', 19001, 1),
        (19003, 19001, 'leaver19', 'Leave@19', 19001, 0);
-INSERT INTO Partners (PartnerId, PartnerName, IsReseller, ContactPerson) VALUES (19001, 'Cool Services', 0, 'Kiran');
+INSERT INTO Partners (PartnerId, PartnerName, IsReseller, ContactPerson, Address)
+VALUES (19001, 'Cool Services', 0, 'Kiran', '4 Cold Store Lane');
 INSERT INTO OrganizationPartners (OrganizationId, PartnerId) VALUES (19001, 19001);
 INSERT INTO OrganizationLogoOptions (OrganizationId, LogoOptionId) VALUES (19001, 19002);
 INSERT INTO OperationTypes (OperationTypeId, OperationTypeName) VALUES (19001, 'View'), (19002, 'Add'), (19003, 'Delete');
 INSERT INTO ModuleOperations (ModuleId, OperationTypeId) VALUES (4, 19001), (4, 19002), (4, 19003), (7, 19001);
 INSERT INTO Packages (PackageId, PackageName, PackageDesc) VALUES (19001, 'Basic Tracking', 'Alerts and route panel');
 INSERT INTO PackageOperations (PackageId, ModuleId, OperationTypeId) VALUES (19001, 4, 19001), (19001, 7, 19001);
-INSERT INTO OrganizationPackages (OrganizationId, PackageId) VALUES (19001, 19001);
-INSERT INTO UserGroupPrivileges (UserGroupId, ModuleId, OperationTypeId) VALUES (19001, 4, 19001);
+INSERT INTO OrganizationPackages (OrganizationId, PackageId, PurchasedOn, ExpiresOn) VALUES (19001, 19001, '2026-01-01', '2027-06-30');
+-- The group also holds a privilege in RFID Assignment, which no package of its organisation holds.
+INSERT INTO UserGroupPrivileges (UserGroupId, ModuleId, OperationTypeId) VALUES (19001, 4, 19001), (19001, 12, 19001);
 INSERT INTO VehicleTypes (VehicleTypeId, VehicleTypeName) VALUES (19001, 'Reefer Truck');
 INSERT INTO VehicleMakes (MakeId, MakeName) VALUES (19001, 'Ashok');
 INSERT INTO VehicleModels (ModelId, MakeId, ModelName) VALUES (19001, 19001, 'Reefer 16T');
@@ -657,3 +659,9 @@ VALUES (111001, 111001, 1, '2026-12-01 00:00:00'), (111001, 111002, 1, '2026-12-
 INSERT INTO SparesRequests (RequestID, OrganizationId, RequestBy, RequestDate) VALUES (111001, 1, 111001, '2026-12-06 09:00:00');
 INSERT INTO SparesRequestItems (RequestID, DeviceID, EquipmentID, ItemsID, TotalQty)
 VALUES (111001, 111001, 111001, '111001,111003', '111001,111003$2,6');
+-- Organisation 1's package: the modules its users' groups hold privileges in, which their menus show.
+INSERT INTO Packages (PackageId, PackageName, PackageDesc) VALUES (29001, 'Full Tracking', 'Every page of the site');
+INSERT INTO PackageOperations (PackageId, ModuleId, OperationTypeId)
+SELECT DISTINCT 29001, p.ModuleId, p.OperationTypeId FROM UserGroupPrivileges p
+WHERE p.UserGroupId IN (SELECT u.UserGroupId FROM Users u WHERE u.OrganizationId = 1);
+INSERT INTO OrganizationPackages (OrganizationId, PackageId) VALUES (1, 29001);

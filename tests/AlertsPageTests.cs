@@ -86,4 +86,19 @@ public class AlertsPageTests
         Assert.Equal("Alarm Details", lines[0]);
         Assert.Contains(lines, line => line.Contains("Truck 01,Door opened,10/10/2026 08:00:00"));
     }
+
+    [Fact]
+    public void TheExportMenusCsvAndXlsxItemsEachSendTheirFile()
+    {
+        foreach (string[] type in new[] { new[] { "CSV", "text/csv" }, new[] { "XLSX", "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet" } })
+        {
+            browser.Get(Page);
+            browser.PostBack(Page, "lbtViewAlerts", "", Form());
+            string item = System.Text.RegularExpressions.Regex.Match(browser.Html, "ItemClick:([^&]+)&#39;\\)\">" + type[0] + "<").Groups[1].Value;
+            HttpResponseMessage export = browser.PostBack(Page, "ExportContextMenu", "ItemClick:" + item, Form());
+
+            Assert.Equal(type[1], export.Content.Headers.ContentType.MediaType);
+            Assert.StartsWith("Alarm Details", export.Content.ReadAsStringAsync().Result);
+        }
+    }
 }

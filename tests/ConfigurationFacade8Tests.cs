@@ -140,4 +140,14 @@ public class ConfigurationFacade8Tests
         Assert.Equal(22001L, Convert.ToInt64(maya["EmployeeId"]));
         Assert.Equal("17:00", maya["TripTime"]);
     }
+
+    [Fact]
+    public void TheOrganisationsShiftsLeaveOutThoseOfItsEquipment()
+    {
+        MakcontrolsFacade.Save_Energyconsumption(new System.Collections.Hashtable { { "@EquipmentID", "17001" }, { "@RatedPower", "7.5" }, { "@TariffPerUnit", "0.12" } },
+            FleetMaintenanceFacadeTests.TableOf("ShiftName,StartTime,EndTime", "Morning", "06:00", "14:00"));
+
+        Assert.DoesNotContain("Morning", ConfigurationFacade.GetShiftDetails(null, 1).Tables[0].Rows.Cast<DataRow>().Select(row => row["ShiftName"]));
+        Assert.False(ConfigurationFacade.CheckDuplicateShiftInfo("Morning", 1, null));
+    }
 }

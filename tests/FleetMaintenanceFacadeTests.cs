@@ -179,4 +179,16 @@ public class FleetMaintenanceFacadeTests
         Assert.Equal("workshop16", FleetMaintenanceFacade.LoadLoginDetails("session-16").Rows[0]["UserName"]);
         Assert.Equal(0, FleetMaintenanceFacade.LoadLoginDetails("no-such-session").Rows.Count);
     }
+
+    [Fact]
+    public void AnUnregisteredPersonOnAServicesListIsReadBackApartFromTheUserOfTheSameId()
+    {
+        FleetMaintenanceFacade.SaveMaintenanceService('A', null, "Wheel alignment", "Front axle", 1, 1, TableOf("UserId,IsRegistered", 16001, 1, 16001, 0));
+        DataSet services = FleetMaintenanceFacade.GetMaintenanceServices(null, 1);
+        long serviceId = Convert.ToInt64(RowWhere(services.Tables[0], "ServiceName", "Wheel alignment")["ServiceId"]);
+
+        Assert.Equal(new[] { "fleet.owner 0 owner16@localhost", "workshop16 1 workshop16@localhost" }, services.Tables[1].Rows.Cast<DataRow>()
+            .Where(row => Convert.ToInt64(row["ServiceId"]) == serviceId)
+            .Select(row => row["UserName"] + " " + Convert.ToInt32(row["IsRegistered"]) + " " + row["Email"]).OrderBy(text => text));
+    }
 }

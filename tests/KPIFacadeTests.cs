@@ -73,4 +73,12 @@ public class KPIFacadeTests
         Assert.NotEqual(0, KPIFacade.GetKPI(1, 16001, true, null).Tables[1].Rows.Count);
         Assert.Equal(0, KPIFacade.GenerateSelectedKPIs("16001", "16001", "1").Tables[0].Rows.Count);
     }
+
+    [Fact]
+    public void OpenWorkOrdersAreCountedOverTheAssignmentsFleet()
+    {
+        long fleetOne = AddKpi(4, "Open orders", 1, "");
+
+        Assert.Equal(0m, KPIFacade.GenerateSelectedKPIs(fleetOne.ToString(), "1", "1").Tables[0].Rows[0]["KPIValue"]);
+    }
 }

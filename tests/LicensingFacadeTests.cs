@@ -82,4 +82,20 @@ public class LicensingFacadeTests
         Assert.Equal("Basic Tracking", assigned["PackageName"]);
         Assert.DoesNotContain(LicensingFacade.GetPackageDetails(1L).Tables[0].Rows.Cast<DataRow>(), row => Convert.ToInt64(row["OrganizationId"]) == 19001);
     }
+
+    [Fact]
+    public void TheHeaderMenuLeavesOutTheModulesOfAnEndedPackageAndAdminKeepsHisMenu()
+    {
+        try
+        {
+            ConfigurationFacade.AssignPackages("19001", "19001", new DateTime(2025, 1, 1), new DateTime(2025, 12, 31), "1", DateTime.Now);
+            Assert.Empty(LicensingFacade.GetHeaderMenuDetails(19001, 19001, false).Tables[0].Rows);
+        }
+        finally
+        {
+            ConfigurationFacade.AssignPackages("19001", "19001", new DateTime(2026, 1, 1), new DateTime(2027, 6, 30), "1", DateTime.Now);
+        }
+        Assert.Equal(Convert.ToInt32(FleetDatabase.Scalar("SELECT COUNT(DISTINCT ModuleId) FROM UserGroupPrivileges WHERE UserGroupId = 1")),
+            LicensingFacade.GetHeaderMenuDetails(1, 1, false).Tables[0].Rows.Count);
+    }
 }

@@ -94,4 +94,15 @@ public class RFIDAssignmentPageTests
         Assert.Contains("Vehicle: 1001 Truck 01", report);
         Assert.Contains("Period: 2026-12-01 00:00 - 2026-12-02 00:00", report);
     }
+
+    [Fact]
+    public void AssigningOnAVehicleWithoutACommunicationAddressTellsSoAndSendsNothing()
+    {
+        browser.PostBack(Page, "ddlVehicle", "", Form("ddlFleet", "24001", "ddlVehicle", "24001"));
+        var cards = new[] { "17001", "17002" }.Select(card => new KeyValuePair<string, string>("gvUnAssignedRFID$Sel", card));
+        browser.Post(Page, Form("ddlFleet", "24001", "ddlVehicle", "24001", "__EVENTTARGET", "lnkAssign", "__EVENTARGUMENT", ""), cards);
+
+        Assert.Contains("No communication details are available for this vehicle", browser.Html);
+        Assert.DoesNotContain("\"enabled\":true", browser.Html);
+    }
 }

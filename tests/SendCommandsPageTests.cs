@@ -187,4 +187,14 @@ public class SendCommandsPageTests
 
         Assert.Contains("alert('Your session has been closed because this user has logged in from another location');location.href='../Login.aspx';", html);
     }
+
+    [Fact]
+    public void AVehicleThatNeverReportedHasNoLastStatusAndNoSend()
+    {
+        browser.LogIn();
+        browser.Get("Forms/SendCommands.aspx?" + ConfigurationFacade.EncryptAES("Fleet=Service Fleet&FleetID=112001&vehicle=Van 112&VehicleID=112001&pageName=M"));
+
+        Assert.Contains("No last status is available for this vehicle.", browser.Html);
+        Assert.DoesNotContain("id=\"btnSend\"", browser.Html);
+    }
 }

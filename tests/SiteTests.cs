@@ -72,4 +72,21 @@ public class SiteTests
 
         Assert.Equal("{\"d\":\"y\"}", reply);
     }
+
+    [Fact]
+    public void ALockedOrInactiveUserGetsNoSessionUntilSetBack()
+    {
+        try
+        {
+            BusinessFacade.ConfigurationFacade.UpdateUserStatus("20003", 1, 1, 0, 1, DateTime.Now, 1);
+            Assert.Contains("Invalid user name or password.", LogIn("guard20", "Guard@20").Content.ReadAsStringAsync().Result);
+            BusinessFacade.ConfigurationFacade.UpdateUserStatus("20003", 0, 0, 0, 1, DateTime.Now, 1);
+            Assert.Equal(HttpStatusCode.OK, LogIn("guard20", "Guard@20").StatusCode);
+        }
+        finally
+        {
+            BusinessFacade.ConfigurationFacade.UpdateUserStatus("20003", 1, 0, 0, 1, DateTime.Now, 1);
+        }
+        Assert.Equal(HttpStatusCode.Found, LogIn("guard20", "Guard@20").StatusCode);
+    }
 }

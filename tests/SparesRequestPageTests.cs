@@ -171,4 +171,18 @@ public class SparesRequestPageTests
         Assert.Empty(none.Tables[1].Rows);
         Assert.Equal(new[] { "Hose 2m", "Piston Rod", "Seal Kit" }, items.Tables[1].Rows.Cast<DataRow>().Select(r => (string)r["ItemName"]));
     }
+
+    [Fact]
+    public void CancelAfterViewShowsTheRequestListAgain()
+    {
+        browser.LogIn("stores11", "Stores@123");
+        browser.Get(Page);
+        browser.PostBack(Page, Regex.Match(browser.Html, "gvSpares\\$r\\d+c5\\$ibView").Value);
+        Assert.DoesNotContain("btnSparesRequest", browser.Html);
+
+        browser.Post(Page, Fields("btnCancel", "Cancel"));
+
+        Assert.Contains("btnSparesRequest", browser.Html);
+        Assert.Contains("gvSpares$r0c5$ibView", browser.Html);
+    }
 }

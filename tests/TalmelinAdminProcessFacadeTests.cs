@@ -81,4 +81,42 @@ public class TalmelinAdminProcessFacadeTests
         Assert.False(TalmelinAdminProcessFacade.CheckVehicleCount(19001, 2));
         Assert.True(TalmelinAdminProcessFacade.CheckVehicleCount(null, 2));
     }
+
+    [Fact]
+    public void EditingAnOrganisationKeepsTheAppSettingsItDoesNotSend()
+    {
+        long id = Convert.ToInt64(TalmelinAdminProcessFacade.SaveOrganizationWithBulkDevice(null, "Aurora Vans", "Aurora", "AV19", "VAT-AV19",
+            null, null, null, 19002, null, null, null, null, null, null, 1, "Ola", null, null, null, 1, new DateTime(2026, 12, 13),
+            null, null, null, 4, null, null, 0, null, 0, 0, 0, "Aurora@1", null, null, null, null, null, null, null, null, null,
+            null, null, null, null, null, null, null, 1, "en", 3, null, null, null, null, 1, 12, 30, "12/13/2026 09:30:00").Rows[0]["OrganizationID"]);
+
+        Save(id, "Aurora Vans", "AV19", "VAT-AV19", "", "");
+
+        Assert.Equal("1|12|30|2026-12-13 09:30:00", FleetDatabase.Query("SELECT CONCAT_WS('|', AppEnable, AppExpiryMonth, AppReminder, AppInstallDate) FROM Organizations WHERE OrganizationId = " + id));
+    }
+
+    [Fact]
+    public void EachOrganisationFilterSentNarrowsTheSearch()
+    {
+        Func<string, string, DateTime?, int> found = (filter, text, expiresOn) =>
+        {
+            Func<string, string> value = name => name == filter ? text : null;
+            return TalmelinAdminProcessFacade.GetOrganizations(19001, null, null, null, null, value("address"), null, value("state"), null,
+                value("phone"), value("mobile"), value("website"), null, value("description"), value("logo"), null, null,
+                value("designation"), value("contactEmail"), value("contactPhone"), expiresOn, 19002).Tables[0].Rows.Count;
+        };
+        Assert.Equal(1, found(null, null, new DateTime(2027, 6, 30)));
+        Assert.Equal(0, found(null, null, new DateTime(2027, 6, 29)));
+        foreach (string filter in new[] { "address", "state", "phone", "mobile", "website", "description", "logo", "designation", "contactEmail", "contactPhone" })
+            Assert.Equal(0, found(filter, "Nowhere", null));
+    }
+
+    [Fact]
+    public void PartnerDetailsGiveTheNameOrTheAddressAsAsked()
+    {
+        Assert.Equal("Cool Services", TalmelinAdminProcessFacade.GetPartnerDetails(19001, false).Tables[0].Rows[0]["PartnerName"]);
+        DataTable address = TalmelinAdminProcessFacade.GetPartnerDetails(19001, true).Tables[0];
+        Assert.Equal("4 Cold Store Lane", address.Rows[0]["Address"]);
+        Assert.False(address.Columns.Contains("PartnerName"));
+    }
 }

@@ -113,4 +113,13 @@ public class VehicleMaintenanceHistoryPageTests
         Assert.Contains("No service history for this choice", empty);
         Assert.Contains("alert('No data to export !')", empty);
     }
+
+    [Fact]
+    public void BothDatesEmptySearchTheFleetsWholeHistory()
+    {
+        string html = Search("112001", "All", "", "");
+
+        Assert.Contains("van112-invoice.txt", html);
+        Assert.Contains("truck112-invoice.txt", html);
+    }
 }

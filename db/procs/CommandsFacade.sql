@@ -2,13 +2,13 @@
 DELIMITER //
 
 -- How to reach a device: its box id, address (ip:port) and installed system; by box id or vehicle id
--- (the vehicle is keyed by its box id).
+-- (the vehicle is keyed by its box id). No row for a vehicle without an address.
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetBoxCommInfo(bigVehicleID BIGINT, intBoxID BIGINT)
 BEGIN
     SELECT v.BoxId AS BoxID, v.BoxId AS VehicleID, v.VehicleDescription, v.CommAddressValue,
            v.SystemInstalled, v.CommModeId
     FROM Vehicles v
-    WHERE v.BoxId = COALESCE(NULLIF(intBoxID, 0), bigVehicleID);
+    WHERE v.BoxId = COALESCE(NULLIF(intBoxID, 0), bigVehicleID) AND v.CommAddressValue <> '';
 END //
 
 -- The temperature and pressure ranges set for a device.

@@ -258,12 +258,18 @@ BEGIN
     SELECT UserGroupId, UserGroupName FROM UserGroups WHERE OrganizationId = bigOrganizationId ORDER BY UserGroupName;
 END //
 
--- bitAll 1: every partner of the type (bitType 1 resellers); else the partner bigPartnerId.
+-- bitAll 1: every partner of the type (bitType 1 resellers); else the partner bigPartnerId's name
+-- (bitType 0) or address (bitType 1).
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetPartnerDetails(bigPartnerId BIGINT, bitType BOOLEAN, bitAll BOOLEAN)
 BEGIN
-    SELECT PartnerId, PartnerName, IsReseller, ContactPerson, Email, Phone FROM Partners
-    WHERE IF(bitAll, IsReseller = IFNULL(bitType, 0), PartnerId = bigPartnerId)
-    ORDER BY PartnerName;
+    IF bitAll THEN
+        SELECT PartnerId, PartnerName, IsReseller, ContactPerson, Email, Phone FROM Partners
+        WHERE IsReseller = IFNULL(bitType, 0) ORDER BY PartnerName;
+    ELSEIF bitType THEN
+        SELECT PartnerId, Address FROM Partners WHERE PartnerId = bigPartnerId;
+    ELSE
+        SELECT PartnerId, PartnerName FROM Partners WHERE PartnerId = bigPartnerId;
+    END IF;
 END //
 
 -- The documents uploaded for a vehicle.

@@ -2,13 +2,13 @@
 DELIMITER //
 
 -- The user with this name and password, with the details the pages read; then the user group's
--- privileges. Nothing is returned for a wrong name or password.
+-- privileges. Nothing is returned for a wrong name or password, or a locked or inactive user.
 CREATE OR REPLACE PROCEDURE weldera_sp_AuthenticateUsers(vcUserName VARCHAR(50), vcPassword VARCHAR(100),
     vcIPAddress VARCHAR(50), cOrganizationCode VARCHAR(50), dtLoginDateTime DATETIME)
 BEGIN
     DECLARE nUserId BIGINT;
     SELECT u.UserId INTO nUserId FROM Users u
-    WHERE u.UserName = vcUserName AND BINARY u.Password = BINARY vcPassword;
+    WHERE u.UserName = vcUserName AND BINARY u.Password = BINARY vcPassword AND u.IsActive AND NOT u.IsLocked;
     UPDATE Users SET LastLoginIP = vcIPAddress, DateTimeLastLogin = dtLoginDateTime WHERE UserId = nUserId;
     SELECT u.UserId, u.UserName, u.FirstName, u.LastName, u.OrganizationId AS OrgId, o.OrganizationName,
            u.UserGroupId, u.IsTalmelinAdmin, u.DefaultFleetId AS DefaultFleetID, u.UserLang,

@@ -4,16 +4,25 @@
 -- manual entries.
 DELIMITER //
 
--- Stores the users listed in a notification XML (rows "Notification" with a UserId) as those told
--- about a maintenance service, plan or item (the owner), replacing the earlier list.
+-- Stores the people listed in a notification XML (rows "Notification" with a UserId, and
+-- IsRegistered 0 for an unregistered person, as rvlf_sp_GetAllNotificationUsers lists them) as
+-- those told about a maintenance service, plan or item (the owner), replacing the earlier list.
 CREATE OR REPLACE PROCEDURE FleetMaint_SaveNotifications(vcOwnerType VARCHAR(20), bigOwnerId BIGINT, xmlList LONGTEXT)
 BEGIN
     DECLARE i INT DEFAULT 1;
+    DECLARE vId, vRegistered VARCHAR(20);
     DELETE FROM Notifications WHERE OwnerType = vcOwnerType AND OwnerId = bigOwnerId;
     WHILE i <= IFNULL(ExtractValue(xmlList, 'count(/*/Notification)'), 0) DO
-        INSERT INTO Notifications (OwnerType, OwnerId, UserId, Email)
-        SELECT vcOwnerType, bigOwnerId, u.UserId, u.Email FROM Users u
-        WHERE u.UserId = ExtractValue(xmlList, CONCAT('/*/Notification[', i, ']/UserId'));
+        SET vId = ExtractValue(xmlList, CONCAT('/*/Notification[', i, ']/UserId'));
+        SET vRegistered = ExtractValue(xmlList, CONCAT('/*/Notification[', i, ']/IsRegistered'));
+        IF vRegistered IN ('0', 'false') THEN
+            INSERT INTO Notifications (OwnerType, OwnerId, UserId, IsRegistered, Email, MobileNo)
+            SELECT vcOwnerType, bigOwnerId, n.UnregisteredUserId, 0, n.Email, n.MobileNo FROM UnregisteredUsers n
+            WHERE n.UnregisteredUserId = vId;
+        ELSE
+            INSERT INTO Notifications (OwnerType, OwnerId, UserId, Email)
+            SELECT vcOwnerType, bigOwnerId, u.UserId, u.Email FROM Users u WHERE u.UserId = vId;
+        END IF;
         SET i = i + 1;
     END WHILE;
 END //
@@ -82,10 +91,11 @@ BEGIN
     FROM MaintenanceServices s
     WHERE s.OrganizationId = bigOrganizationId AND (bigServiceId IS NULL OR s.ServiceId = bigServiceId)
     ORDER BY s.ServiceName;
-    SELECT n.OwnerId AS ServiceId, n.UserId, u.UserName, n.Email
+    SELECT n.OwnerId AS ServiceId, n.UserId, n.IsRegistered, IFNULL(u.UserName, r.UserName) AS UserName, n.Email
     FROM Notifications n
     JOIN MaintenanceServices s ON s.ServiceId = n.OwnerId
-    LEFT JOIN Users u ON u.UserId = n.UserId
+    LEFT JOIN Users u ON n.IsRegistered AND u.UserId = n.UserId
+    LEFT JOIN UnregisteredUsers r ON NOT n.IsRegistered AND r.UnregisteredUserId = n.UserId
     WHERE n.OwnerType = 'MaintenanceService' AND s.OrganizationId = bigOrganizationId
       AND (bigServiceId IS NULL OR s.ServiceId = bigServiceId);
 END //
@@ -243,8 +253,9 @@ BEGIN
         SELECT ps.PlanId, ps.ServiceCategoryId, ps.ServiceId, s.ServiceName, ps.PlannedCost
         FROM MaintenancePlanServices ps JOIN MaintenanceServices s ON s.ServiceId = ps.ServiceId
         WHERE ps.PlanId = bigPlanId;
-        SELECT n.UserId, u.UserName, n.Email
-        FROM Notifications n LEFT JOIN Users u ON u.UserId = n.UserId
+        SELECT n.UserId, n.IsRegistered, IFNULL(u.UserName, r.UserName) AS UserName, n.Email
+        FROM Notifications n LEFT JOIN Users u ON n.IsRegistered AND u.UserId = n.UserId
+        LEFT JOIN UnregisteredUsers r ON NOT n.IsRegistered AND r.UnregisteredUserId = n.UserId
         WHERE n.OwnerType = 'MaintenancePlan' AND n.OwnerId = bigPlanId;
     END IF;
 END //
@@ -367,8 +378,8 @@ BEGIN
       AND (tiServiceType IS NULL OR tiServiceType = 0 OR vs.ServiceType = tiServiceType)
       AND (tiServiceStatus IS NULL OR tiServiceStatus =
            CASE WHEN vs.Status = 1 AND vs.DueOnDate < UTC_TIMESTAMP() THEN 0 ELSE vs.Status END)
-      AND (dtFromDate IS NULL OR dtFromDate = '0001-01-01' OR IFNULL(vs.ExecutionOnDate, vs.DueOnDate) >= dtFromDate)
-      AND (dtToDate IS NULL OR dtToDate = '0001-01-01' OR IFNULL(vs.ExecutionOnDate, vs.DueOnDate) < dtToDate + INTERVAL 1 DAY)
+      AND (NULLIF(dtFromDate, '1900-01-01') IS NULL OR IFNULL(vs.ExecutionOnDate, vs.DueOnDate) >= dtFromDate)
+      AND (NULLIF(dtToDate, '1900-01-01') IS NULL OR IFNULL(vs.ExecutionOnDate, vs.DueOnDate) < dtToDate + INTERVAL 1 DAY)
     ORDER BY IFNULL(vs.ExecutionOnDate, vs.DueOnDate) DESC;
 END //
 

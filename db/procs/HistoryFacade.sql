@@ -79,7 +79,7 @@ BEGIN
 END //
 
 -- The vehicles of a fleet (all the user's fleets when 0) with their latest position, narrowed by
--- status, customer and vehicle when given.
+-- status, customer and vehicle when given; one vehicle asked for only when it has a position.
 CREATE OR REPLACE PROCEDURE RVLT_SP_GetVehicleByFleetID(FleetId BIGINT, bigQueryingUser BIGINT,
     Status VARCHAR(20), CustomerID BIGINT, bigVehicleID BIGINT)
 BEGIN
@@ -88,7 +88,7 @@ BEGIN
     WHERE (IFNULL(FleetId, 0) = 0 OR l.FleetId = FleetId)
       AND (IFNULL(Status, '') IN ('', 'All') OR l.Status = Status)
       AND (IFNULL(CustomerID, 0) = 0 OR l.CustomerId = CustomerID)
-      AND (IFNULL(bigVehicleID, 0) = 0 OR l.BoxId = bigVehicleID)
+      AND (IFNULL(bigVehicleID, 0) = 0 OR (l.BoxId = bigVehicleID AND l.Status <> 'No Data'))
     ORDER BY l.VehicleDescription;
     DROP TEMPORARY TABLE tmpLatest;
 END //

@@ -48,8 +48,9 @@ BEGIN
           AND (bigItemTypeId IS NULL OR bigItemTypeId = 0 OR i.ItemTypeId = bigItemTypeId)
           AND (bigItemId IS NULL OR bigItemId = 0 OR i.ItemId = bigItemId)
         ORDER BY i.ItemName;
-        SELECT n.OwnerId AS ItemId, n.UserId, us.UserName, n.Email
-        FROM Notifications n LEFT JOIN Users us ON us.UserId = n.UserId
+        SELECT n.OwnerId AS ItemId, n.UserId, n.IsRegistered, IFNULL(us.UserName, r.UserName) AS UserName, n.Email
+        FROM Notifications n LEFT JOIN Users us ON n.IsRegistered AND us.UserId = n.UserId
+        LEFT JOIN UnregisteredUsers r ON NOT n.IsRegistered AND r.UnregisteredUserId = n.UserId
         WHERE n.OwnerType = 'Item' AND n.OwnerId = bigItemId;
     END IF;
 END //

@@ -13,8 +13,12 @@ BEGIN
     INTO nKpiId, nOrg, nFleet, vBoxes
     FROM KPIAssignments WHERE AssignmentId = bigAssignmentId;
     IF nKpiId = 4 THEN
-        RETURN (SELECT COUNT(*) FROM WorkOrders w WHERE w.OrganizationId = nOrg AND w.IsDeleted = 0
-                AND w.Status IN ('Generated', 'Approved', 'Reopened'));
+        RETURN (SELECT COUNT(*) FROM WorkOrders w
+                LEFT JOIN VehicleMaintenancePlans vp ON vp.VehiclePlanId = w.VehiclePlanId
+                LEFT JOIN Vehicles v ON v.BoxId = vp.BoxId
+                WHERE w.OrganizationId = nOrg AND w.IsDeleted = 0 AND w.Status IN ('Generated', 'Approved', 'Reopened')
+                  AND (nFleet IS NULL OR v.FleetId = nFleet)
+                  AND (vBoxes IS NULL OR FIND_IN_SET(v.BoxId, REPLACE(vBoxes, ' ', '')) > 0));
     END IF;
     IF nKpiId = 1 THEN
         RETURN (SELECT COUNT(*) FROM Vehicles v JOIN Fleets f ON f.FleetId = v.FleetId

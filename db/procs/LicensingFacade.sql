@@ -1,14 +1,22 @@
 -- Procedures called by LicensingFacade.cs.
 DELIMITER //
 
--- The modules of the header menu that the user group holds a privilege in.
+-- The modules of the header menu (all for a Talmelin admin): those of the organisation's (when not
+-- sent, the group's organisation's) packages, within their period, that the user group holds a
+-- privilege in.
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetOrganizationModules(bigOrganizationID BIGINT, bigUserGroupID BIGINT,
     bitIsTalmelinAdmin BOOLEAN)
 BEGIN
     SELECT m.ModuleId AS ModuleID, m.ModuleName, m.PageUrl
     FROM Modules m
     WHERE bitIsTalmelinAdmin = 1
-       OR EXISTS (SELECT 1 FROM UserGroupPrivileges p WHERE p.ModuleId = m.ModuleId AND p.UserGroupId = bigUserGroupID)
+       OR (EXISTS (SELECT 1 FROM UserGroupPrivileges p WHERE p.ModuleId = m.ModuleId AND p.UserGroupId = bigUserGroupID)
+           AND EXISTS (SELECT 1 FROM OrganizationPackages op
+                       JOIN PackageOperations po ON po.PackageId = op.PackageId AND po.ModuleId = m.ModuleId
+                       WHERE op.OrganizationId = IFNULL(bigOrganizationID,
+                             (SELECT g.OrganizationId FROM UserGroups g WHERE g.UserGroupId = bigUserGroupID))
+                         AND IFNULL(op.PurchasedOn, NOW()) <= NOW()
+                         AND IFNULL(op.ExpiresOn, NOW()) >= NOW()))
     ORDER BY m.ModuleName;
 END //
 

@@ -9,7 +9,7 @@ END //
 
 -- Saves an organisation (a new one when bigOrganizationID is not sent, which also gets an
 -- 'Administrators' group and a user 'admin@<code>' with vcAdminPassword), its partners and logo
--- options (comma lists); returns the organisation's id.
+-- options (comma lists); returns the organisation's id. The app settings not sent stay as stored.
 CREATE OR REPLACE PROCEDURE rvlf_sp_SaveOrganization(bigOrganizationID BIGINT, vcOrganizationName VARCHAR(100),
     vcOrganizationDisplayName VARCHAR(100), vcOrganizationCode VARCHAR(50), vcVATNumber VARCHAR(50),
     vcAddress VARCHAR(200), vcCityName VARCHAR(100), vcStateName VARCHAR(100), bigCountryID BIGINT,
@@ -52,8 +52,9 @@ BEGIN
         ContactEmail3 = vcContactEmailID3, ContactEmail4 = vcContactEmailID4, ContactEmail5 = vcContactEmailID5,
         ContactEmail6 = vcContactEmailID6, CurrencyId = intCurrId, OrgLang = vcOrgLang, SmsQryCount = intSmsQryCount,
         LangSettings = vcLangSettings, NoOfLandmarks = intNoOfLandmarks, NoOfGeozones = intNoOfGeozones,
-        NoOfUserGroups = intNoOfUserGroups, AppEnable = bitAppEnable, AppExpiryMonth = intAppExpiryMonth,
-        AppReminder = intAppReminder, AppInstallDate = dtAppInsDate
+        NoOfUserGroups = intNoOfUserGroups, AppEnable = IFNULL(bitAppEnable, AppEnable),
+        AppExpiryMonth = IFNULL(intAppExpiryMonth, AppExpiryMonth), AppReminder = IFNULL(intAppReminder, AppReminder),
+        AppInstallDate = IFNULL(dtAppInsDate, AppInstallDate)
     WHERE OrganizationId = nOrganizationId;
     DELETE FROM OrganizationPartners WHERE OrganizationId = nOrganizationId;
     INSERT INTO OrganizationPartners (OrganizationId, PartnerId)
@@ -89,7 +90,8 @@ BEGIN
 END //
 
 -- The organisations the querying user may see (all for a Talmelin admin, else the user's own),
--- narrowed by the id, country and map group when sent and by the texts sent (a part of each).
+-- narrowed by the id, country and map group when sent, by the texts sent (a part of each) and by
+-- the day a package of theirs expires on.
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetOrganizationNew(bigOrganizationID BIGINT, vcOrganizationName VARCHAR(100),
     vcOrganizationCode VARCHAR(50), vcOrganizationDisplayName VARCHAR(100), vcVATNumber VARCHAR(50),
     vcAddress VARCHAR(200), vcCityName VARCHAR(100), vcStateName VARCHAR(100), bigCountryID BIGINT,
@@ -118,6 +120,18 @@ BEGIN
       AND (IFNULL(vcCityName, '') = '' OR o.CityName LIKE CONCAT('%', vcCityName, '%'))
       AND (IFNULL(vcContactPerson, '') = '' OR o.ContactPerson LIKE CONCAT('%', vcContactPerson, '%'))
       AND (IFNULL(vcOrganizationEmailID, '') = '' OR o.OrganizationEmail LIKE CONCAT('%', vcOrganizationEmailID, '%'))
+      AND (IFNULL(vcAddress, '') = '' OR o.Address LIKE CONCAT('%', vcAddress, '%'))
+      AND (IFNULL(vcStateName, '') = '' OR o.StateName LIKE CONCAT('%', vcStateName, '%'))
+      AND (IFNULL(vcPhoneNo, '') = '' OR o.PhoneNo LIKE CONCAT('%', vcPhoneNo, '%'))
+      AND (IFNULL(vcMobileNo, '') = '' OR o.MobileNo LIKE CONCAT('%', vcMobileNo, '%'))
+      AND (IFNULL(vcWebsiteURL, '') = '' OR o.WebsiteURL LIKE CONCAT('%', vcWebsiteURL, '%'))
+      AND (IFNULL(vcDescription, '') = '' OR o.Description LIKE CONCAT('%', vcDescription, '%'))
+      AND (IFNULL(vcLogoName, '') = '' OR o.LogoName LIKE CONCAT('%', vcLogoName, '%'))
+      AND (IFNULL(vcDesignation, '') = '' OR o.Designation LIKE CONCAT('%', vcDesignation, '%'))
+      AND (IFNULL(vcContactEmailID, '') = '' OR o.ContactEmail LIKE CONCAT('%', vcContactEmailID, '%'))
+      AND (IFNULL(vcContactPhoneno, '') = '' OR o.ContactPhone LIKE CONCAT('%', vcContactPhoneno, '%'))
+      AND (dtExpiresOn IS NULL OR EXISTS (SELECT 1 FROM OrganizationPackages op
+           WHERE op.OrganizationId = o.OrganizationId AND DATE(op.ExpiresOn) = DATE(dtExpiresOn)))
     ORDER BY o.OrganizationName;
 END //
 

@@ -225,7 +225,7 @@ BEGIN
     ORDER BY q.RequisitionDate DESC, q.RequisitionId;
 END //
 
--- The branch's shifts, or the one asked for, times as HH:mm. MakcontrolsFacade.GetShiftDetails calls
+-- The branch's own shifts (not those of its equipment), or the one asked for, times as HH:mm. MakcontrolsFacade.GetShiftDetails calls
 -- the same procedure (names are not case-sensitive) with EquipmentID, or with nothing: then it gets
 -- the shifts of that piece of equipment (of all equipment), with its rated power and tariff.
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetShiftDetails(bigShiftId BIGINT, bigBranchId BIGINT, EquipmentID BIGINT)
@@ -240,7 +240,7 @@ BEGIN
         SELECT s.ShiftId AS ShiftID, s.ShiftName, TIME_FORMAT(s.ShiftInTime, '%H:%i') AS ShiftinTime,
                TIME_FORMAT(s.ShiftOutTime, '%H:%i') AS ShiftoutTime
         FROM Shifts s
-        WHERE (IFNULL(bigBranchId, 0) = 0 OR s.OrganizationId = bigBranchId)
+        WHERE s.ItemTypeId IS NULL AND (IFNULL(bigBranchId, 0) = 0 OR s.OrganizationId = bigBranchId)
           AND (IFNULL(bigShiftId, 0) = 0 OR s.ShiftId = bigShiftId)
         ORDER BY s.ShiftInTime, s.ShiftName;
     END IF;
@@ -259,10 +259,10 @@ BEGIN
     END IF;
 END //
 
--- Result 1 when another shift of the branch has this name, else 0.
+-- Result 1 when another shift of the branch (not of its equipment) has this name, else 0.
 CREATE OR REPLACE PROCEDURE rvlf_sp_CheckShiftInfo(vcShiftName VARCHAR(100), bigBranchId BIGINT, bigShiftId BIGINT)
 BEGIN
-    SELECT IF(EXISTS (SELECT 1 FROM Shifts s WHERE s.ShiftName = vcShiftName
+    SELECT IF(EXISTS (SELECT 1 FROM Shifts s WHERE s.ShiftName = vcShiftName AND s.ItemTypeId IS NULL
         AND s.OrganizationId = bigBranchId AND s.ShiftId <> IFNULL(bigShiftId, 0)), 1, 0) AS Result;
 END //
 

@@ -123,8 +123,9 @@
             <Items>
                 <dx:MenuItem Name="ExportToPDF" Text="PDF" />
                 <dx:MenuItem Name="ExportToXLS" Text="XLS" />
+                <dx:MenuItem Name="ExportToXLSX" Text="XLSX" />
                 <dx:MenuItem Name="ExportToRTF" Text="RTF" />
-                <dx:MenuItem Name="ExportToCSV" Text="CSV" />
+                <dx:MenuItem Name="csv" Text="CSV" />
             </Items>
         </dx:ASPxPopupMenu>
         <asp:Label ID="lbl_msg12" runat="server" />

@@ -104,6 +104,7 @@
                 </dx:ASPxGridView>
             </div>
             <asp:Button ID="btnSendMail" runat="server" Text="Send Request" OnClick="btnSendMail_Click" />
+            <asp:Button ID="btnCancel" runat="server" Text="Cancel" OnClick="btnCancel_Click" />
         </asp:Panel>
         <uc:Footer ID="Footer1" runat="server" />
     </form>
