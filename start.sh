@@ -43,7 +43,9 @@ nohup /usr/bin/python3 stubs/Device/device.py --broker 127.0.0.1:1883 --db fleet
 pkill -f fastcgi-mono-server4 || true
 # The old server must have let go of its port before the new one listens.
 for i in $(seq 20); do pgrep -f fastcgi-mono-server4 >/dev/null || break; sleep 0.5; done
-nohup fastcgi-mono-server4 /applications=/:"$ROOT/web" /socket=tcp:127.0.0.1:9000 >run/fastcgi.log 2>&1 &
+# Mono keeps the configuration of 100 site paths by default; past that many evictions it restarts the
+# site, which loses every session.
+MONO_ASPNET_WEBCONFIG_CACHESIZE=5000 nohup fastcgi-mono-server4 /applications=/:"$ROOT/web" /socket=tcp:127.0.0.1:9000 >run/fastcgi.log 2>&1 &
 if [ -f run/nginx.pid ]; then nginx -p "$ROOT/" -c "$ROOT/nginx.conf" -s stop 2>/dev/null || true; sleep 1; fi
 nginx -p "$ROOT/" -c "$ROOT/nginx.conf"
 
