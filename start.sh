@@ -43,6 +43,8 @@ nohup /usr/bin/python3 stubs/Device/device.py --broker 127.0.0.1:1883 --db fleet
 pkill -f fastcgi-mono-server4 || true
 # The old server must have let go of its port before the new one listens.
 for i in $(seq 20); do pgrep -f fastcgi-mono-server4 >/dev/null || break; sleep 0.5; done
+# Nor may its closed connections still hold the port (TIME_WAIT, up to a minute after a test run).
+for i in $(seq 70); do grep -q '^ *[0-9]*: [0-9A-F]*:2328 ' /proc/net/tcp || break; sleep 1; done
 # Mono keeps the configuration of 100 site paths by default; past that many evictions it restarts the
 # site, which loses every session.
 MONO_ASPNET_WEBCONFIG_CACHESIZE=5000 nohup fastcgi-mono-server4 /applications=/:"$ROOT/web" /socket=tcp:127.0.0.1:9000 >run/fastcgi.log 2>&1 &
