@@ -1369,6 +1369,14 @@ CREATE TABLE IF NOT EXISTS UnregisteredUsers (
     ModifiedDateTime DATETIME NULL
 );
 
+-- The entries of the notification lists with the name of the person each names: a user, or an
+-- unregistered person when IsRegistered is 0 (the two kinds' ids overlap).
+CREATE OR REPLACE VIEW NotifiedPeople AS
+SELECT n.OwnerType, n.OwnerId, n.UserId, n.IsRegistered, IFNULL(u.UserName, r.UserName) AS UserName, n.Email
+FROM Notifications n
+LEFT JOIN Users u ON n.IsRegistered AND u.UserId = n.UserId
+LEFT JOIN UnregisteredUsers r ON NOT n.IsRegistered AND r.UnregisteredUserId = n.UserId;
+
 ALTER TABLE Vendors ADD COLUMN IF NOT EXISTS Email VARCHAR(100) NULL;
 
 CREATE TABLE IF NOT EXISTS WorkOrderTypes (

@@ -22,6 +22,15 @@ public class TalmelinAdminProcessFacadeTests
             logoOptions, null, null, null, null, null, null, null, null, null, null, 1, "en", 3, null, 10, 10, 5);
     }
 
+    /// <summary>Saves a new organisation with the app settings 1, 12, 30 and 12/13/2026 09:30:00.</summary>
+    private static DataTable SaveWithAppSettings(string name, string displayName, string code)
+    {
+        return TalmelinAdminProcessFacade.SaveOrganizationWithBulkDevice(null, name, displayName, code, "VAT-" + code,
+            null, null, null, 19002, null, null, null, null, null, null, 1, "Ola", null, null, null, 1, new DateTime(2026, 12, 13),
+            null, null, null, 4, null, null, 0, null, 0, 0, 0, displayName + "@1", null, null, null, null, null, null, null, null, null,
+            null, null, null, null, null, null, null, 1, "en", 3, null, null, null, null, 1, 12, 30, "12/13/2026 09:30:00");
+    }
+
     [Fact]
     public void CountriesAreListed()
     {
@@ -50,10 +59,7 @@ public class TalmelinAdminProcessFacadeTests
     [Fact]
     public void SavingWithTheAppSettingsReturnsTheNewOrganisation()
     {
-        DataTable result = TalmelinAdminProcessFacade.SaveOrganizationWithBulkDevice(null, "Tundra Movers", "Tundra", "TM19", "VAT-TM19",
-            null, null, null, 19002, null, null, null, null, null, null, 1, "Ola", null, null, null, 1, new DateTime(2026, 12, 13),
-            null, null, null, 4, null, null, 0, null, 0, 0, 0, "Tundra@1", null, null, null, null, null, null, null, null, null,
-            null, null, null, null, null, null, null, 1, "en", 3, null, null, null, null, 1, 12, 30, "12/13/2026 09:30:00");
+        DataTable result = SaveWithAppSettings("Tundra Movers", "Tundra", "TM19");
 
         DataRow saved = Organizations("TM19", 19002).Rows[0];
         Assert.Equal(saved["OrganizationID"], result.Rows[0]["OrganizationID"]);
@@ -85,10 +91,7 @@ public class TalmelinAdminProcessFacadeTests
     [Fact]
     public void EditingAnOrganisationKeepsTheAppSettingsItDoesNotSend()
     {
-        long id = Convert.ToInt64(TalmelinAdminProcessFacade.SaveOrganizationWithBulkDevice(null, "Aurora Vans", "Aurora", "AV19", "VAT-AV19",
-            null, null, null, 19002, null, null, null, null, null, null, 1, "Ola", null, null, null, 1, new DateTime(2026, 12, 13),
-            null, null, null, 4, null, null, 0, null, 0, 0, 0, "Aurora@1", null, null, null, null, null, null, null, null, null,
-            null, null, null, null, null, null, null, 1, "en", 3, null, null, null, null, 1, 12, 30, "12/13/2026 09:30:00").Rows[0]["OrganizationID"]);
+        long id = Convert.ToInt64(SaveWithAppSettings("Aurora Vans", "Aurora", "AV19").Rows[0]["OrganizationID"]);
 
         Save(id, "Aurora Vans", "AV19", "VAT-AV19", "", "");
 

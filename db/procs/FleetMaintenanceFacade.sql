@@ -91,11 +91,9 @@ BEGIN
     FROM MaintenanceServices s
     WHERE s.OrganizationId = bigOrganizationId AND (bigServiceId IS NULL OR s.ServiceId = bigServiceId)
     ORDER BY s.ServiceName;
-    SELECT n.OwnerId AS ServiceId, n.UserId, n.IsRegistered, IFNULL(u.UserName, r.UserName) AS UserName, n.Email
-    FROM Notifications n
+    SELECT n.OwnerId AS ServiceId, n.UserId, n.IsRegistered, n.UserName, n.Email
+    FROM NotifiedPeople n
     JOIN MaintenanceServices s ON s.ServiceId = n.OwnerId
-    LEFT JOIN Users u ON n.IsRegistered AND u.UserId = n.UserId
-    LEFT JOIN UnregisteredUsers r ON NOT n.IsRegistered AND r.UnregisteredUserId = n.UserId
     WHERE n.OwnerType = 'MaintenanceService' AND s.OrganizationId = bigOrganizationId
       AND (bigServiceId IS NULL OR s.ServiceId = bigServiceId);
 END //
@@ -253,9 +251,8 @@ BEGIN
         SELECT ps.PlanId, ps.ServiceCategoryId, ps.ServiceId, s.ServiceName, ps.PlannedCost
         FROM MaintenancePlanServices ps JOIN MaintenanceServices s ON s.ServiceId = ps.ServiceId
         WHERE ps.PlanId = bigPlanId;
-        SELECT n.UserId, n.IsRegistered, IFNULL(u.UserName, r.UserName) AS UserName, n.Email
-        FROM Notifications n LEFT JOIN Users u ON n.IsRegistered AND u.UserId = n.UserId
-        LEFT JOIN UnregisteredUsers r ON NOT n.IsRegistered AND r.UnregisteredUserId = n.UserId
+        SELECT n.UserId, n.IsRegistered, n.UserName, n.Email
+        FROM NotifiedPeople n
         WHERE n.OwnerType = 'MaintenancePlan' AND n.OwnerId = bigPlanId;
     END IF;
 END //

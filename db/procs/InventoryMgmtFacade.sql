@@ -48,9 +48,8 @@ BEGIN
           AND (bigItemTypeId IS NULL OR bigItemTypeId = 0 OR i.ItemTypeId = bigItemTypeId)
           AND (bigItemId IS NULL OR bigItemId = 0 OR i.ItemId = bigItemId)
         ORDER BY i.ItemName;
-        SELECT n.OwnerId AS ItemId, n.UserId, n.IsRegistered, IFNULL(us.UserName, r.UserName) AS UserName, n.Email
-        FROM Notifications n LEFT JOIN Users us ON n.IsRegistered AND us.UserId = n.UserId
-        LEFT JOIN UnregisteredUsers r ON NOT n.IsRegistered AND r.UnregisteredUserId = n.UserId
+        SELECT n.OwnerId AS ItemId, n.UserId, n.IsRegistered, n.UserName, n.Email
+        FROM NotifiedPeople n
         WHERE n.OwnerType = 'Item' AND n.OwnerId = bigItemId;
     END IF;
 END //

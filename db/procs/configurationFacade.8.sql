@@ -225,9 +225,10 @@ BEGIN
     ORDER BY q.RequisitionDate DESC, q.RequisitionId;
 END //
 
--- The branch's own shifts (not those of its equipment), or the one asked for, times as HH:mm. MakcontrolsFacade.GetShiftDetails calls
--- the same procedure (names are not case-sensitive) with EquipmentID, or with nothing: then it gets
--- the shifts of that piece of equipment (of all equipment), with its rated power and tariff.
+-- The branch's own shifts (not those of its equipment), or the one asked for, times as HH:mm.
+-- MakcontrolsFacade.GetShiftDetails calls the same procedure (names are not case-sensitive) with
+-- EquipmentID, or with nothing: then it gets the shifts of that piece of equipment (of all
+-- equipment), with its rated power and tariff.
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetShiftDetails(bigShiftId BIGINT, bigBranchId BIGINT, EquipmentID BIGINT)
 BEGIN
     IF EquipmentID IS NOT NULL OR (bigShiftId IS NULL AND bigBranchId IS NULL) THEN
