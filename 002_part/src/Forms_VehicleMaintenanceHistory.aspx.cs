@@ -134,7 +134,8 @@ public partial class Forms_VehicleMaintenanceHistory : System.Web.UI.Page, Syste
             {
                 FormsAuthentication.SignOut();
                 string s = "<script language='javascript' type='text/javascript'>";
-                s = s + "alert('" + resourceManager.GetString("Alert_Session_Closed") + "');";
+                if (resourceManager != null)
+                    s = s + "alert('" + resourceManager.GetString("Alert_Session_Closed") + "');";
                 s += "location.href='../Login.aspx';";
                 s += " </script>";
                 ScriptManager.RegisterStartupScript(this, this.GetType(), "errorScript", s, false);
