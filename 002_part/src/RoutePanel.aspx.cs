@@ -39,6 +39,7 @@ public class Forms_RoutePanel : System.Web.UI.Page, System.Web.SessionState.IReq
     protected System.Web.UI.HtmlControls.HtmlForm form1;
     protected UserControls_New_Footer Footer1;
     private ResourceManager resourceManager;
+    private bool isSessionClosed;
 
     #endregion
 
@@ -110,6 +111,7 @@ public class Forms_RoutePanel : System.Web.UI.Page, System.Web.SessionState.IReq
             {
                 FormsAuthentication.SignOut();
                 FormsAuthentication.RedirectToLoginPage("Logout=true");
+                Response.End();
             }
             else
             {
@@ -123,6 +125,7 @@ public class Forms_RoutePanel : System.Web.UI.Page, System.Web.SessionState.IReq
                 if (this.ViewState["SessionId"].ToString().Trim() != strSessionId)
                 {
                     FormsAuthentication.SignOut();
+                    isSessionClosed = true;
                     string strScript;
                     strScript = "<script language='javascript' type='text/javascript'>";
                     strScript += "alert('Your session is closed as your credentials are used to open another live session !');";
@@ -135,6 +138,15 @@ public class Forms_RoutePanel : System.Web.UI.Page, System.Web.SessionState.IReq
     }
 
     #endregion
+
+    protected override void RaisePostBackEvent(IPostBackEventHandler sourceControl, string eventArgument)
+    {
+        // A session closed by a newer login only renders the sign-out script.
+        if (!isSessionClosed)
+        {
+            base.RaisePostBackEvent(sourceControl, eventArgument);
+        }
+    }
 
     #region "Login Details"
 
