@@ -93,8 +93,8 @@ public partial class Forms_SendCommands : System.Web.UI.Page
         ddlRPTInterval.Items.Add(new ListEditItem("30 secs", "30"));
         ddlRPTInterval.Items.Add(new ListEditItem("1 min", "60"));
         ddlRPTInterval.Items.Add(new ListEditItem("2 mins", "120"));
-        ddlRPTInterval.Items.Add(new ListEditItem("8 mins", "500"));
         ddlRPTInterval.Items.Add(new ListEditItem("5 mins", "300"));
+        ddlRPTInterval.Items.Add(new ListEditItem("8 mins", "480"));
         ddlRPTInterval.Items.Add(new ListEditItem("10 mins", "600"));
         ddlRPTInterval.Items.Add(new ListEditItem("15 mins", "900"));
         ddlRPTInterval.Items.Add(new ListEditItem("30 mins", "1800"));
