@@ -257,7 +257,11 @@ public partial class Forms_SendCommands : System.Web.UI.Page
                       = txt_Temp4Mx.Text
                       = txt_Temp5Mn.Text
                       = txt_Temp5Mx.Text = "000.0";
-                txt_P3Mn.Text
+                txt_P1Mn.Text
+                      = txt_P1Mx.Text
+                      = txt_P2Mn.Text
+                      = txt_P2Mx.Text
+                      = txt_P3Mn.Text
                       = txt_P3Mx.Text
                       = txt_P4Mn.Text
                       = txt_P4Mx.Text
@@ -300,12 +304,12 @@ public partial class Forms_SendCommands : System.Web.UI.Page
                      = txt_RC17.Text
                      = txt_RC18.Text
                      = txt_RC19.Text = "000.0";
-                txt_C1Mn.Text
-                      = txt_V1Mn.Text
+                txt_V1Mn.Text
                       = txt_V1Mx.Text
                       = txt_V2Mn.Text
                       = txt_V2Mx.Text = "000";
-                txt_C1Mx.Text
+                txt_C1Mn.Text
+                      = txt_C1Mx.Text
                       = txt_C2Mn.Text
                       = txt_C2Mx.Text
                       = txt_C3Mn.Text
@@ -369,11 +373,12 @@ public partial class Forms_SendCommands : System.Web.UI.Page
                     }
                     else
                     {
-                        // Style entries set through Style.Add are kept across postbacks. T4 and T5
+                        // Style entries set through Style.Add are kept across postbacks. T3, T4 and T5
                         // are therefore shown again explicitly here, because a "none" left by an
                         // earlier selection of equipment type 1 or 2 would otherwise remain.
                         tr_Temperature.Visible = true;
                         txt_Temp5Mn.Text = txt_Temp5Mx.Text = "000.0";
+                        tr_T3.Style.Add("display", "");
                         tr_T4.Style.Add("display", "");
                         tr_T5.Style.Add("display", "");
                     }
@@ -436,6 +441,7 @@ public partial class Forms_SendCommands : System.Web.UI.Page
                     break;
                 case "N":
                     tblRPInterval.Visible = true;
+                    tblRPInterval.Attributes.Add("style", "display: block;");
                     trFuelDrainRate.Visible = true;
                     trFuelHighRate.Visible = true;
                     trFuelLowRate.Visible = true;
@@ -471,6 +477,7 @@ public partial class Forms_SendCommands : System.Web.UI.Page
                     break;
                 case "y":
                     tblRPInterval.Visible = true;
+                    tblRPInterval.Attributes.Add("style", "display: block;");
                     FillReportIntervalBB();
                     break;
                 case "V":
