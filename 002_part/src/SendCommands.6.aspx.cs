@@ -322,12 +322,6 @@ public partial class Forms_SendCommands : System.Web.UI.Page
                     {
                         divMsg.InnerText = resourceManagerMultiLang.GetString("Info_Command_Success");
                         divMsg.Style.Add("color", "green");
-                        // This check sits inside a branch that only runs for "n" or "OTA", so with
-                        // the shown values the APN update here never executes.
-                        if(ddlCommands.SelectedItem.Value.ToString().Equals("w") && rbtAPNChange != null && rbtAPNChange.Checked == true)
-                        {
-                            CommandsFacade.UpdateBoxSettingsForAPN(lblBoxId.Text.ToString(),int.Parse(ddlAPNChange.SelectedItem.Value.ToString())); 
-                        }
                         ScriptManager.RegisterStartupScript(btnSend, GetType(), Guid.NewGuid().ToString(), "HidePopUp();", true);
                     }
                     else
@@ -344,6 +338,11 @@ public partial class Forms_SendCommands : System.Web.UI.Page
                             ddlCommands.SelectedItem.Value.ToString(), "0", "0", paramDB, 1,
                             this.ViewState["UserId"] == null ? "0" : this.ViewState["UserId"].ToString(), null, false);
                         log.InfoFormat("{0} <{1}> {2}- Processed the command   : {3}", this.ViewState["UserId"] != null ? this.ViewState["UserId"].ToString() : "", this.ViewState["UserName"] != null ? this.ViewState["UserName"].ToString() : "", this.ViewState["SessionID"].ToString(), cmdExecuted);
+                    }
+                    // Updates the APN box settings when the APN change option was sent.
+                    if(ddlCommands.SelectedItem.Value.ToString().Equals("w") && rbtAPNChange != null && rbtAPNChange.Checked == true)
+                    {
+                        CommandsFacade.UpdateBoxSettingsForAPN(lblBoxId.Text.ToString(),int.Parse(ddlAPNChange.SelectedItem.Value.ToString()));
                     }
                 }
             }
@@ -402,6 +401,7 @@ public partial class Forms_SendCommands : System.Web.UI.Page
                 divMsg.InnerText = resourceManagerMultiLang.GetString("Info_Command_Success");
                 ScriptManager.RegisterStartupScript(tmrCheck, this.GetType(), Guid.NewGuid().ToString(), "HidePopUp();", true);
             }
+            rdr.Close();
             // Refreshes the status on every tick inside the time window, whether or not a reply
             // has arrived yet.
             FillLastStatus();
