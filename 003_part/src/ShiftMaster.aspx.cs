@@ -219,7 +219,7 @@ public partial class Forms_ShiftMaster : System.Web.UI.Page, ICallbackEventHandl
         try
         {
             // "Hr" sits at index 0 as a placeholder. ClearFields resets to it, and Convert.ToInt32
-            // on it throws on save, which the empty catch swallows.
+            // on it throws on save, which the save handler catches, logs and reports.
             String[] _time = {"Hr","00", "01", "02", "03", "04", "05", "06", "07", "08", "09", "10", "11", "12", "13", "14",
                     "15", "16", "17", "18", "19", "20", "21", "22", "23"
                             };
@@ -352,9 +352,11 @@ public partial class Forms_ShiftMaster : System.Web.UI.Page, ICallbackEventHandl
             pnlShiftDetailsList.Visible = true;
             pnlShiftInfo.Visible = false;
         }
-        catch
+        catch (Exception ex)
         {
-
+            log.ErrorFormat("{0} <{1}> {2}- Error in Shift Master page : {3}", this.ViewState["UserId"] != null ? this.ViewState["UserId"].ToString() : "",
+                    this.ViewState["UserName"] != null ? this.ViewState["UserName"].ToString() : "", Session.SessionID, ex.Message);
+            ScriptManager.RegisterStartupScript(this, GetType(), "SaveMsg", "alert('Shift details could not be saved. Please check the entered values.');", true);
         }
     }
     protected void btnUpdateShift_click(object sender, ImageClickEventArgs e)
@@ -391,9 +393,11 @@ public partial class Forms_ShiftMaster : System.Web.UI.Page, ICallbackEventHandl
             // Cleared so that a later add or name check does not exclude this shift.
             ViewState["ShiftID"] = null;
         }
-        catch
+        catch (Exception ex)
         {
-
+            log.ErrorFormat("{0} <{1}> {2}- Error in Shift Master page : {3}", this.ViewState["UserId"] != null ? this.ViewState["UserId"].ToString() : "",
+                    this.ViewState["UserName"] != null ? this.ViewState["UserName"].ToString() : "", Session.SessionID, ex.Message);
+            ScriptManager.RegisterStartupScript(this, GetType(), "UpdateMsg", "alert('Shift details could not be updated. Please check the entered values.');", true);
         }
     }
 
