@@ -1353,11 +1353,12 @@ public partial class Forms_SparesRequest : System.Web.UI.Page
 
             foreach (DataRow dr in dtreq.Rows)
             {
-                // In this update branch, CustomerName, DeviceName, EquipmentName and ItemDetails
-                // keep the values from when the row was first added.
+                // In this update branch, CustomerName, DeviceName and EquipmentName keep the
+                // values from when the row was first added.
                 if (Convert.ToString(dr["CustomerID"]) == Convert.ToString(ddlCustomerID.SelectedValue) && Convert.ToString(dr["DeviceID"]) == Convert.ToString(ddlDevice.SelectedValue) && Convert.ToString(dr["EquipmentID"]) == Convert.ToString(ddlEquipment.SelectedValue))
                 {
                     dr["ItemNames"] = ImageTag;
+                    dr["ItemDetails"] = checkedItemDetails;
                     dr["ItemsID"] = strname;
                     dr["ItemCategory"] = strcheckedCategory;
                     dr["Itemcode"] = strcheckedcode;
