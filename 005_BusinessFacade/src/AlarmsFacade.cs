@@ -20,22 +20,22 @@ namespace BusinessFacade
         public static Database objDB = new SqlDatabase(sqlConnection);
 
         /// <summary>
-        /// One command field is shared by all static methods, and each call replaces it before
-        /// executing.
+        /// Each static method builds its own local command, so this field is not assigned by
+        /// them.
         /// </summary>
         public static DbCommand objCMD;
         public static SqlDataReader sqlReader;
 
         public  AlarmsFacade()
         {
-            // objCMD is static and unset until a method assigns it, so constructing an instance
-            // before any call throws a NullReferenceException.
-            objCMD.CommandType = CommandType.StoredProcedure;
+            // objCMD is static and may be unset, so it is only configured when assigned.
+            if (objCMD != null)
+                objCMD.CommandType = CommandType.StoredProcedure;
         }
 
         public static DataSet ExecuteDataset(Hashtable Param)
         {
-            objCMD = objDB.GetStoredProcCommand("rvlf_sp_GetAlarms_Opt_Techno");
+            DbCommand objCMD = objDB.GetStoredProcCommand("rvlf_sp_GetAlarms_Opt_Techno");
 
             IDictionaryEnumerator enumerator = Param.GetEnumerator();
 
@@ -56,7 +56,7 @@ namespace BusinessFacade
         {
             try
             {
-                objCMD = objDB.GetStoredProcCommand("rvlf_sp_GetUnClosedAlarmByUserID");
+                DbCommand objCMD = objDB.GetStoredProcCommand("rvlf_sp_GetUnClosedAlarmByUserID");
                 objDB.AddInParameter(objCMD, "@UserId", DbType.Int64, userID);
 
                 DataSet ds = objDB.ExecuteDataSet(objCMD);
@@ -70,7 +70,7 @@ namespace BusinessFacade
         {
             try
             {
-                objCMD = objDB.GetStoredProcCommand("rvlf_sp_CloseAlarm");
+                DbCommand objCMD = objDB.GetStoredProcCommand("rvlf_sp_CloseAlarm");
 
                 objDB.AddInParameter(objCMD, "@nTag", DbType.Int32, tag);
                 objDB.AddInParameter(objCMD, "@AlarmID", DbType.Int64, alarmId);
