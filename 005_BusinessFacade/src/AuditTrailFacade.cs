@@ -27,7 +27,7 @@ namespace BusinessFacade
         /// </summary>
         public static DataSet Get_TableName(Dictionary<string, string> htPackage)
         {
-            objCMD = objDB.GetStoredProcCommand("AuditTA_SP_SelectAllTableNames");
+            System.Data.Common.DbCommand objCMD = objDB.GetStoredProcCommand("AuditTA_SP_SelectAllTableNames");
             // Dictionary's enumerator also implements IDictionaryEnumerator, so the cast cannot
             // fail. Each entry becomes one string input parameter, so every key must match a
             // parameter name the procedure declares.
@@ -43,7 +43,7 @@ namespace BusinessFacade
 
         public static DataSet Get_AuditData(Dictionary<string, string> htPackage)
         {
-            objCMD = objDB.GetStoredProcCommand("AuditTA_sp_SelectAllAuditRecords");
+            System.Data.Common.DbCommand objCMD = objDB.GetStoredProcCommand("AuditTA_sp_SelectAllAuditRecords");
             IDictionaryEnumerator enumerator = (IDictionaryEnumerator)htPackage.GetEnumerator();
 
             while (enumerator.MoveNext())
@@ -57,7 +57,7 @@ namespace BusinessFacade
         /// </summary>
         public static DataSet GetAssignAuditTables(long? OrganizationId)
         {
-            objCMD = objDB.GetStoredProcCommand("AuditTA_sp_SelectAllAuditTableNames");
+            System.Data.Common.DbCommand objCMD = objDB.GetStoredProcCommand("AuditTA_sp_SelectAllAuditTableNames");
             return objDB.ExecuteDataSet(objCMD);
         }
         /// <summary>
@@ -65,23 +65,23 @@ namespace BusinessFacade
         /// </summary>
         public static DataSet GetAuditTables(long? OrganizationId)
         {
-            objCMD = objDB.GetStoredProcCommand("AuditTA_SP_SelectAllTableNames");
+            System.Data.Common.DbCommand objCMD = objDB.GetStoredProcCommand("AuditTA_SP_SelectAllTableNames");
             return objDB.ExecuteDataSet(objCMD);
         }
         public static DataSet GetAuditColumns(long? OrganizationId, long? TableId)
         {
-            objCMD = objDB.GetStoredProcCommand("AuditTA_SP_SelectAllColumnNames");
+            System.Data.Common.DbCommand objCMD = objDB.GetStoredProcCommand("AuditTA_SP_SelectAllColumnNames");
             return objDB.ExecuteDataSet(objCMD);
         }
         public static DataSet GetAuditTablesAndColumns(long? OrganizationId)
         {
-            objCMD = objDB.GetStoredProcCommand("AuditTA_SP_SelectAllTablesAndColumns");
+            System.Data.Common.DbCommand objCMD = objDB.GetStoredProcCommand("AuditTA_SP_SelectAllTablesAndColumns");
             return objDB.ExecuteDataSet(objCMD);
         }
 
         public static DataSet GetAuditTrailSettings(long? OrganizationId)
         {
-            objCMD = objDB.GetStoredProcCommand("AuditTA_SP_GetAuditTrailSettings");
+            System.Data.Common.DbCommand objCMD = objDB.GetStoredProcCommand("AuditTA_SP_GetAuditTrailSettings");
             // The organisation id is sent as a string, not as a number, and the procedure is
             // expected to convert it.
             objDB.AddInParameter(objCMD, "@bigOrganizationId", DbType.String, OrganizationId.ToString());
@@ -92,7 +92,7 @@ namespace BusinessFacade
         {
             try
             {
-                objCMD = objDB.GetStoredProcCommand("AuditTA_sp_InserAuditTable");
+                System.Data.Common.DbCommand objCMD = objDB.GetStoredProcCommand("AuditTA_sp_InserAuditTable");
                 // Calling ToString on a null string throws NullReferenceException, so all three
                 // column-ID lists and the table-ID list must be non-null.
                 objDB.AddInParameter(objCMD, "@vcTableIDs", DbType.String, TableIds.ToString());
