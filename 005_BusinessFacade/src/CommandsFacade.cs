@@ -27,13 +27,16 @@ namespace BusinessFacade
         /// class.
         /// </summary>
         public static Database objDB = new SqlDatabase(sqlConnection);
+        [ThreadStatic]
         public static DbCommand objCMD;
+        [ThreadStatic]
         public static SqlDataReader sqlReader;
 
 
         public CommandsFacade()
         {
-            objCMD.CommandType = CommandType.StoredProcedure;
+            if (objCMD != null)
+                objCMD.CommandType = CommandType.StoredProcedure;
         }
 
         /// <summary>
@@ -257,14 +260,22 @@ namespace BusinessFacade
             objDB.AddInParameter(objCMD, "@IsGarmin", DbType.Boolean, isGarmin);
             // The wrapper is unwrapped to reach the underlying SqlDataReader. This cast holds only
             // while objDB is a SqlDatabase.
-            sqlReader = (SqlDataReader)((DataReaderWrapper)objDB.ExecuteReader(objCMD)).InnerReader;
-            // Every row is read, and only the last row's Result decides the outcome.
-            while (sqlReader.Read())
+            IDataReader wrappedReader = objDB.ExecuteReader(objCMD);
+            sqlReader = (SqlDataReader)((DataReaderWrapper)wrappedReader).InnerReader;
+            try
             {
-                // Only the exact text "0" means not a duplicate. Any other value, including NULL
-                // (which reads as an empty string), counts as existing.
-                if (sqlReader["Result"].ToString().Equals("0")) { isExists = false; }
-                else { isExists = true; }
+                // Every row is read, and only the last row's Result decides the outcome.
+                while (sqlReader.Read())
+                {
+                    // Only the exact text "0" means not a duplicate. Any other value, including NULL
+                    // (which reads as an empty string), counts as existing.
+                    if (sqlReader["Result"].ToString().Equals("0")) { isExists = false; }
+                    else { isExists = true; }
+                }
+            }
+            finally
+            {
+                wrappedReader.Close();
             }
             return isExists;
         }
