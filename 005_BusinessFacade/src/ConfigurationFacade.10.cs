@@ -52,6 +52,7 @@ namespace BusinessFacade
                 }
 
             }
+            sqlReader.Close();
             return l_checkFlag;
         }
         /// <summary>
@@ -179,6 +180,7 @@ namespace BusinessFacade
                 }
 
             }
+            sqlReader.Close();
             return l_checkFlag;
         }
         #endregion
