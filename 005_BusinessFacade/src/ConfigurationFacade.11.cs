@@ -4,6 +4,7 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
 using System.Data.SqlClient;
 using System.Data.Common;
+using System.Globalization;
 
 namespace BusinessFacade
     {
@@ -137,11 +138,10 @@ namespace BusinessFacade
                 // All numeric ids and flags are sent as their ToString text under DbType.String.
                 objDB.AddInParameter(objCMD, "@bitType", System.Data.DbType.String, BitType.ToString());
                 objDB.AddInParameter(objCMD, "@bigRouteId", System.Data.DbType.String, RouteId.ToString());
-                // The dates are sent as text formatted by the current culture, not as DateTime
-                // values. A culture with day-first dates produces different text for the same
-                // date.
-                objDB.AddInParameter(objCMD, "@dtFromDateTime", System.Data.DbType.String, startDate.ToString());
-                objDB.AddInParameter(objCMD, "@dtToDateTime", System.Data.DbType.String, endDate.ToString());
+                // The dates are sent as text in the culture-independent sortable format, not as
+                // DateTime values, so the same date always produces the same text.
+                objDB.AddInParameter(objCMD, "@dtFromDateTime", System.Data.DbType.String, startDate.ToString("s", CultureInfo.InvariantCulture));
+                objDB.AddInParameter(objCMD, "@dtToDateTime", System.Data.DbType.String, endDate.ToString("s", CultureInfo.InvariantCulture));
                 objDB.AddInParameter(objCMD, "@bigOrganizationId", System.Data.DbType.String, OrganizationID.ToString());
                 objDB.AddInParameter(objCMD, "@bigQueryingUser", System.Data.DbType.String, UserId.ToString());
                 dsFleetVehicles = objDB.ExecuteDataSet(objCMD);
@@ -178,7 +178,7 @@ namespace BusinessFacade
 
             public static void AssignRouteVehicles(string RouteId, string startDate, string endDate, string ScheduleType, string OrganizationID, string FleetID, string UserID, string vehiclesToBeAssigned)
             {
-                objCMD = objDB.GetStoredProcCommand("rvlf_sp_GetRouteVehicles");
+                objCMD = objDB.GetStoredProcCommand("rvlf_sp_AssignRouteVehicles");
                 objDB.AddInParameter(objCMD, "@bigRouteID", System.Data.DbType.String, RouteId);
                 objDB.AddInParameter(objCMD, "@dtFromDate", System.Data.DbType.String, startDate);
                 objDB.AddInParameter(objCMD, "@dtToDate", System.Data.DbType.String, endDate);

@@ -88,24 +88,13 @@ BEGIN
     END IF;
 END //
 
--- With vcVehicleIDs (a comma list): schedules the route for those vehicles; without: the
--- vehicles of the fleet (all fleets of the organisation when the fleet is 0).
-CREATE OR REPLACE PROCEDURE rvlf_sp_GetRouteVehicles(bigFleetID BIGINT, bigOrganizationID BIGINT,
-    bigRouteID BIGINT, dtFromDate DATETIME, dtToDate DATETIME, ScheduleType VARCHAR(20),
-    bigAssignedBy BIGINT, dtAssignedDate DATETIME, vcVehicleIDs VARCHAR(4000))
+-- The vehicles of the fleet (all fleets of the organisation when the fleet is 0).
+CREATE OR REPLACE PROCEDURE rvlf_sp_GetRouteVehicles(bigFleetID BIGINT, bigOrganizationID BIGINT)
 BEGIN
-    IF vcVehicleIDs IS NULL THEN
-        SELECT v.BoxId, v.VehicleDescription, v.FleetId AS FleetID, f.FleetName
-        FROM Vehicles v JOIN Fleets f ON f.FleetId = v.FleetId
-        WHERE f.OrganizationId = bigOrganizationID AND (IFNULL(bigFleetID, 0) = 0 OR v.FleetId = bigFleetID)
-        ORDER BY v.VehicleDescription;
-    ELSE
-        INSERT INTO RouteSchedules (RouteId, FromDateTime, ToDateTime, ScheduleType, OrganizationId, FleetId,
-            AssignedBy, DateTimeAssigned)
-        VALUES (bigRouteID, dtFromDate, dtToDate, ScheduleType, bigOrganizationID, bigFleetID, bigAssignedBy, dtAssignedDate);
-        INSERT INTO RouteScheduleVehicles (ScheduleId, BoxId)
-        SELECT LAST_INSERT_ID(), BoxId FROM Vehicles WHERE FIND_IN_SET(BoxId, REPLACE(vcVehicleIDs, ' ', ''));
-    END IF;
+    SELECT v.BoxId, v.VehicleDescription, v.FleetId AS FleetID, f.FleetName
+    FROM Vehicles v JOIN Fleets f ON f.FleetId = v.FleetId
+    WHERE f.OrganizationId = bigOrganizationID AND (IFNULL(bigFleetID, 0) = 0 OR v.FleetId = bigFleetID)
+    ORDER BY v.VehicleDescription;
 END //
 
 -- Takes the listed vehicles out of the fleet.
