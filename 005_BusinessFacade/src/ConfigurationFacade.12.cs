@@ -422,6 +422,7 @@ namespace BusinessFacade
                     exists = true;
                 }
             }
+            sqlReader.Close();
             return exists;
 
         }
@@ -447,6 +448,7 @@ namespace BusinessFacade
                     exists = true;
                 }
             }
+            sqlReader.Close();
             return exists;
 
         }
@@ -474,6 +476,7 @@ namespace BusinessFacade
                     exists = true;
                 }
             }
+            sqlReader.Close();
             return exists;
 
         }
@@ -544,6 +547,7 @@ namespace BusinessFacade
                     exists = true;
                 }
             }
+            sqlReader.Close();
             return exists;
 
         }
