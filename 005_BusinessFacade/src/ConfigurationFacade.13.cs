@@ -103,8 +103,13 @@ namespace BusinessFacade
         {
             try
             {
-                var sqlBulk = new SqlBulkCopy(WebConfigEnDecryption.WebConfigDecrypt(System.Configuration.ConfigurationManager.AppSettings["Constring"].ToString()), 
-                    SqlBulkCopyOptions.TableLock);
+                using (var conn = new SqlConnection(WebConfigEnDecryption.WebConfigDecrypt(System.Configuration.ConfigurationManager.AppSettings["Constring"].ToString())))
+                {
+                conn.Open();
+                using (var tran = conn.BeginTransaction())
+                using (var sqlBulk = new SqlBulkCopy(conn, 
+                    SqlBulkCopyOptions.TableLock, tran))
+                {
                 sqlBulk.DestinationTableName = "rvlfSchoolMaster";
                 sqlBulk.ColumnMappings.Clear();
                 foreach (DataColumn col in dtLevelRights.Columns)
@@ -115,20 +120,30 @@ namespace BusinessFacade
                 sw.Start();
 
                 // The key list is built from the incoming table, so the rows about to be written
-                // are first removed by DeleteSchool; re-importing the same SchoolID replaces the
-                // old row instead of adding a second one.
+                // are first removed through the school delete procedure; re-importing the same
+                // SchoolID replaces the old row instead of adding a second one.
                 string[] maintainCategoryids = dtLevelRights.Rows.Cast<DataRow>().Select(row => row["SchoolID"].ToString()).ToArray();
                 string StationIDs = string.Join(",", maintainCategoryids);
                 // An empty table joins to an empty string, so no delete runs and WriteToServer
                 // writes nothing.
                 if (StationIDs != string.Empty)
                 {
-                    // The delete runs on its own connection and is not in a transaction with the
-                    // bulk copy, so if WriteToServer then fails the deleted schools stay deleted.
-                    DeleteSchool(StationIDs, OrganizationID);
+                    // The delete runs in the same transaction as the bulk copy, so if
+                    // WriteToServer fails the deleted schools are restored.
+                    using (var delCmd = new SqlCommand("rvlf_SP_GetSchoolInfo", conn, tran))
+                    {
+                        delCmd.CommandType = CommandType.StoredProcedure;
+                        delCmd.Parameters.AddWithValue("@Mode", "2");
+                        delCmd.Parameters.AddWithValue("@SchoolID", StationIDs);
+                        delCmd.Parameters.AddWithValue("@OrganizationID", (object)OrganizationID ?? DBNull.Value);
+                        delCmd.ExecuteNonQuery();
+                    }
                 }
                 sqlBulk.WriteToServer(dtLevelRights);
+                tran.Commit();
                 sw.Stop();
+                }
+                }
             }
             catch (Exception ex)
             {
@@ -145,8 +160,13 @@ namespace BusinessFacade
         {
             try
             {
-                var sqlBulk = new SqlBulkCopy(WebConfigEnDecryption.WebConfigDecrypt(System.Configuration.ConfigurationManager.AppSettings["Constring"].ToString()), 
-                    SqlBulkCopyOptions.TableLock);
+                using (var conn = new SqlConnection(WebConfigEnDecryption.WebConfigDecrypt(System.Configuration.ConfigurationManager.AppSettings["Constring"].ToString())))
+                {
+                conn.Open();
+                using (var tran = conn.BeginTransaction())
+                using (var sqlBulk = new SqlBulkCopy(conn, 
+                    SqlBulkCopyOptions.TableLock, tran))
+                {
                 sqlBulk.DestinationTableName = "rvlfStudentMaster";
                 sqlBulk.ColumnMappings.Clear();
                 foreach (DataColumn col in dtLevelRights.Columns)
@@ -162,12 +182,21 @@ namespace BusinessFacade
                 string StationIDs = string.Join(",", maintaincategoryids);
                 if (StationIDs != string.Empty)
                 {
-                    // As with schools, the delete and the bulk write are separate operations; a
-                    // failed write leaves the students deleted.
-                    DeleteStudent(StationIDs, OrganizationID);
+                    // As with schools, the delete runs in the same transaction as the bulk write.
+                    using (var delCmd = new SqlCommand("rvlf_SP_GetStudentInfo", conn, tran))
+                    {
+                        delCmd.CommandType = CommandType.StoredProcedure;
+                        delCmd.Parameters.AddWithValue("@Mode", "2");
+                        delCmd.Parameters.AddWithValue("@StudentMasterID", StationIDs);
+                        delCmd.Parameters.AddWithValue("@OrganizationID", (object)OrganizationID ?? DBNull.Value);
+                        delCmd.ExecuteNonQuery();
+                    }
                 }
                 sqlBulk.WriteToServer(dtLevelRights);
+                tran.Commit();
                 sw.Stop();
+                }
+                }
             }
             catch (Exception ex)
             {
