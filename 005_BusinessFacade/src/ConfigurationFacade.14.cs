@@ -502,9 +502,10 @@ namespace BusinessFacade
             try
             {
                 objCMD = objDB.GetStoredProcCommand("rvlf_sp_InsertUpdateTyreMapping");
-                // NotifiationXML is not a local variable. When notificationList is null, this
-                // block is skipped and @tblNotificationsList receives whatever value
-                // NotifiationXML last held.
+                // NotifiationXML is not a local variable. It is cleared first, so when
+                // notificationList is null, this block is skipped and @tblNotificationsList
+                // receives a null value.
+                NotifiationXML = null;
                 if (notificationList != null)
                 {
                     // Each row's XML element takes the table name. Renaming the table here fixes
