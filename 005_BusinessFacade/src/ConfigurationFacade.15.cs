@@ -27,9 +27,9 @@ namespace BusinessFacade
             try
             {
                 objCMD = objDB.GetStoredProcCommand("rvlf_sp_InsertUpdateTyreMapping");
-                // When notificationList is null, NotifiationXML is not reset here and keeps
-                // whatever value the shared static field held from an earlier call, so that value
-                // is what goes to @tblNotificationsList.
+                // When notificationList is null, NotifiationXML is cleared here, so no notification
+                // XML goes to @tblNotificationsList.
+                NotifiationXML = null;
                 if (notificationList != null)
                 {
                     // WriteXml uses the table name as the row element name, so renaming the table
@@ -492,12 +492,15 @@ namespace BusinessFacade
             // a SQL Server provider. Only the first row's "Result" column is read; a "0" there
             // means no duplicate (false), and any other value, or no rows at all, leaves the
             // answer true.
-            sqlReader = ((SqlDataReader)((DataReaderWrapper)objDB.ExecuteReader(objCMD)).InnerReader);
-            if (sqlReader.HasRows)
+            using (IDataReader reader = objDB.ExecuteReader(objCMD))
             {
-                sqlReader.Read();
-                if (sqlReader["Result"].ToString().Equals("0"))
-                    Result = false;
+                sqlReader = ((SqlDataReader)((DataReaderWrapper)reader).InnerReader);
+                if (sqlReader.HasRows)
+                {
+                    sqlReader.Read();
+                    if (sqlReader["Result"].ToString().Equals("0"))
+                        Result = false;
+                }
             }
             return Result;
 
