@@ -151,16 +151,19 @@ namespace BusinessFacade
                 objDB.AddInParameter(objCMD, "@vcSensorName", DbType.String, sensorName);
                 objDB.AddInParameter(objCMD, "@tiSensorID", DbType.String, sensorId.ToString());
 
-                sqlReader = (SqlDataReader)objDB.ExecuteReader(objCMD).InnerReader;
-                // Only the first row is read. The Result column of that row decides the answer.
-                sqlReader.Read();
-
-                if (Convert.ToInt32(sqlReader["Result"]) == 0)
+                using (var dbReader = objDB.ExecuteReader(objCMD))
                 {
-                    return false;
-                }
+                    sqlReader = (SqlDataReader)dbReader.InnerReader;
+                    // Only the first row is read. The Result column of that row decides the answer.
+                    sqlReader.Read();
 
-                return true;
+                    if (Convert.ToInt32(sqlReader["Result"]) == 0)
+                    {
+                        return false;
+                    }
+
+                    return true;
+                }
             }
             catch
             {
@@ -182,15 +185,18 @@ namespace BusinessFacade
                 objDB.AddInParameter(objCMD, "@vcOutputName", DbType.String, outputName);
                 objDB.AddInParameter(objCMD, "@tiOutputID", DbType.String, outputId.ToString());
 
-                sqlReader = (SqlDataReader)objDB.ExecuteReader(objCMD).InnerReader;
-                sqlReader.Read();
-
-                if (Convert.ToInt32(sqlReader["Result"]) == 0)
+                using (var dbReader = objDB.ExecuteReader(objCMD))
                 {
-                    return false;
-                }
+                    sqlReader = (SqlDataReader)dbReader.InnerReader;
+                    sqlReader.Read();
 
-                return true;
+                    if (Convert.ToInt32(sqlReader["Result"]) == 0)
+                    {
+                        return false;
+                    }
+
+                    return true;
+                }
             }
             catch
             {
@@ -231,20 +237,23 @@ namespace BusinessFacade
             objDB.AddInParameter(objCMD, "@bigOrganizationID", DbType.String, organizationID.ToString());
 
             // Exceptions from this call are not caught here. They reach the caller.
-            sqlReader = (SqlDataReader)objDB.ExecuteReader(objCMD).InnerReader;
-
-            while (sqlReader.Read())
+            using (var dbReader = objDB.ExecuteReader(objCMD))
             {
-                if (sqlReader["Result"].ToString().Equals("0"))
+                sqlReader = (SqlDataReader)dbReader.InnerReader;
+
+                while (sqlReader.Read())
                 {
-                    flag = false;
+                    if (sqlReader["Result"].ToString().Equals("0"))
+                    {
+                        flag = false;
+                    }
+                    else
+                    {
+                        flag = true;
+                    }
                 }
-                else
-                {
-                    flag = true;
-                }
+                return flag;
             }
-            return flag;
         }
 
         /// <summary>
