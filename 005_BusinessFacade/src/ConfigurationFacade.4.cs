@@ -3,6 +3,7 @@ using System.Data;
 using System.Data.Common;
 using System.Data.SqlClient;
 using System.Collections.Generic;
+using System.Globalization;
 
 
 using Microsoft.Practices.EnterpriseLibrary.Data;
@@ -14,7 +15,7 @@ namespace BusinessFacade
         {
             try
             {
-                objCMD = objDB.GetStoredProcCommand("RVLT_SP_SelectSensorDetails");
+                DbCommand objCMD = objDB.GetStoredProcCommand("RVLT_SP_SelectSensorDetails");
                 // Numeric ids are sent as strings throughout this class, so SQL Server converts
                 // them to the procedure's declared types.
                 objDB.AddInParameter(objCMD, "@VehicleId", DbType.String, vehicleid.ToString());
@@ -333,6 +334,7 @@ namespace BusinessFacade
                     isDuplicate = false;
                 }
             }
+            sqlReader.Close();
             return isDuplicate;
         }
 
@@ -411,6 +413,7 @@ namespace BusinessFacade
                     val = true;
                 }
             }
+            sqlReader.Close();
             return val;
         }
 
@@ -439,6 +442,7 @@ namespace BusinessFacade
                     val = true;
                 }
             }
+            sqlReader.Close();
 
             return val;
         }
@@ -525,6 +529,7 @@ namespace BusinessFacade
                     isDuplicate = false;
                 }
             }
+            sqlReader.Close();
             return isDuplicate;
         }
 
@@ -532,11 +537,10 @@ namespace BusinessFacade
         {
             objCMD = objDB.GetStoredProcCommand("rvlf_sp_GetDriverBattaInfo");
             objDB.AddInParameter(objCMD, "@bigDriverId", DbType.String, bigDriverId.ToString());
-            // The nullable dates go through DateTime.ToString, so the text follows the current
-            // culture's format and a null date becomes an empty string; the procedure has to parse
-            // that format.
-            objDB.AddInParameter(objCMD, "@dtFromDate", DbType.String, dtFromDate.ToString());
-            objDB.AddInParameter(objCMD, "@dtToDate", DbType.String, dtToDate.ToString());
+            // The nullable dates are sent as ISO 8601 text independent of the current culture,
+            // and a null date becomes an empty string.
+            objDB.AddInParameter(objCMD, "@dtFromDate", DbType.String, dtFromDate.HasValue ? dtFromDate.Value.ToString("s", CultureInfo.InvariantCulture) : "");
+            objDB.AddInParameter(objCMD, "@dtToDate", DbType.String, dtToDate.HasValue ? dtToDate.Value.ToString("s", CultureInfo.InvariantCulture) : "");
             objDB.AddInParameter(objCMD, "@bigOrganizationID", DbType.String, bigOrganizationID.ToString());
             // The hour and minute offsets are sent as text, and a null offset arrives as an empty
             // string.
@@ -580,11 +584,10 @@ namespace BusinessFacade
             objDB.AddInParameter(objCMD, "@bigOrganizationId", DbType.String, bigOrganizationId.ToString());
             objDB.AddInParameter(objCMD, "@intHoursToBeAdded", DbType.String, intHoursToBeAdded.ToString());
             objDB.AddInParameter(objCMD, "@intMinsToBeAdded", DbType.String, intMinsToBeAdded.ToString());
-            // Both dates use the current culture's DateTime format, so the server has to read the
-            // same format; dtFrom is added before dtTo even though the parameters are declared the
-            // other way round.
-            objDB.AddInParameter(objCMD, "@dtFrom", DbType.String, dtFrom.ToString());
-            objDB.AddInParameter(objCMD, "@dtTo", DbType.String, dtTo.ToString());
+            // Both dates are sent as ISO 8601 text independent of the current culture; dtFrom is
+            // added before dtTo even though the parameters are declared the other way round.
+            objDB.AddInParameter(objCMD, "@dtFrom", DbType.String, dtFrom.ToString("s", CultureInfo.InvariantCulture));
+            objDB.AddInParameter(objCMD, "@dtTo", DbType.String, dtTo.ToString("s", CultureInfo.InvariantCulture));
             // Unlike the call above, bitType goes as a string, so the procedure receives "True" or
             // "False" text for its bit parameter.
             objDB.AddInParameter(objCMD, "@bitType", DbType.String, bitType.ToString());
