@@ -18,12 +18,12 @@ namespace BusinessFacade
         /// </summary>
         public static void SaveAndUpdateDriverInfo(long? bigDriverId, string vcDriverName,string vcDisplayName, bool bitGender, string dtDateOfBirth, string vcMailingAddress,string vcMobileNo,string vcLicenseNo, string vcLicenseType, string dtLicenseIssuedOn,string dtLicenseExpiresOn,string dtDateOfJoin, Int16? tintExperiense, long? bigIbuttonId, long? bigDriverGroupId, bool bitActive, string vcPhoto,long? bigOrganizationID, DataTable notificationList, String strKeyType, String strKeyName, String vcDisplayNameAr, String dtInsuranceExpiryDate, String dtInsuranceRenewDate)
         {
-            // objCMD is shared across the class, so each method replaces it first and only then
-            // adds its parameters.
-            objCMD = objDB.GetStoredProcCommand("rvlf_sp_SaveAndUpdateDriverInfo");
+            // Each method builds its own command first and only then adds its parameters.
+            DbCommand objCMD = objDB.GetStoredProcCommand("rvlf_sp_SaveAndUpdateDriverInfo");
+            string strNotificationXml = null;
             
             // When notificationList is null, no XML is built here, and the parameter at
-            // @tblNotificationsList gets whatever NotifiationXML already holds.
+            // @tblNotificationsList gets a null value.
             if (notificationList != null)
             {
                 // WriteXml names each row element after TableName, so every row is written as a
@@ -32,9 +32,10 @@ namespace BusinessFacade
                 using (StringWriter oSW = new StringWriter())
                 {
                     // This must run before the parameters are added, because @tblNotificationsList
-                    // reads NotifiationXML.
+                    // reads the XML built here.
                     notificationList.WriteXml(oSW);
-                    ConfigurationFacade.NotifiationXML = oSW.ToString();
+                    strNotificationXml = oSW.ToString();
+                    ConfigurationFacade.NotifiationXML = strNotificationXml;
                 }
             }
             // A null long? gives an empty string from ToString(), not a database null. So a new
@@ -61,7 +62,7 @@ namespace BusinessFacade
             objDB.AddInParameter(objCMD, "@bitActive", DbType.String, bitActive);
             objDB.AddInParameter(objCMD, "@vcPhoto", DbType.String, vcPhoto);
             objDB.AddInParameter(objCMD, "@bigOrganizationID", DbType.String, bigOrganizationID);
-            objDB.AddInParameter(objCMD, "@tblNotificationsList", DbType.Xml, NotifiationXML);
+            objDB.AddInParameter(objCMD, "@tblNotificationsList", DbType.Xml, strNotificationXml);
             objDB.AddInParameter(objCMD, "@bigIbuttonId", DbType.String, bigIbuttonId);
             objDB.AddInParameter(objCMD, "@vcDisplayNameAr", DbType.String, vcDisplayNameAr);            
             objDB.AddInParameter(objCMD, "@InsuranceExpiryDate", DbType.String, dtInsuranceExpiryDate);
@@ -77,7 +78,7 @@ namespace BusinessFacade
         /// </summary>
         public static DataSet GetDriverIncentiveSettings(long? bigIncentiveId, long? bigOrgId, bool bitOpeation)
         {
-            objCMD = objDB.GetStoredProcCommand("rvlf_sp_GetIncentiveSettings");
+            DbCommand objCMD = objDB.GetStoredProcCommand("rvlf_sp_GetIncentiveSettings");
             // HasValue is checked so that a missing id becomes NULL rather than "".
             objDB.AddInParameter(objCMD, "@bigIncentiveId", DbType.String, !bigIncentiveId.HasValue ? null : bigIncentiveId.ToString());
             objDB.AddInParameter(objCMD, "@bigOrgId", DbType.String, bigOrgId.ToString());
@@ -92,7 +93,7 @@ namespace BusinessFacade
         /// </summary>
         public static void SaveAndUpdateDriverIncentiveSettings(long? bigIncentiveId, string vcVehicleType, Int16? tiNoOfDrivers, string vcIncentiveName, double? nuRatePerKM, double? nuOtherAmt, long bigOrgId, int? intFromRange, int? intToRange, bool bitActive, TimeSpan? tFromTime, TimeSpan? tToTime, Boolean bitIgnition, int? sintViolationPoints, Int16? tintPercentage, bool? bitIsAllowance)
         {
-            objCMD = objDB.GetStoredProcCommand("rvlf_sp_SaveIncentiveSettings");
+            DbCommand objCMD = objDB.GetStoredProcCommand("rvlf_sp_SaveIncentiveSettings");
             objDB.AddInParameter(objCMD, "@bigIncentiveId", DbType.String, !bigIncentiveId.HasValue ? null : bigIncentiveId.ToString());
             objDB.AddInParameter(objCMD, "@vcVehicleType", DbType.String, vcVehicleType == null ? null : vcVehicleType.ToString());
             // The cast to int? only tests for null. tiNoOfDrivers 5 is sent as "5", and null is
@@ -127,7 +128,7 @@ namespace BusinessFacade
         /// </summary>
         public static void DeleteDriver(long? bigDriverId,long? bigOrganizationID)
         {
-            objCMD = objDB.GetStoredProcCommand("rvlf_sp_DeleteDriverInfo");
+            DbCommand objCMD = objDB.GetStoredProcCommand("rvlf_sp_DeleteDriverInfo");
             objDB.AddInParameter(objCMD, "@bigDriverId", DbType.String, bigDriverId.ToString());
             objDB.AddInParameter(objCMD, "@bigOrganizationID", DbType.String, bigOrganizationID.ToString());
             objDB.ExecuteNonQuery(objCMD);
@@ -145,7 +146,7 @@ namespace BusinessFacade
         /// </summary>
         public static void UpdateDriverBattaDetails(long? bigDriverId, long? bigVehicleId, DateTime? dtTripStartDate, DateTime? dtTripEndDate, bool? isPartialAmt, double? partialAmt, double? totalAmt)
         {
-            objCMD = objDB.GetStoredProcCommand("rvlf_sp_UpdateBattaAmtIssued");
+            DbCommand objCMD = objDB.GetStoredProcCommand("rvlf_sp_UpdateBattaAmtIssued");
             objDB.AddInParameter(objCMD, "@bigDriverId", DbType.String, bigDriverId.ToString());
             objDB.AddInParameter(objCMD, "@bigVehicleId", DbType.String,bigVehicleId.ToString());
             // DateTime?.ToString() uses the current culture's short date and long time format, so
@@ -169,7 +170,7 @@ namespace BusinessFacade
         public static void SaveDriverAssignment(long? bigDriverId, long bigVehicleId, DateTime? dtFromDate, DateTime? dtToDate, TimeSpan? tFromTime, TimeSpan? tToTime, long? bigAssignedBy, DateTime? dtAssiedDate,
                                                 int? intHoursToBeAdded, int? intMinsToBeAdded, long? bigFromLandmarkId, long? bigToLandmarkId, bool bitIsSecondDriver)
         {
-            objCMD = objDB.GetStoredProcCommand("rvlf_sp_SaveDriverAssignment");
+            DbCommand objCMD = objDB.GetStoredProcCommand("rvlf_sp_SaveDriverAssignment");
             objDB.AddInParameter(objCMD, "@bigDriverId", DbType.String, bigDriverId.ToString());
             objDB.AddInParameter(objCMD, "@bigVehicleId", DbType.String, bigVehicleId.ToString());
             objDB.AddInParameter(objCMD, "@dtFromDate", DbType.String, dtFromDate.ToString());
@@ -191,7 +192,7 @@ namespace BusinessFacade
         public static void SaveModelScheduleAssignment(long bigVehicleId, DateTime? dtFromDate, DateTime? dtToDate, TimeSpan? tFromTime, TimeSpan? tToTime, long? bigAssignedBy, DateTime? dtAssiedDate,
                                                        int? intHoursToBeAdded, int? intMinsToBeAdded, long? bigFromLandmarkId, long? bigOrganizationId,long? Scheduleid,long? FleetId)
         {
-            objCMD = objDB.GetStoredProcCommand("rvlf_sp_SaveScheduleDetails_App");
+            DbCommand objCMD = objDB.GetStoredProcCommand("rvlf_sp_SaveScheduleDetails_App");
             if (bigVehicleId != null || bigVehicleId != 0)
             {
                 objDB.AddInParameter(objCMD, "@BoxId", DbType.String, bigVehicleId.ToString());
@@ -222,7 +223,7 @@ namespace BusinessFacade
         public static DataTable GetModelScheduleForGrid(string bigVehicleId, string dtFromDate, string dtToDate, TimeSpan? tFromTime, TimeSpan? tToTime, long? bigAssignedBy, DateTime? dtAssiedDate,
                                                        int? intHoursToBeAdded, int? intMinsToBeAdded, long? bigFromLandmarkId, long? bigOrganizationId,int? ScheduledId, long? FleetId)
         {
-            objCMD = objDB.GetStoredProcCommand("rvlf_sp_GetScheduleDetails_Grid");
+            DbCommand objCMD = objDB.GetStoredProcCommand("rvlf_sp_GetScheduleDetails_Grid");
             // An empty string counts as absent here, the same as null.
             if (!string.IsNullOrEmpty(bigVehicleId))
             {
@@ -274,7 +275,7 @@ namespace BusinessFacade
         /// </summary>
         public static void SaveUpdateAndDeleteDriverGroup(Boolean bitIsDelete, long? bigDriverGroupId, String vcGroupName, String vcGroupDesc, long? bigUserId, long bigOrganizationId)
         {
-            objCMD = objDB.GetStoredProcCommand("rvlf_sp_SaveAndUpdateAndDeleteDriverGroups");
+            DbCommand objCMD = objDB.GetStoredProcCommand("rvlf_sp_SaveAndUpdateAndDeleteDriverGroups");
             objDB.AddInParameter(objCMD, "@bitIsDelete", DbType.String, bitIsDelete.ToString());
             objDB.AddInParameter(objCMD, "@bigDriverGroupId", DbType.String, bigDriverGroupId.ToString());
             objDB.AddInParameter(objCMD, "@vcGroupName", DbType.String, vcGroupName);
@@ -294,7 +295,7 @@ namespace BusinessFacade
         /// </summary>
         public static DataSet GetDriverShiftAndGroupDetails(long bigOrganizationId, long? bigShiftId, long? bigDriverGroupId)
         {
-            objCMD = objDB.GetStoredProcCommand("rvlf_sp_GetDriverShiftsAndGroups");
+            DbCommand objCMD = objDB.GetStoredProcCommand("rvlf_sp_GetDriverShiftsAndGroups");
             objDB.AddInParameter(objCMD, "@bigOrganizationId", DbType.String, bigOrganizationId.ToString());
             objDB.AddInParameter(objCMD, "@bigShiftId", DbType.String, bigShiftId.ToString());
             objDB.AddInParameter(objCMD, "@bigDriverGroupId", DbType.String, bigDriverGroupId.ToString());
@@ -310,7 +311,7 @@ namespace BusinessFacade
         /// </summary>
         public static DataSet GetDriverAssignmentDetails(long? bigDriverId, long? bigVehicleId, DateTime? dtFromdate, DateTime? dtTodate,long bigUserId, int? intHoursToBeAdded, int? intMinsToBeAdded)
         {
-            objCMD = objDB.GetStoredProcCommand("rvlf_sp_GetDriverAssignmentDetails");
+            DbCommand objCMD = objDB.GetStoredProcCommand("rvlf_sp_GetDriverAssignmentDetails");
             objDB.AddInParameter(objCMD, "@bigDriverId", DbType.String, bigDriverId.ToString());
             objDB.AddInParameter(objCMD, "@bigVehicleId", DbType.String, bigVehicleId.ToString());
             objDB.AddInParameter(objCMD, "@dtFromdate", DbType.String, dtFromdate.ToString());
@@ -327,7 +328,7 @@ namespace BusinessFacade
         /// </summary>
         public static DataSet GetModelAssignmentDetails(long? bigVehicleId, DateTime? dtFromdate, DateTime? dtTodate, long bigUserId, int? intHoursToBeAdded, int? intMinsToBeAdded)
         {
-            objCMD = objDB.GetStoredProcCommand("rvlf_sp_GetModelScheduledDetails_App");
+            DbCommand objCMD = objDB.GetStoredProcCommand("rvlf_sp_GetModelScheduledDetails_App");
             objDB.AddInParameter(objCMD, "@bigVehicleId", DbType.String, bigVehicleId.ToString());
             objDB.AddInParameter(objCMD, "@dtFromdate", DbType.String, dtFromdate.ToString());
             objDB.AddInParameter(objCMD, "@dtTodate", DbType.String, dtTodate.ToString());
@@ -347,7 +348,7 @@ namespace BusinessFacade
         /// </summary>
         public static DataSet GetDriverOrVehicleSchedules(long? bigDriverId,long? bigVehicleId,long? bigOrganizationID, DateTime? dtFromDate, DateTime? dtTodate,bool bitMode,long bigUserId, int? intHoursToBeAdded, int? intMinsToBeAdded)
         {
-            objCMD = objDB.GetStoredProcCommand("rvlf_sp_GetDriverorVehicleSchedules");
+            DbCommand objCMD = objDB.GetStoredProcCommand("rvlf_sp_GetDriverorVehicleSchedules");
             objDB.AddInParameter(objCMD, "@bigDriverId", DbType.String, bigDriverId.ToString());
             objDB.AddInParameter(objCMD, "@bigVehicleId", DbType.String, bigVehicleId.ToString());
             objDB.AddInParameter(objCMD, "@bigOrganizationID", DbType.String, bigOrganizationID.ToString());
