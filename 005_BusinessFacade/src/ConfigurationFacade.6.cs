@@ -102,7 +102,12 @@ namespace BusinessFacade
                 // Rows are bulk-copied over a connection string read from the "Constring" app
                 // setting and decrypted here, not through objDB. TableLock locks the whole
                 // destination table for the duration of the copy.
-                SqlBulkCopy objSbc = new SqlBulkCopy(WebConfigEnDecryption.WebConfigDecrypt(ConfigurationManager.AppSettings["Constring"].ToString()), SqlBulkCopyOptions.TableLock);
+                using (SqlConnection objConn = new SqlConnection(WebConfigEnDecryption.WebConfigDecrypt(ConfigurationManager.AppSettings["Constring"].ToString())))
+                {
+                objConn.Open();
+                using (SqlTransaction objTran = objConn.BeginTransaction())
+                using (SqlBulkCopy objSbc = new SqlBulkCopy(objConn, SqlBulkCopyOptions.TableLock, objTran))
+                {
                 objSbc.DestinationTableName = "rvlfDriverMaster";
                 objSbc.ColumnMappings.Clear();
                 // Each source column maps to a destination column with the same name. Every column
@@ -123,13 +128,24 @@ namespace BusinessFacade
 
                 // An empty table gives an empty joined string, so the delete is skipped and
                 // WriteToServer copies no rows.
+                // The delete runs in the same transaction as the copy, so a failed copy restores
+                // the deleted drivers.
                 if (DeleteDrivernames != string.Empty)
-                    DeleteDriverOnImport(DeleteDrivernames, OrganizationID);
+                    using (SqlCommand objDelCmd = new SqlCommand("rvlf_sp_DeleteDriverInfo", objConn, objTran))
+                    {
+                        objDelCmd.CommandType = CommandType.StoredProcedure;
+                        objDelCmd.Parameters.AddWithValue("@vcDriverName", DeleteDrivernames);
+                        objDelCmd.Parameters.AddWithValue("@bigOrganizationID", OrganizationID.ToString());
+                        objDelCmd.ExecuteNonQuery();
+                    }
 
                 // This must run after the delete above. Reversing the order would remove the rows
                 // just imported.
                 objSbc.WriteToServer(dtDriverDetails);
+                objTran.Commit();
                 objSw.Stop();
+                }
+                }
             }
             catch (Exception ex)
             {
@@ -318,6 +334,7 @@ namespace BusinessFacade
             sqlReader = (SqlDataReader)((DataReaderWrapper)objDB.ExecuteReader(objCMD)).InnerReader;
             // The result is true (duplicate) unless the first column of the first row reads
             // exactly "0". If no rows come back, the result stays true.
+            using (sqlReader)
             if (sqlReader.HasRows)
             {
                 sqlReader.Read();
