@@ -27,9 +27,9 @@ namespace BusinessFacade
             long userGroupId, string cubicleNumber, string extentionNumber, string building, DateTime createdOn,
             long bigcreatedBy, Nullable<long> bigZoneId, long bigOfficeAddress, Nullable<long> bigLocality, string vcLocalityName, Nullable<double> loclatitude, Nullable<double> loclongitude, string vcEmployeeCode)
         {
-            // objCMD is a shared static field, so concurrent calls on this class can overwrite one
-            // another's command between building and executing it.
-            objCMD = objDB.GetStoredProcCommand("weldera_sp_SaveAndUpdateEmployee");
+            // objCMD is a local command here, so concurrent calls on this class cannot overwrite
+            // it between building and executing it.
+            DbCommand objCMD = objDB.GetStoredProcCommand("weldera_sp_SaveAndUpdateEmployee");
             // Every value is sent as DbType.String, whatever its .NET type, so the stored
             // procedure converts each one. An empty or badly formatted string fails there, not
             // here.
@@ -131,8 +131,7 @@ namespace BusinessFacade
             objDB.AddInParameter(objCMD, "@bigEmployeeId", DbType.String, bigEmployeeId.ToString());
             objDB.AddInParameter(objCMD, "@vcUserName", DbType.String, vcUserName);
             objDB.AddInParameter(objCMD, "@bigBranchId", DbType.String, bigBranchId.ToString());
-            // Only the first row's Result column is read; the reader is not closed here, so it
-            // stays open on the shared field until it is reassigned.
+            // Only the first row's Result column is read; the reader is closed before returning.
             sqlReader = (SqlDataReader)((DataReaderWrapper)objDB.ExecuteReader(objCMD)).InnerReader;
             if (sqlReader.HasRows)
             {
@@ -144,6 +143,7 @@ namespace BusinessFacade
                     result = false;
                 }
             }
+            sqlReader.Close();
             return result;
         }
 
@@ -419,6 +419,7 @@ namespace BusinessFacade
                     result = true;
                 }
             }
+            sqlReader.Close();
             return result;
         }
 
@@ -445,8 +446,8 @@ namespace BusinessFacade
                 objCMD = objDB.GetStoredProcCommand("weldera_sp_DeleteVehicle");
                 objDB.AddInParameter(objCMD, "@bigVehicleId", DbType.String, bigVehicleId.ToString());
                 // This uses ExecuteReader rather than ExecuteNonQuery. The returned reader is
-                // never read or closed, so the connection stays open until it is collected.
-                objDB.ExecuteReader(objCMD);
+                // closed at once without being read.
+                objDB.ExecuteReader(objCMD).Close();
             }
             catch (Exception ex)
             {
