@@ -79,23 +79,30 @@ namespace BusinessFacade
             objDB.AddInParameter(objCMD, "@bigBranchId", DbType.String, bigBranchId.ToString());
 
             // The Enterprise Library reader is unwrapped to its SqlDataReader; this cast holds
-            // only while objDB is a SQL Server database. The reader is left open here and stays in
-            // the shared sqlReader field.
+            // only while objDB is a SQL Server database. The reader is kept in the shared
+            // sqlReader field and closed once its rows are read.
             sqlReader = (SqlDataReader)((DataReaderWrapper)objDB.ExecuteReader(objCMD)).InnerReader;
-            // Every row overwrites the flag, so only the last row's Result decides. When there are
-            // no rows the flag stays true, and the name counts as taken.
-            while (sqlReader.Read())
+            try
             {
-                // The column is compared as text, so only an exact "0" counts as not found. Any
-                // other value, including an empty or null column, reads as found.
-                if (sqlReader["Result"].ToString().Equals("0")) //Vendor Doesn't Exist
+                // Every row overwrites the flag, so only the last row's Result decides. When there are
+                // no rows the flag stays true, and the name counts as taken.
+                while (sqlReader.Read())
                 {
-                    bulVendorNameFound = false;
+                    // The column is compared as text, so only an exact "0" counts as not found. Any
+                    // other value, including an empty or null column, reads as found.
+                    if (sqlReader["Result"].ToString().Equals("0")) //Vendor Doesn't Exist
+                    {
+                        bulVendorNameFound = false;
+                    }
+                    else
+                    {
+                        bulVendorNameFound = true; //Vendor Exist
+                    }
                 }
-                else
-                {
-                    bulVendorNameFound = true; //Vendor Exist
-                }
+            }
+            finally
+            {
+                sqlReader.Close();
             }
             return bulVendorNameFound;
         }
@@ -197,11 +204,18 @@ namespace BusinessFacade
             sqlReader = (SqlDataReader)((DataReaderWrapper)objDB.ExecuteReader(objCMD)).InnerReader;
             // An empty result keeps the default of true, so a failed lookup blocks the save
             // instead of allowing a duplicate. Only the first column of the first row is read.
-            if (sqlReader.HasRows)
+            try
             {
-                sqlReader.Read();
-                if (sqlReader[0].ToString().Equals("0"))
-                    bulAssetCategoryFound = false;
+                if (sqlReader.HasRows)
+                {
+                    sqlReader.Read();
+                    if (sqlReader[0].ToString().Equals("0"))
+                        bulAssetCategoryFound = false;
+                }
+            }
+            finally
+            {
+                sqlReader.Close();
             }
             return bulAssetCategoryFound;
         }
