@@ -24,14 +24,16 @@ namespace BusinessFacade
 
 
         /// <summary>
-        /// Shared by all static methods. Each call assigns a fresh command before use, so a value
+        /// Used by all static methods, one per thread. Each call assigns a fresh command before use, so a value
         /// left here by an earlier call is never reused by the shown methods.
         /// </summary>
+        [ThreadStatic]
         public static DbCommand objCMD;
         /// <summary>
         /// Holds the raw reader unwrapped in CheckDuplicateUserGroup. It is only valid inside that
         /// method's using block.
         /// </summary>
+        [ThreadStatic]
         public static SqlDataReader sqlReader;
         public static String NotifiationXML;
 
@@ -42,7 +44,8 @@ namespace BusinessFacade
 
         public ConfigurationFacade()
         {
-            objCMD.CommandType = CommandType.StoredProcedure;
+            if (objCMD != null)
+                objCMD.CommandType = CommandType.StoredProcedure;
 
         }
 
@@ -56,7 +59,7 @@ namespace BusinessFacade
         {
             IFormatProvider culture = CultureInfo.CurrentUICulture;
 
-            // objCMD is a static field shared by every method in this class. Each method replaces
+            // objCMD is a per-thread static field shared by every method in this class. Each method replaces
             // it and then fills and runs it. The get-command, add-parameters, execute order must
             // stay intact within a method.
             objCMD = objDB.GetStoredProcCommand("rvlf_sp_UpdateMessageReceived");
