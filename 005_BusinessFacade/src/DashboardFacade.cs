@@ -18,15 +18,17 @@ namespace BusinessFacade
         public static string sqlConnection = WebConfigEnDecryption.WebConfigDecrypt(ConfigurationManager.AppSettings["Constring"].ToString());
         public static Database objDB = new SqlDatabase(sqlConnection);
         /// <summary>
-        /// Shared by all callers. Each public method replaces it with a new stored-procedure
+        /// Kept separately for each thread. Each public method replaces it with a new stored-procedure
         /// command before adding parameters.
         /// </summary>
+        [ThreadStatic]
         public static DbCommand objCMD;
         public static SqlDataReader sqlReader;
 
         public DashboardFacade()
         {
-            objCMD.CommandType = CommandType.StoredProcedure;
+            if (objCMD != null)
+                objCMD.CommandType = CommandType.StoredProcedure;
         }
 
         /// <summary>
@@ -46,12 +48,11 @@ namespace BusinessFacade
                 objDB.AddInParameter(objCMD, "@bigFleetID", DbType.String, bigFleetID);
             }
 
-            // A null DateTime? gives an empty string here, not null. A set value is formatted with
-            // the current culture, so 5 March 2024 may arrive as "05/03/2024 00:00:00" or
-            // "3/5/2024 12:00:00 AM".
-            objDB.AddInParameter(objCMD, "@dtStartDate", DbType.String, dtStartDate.ToString());
+            // A null DateTime? is sent as a null value. A set value is formatted independently of
+            // the culture, so 5 March 2024 arrives as "2024-03-05T00:00:00".
+            objDB.AddInParameter(objCMD, "@dtStartDate", DbType.String, dtStartDate.HasValue ? dtStartDate.Value.ToString("s") : null);
 
-            objDB.AddInParameter(objCMD, "@dtEndDate", DbType.String, dtEndDate.ToString());
+            objDB.AddInParameter(objCMD, "@dtEndDate", DbType.String, dtEndDate.HasValue ? dtEndDate.Value.ToString("s") : null);
 
             objDB.AddInParameter(objCMD, "@bigQueryingUser", DbType.String, bigQueryingUser);
 
