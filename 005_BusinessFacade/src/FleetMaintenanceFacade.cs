@@ -13,7 +13,7 @@ namespace BusinessFacade
 {
     /// <summary>
     /// Static facade over the fleet maintenance stored procedures. Every data method builds its
-    /// command in the shared static fields below, so one call's parameters must all be added before
+    /// command in the per-thread static fields below, so one call's parameters must all be added before
     /// that command is executed.
     /// </summary>
     public class FleetMaintenanceFacade
@@ -30,10 +30,12 @@ namespace BusinessFacade
         /// <summary>
         /// Reassigned at the start of each method with a fresh stored procedure command.
         /// </summary>
+        [ThreadStatic]
         public static DbCommand objCMD;
         /// <summary>
         /// Set only by CheckDuplicates, which reads the first value from the raw SqlClient reader.
         /// </summary>
+        [ThreadStatic]
         public static SqlDataReader sqlReader;
 
         /// <summary>
@@ -49,10 +51,11 @@ namespace BusinessFacade
 
         public FleetMaintenanceFacade()
         {
-            // Applies to whatever command the static field holds when an instance is created. The
-            // static methods do not depend on it, because GetStoredProcCommand already returns
-            // stored procedure commands.
-            objCMD.CommandType = CommandType.StoredProcedure;
+            // Applies to whatever command the static field holds when an instance is created, if
+            // any. The static methods do not depend on it, because GetStoredProcCommand already
+            // returns stored procedure commands.
+            if (objCMD != null)
+                objCMD.CommandType = CommandType.StoredProcedure;
         }
 
         /// <summary>
@@ -310,13 +313,20 @@ namespace BusinessFacade
             // Unwraps the Enterprise Library reader to reach the SqlDataReader. The cast throws if
             // the database is not SQL Server.
             sqlReader = (SqlDataReader)((DataReaderWrapper)objDB.ExecuteReader(objCMD)).InnerReader;
-            if (sqlReader.HasRows)
+            try
             {
-                sqlReader.Read();
-                // Only the first column of the first row is checked. Any value other than "0",
-                // such as "1" or "2", counts as existing.
-                if (sqlReader[0].ToString().Equals("0"))
-                    exists = false;
+                if (sqlReader.HasRows)
+                {
+                    sqlReader.Read();
+                    // Only the first column of the first row is checked. Any value other than "0",
+                    // such as "1" or "2", counts as existing.
+                    if (sqlReader[0].ToString().Equals("0"))
+                        exists = false;
+                }
+            }
+            finally
+            {
+                sqlReader.Close();
             }
             return exists;
         }
@@ -1394,11 +1404,10 @@ namespace BusinessFacade
         /// </summary>
         public static void CloseReopenWO(string Operation, String WOGenId, String WONo, String StatusType, String Remarks, String ApprovedBy, String ApprovedDate, String bigQueryingUser, long organizationId)
         {
-            // Close and reopen share one procedure, and StatusType carries which one. WOGenId is
-            // filled from WONo, so the WOGenId argument is never read.
+            // Close and reopen share one procedure, and StatusType carries which one.
             objCMD = objDB.GetStoredProcCommand("rvlt_sp_AddEditViewWOClosing");
             objDB.AddInParameter(objCMD, "@Operation", DbType.String, Operation);
-            objDB.AddInParameter(objCMD, "@WOGenId", DbType.String, WONo.ToString());
+            objDB.AddInParameter(objCMD, "@WOGenId", DbType.String, WOGenId.ToString());
             objDB.AddInParameter(objCMD, "@WONo", DbType.String, WONo.ToString());
             objDB.AddInParameter(objCMD, "@StatusType", DbType.String, StatusType.ToString());
             objDB.AddInParameter(objCMD, "@Remarks", DbType.String, Remarks.ToString());
