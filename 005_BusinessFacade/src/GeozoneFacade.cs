@@ -21,15 +21,18 @@ namespace BusinessFacade
         public static string sqlConnection = WebConfigEnDecryption.WebConfigDecrypt(ConfigurationManager.AppSettings["Constring"].ToString());
         public static Database objDB = new SqlDatabase(sqlConnection);
         /// <summary>
-        /// One command and one reader are shared by all static methods. Each method replaces them
+        /// Each thread has one command and one reader, shared by all static methods run on that
+        /// thread. Each method replaces them
         /// before use, so a reader returned earlier stays valid only until the next call assigns a
         /// new one.
         /// </summary>
+        [ThreadStatic]
         public static DbCommand objCMD;
+        [ThreadStatic]
         public static SqlDataReader sqlReader;
         public GeozoneFacade()
         {
-            objCMD.CommandType = CommandType.StoredProcedure;
+            if (objCMD != null) objCMD.CommandType = CommandType.StoredProcedure;
         }
 
         public static DataSet GetAllGeozones(string OrgID, string UserID)
@@ -209,7 +212,8 @@ namespace BusinessFacade
             }
             objDB.AddInParameter(objCMD, "@vcGeozoneName", DbType.String, geozoneName);
             objDB.AddInParameter(objCMD, "@bigOrganizationID", DbType.String, organizationID.ToString());
-            sqlReader = ((SqlDataReader)objDB.ExecuteReader(objCMD).InnerReader);
+            var geoNameReader = objDB.ExecuteReader(objCMD);
+            sqlReader = ((SqlDataReader)geoNameReader.InnerReader);
             if (sqlReader.HasRows)
             {
                 sqlReader.Read();
@@ -220,6 +224,7 @@ namespace BusinessFacade
                     blnStatus = false;
                 }
             }
+            geoNameReader.Close();
             return blnStatus;
         }
 
@@ -234,7 +239,8 @@ namespace BusinessFacade
             objDB.AddInParameter(objCMD, "@CategoryID", DbType.String, intCategoryId.ToString());
             objDB.AddInParameter(objCMD, "@CategoryName", DbType.String, strCategoryName);
             objDB.AddInParameter(objCMD, "@organizationId", DbType.String, intorganizationID.ToString());
-            sqlReader = ((SqlDataReader)objDB.ExecuteReader(objCMD).InnerReader);
+            var categoryReader = objDB.ExecuteReader(objCMD);
+            sqlReader = ((SqlDataReader)categoryReader.InnerReader);
             if (sqlReader.HasRows)
             {
                 sqlReader.Read();
@@ -243,6 +249,7 @@ namespace BusinessFacade
                     blnStatus = false;
                 }
             }
+            categoryReader.Close();
             return blnStatus;
 
         }
