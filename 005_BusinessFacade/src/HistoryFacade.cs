@@ -36,17 +36,20 @@ namespace BusinessFacade
         /// <summary>
         /// It is command object of Entlib.
         /// </summary>
+        [ThreadStatic]
         public static DbCommand objCMD;
 
         /// <summary>
         /// Sql Reader Object
         /// </summary>
+        [ThreadStatic]
         public static SqlDataReader sqlReader;
 
         /// <summary>
         /// String NotifiationXML is to get notification xml 
         /// </summary>
-        private static string NotifiationXML = string.Empty;
+        [ThreadStatic]
+        private static string NotifiationXML;
 
         #endregion
         #region Constructor
@@ -80,9 +83,9 @@ namespace BusinessFacade
         public static DataSet LoadFleets(string orgID)
         {
 
-            // objCMD is a single static field, so each call replaces the command built by the
-            // previous call with a new one. The dataset is produced from the command assigned
-            // here.
+            // objCMD is a per-thread static field, so each call replaces the command built by the
+            // previous call on the same thread with a new one. The dataset is produced from the
+            // command assigned here.
             objCMD = objDB.GetStoredProcCommand("RVLT_SP_GetFleetByOrgID");
 
             objDB.AddInParameter(objCMD, "@orgId", DbType.String, orgID);
@@ -472,11 +475,10 @@ namespace BusinessFacade
             objDB.AddInParameter(objCMD, "@bigQueryingUser", DbType.String, UserID);
             objDB.AddInParameter(objCMD, "@bigOrganizationID", DbType.String, OrganizationId);
             objDB.AddInParameter(objCMD, "@bigFleetID", DbType.String, fleetId);
-            // DateTime.ToString uses the current culture's short date and long time format. The
-            // server must parse that text, so the thread culture decides how day and month are
-            // read.
-            objDB.AddInParameter(objCMD, "@dtStartDate", DbType.String, dtStartTime.ToString());
-            objDB.AddInParameter(objCMD, "@dtEndDate", DbType.String, dtEndTime.ToString());
+            // The dates are sent in the sortable ISO 8601 "s" format, which does not depend on the
+            // thread culture, so the server reads day and month the same way every time.
+            objDB.AddInParameter(objCMD, "@dtStartDate", DbType.String, dtStartTime.ToString("s"));
+            objDB.AddInParameter(objCMD, "@dtEndDate", DbType.String, dtEndTime.ToString("s"));
             // bool.ToString gives "True" or "False". SQL Server converts those strings when the
             // procedure's parameter is bit.
             objDB.AddInParameter(objCMD, "@bitIsNew", DbType.String, bIsNew.ToString());
@@ -507,7 +509,7 @@ namespace BusinessFacade
             objCMD = objDB.GetStoredProcCommand("RVLT_SP_GetLatLng2_Optimzd");
 
             objDB.AddInParameter(objCMD, "@VehicleId", DbType.String, vehicleId);
-            // The dates are sent as culture-formatted text, as in GetAlarms. The same range passed
+            // The dates are sent as culture-formatted text. The same range passed
             // under a different thread culture can be read differently.
             objDB.AddInParameter(objCMD, "@startdate", DbType.String, startDate.ToString());
             objDB.AddInParameter(objCMD, "@enddate", DbType.String, endDate.ToString());
@@ -693,8 +695,8 @@ namespace BusinessFacade
 
             // The Enterprise Library reader is unwrapped to reach the underlying SqlDataReader, so
             // the cast only holds for a SqlDatabase. The connection stays open until the caller
-            // closes the returned reader. The static sqlReader field is overwritten by the next
-            // call that returns a reader.
+            // closes the returned reader. The per-thread static sqlReader field is overwritten by
+            // the next call on the same thread that returns a reader.
             sqlReader = (SqlDataReader)(((DataReaderWrapper)(objDB.ExecuteReader(objCMD))).InnerReader);
             return sqlReader;
 
@@ -921,8 +923,8 @@ namespace BusinessFacade
                     // procedure receives this as its @TableXML value.
                     ds.Tables[1].WriteXml(sw);
 
-                    // NotifiationXML is static. When the table write is skipped, the XML left by
-                    // the previous call is what gets sent below.
+                    // NotifiationXML is per-thread static. When the table write is skipped, the XML
+                    // left by the previous call on this thread is what gets sent below.
                     NotifiationXML = sw.ToString();
 
                 }
@@ -957,8 +959,8 @@ namespace BusinessFacade
                 {
                     dt.WriteXml(sw);
 
-                    // The static field carries the last written XML. If this block is skipped, the
-                    // earlier value is reused.
+                    // The per-thread static field carries the last written XML. If this block is
+                    // skipped, the earlier value on this thread is reused.
                     NotifiationXML = sw.ToString();
 
                 }
