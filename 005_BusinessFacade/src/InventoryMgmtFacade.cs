@@ -22,19 +22,21 @@ namespace BusinessFacade
         public static string sqlConnection = WebConfigEnDecryption.WebConfigDecrypt(System.Configuration.ConfigurationManager.AppSettings["Constring"].ToString());
         public static Database objDB = new SqlDatabase(sqlConnection);
         /// <summary>
-        /// A single command field is shared by every static method. Each call replaces it with a
-        /// new stored-procedure command before adding parameters, so two requests running at once
-        /// can overwrite each other's command.
+        /// The command field is kept per thread and shared by the static methods on that thread.
+        /// Each call replaces it with a new stored-procedure command before adding parameters, so
+        /// requests running at once on different threads keep their own command.
         /// </summary>
+        [ThreadStatic]
         public static DbCommand objCMD;
         public static SqlDataReader sqlReader;
         public static string NotifiationXML;
         public InventoryMgmtFacade()
 		{
-            // This runs on a static field that is still null unless a static method has already
-            // assigned it. The static methods build their command through GetStoredProcCommand and
-            // never need an instance.
-            objCMD.CommandType = CommandType.StoredProcedure;
+            // The static field is still null unless a static method has already assigned it. The
+            // static methods build their command through GetStoredProcCommand and never need an
+            // instance.
+            if (objCMD != null)
+                objCMD.CommandType = CommandType.StoredProcedure;
         }
 
         /// <summary>
