@@ -13,17 +13,19 @@ namespace BusinessFacade
     {
         /// <summary>
         /// This uses the same decrypted connection setting as InventoryMgmtFacade. The class keeps
-        /// its own static Database and command fields, so it shares the same concurrency exposure.
+        /// its own static Database field and a per-thread command field.
         /// </summary>
         public static string sqlConnection = WebConfigEnDecryption.WebConfigDecrypt(System.Configuration.ConfigurationManager.AppSettings["Constring"].ToString());
         public static Database objDB = new SqlDatabase(sqlConnection);
+        [ThreadStatic]
         public static DbCommand objCMD;
         public static SqlDataReader sqlReader;
         public static string KPIPositionXML;
 
         public KPIFacade()
 		{
-            objCMD.CommandType = CommandType.StoredProcedure;
+            if (objCMD != null)
+                objCMD.CommandType = CommandType.StoredProcedure;
         }
 
         #region GetKPIFilters
@@ -205,8 +207,8 @@ namespace BusinessFacade
         public static void SaveKPIPosition(DataTable dtSaveKPIPositions, string UserId)
         {
             objCMD = objDB.GetStoredProcCommand("rvlf_sp_KPIDbdSaveKPIPosition");
-            // KPIPositionXML is static. When the table is null the XML from the previous call, or
-            // null on the first call, is sent instead of being cleared.
+            // The XML is built for this call only. When the table is null, null is sent.
+            string positionXML = null;
             if (dtSaveKPIPositions != null)
             {
                 // The row element name "rvlfKPIGridPosition" comes from the table name, so the
@@ -215,11 +217,12 @@ namespace BusinessFacade
                 using (StringWriter writer = new StringWriter())
                 {
                     dtSaveKPIPositions.WriteXml(writer);
-                    KPIPositionXML = writer.ToString();
+                    positionXML = writer.ToString();
+                    KPIPositionXML = positionXML;
                 }
             }
 
-            objDB.AddInParameter(objCMD, "@tblKPIPositionXML", DbType.Xml, KPIPositionXML);
+            objDB.AddInParameter(objCMD, "@tblKPIPositionXML", DbType.Xml, positionXML);
             objDB.AddInParameter(objCMD, "@bigUserId", DbType.String, UserId);
             // This is run without reading results, and any rows the procedure returns are
             // discarded.
