@@ -26,17 +26,22 @@ namespace BusinessFacade
         /// </summary>
         public static Database objDB = new SqlDatabase(sqlConnection);
         /// <summary>
-        /// Shared by all methods. Each method assigns a fresh stored-procedure command before
+        /// Shared by all methods on the same thread. Each method assigns a fresh stored-procedure command before
         /// adding parameters, so no parameters carry over from a previous call.
         /// </summary>
+        [ThreadStatic]
         public static DbCommand objCMD;
+        [ThreadStatic]
         public static SqlDataReader sqlReader;
         #endregion
 
         #region constructor
         public LandmarkFacade()
         {
-            objCMD.CommandType = System.Data.CommandType.StoredProcedure;
+            if (objCMD != null)
+            {
+                objCMD.CommandType = System.Data.CommandType.StoredProcedure;
+            }
         }
         #endregion
         /// <summary>
@@ -107,13 +112,20 @@ namespace BusinessFacade
             // command is sent.
             objDB.AddInParameter(objCMD, "@bigOrganizationID", System.Data.DbType.String, organizationID);
             sqlReader = (SqlDataReader)((DataReaderWrapper)objDB.ExecuteReader(objCMD)).InnerReader;
-            if (sqlReader.HasRows)
+            try
             {
-                sqlReader.Read();
-                if (sqlReader[0].ToString().Equals("0"))
+                if (sqlReader.HasRows)
                 {
-                    blnResult = false;
+                    sqlReader.Read();
+                    if (sqlReader[0].ToString().Equals("0"))
+                    {
+                        blnResult = false;
+                    }
                 }
+            }
+            finally
+            {
+                sqlReader.Close();
             }
             return blnResult;
         }
@@ -134,13 +146,20 @@ namespace BusinessFacade
             objDB.AddInParameter(objCMD, "@vcCategoryName", System.Data.DbType.String, categoryName);
             objDB.AddInParameter(objCMD, "@bigOrganizationID", System.Data.DbType.String, organizationID.ToString());
             sqlReader = (SqlDataReader)((DataReaderWrapper)objDB.ExecuteReader(objCMD)).InnerReader;
-            if (sqlReader.HasRows)
+            try
             {
-                sqlReader.Read();
-                if (sqlReader[0].ToString().Equals("0"))
+                if (sqlReader.HasRows)
                 {
-                    blnResult = false;
+                    sqlReader.Read();
+                    if (sqlReader[0].ToString().Equals("0"))
+                    {
+                        blnResult = false;
+                    }
                 }
+            }
+            finally
+            {
+                sqlReader.Close();
             }
             return blnResult;
         }
