@@ -36,12 +36,14 @@ namespace BusinessFacade
         /// <summary>
         /// Command object
         /// </summary>
+        [ThreadStatic]
         public static DbCommand objCMD;
 
         /// <summary>
-        /// Holds the reader from the latest CheckDuplicate or CheckDuplicates call; each call
-        /// replaces it, and this class never closes it.
+        /// Holds the reader from the latest CheckDuplicate or CheckDuplicates call on this thread;
+        /// each call replaces it and closes it before returning.
         /// </summary>
+        [ThreadStatic]
         public static SqlDataReader sqlReader;
 
         /// <summary>
@@ -50,14 +52,16 @@ namespace BusinessFacade
         /// </summary>
         public MakcontrolsFacade()
         {
-            // objCMD is a static field that only the static methods assign, so constructing an
-            // instance before any of them has run dereferences null.
-            objCMD.CommandType = CommandType.StoredProcedure;
+            // objCMD is a static field that only the static methods assign, so it may still be
+            // null when an instance is constructed.
+            if (objCMD != null)
+            {
+                objCMD.CommandType = CommandType.StoredProcedure;
+            }
         }
         public static void Save_UpdateDevices(Hashtable htDeviceTable, DataTable tblNotificationsList, DataTable tblShift, DataTable tblCompactor)
         {
-            // Every method assigns the shared static objCMD before adding parameters, so two
-            // overlapping calls can add parameters to, or execute, each other's command.
+            // Every method assigns the per-thread static objCMD before adding parameters.
             objCMD = objDB.GetStoredProcCommand("rvlf_sp_SaveDeviceMgmt");
 
             //Adds In parameters for Insert/Update
@@ -148,6 +152,7 @@ namespace BusinessFacade
                     Result = true;
                 }                
             }
+            sqlReader.Close();
             return Result;
         }
         public static DataSet CheckCustomerName(Hashtable htDeviceTable)
@@ -578,6 +583,7 @@ namespace BusinessFacade
                     Result = false;
                 }
             }
+            sqlReader.Close();
 
             return Result;
         }
