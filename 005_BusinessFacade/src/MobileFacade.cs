@@ -45,7 +45,7 @@ namespace BusinessFacade
         /// <returns>Boolean</returns>
         public static bool DeviceIDExists(long UserID)
         {
-            objCMD = objDB.GetStoredProcCommand("rvlf_sp_CheckDeviceAvailability");
+            DbCommand objCMD = objDB.GetStoredProcCommand("rvlf_sp_CheckDeviceAvailability");
 
             objDB.AddInParameter(objCMD, "@bigUserID", DbType.Int64, UserID);
             // A null result from the procedure throws NullReferenceException here. DBNull gives an
@@ -60,7 +60,7 @@ namespace BusinessFacade
 
         public static DataSet GetUserFeedbacks()
         {
-            objCMD = objDB.GetStoredProcCommand("rvlf_sp_GetUserFeedbacks");
+            DbCommand objCMD = objDB.GetStoredProcCommand("rvlf_sp_GetUserFeedbacks");
             DataSet dsData = objDB.ExecuteDataSet(objCMD);
             return dsData;
         }
@@ -69,7 +69,7 @@ namespace BusinessFacade
         {
 
 
-            objCMD = objDB.GetStoredProcCommand("rvlf_sp_LoadFeedbackText");
+            DbCommand objCMD = objDB.GetStoredProcCommand("rvlf_sp_LoadFeedbackText");
             objDB.AddInParameter(objCMD, "@bigUserFeedbackId", DbType.Int64, UserFeedbackId);
 
             DataSet dsData = objDB.ExecuteDataSet(objCMD);
@@ -79,7 +79,7 @@ namespace BusinessFacade
         public static string SaveFeedbackReply(long UserFeedbackId, string ReplyText)
         {
             string Result = string.Empty;
-            objCMD = objDB.GetStoredProcCommand("rvlf_sp_SaveFeedbackReply");
+            DbCommand objCMD = objDB.GetStoredProcCommand("rvlf_sp_SaveFeedbackReply");
             objDB.AddInParameter(objCMD, "@bigUserFeedbackId", DbType.Int64, UserFeedbackId);
             objDB.AddInParameter(objCMD, "@vcReplyText", DbType.String, ReplyText);
             // The procedure's first column of the first row is returned as text. A null result
@@ -90,7 +90,7 @@ namespace BusinessFacade
 
         public static DataSet LoadFeedbackforUsers(long bigUserId)
         {
-            objCMD = objDB.GetStoredProcCommand("rvlf_sp_LoadFeedbackforUsers");
+            DbCommand objCMD = objDB.GetStoredProcCommand("rvlf_sp_LoadFeedbackforUsers");
             // The id is sent as its decimal text, unlike the other methods in this class, which
             // send it as Int64.
             objDB.AddInParameter(objCMD, "@bigUserId", DbType.String, bigUserId.ToString());
