@@ -10,9 +10,8 @@ using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
 namespace BusinessFacade
 {
     /// <summary>
-    /// Static data access for report, alarm and scheduled-report procedures. Every method shares
-    /// one static command field, so two calls running at once can overwrite each other's command
-    /// between building it and executing it.
+    /// Static data access for report, alarm and scheduled-report procedures. The command field is
+    /// per thread, so two calls running at once on different threads each use their own command.
     /// </summary>
     public class ReportsFacade
     {
@@ -23,15 +22,17 @@ namespace BusinessFacade
         /// </summary>
         public static string sqlConnection = WebConfigEnDecryption.WebConfigDecrypt(System.Configuration.ConfigurationManager.AppSettings["Constring"].ToString());
 
+        [ThreadStatic]
         public static DbCommand objCMD;
         public static Database objDB = new SqlDatabase(sqlConnection);
         /// <summary>
-        /// objCMD is null until a static method has assigned it, so constructing an instance before
-        /// any call throws a NullReferenceException.
+        /// objCMD is null until a static method has assigned it, so it is only configured when
+        /// assigned.
         /// </summary>
         public ReportsFacade()
         {
-            objCMD.CommandType = CommandType.StoredProcedure;
+            if (objCMD != null)
+                objCMD.CommandType = CommandType.StoredProcedure;
         }
 
         public static DataSet GetCategoryTypes(long userID,long organizationID)
@@ -73,9 +74,9 @@ namespace BusinessFacade
             // bool.ToString() yields "True" or "False", which SQL Server converts to a bit value
             // of 1 or 0.
             objDB.AddInParameter(objCMD, "@bitIsAccept", DbType.String, isAccept.ToString());
-            // This uses the current culture's date format, so the server's conversion depends on
-            // the web server's locale settings.
-            objDB.AddInParameter(objCMD, "@dtTransactionDateTime", DbType.String, transactTime.ToString());
+            // This uses the culture-independent sortable date format, so the server's conversion
+            // does not depend on the web server's locale settings.
+            objDB.AddInParameter(objCMD, "@dtTransactionDateTime", DbType.String, transactTime.ToString("s"));
             objDB.AddInParameter(objCMD, "@bigUserId", DbType.String,userID);
             objDB.AddInParameter(objCMD, "@comments", DbType.String, comments);
 
@@ -206,8 +207,8 @@ namespace BusinessFacade
       objDB.AddInParameter(objCMD, "@intSortDirection", DbType.String, SortDirection.ToString());
       objDB.AddInParameter(objCMD, "@intFileExtension", DbType.String, FileExtension.ToString());
       objDB.AddInParameter(objCMD, "@intFrequency", DbType.String, Frequency.ToString());
-      // Unlike the dates above, this one uses the current-culture format.
-      objDB.AddInParameter(objCMD, "@dtNextGenerationDateTime", DbType.String, NextGenerationDateTime.ToString());
+      // Unlike the dates above, this one uses the culture-independent sortable format.
+      objDB.AddInParameter(objCMD, "@dtNextGenerationDateTime", DbType.String, NextGenerationDateTime.ToString("s"));
 
       // Created and modified times are both stamped in UTC at call time. The two values are read
       // separately and can differ by a tick.
@@ -266,7 +267,7 @@ namespace BusinessFacade
     /// <summary>
     /// Only canGenerate and the id are always sent. Each null date is left out so the procedure can
     /// handle it, for example by leaving that column unchanged. Each date that is present is
-    /// formatted in the current culture.
+    /// formatted in the culture-independent sortable format.
     /// </summary>
     public static void UpdateScheduledReportNextGeneration(long scheduledReportID, bool canGenerate, DateTime? nextGenerationDateTime, DateTime? nextStartDate, DateTime? nextEndDate, DateTime? lastGeneratedDateTime)
     {
@@ -277,20 +278,20 @@ namespace BusinessFacade
         objDB.AddInParameter(objCMD, "@bigScheduledID", DbType.String, scheduledReportID.ToString());
         if (nextStartDate != null)
         {
-          objDB.AddInParameter(objCMD, "@dtNextStartDate", DbType.String, nextStartDate.ToString());
+          objDB.AddInParameter(objCMD, "@dtNextStartDate", DbType.String, nextStartDate.Value.ToString("s"));
         }
         if (nextEndDate != null)
         {
-          objDB.AddInParameter(objCMD, "@dtNextEndDate", DbType.String, nextEndDate.ToString());
+          objDB.AddInParameter(objCMD, "@dtNextEndDate", DbType.String, nextEndDate.Value.ToString("s"));
         }
         objDB.AddInParameter(objCMD, "@bitCanGenerate", DbType.String, canGenerate.ToString());
         if (nextGenerationDateTime != null)
         {
-          objDB.AddInParameter(objCMD, "@dtNextGenerationDate", DbType.String, nextGenerationDateTime.ToString());
+          objDB.AddInParameter(objCMD, "@dtNextGenerationDate", DbType.String, nextGenerationDateTime.Value.ToString("s"));
         }
         if (lastGeneratedDateTime != null)
         {
-          objDB.AddInParameter(objCMD, "@dtLastGeneratedDateTime", DbType.String, lastGeneratedDateTime.ToString());
+          objDB.AddInParameter(objCMD, "@dtLastGeneratedDateTime", DbType.String, lastGeneratedDateTime.Value.ToString("s"));
         }
         objDB.ExecuteNonQuery(objCMD);
       }
@@ -350,7 +351,7 @@ namespace BusinessFacade
 
     /// <summary>
     /// Runs with no timeout (CommandTimeout 0) on its own new connection. If ExecuteNonQuery
-    /// throws, the close and dispose calls are skipped. Rethrowing with "throw ex" resets the
+    /// throws, the close and dispose calls still run. Rethrowing with "throw ex" resets the
     /// exception's stack trace.
     /// </summary>
     public static void ExecuteCommand(string sql, Hashtable param)
@@ -358,12 +359,18 @@ namespace BusinessFacade
       try
       {
         SqlCommand cmd = GetDataCommand(sql, param);
-        // GetDataCommand already sets this to 0.
-        cmd.CommandTimeout = 0;
-        cmd.ExecuteNonQuery();
-        cmd.Connection.Close();
-        cmd.Connection.Dispose();
-        cmd.Dispose();
+        try
+        {
+          // GetDataCommand already sets this to 0.
+          cmd.CommandTimeout = 0;
+          cmd.ExecuteNonQuery();
+        }
+        finally
+        {
+          cmd.Connection.Close();
+          cmd.Connection.Dispose();
+          cmd.Dispose();
+        }
 
       }
       catch (Exception ex)
