@@ -8,23 +8,25 @@ using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
 namespace BusinessFacade
 {
   /// <summary>
-  /// Static data access for routing procedures. It has its own shared static command field, so
-  /// concurrent callers can overwrite each other's command.
+  /// Static data access for routing procedures. It has its own static command field, held per
+  /// thread, so concurrent callers do not share a command.
   /// </summary>
   public class RoutingFacade
   {
     public static string sqlConnection = WebConfigEnDecryption.WebConfigDecrypt(System.Configuration.ConfigurationManager.AppSettings["Constring"].ToString());
 
+    [ThreadStatic]
     public static DbCommand objCMD;
     public static Database objDB = new SqlDatabase(sqlConnection);
 
     /// <summary>
-    /// objCMD is null until a static method has assigned it, so constructing an instance before any
-    /// call throws.
+    /// objCMD is null until a static method has assigned it, so it is only configured when
+    /// assigned.
     /// </summary>
     public RoutingFacade()
     {
-      objCMD.CommandType = CommandType.StoredProcedure;
+      if (objCMD != null)
+        objCMD.CommandType = CommandType.StoredProcedure;
     }
 
     public static DataSet GetOrgData(long OrganizationID)
