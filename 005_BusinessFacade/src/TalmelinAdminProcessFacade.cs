@@ -5,6 +5,7 @@ using System.Data.Common;
 using System.Data.SqlClient;
 using System.Data;
 using System.Configuration;
+using System.Globalization;
 namespace BusinessFacade
 {
     public class TalmelinAdminProcessFacade
@@ -24,12 +25,15 @@ namespace BusinessFacade
         /// Shared by all methods: every method assigns a fresh stored procedure command here before
         /// adding parameters, so a command is never carried over from a previous call.
         /// </summary>
+        [ThreadStatic]
         public static DbCommand objCMD;
+        [ThreadStatic]
         public static SqlDataReader sqlReader;
 
         public TalmelinAdminProcessFacade()
         {
-            objCMD.CommandType = CommandType.StoredProcedure;
+            if (objCMD != null)
+                objCMD.CommandType = CommandType.StoredProcedure;
         }
 
         #region "Load Countries"
@@ -141,9 +145,9 @@ namespace BusinessFacade
                 objDB.AddInParameter(objCMD, "@vcContactEmailID", DbType.String, contactEmailID);
                 objDB.AddInParameter(objCMD, "@vcContactPhoneno", DbType.String, contactPhoneno);
                 objDB.AddInParameter(objCMD, "@bigProcessedBy", DbType.String, processedBy.ToString());
-                // DateTime.ToString() formats with the current thread culture, so the text the
-                // procedure receives depends on the server's regional settings.
-                objDB.AddInParameter(objCMD, "@dtProcessedOn", DbType.String, processedOn.ToString());
+                // Formatted in the invariant sortable pattern, so the text the procedure receives
+                // does not depend on the server's regional settings.
+                objDB.AddInParameter(objCMD, "@dtProcessedOn", DbType.String, processedOn.ToString("s", CultureInfo.InvariantCulture));
                 // Unlike organizationID, the nullable limits below are always added; a null value
                 // is still sent through ToString() instead of being omitted.
                 objDB.AddInParameter(objCMD, "@intTotalNoOfEmails", DbType.String, totalNoOfEmails.ToString());
@@ -307,7 +311,7 @@ namespace BusinessFacade
                 objDB.AddInParameter(objCMD, "@vcContactEmailID", DbType.String, contactEmailID);
                 objDB.AddInParameter(objCMD, "@vcContactPhoneno", DbType.String, contactPhoneno);
                 objDB.AddInParameter(objCMD, "@bigProcessedBy", DbType.String, processedBy.ToString());
-                // Formatted with the current thread culture, as in SaveOrganization.
+                // Formatted with the current thread culture.
                 objDB.AddInParameter(objCMD, "@dtProcessedOn", DbType.String, processedOn.ToString());
                 objDB.AddInParameter(objCMD, "@intTotalNoOfEmails", DbType.String, totalNoOfEmails.ToString());
                 objDB.AddInParameter(objCMD, "@intTotalNoOfSMS", DbType.String, totalNoOfSMS.ToString());
@@ -523,6 +527,10 @@ namespace BusinessFacade
             {
                 throw;
             }
+            finally
+            {
+                if (sqlReader != null) sqlReader.Close();
+            }
             return _isExists;
         }
         #endregion
@@ -588,6 +596,10 @@ namespace BusinessFacade
             catch
             {
                 throw;
+            }
+            finally
+            {
+                if (sqlReader != null) sqlReader.Close();
             }
             return _isExceeds;
         }
