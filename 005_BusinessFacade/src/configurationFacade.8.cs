@@ -31,19 +31,22 @@ namespace BusinessFacade
             objDB.AddInParameter(objCMD, "@bigBranchId", System.Data.DbType.String, bigBranchId.ToString());
             // Only the inner SqlDataReader is read here. The loop below reads every row the
             // procedure returns.
-            sqlReader = (SqlDataReader)((DataReaderWrapper)objDB.ExecuteReader(objCMD)).InnerReader;
-            // The last row read decides the result. If no rows come back, the method returns true.
-            while (sqlReader.Read())
+            using (IDataReader dataReader = objDB.ExecuteReader(objCMD))
             {
-                // Only a Result of "0" counts as no duplicate. Any other value, including a DBNull
-                // (whose ToString gives an empty text), is treated as a duplicate.
-                if (sqlReader["Result"].ToString().Equals("0"))
+                sqlReader = (SqlDataReader)((DataReaderWrapper)dataReader).InnerReader;
+                // The last row read decides the result. If no rows come back, the method returns true.
+                while (sqlReader.Read())
                 {
-                    CheckDuplicate = false;
-                }
-                else
-                {
-                    CheckDuplicate = true;
+                    // Only a Result of "0" counts as no duplicate. Any other value, including a DBNull
+                    // (whose ToString gives an empty text), is treated as a duplicate.
+                    if (sqlReader["Result"].ToString().Equals("0"))
+                    {
+                        CheckDuplicate = false;
+                    }
+                    else
+                    {
+                        CheckDuplicate = true;
+                    }
                 }
             }
             return CheckDuplicate;
@@ -146,17 +149,20 @@ namespace BusinessFacade
             objDB.AddInParameter(objCMD, "@vcLocalityName", System.Data.DbType.String, vcLocalityName);
             objDB.AddInParameter(objCMD, "@bigBranchId", System.Data.DbType.String, bigBranchId.ToString());
             // The last row's Result wins, exactly as in the vehicle check.
-            sqlReader = (SqlDataReader)((DataReaderWrapper)objDB.ExecuteReader(objCMD)).InnerReader;
-            while (sqlReader.Read())
+            using (IDataReader dataReader = objDB.ExecuteReader(objCMD))
             {
-                // Any Result other than "0" counts as a duplicate.
-                if (sqlReader["Result"].ToString().Equals("0"))
+                sqlReader = (SqlDataReader)((DataReaderWrapper)dataReader).InnerReader;
+                while (sqlReader.Read())
                 {
-                    CheckDuplicate = false;
-                }
-                else
-                {
-                    CheckDuplicate = true;
+                    // Any Result other than "0" counts as a duplicate.
+                    if (sqlReader["Result"].ToString().Equals("0"))
+                    {
+                        CheckDuplicate = false;
+                    }
+                    else
+                    {
+                        CheckDuplicate = true;
+                    }
                 }
             }
             return CheckDuplicate;
@@ -364,17 +370,20 @@ namespace BusinessFacade
             objDB.AddInParameter(objCMD, "@vcShiftName", System.Data.DbType.String, vcShiftName);
             objDB.AddInParameter(objCMD, "@bigBranchId", System.Data.DbType.String, bigBranchId.ToString());
             objDB.AddInParameter(objCMD, "@bigShiftId", System.Data.DbType.String, bigShiftId.ToString());
-            sqlReader = (SqlDataReader)((DataReaderWrapper)objDB.ExecuteReader(objCMD)).InnerReader;
-            while (sqlReader.Read())
+            using (IDataReader dataReader = objDB.ExecuteReader(objCMD))
             {
-                // As in the other checks, only a Result of "0" lets the save go ahead.
-                if (sqlReader["Result"].ToString().Equals("0"))
+                sqlReader = (SqlDataReader)((DataReaderWrapper)dataReader).InnerReader;
+                while (sqlReader.Read())
                 {
-                    CheckDuplicate = false;
-                }
-                else
-                {
-                    CheckDuplicate = true;
+                    // As in the other checks, only a Result of "0" lets the save go ahead.
+                    if (sqlReader["Result"].ToString().Equals("0"))
+                    {
+                        CheckDuplicate = false;
+                    }
+                    else
+                    {
+                        CheckDuplicate = true;
+                    }
                 }
             }
             return CheckDuplicate;
@@ -488,17 +497,20 @@ namespace BusinessFacade
             objCMD = objDB.GetStoredProcCommand("rvlf_sp_CheckLeaveDay");
             objDB.AddInParameter(objCMD, "@bigEmployeeId", System.Data.DbType.String, bigEmployeeId.ToString());
             objDB.AddInParameter(objCMD, "@dtExceptionDate", System.Data.DbType.String, dtExceptionDate.ToString());
-            sqlReader = (SqlDataReader)((DataReaderWrapper)objDB.ExecuteReader(objCMD)).InnerReader;
-            while (sqlReader.Read())
+            using (IDataReader dataReader = objDB.ExecuteReader(objCMD))
             {
-                // The last row returned decides the outcome.
-                if (sqlReader["Result"].ToString().Equals("0"))
+                sqlReader = (SqlDataReader)((DataReaderWrapper)dataReader).InnerReader;
+                while (sqlReader.Read())
                 {
-                    CheckValidOutTime = false;
-                }
-                else
-                {
-                    CheckValidOutTime = true;
+                    // The last row returned decides the outcome.
+                    if (sqlReader["Result"].ToString().Equals("0"))
+                    {
+                        CheckValidOutTime = false;
+                    }
+                    else
+                    {
+                        CheckValidOutTime = true;
+                    }
                 }
             }
             return CheckValidOutTime;
@@ -518,16 +530,19 @@ namespace BusinessFacade
             // Both range ends are nullable. A missing end is sent as empty text.
             objDB.AddInParameter(objCMD, "@dtRequisitionFromDate", System.Data.DbType.String, dtRequisitionFromDate.ToString());
             objDB.AddInParameter(objCMD, "@dtRequisitionToDate", System.Data.DbType.String, dtRequisitionToDate.ToString());
-            sqlReader = (SqlDataReader)((DataReaderWrapper)objDB.ExecuteReader(objCMD)).InnerReader;
-            while (sqlReader.Read())
+            using (IDataReader dataReader = objDB.ExecuteReader(objCMD))
             {
-                if (sqlReader["Result"].ToString().Equals("0"))
+                sqlReader = (SqlDataReader)((DataReaderWrapper)dataReader).InnerReader;
+                while (sqlReader.Read())
                 {
-                    CheckValidOutTime = false;
-                }
-                else
-                {
-                    CheckValidOutTime = true;
+                    if (sqlReader["Result"].ToString().Equals("0"))
+                    {
+                        CheckValidOutTime = false;
+                    }
+                    else
+                    {
+                        CheckValidOutTime = true;
+                    }
                 }
             }
             return CheckValidOutTime;
