@@ -19,7 +19,7 @@ public class UserGroupPrivileges
     {
         if (string.IsNullOrEmpty(moduleID))
         {
-            return SessionUserGroupPrivileges[sessionID] as DataTable;
+            return HttpContext.Current.Session["UserGroupPrivileges"] as DataTable;
 
         }
 
