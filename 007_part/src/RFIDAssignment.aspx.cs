@@ -560,9 +560,9 @@ public partial class Forms_RFIDAssignment : System.Web.UI.Page
             {
                 if (oReader.HasRows)
                 {
-                    // Every row returned by the reader triggers a save. If more than one row is
-                    // returned, SaveRFIDoperation runs once per row.
-                    while (oReader.Read())
+                    // Only the first row returned by the reader triggers a save, so
+                    // SaveRFIDoperation runs once even if more than one row is returned.
+                    if (oReader.Read())
                     {
 
 
@@ -933,7 +933,7 @@ public partial class Forms_RFIDAssignment : System.Web.UI.Page
             ASPxGridViewExporter1.Landscape = true;
             ASPxGridViewExporter1.LeftMargin = 30;
             ASPxGridViewExporter1.RightMargin = 30;
-            // For Arabic, a PDF request is exported as RTF but still written out with the "pdf"
+            // For Arabic, a PDF request is exported as RTF and written out with the "rtf"
             // type.
             bool _Arabic = (this.ViewState["UserLang"].ToString() == "LanguageArNew" ? true : false);
             string HeaderCaption = resourceManagerMultiLang.GetString("Caption_RFIDVehicleAssignment") + " - " + resourceManagerMultiLang.GetString("Caption_Rpt_VehicleName") + " : " + ddlVehicle.SelectedItem.Text;
@@ -950,7 +950,7 @@ public partial class Forms_RFIDAssignment : System.Web.UI.Page
                             compositeLink.PrintingSystem.ExportToRtf(stream);
                         else
                             compositeLink.PrintingSystem.ExportToPdf(stream);
-                        Export_Grid.WriteToResponse(this.Page, "VehicleRFIDAssignment_Details", true, "pdf", stream);
+                        Export_Grid.WriteToResponse(this.Page, "VehicleRFIDAssignment_Details", true, (_Arabic ? "rtf" : "pdf"), stream);
                         break;
                     case "xls":
                         compositeLink.PrintingSystem.ExportToXls(stream);
