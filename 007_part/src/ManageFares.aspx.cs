@@ -174,7 +174,8 @@ public void LoadLoginDetailsInViewState()
             {
                 FormsAuthentication.SignOut();
                 string strScript = "<script language='javascript' type='text/javascript'>";
-                strScript = strScript + "CyrivioCustomAlerts('" + resourceManager.GetString("Alert_Session_Closed") + "');";
+                if (resourceManager != null)
+                    strScript = strScript + "CyrivioCustomAlerts('" + resourceManager.GetString("Alert_Session_Closed") + "');";
                 strScript += "location.href='../Login.aspx';";
                 strScript += " </script>";
                 ScriptManager.RegisterStartupScript(this, this.GetType(), "errorScript", strScript, false);
