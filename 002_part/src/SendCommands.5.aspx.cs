@@ -463,6 +463,7 @@ public partial class Forms_SendCommands : System.Web.UI.Page
                     break;
                 case "w":
                     trWriteEEProm_APNChange.Visible = true;
+                    FillCommModes();
                     rbtAPNChange.Checked = false;
                     rbtWriteEEPROM.Checked = true;
                     // Setting Checked in code does not raise CheckedChanged. The handler is called
