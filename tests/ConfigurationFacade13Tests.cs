@@ -25,6 +25,33 @@ public class ConfigurationFacade13Tests
     }
 
     [Fact]
+    public void AnImportThatFailsKeepsTheRowsItWouldReplace()
+    {
+        DataTable schools = new DataTable();
+        schools.Columns.Add("SchoolID", typeof(long));
+        schools.Columns.Add("SchoolName");
+        schools.Columns.Add("OrganizationID", typeof(long));
+        schools.Rows.Add(24004L, "River School", 1L);
+        ConfigurationFacade.InsertInto_AI_Tbl_SchoolMaster(schools, "1");
+        DataTable students = new DataTable();
+        students.Columns.Add("StudentMasterID", typeof(long));
+        students.Columns.Add("StudentID");
+        students.Columns.Add("StudentFirstName");
+        students.Columns.Add("SchoolID", typeof(long));
+        students.Columns.Add("OrganizationID", typeof(long));
+        students.Rows.Add(24004L, "ST-004", "Ria", 24004L, 1L);
+        ConfigurationFacade.InsertInto_AI_Tbl_UserRights(students, "1");
+
+        schools.Columns.Add("Motto");
+        students.Columns.Add("Motto");
+        Assert.ThrowsAny<Exception>(() => ConfigurationFacade.InsertInto_AI_Tbl_SchoolMaster(schools, "1"));
+        Assert.ThrowsAny<Exception>(() => ConfigurationFacade.InsertInto_AI_Tbl_UserRights(students, "1"));
+
+        Assert.Contains(24004L, Ids(ConfigurationFacade.GetSchoolDetails("1").Tables[0], "SchoolID"));
+        Assert.Equal("1", ConfigurationFacade.StudentIDExist("ST-004"));
+    }
+
+    [Fact]
     public void ImportedSchoolsAndStudentsReplaceTheirRowsAndAreFound()
     {
         DataTable schools = new DataTable();

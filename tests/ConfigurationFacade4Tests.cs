@@ -184,6 +184,10 @@ public class ConfigurationFacade4Tests
         DataTable listed = ConfigurationFacade.GetDriverDetails(null, 21000, 21000).Tables[0];
         Assert.Equal("L-21011", listed.Select("DriverName = 'Hamid Import'").Single()["LicenseNo"]);
         Assert.Equal(21012L, Convert.ToInt64(listed.Select("DriverName = 'Karim New'").Single()["DriverId"]));
+
+        drivers.Columns.Add("Motto");
+        Assert.ThrowsAny<Exception>(() => ConfigurationFacade.InsertInto_AI_Tbl_DriverMaster(drivers, "21000"));
+        Assert.Single(ConfigurationFacade.GetDriverDetails(null, 21000, 21000).Tables[0].Select("DriverName = 'Karim New'"));
     }
 
     [Fact]

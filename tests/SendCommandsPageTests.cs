@@ -114,6 +114,30 @@ public class SendCommandsPageTests
     }
 
     [Fact]
+    public void EachReportIntervalSendsTheSecondsOfItsLabel()
+    {
+        Open();
+        string html = Choose("Set report interval");
+
+        Assert.Contains("<option value=\"3\">5 mins</option><option value=\"4\">8 mins</option>", html);
+        Post("ddlRPTInterval", "4", "btnSend", "Send");
+        Assert.Equal("F 00480", LastSent(109001));
+    }
+
+    [Fact]
+    public void SendingAnApnChangeStoresTheVehiclesNewCommunicationMode()
+    {
+        Open("109002", "Reefer 02");
+        Choose("Write EEPROM / change APN");
+        string html = Post("__EVENTTARGET", "rbtAPNChange", "EEPROM", "rbtAPNChange");
+        string sms = Regex.Match(html, "<option value=\"(\\d+)\"[^>]*>SMS</option>").Groups[1].Value;
+
+        Post("EEPROM", "rbtAPNChange", "ddlAPNChange", sms, "btnSend", "Send");
+
+        Assert.Equal(21002L, Convert.ToInt64(FleetDatabase.Scalar("SELECT CommModeId FROM Vehicles WHERE BoxId = 109002")));
+    }
+
+    [Fact]
     public void ACommandNoDeviceAnswersTimesOutAfterItsDeadline()
     {
         Open("109002", "Reefer 02");

@@ -98,6 +98,7 @@ public class ShiftMasterPageTests
         string noTime = PostForm(Shift("Early", "Hr", "00", "17", "Min", "ibtnAddShift"));
         Assert.Contains(">Please select the shift in time.<", noTime);
         Assert.Contains(">Please select the shift out minutes.<", noTime);
+        Assert.Contains("alert('Shift details could not be saved. Please check the entered values.');", noTime);
         Assert.DoesNotContain("saved successfully", noTime);
         Assert.DoesNotContain("<td>Early</td>", browser.Get(Page).Content.ReadAsStringAsync().Result);
     }
