@@ -119,6 +119,23 @@ public class SparesRequestPageTests
     }
 
     [Fact]
+    public void EquipmentAddedAgainWithOtherItemsIsMailedWithTheNewItems()
+    {
+        string maildir = Path.Combine(FleetDatabase.RepositoryRoot, "run", "mail", "new");
+        string[] before = Directory.Exists(maildir) ? Directory.GetFiles(maildir) : new string[0];
+        ChooseEquipment();
+        Add("111001", "2", "111001", "3");
+        ChooseAgain("111001");
+
+        Add("111001", "0", "111003", "4");
+        browser.Post(Page, Fields("btnSendMail", "Send Request", "ddlCustomerID", "111001", "ddlDevice", "- Select -", "ddlEquipment", "- Select -"));
+
+        string body = Body(Directory.GetFiles(maildir).Except(before).Single());
+        Assert.Contains("<td>Hose 2m</td>", body);
+        Assert.DoesNotContain("Seal Kit", body);
+    }
+
+    [Fact]
     public void ViewShowsTheRowsOfASavedRequestReadOnly()
     {
         browser.LogIn("stores11", "Stores@123");
