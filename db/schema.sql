@@ -683,7 +683,7 @@ CREATE TABLE IF NOT EXISTS Positions (
     KEY (BoxId, DateTimeGps)
 );
 
--- Tables first needed by ConfigurationFacade.2.cs and ConfigurationFacade.3.cs
+-- Tables first needed by ConfigurationFacade.Fleets.cs and ConfigurationFacade.Assignments.cs
 -- (Fleets columns, FleetUsers, Titles, VehicleDocuments, VehicleTypes, Notifications, ItemTypes, Items,
 -- EquipmentAssignments and rvlfStudentMaster as the other facades define them)
 ALTER TABLE Fleets ADD COLUMN IF NOT EXISTS Description VARCHAR(200) NULL;
@@ -862,7 +862,7 @@ CREATE TABLE IF NOT EXISTS StudentEvents (
     DateTimeEvent DATETIME NOT NULL
 );
 
--- Tables first needed by ConfigurationFacade.7.cs and configurationFacade.8.cs (employee transport:
+-- Tables first needed by ConfigurationFacade.EmployeesAndRoutes.cs and ConfigurationFacade.ShiftsAndRequisitions.cs (employee transport:
 -- employees, their shifts, localities, zones, routes, offices, requisitions, leave and trip sheets).
 -- A branch (bigBranchId) is an organisation.
 CREATE TABLE IF NOT EXISTS Employees (
@@ -1050,14 +1050,14 @@ CREATE TABLE IF NOT EXISTS VehicleModels (
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS EngineNo VARCHAR(50) NULL;
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS ChassisNo VARCHAR(50) NULL;
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS InsuranceType VARCHAR(50) NULL;
--- Read by rvlf_sp_CheckVehicleInfo and rvlf_sp_GetVehiclesInfo, which ConfigurationFacade.3 and .11 call too.
+-- Read by rvlf_sp_CheckVehicleInfo and rvlf_sp_GetVehiclesInfo, which ConfigurationFacade.Assignments and ConfigurationFacade.FleetAndRouteAssignments call too.
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS AppVehicleName VARCHAR(100) NULL;
 -- Months after which a branch's passwords expire.
 ALTER TABLE Organizations ADD COLUMN IF NOT EXISTS PasswordExpiryMonths TINYINT NULL;
 
--- Tables first needed by ConfigurationFacade.14.cs and ConfigurationFacade.15.cs
+-- Tables first needed by ConfigurationFacade.FaresAndTyres.cs and ConfigurationFacade.TyreMappingAndFuel.cs
 
--- Vendors of an organisation, as ConfigurationFacade.13.cs defines them: vehicle (transport)
+-- Vendors of an organisation, as ConfigurationFacade.SchoolsAndVendors.cs defines them: vehicle (transport)
 -- vendors and tyre vendors, told apart by VendorType.
 CREATE TABLE IF NOT EXISTS Vendors (
     VendorId INT AUTO_INCREMENT PRIMARY KEY,
@@ -1126,7 +1126,7 @@ CREATE TABLE IF NOT EXISTS SalikFares (
     DateTimeCreated DATETIME NOT NULL
 );
 
--- Tyres bought from a vendor (the organisation's tyre stock), as ConfigurationFacade.13.cs defines it.
+-- Tyres bought from a vendor (the organisation's tyre stock), as ConfigurationFacade.SchoolsAndVendors.cs defines it.
 CREATE TABLE IF NOT EXISTS TyreStock (
     TyreStockId BIGINT AUTO_INCREMENT PRIMARY KEY,
     OrganizationId BIGINT NOT NULL,
@@ -1505,7 +1505,7 @@ CREATE TABLE IF NOT EXISTS KPIAssignments (
     Position INT NULL
 );
 
--- Tables first needed by ConfigurationFacade.11.cs and ConfigurationFacade.13.cs
+-- Tables first needed by ConfigurationFacade.FleetAndRouteAssignments.cs and ConfigurationFacade.SchoolsAndVendors.cs
 ALTER TABLE Users ADD COLUMN IF NOT EXISTS IButtonId VARCHAR(50) NULL;
 ALTER TABLE Organizations ADD COLUMN IF NOT EXISTS ContactPerson VARCHAR(100) NULL;
 ALTER TABLE Organizations ADD COLUMN IF NOT EXISTS ContactEmail VARCHAR(100) NULL;
@@ -1684,7 +1684,7 @@ ALTER TABLE Vendors ADD COLUMN IF NOT EXISTS ExCostPerHr DECIMAL(12,2) NULL;
 -- Tables first needed by HistoryFacade.cs, MobileFacade.cs and RoutingFacade.cs
 -- (IF NOT EXISTS: tables other blocks define too (Geozones, Landmarks, BoxMessageTypes and BoxMessagesIn
 -- as GeozoneFacade.cs's block, UserLogins as FleetMaintenanceFacade.cs's, Shifts, Zones, Employees and
--- Routes as ConfigurationFacade.7.cs's), whichever block comes first).
+-- Routes as ConfigurationFacade.EmployeesAndRoutes.cs's), whichever block comes first).
 ALTER TABLE Vehicles ADD COLUMN IF NOT EXISTS IsAsset BOOLEAN NOT NULL DEFAULT 0;
 
 ALTER TABLE BoxMessageTypes ADD COLUMN IF NOT EXISTS IsAdminOnly BOOLEAN NOT NULL DEFAULT 0;
@@ -1724,7 +1724,7 @@ CREATE TABLE IF NOT EXISTS RouteStops (
 -- Tables first needed by RFIDAssignment: the key each RFID card sends to the device.
 ALTER TABLE RFIDDrivers ADD COLUMN IF NOT EXISTS IButtonKey VARCHAR(50) NULL;
 
--- Tables first needed by ConfigurationFacade.9.cs and ConfigurationFacade.10.cs
+-- Tables first needed by ConfigurationFacade.VendorsAndUserGroups.cs and ConfigurationFacade.NewsFuelAndImports.cs
 -- A scheduled request also keeps the date it was made, the distance, comments, the pick-up point and
 -- the shift-in and shift-out time of each weekday.
 ALTER TABLE VehicleRequisitions ADD COLUMN IF NOT EXISTS DateRequested DATETIME NULL;
@@ -1852,7 +1852,7 @@ ALTER TABLE RFIDDrivers ADD COLUMN IF NOT EXISTS IButtonName VARCHAR(100) NULL;
 ALTER TABLE RFIDDrivers ADD COLUMN IF NOT EXISTS KeyType VARCHAR(50) NOT NULL DEFAULT '1';
 
 -- Tables first needed by LicensingFacade.cs, TalmelinAdminProcessFacade.cs, ConfigurationFacade.cs,
--- ConfigurationFacade.5.cs and ConfigurationFacade.17.cs. Drivers are the RFIDDrivers rows (the
+-- ConfigurationFacade.DriverSettings.cs and ConfigurationFacade.Encryption.cs. Drivers are the RFIDDrivers rows (the
 -- iButton id is the driver id); messages received from a device are BoxMessagesIn rows.
 -- The operations a module offers (OperationTypeId as UserGroupPrivileges holds it).
 CREATE TABLE IF NOT EXISTS OperationTypes (
@@ -2069,8 +2069,8 @@ CREATE TABLE IF NOT EXISTS VehicleSchedules (
     DateTimeAssigned DATETIME NULL
 );
 
--- Tables first needed by ConfigurationFacade.4.cs and ConfigurationFacade.6.cs. Drivers are the
--- RFIDDrivers rows (the iButton id is the driver id), as ConfigurationFacade.5.cs has them.
+-- Tables first needed by ConfigurationFacade.DevicesAndDrivers.cs and ConfigurationFacade.DriverImportAndRoutes.cs. Drivers are the
+-- RFIDDrivers rows (the iButton id is the driver id), as ConfigurationFacade.DriverSettings.cs has them.
 -- The alarm level (severity) a box's sensor raises when it turns on.
 ALTER TABLE Sensors ADD COLUMN IF NOT EXISTS AlarmLevelOnId INT NULL;
 -- A device (Vehicles row): its firmware, protocol and severity template.
@@ -2279,7 +2279,7 @@ CREATE TABLE IF NOT EXISTS WriteParams (
     ParamName VARCHAR(100) NOT NULL
 );
 
--- Tables first needed by ConfigurationFacade.12.cs and ConfigurationFacade.16.cs
+-- Tables first needed by ConfigurationFacade.SeverityAndStudents.cs and ConfigurationFacade.AccidentsLeasesAndEsp.cs
 -- The period for which an organisation bought a package, and who assigned it.
 ALTER TABLE OrganizationPackages ADD COLUMN IF NOT EXISTS PurchasedOn DATETIME NULL;
 ALTER TABLE OrganizationPackages ADD COLUMN IF NOT EXISTS ExpiresOn DATETIME NULL;

@@ -112,7 +112,7 @@ INSERT INTO VehicleDailyDistance (BoxId, DistanceDate, DistanceKm)
 VALUES (18001, '2026-12-05', 120.50), (18001, '2026-12-06', 98.00), (18002, '2026-12-06', 45.25);
 INSERT INTO DashboardChartPositions (OrganizationId, UserId, ChartName, Position)
 VALUES (1, NULL, 'Alarms', 1), (1, NULL, 'SpeedAlerts', 2), (1, NULL, 'DrivingBehaviour', 3), (1, NULL, 'Distance', 4), (1, NULL, 'RAG', 5);
--- Rows for ConfigurationFacade.2.cs and ConfigurationFacade.3.cs
+-- Rows for ConfigurationFacade.Fleets.cs and ConfigurationFacade.Assignments.cs
 INSERT INTO UserGroups (UserGroupId, OrganizationId, UserGroupName) VALUES (20001, 1, 'Drivers');
 INSERT INTO UserGroupPrivileges (UserGroupId, ModuleId, OperationTypeId) VALUES (20001, 4, 15), (20001, 7, 15);
 INSERT INTO Users (UserId, OrganizationId, UserName, Password, FirstName, LastName, UserGroupId, LandingModuleId)
@@ -145,7 +145,7 @@ VALUES (20001, 'S-20001', 'Amal', 'Aziz', 1, 20001), (20002, 'S-20002', 'Bilal',
 INSERT INTO StudentEvents (StudentMasterID, BoxId, EventType, DateTimeEvent) VALUES
     (20001, 20001, 'In', '2026-12-01 07:10:00'), (20001, 20001, 'Out', '2026-12-01 07:50:00'),
     (20002, 20001, 'In', '2026-12-01 07:15:00'), (20002, 20001, 'Out', '2026-12-01 07:55:00');
--- Rows for ConfigurationFacade.7.cs and configurationFacade.8.cs: the employee transport of branch
+-- Rows for ConfigurationFacade.EmployeesAndRoutes.cs and ConfigurationFacade.ShiftsAndRequisitions.cs: the employee transport of branch
 -- (organisation) 22000 with its fleet 22000: shifts, a zone, routes, localities, an office, a manager
 -- and two employees, vehicles (one of vendor 22001), scheduled and unscheduled requests, leave, an
 -- exception day; and its transport desk user, logged in under web session 'session-22'.
@@ -195,7 +195,7 @@ INSERT INTO EmployeeLeaves (LeaveId, EmployeeId, LeaveFromDate, LeaveToDate, Sta
 VALUES (22001, 22003, '2026-12-24', '2026-12-26', 'Approved');
 INSERT INTO ExceptionDays (EmployeeId, ExceptionDate, ShiftInTime, ShiftOutTime)
 VALUES (22002, '2026-12-15', '10:00:00', '19:00:00');
--- Rows for ConfigurationFacade.14.cs and ConfigurationFacade.15.cs
+-- Rows for ConfigurationFacade.FaresAndTyres.cs and ConfigurationFacade.TyreMappingAndFuel.cs
 INSERT INTO Vehicles (BoxId, FleetId, VehicleDescription, CustomerName)
 VALUES (25001, 1, 'Van 25', 'Demo Customer'), (25002, 1, 'Reefer 25', 'Demo Customer');
 INSERT INTO VehicleTypes (VehicleTypeId, VehicleTypeName) VALUES (25001, 'Light Truck'), (25002, 'Trailer');
@@ -285,7 +285,7 @@ INSERT INTO KPIs (KpiId, KpiName, Description) VALUES (1, 'Vehicles', 'Vehicles 
 INSERT INTO KPIFilters (FilterId, FilterName) VALUES (1, 'Fleet'), (2, 'Vehicle'), (3, 'Period');
 INSERT INTO KPIAssignments (AssignmentId, KpiId, UserId, OrganizationId, CustTitle, FleetId, FilterIds, Position)
 VALUES (16001, 1, 1, 1, 'Workshop vehicles', 16000, '1', 1), (16002, 3, 1, 1, NULL, 16000, '1,2', 2);
--- Rows for ConfigurationFacade.11.cs
+-- Rows for ConfigurationFacade.FleetAndRouteAssignments.cs
 INSERT INTO Titles (TitleId, TitleName) VALUES (24001, 'Mr'), (24002, 'Ms'), (24003, 'Dr');
 UPDATE Users SET TitleId = 24001 WHERE UserId = 1;
 UPDATE Organizations SET ContactPerson = 'Fleet Desk', ContactEmail = 'fleet@demo.example', ContactPhone = '+1 555 0100',
@@ -304,7 +304,7 @@ INSERT INTO Partners (PartnerId, PartnerName, IsReseller, ContactPerson, Email) 
     (24001, 'Track Resellers', 1, 'R. Seller', 'sales@resellers.example'), (24002, 'Fix Garage', 0, 'G. Rage', 'desk@garage.example');
 INSERT INTO VehicleDocuments (BoxId, DocumentName, FilePath, UploadedBy, DateTimeUploaded)
 VALUES (24001, 'Registration', 'Documents/24001/registration.pdf', 1, '2026-12-01 09:00:00');
--- Rows for ConfigurationFacade.13.cs
+-- Rows for ConfigurationFacade.SchoolsAndVendors.cs
 INSERT INTO rvlfSchoolMaster (SchoolID, SchoolName, City, OrganizationID) VALUES (24001, 'Green Valley School', 'Springfield', 1);
 INSERT INTO rvlfStudentMaster (StudentMasterID, StudentID, StudentFirstName, StudentLastName, SchoolID, RFID, OrganizationID,
     ParentUserId, AllowmobAccess) VALUES (24001, 'ST-001', 'Amy', 'Pond', 24001, 'RF-24001', 1, 1, 1);
@@ -386,7 +386,7 @@ INSERT INTO Alarms (AlarmId, BoxId, AlarmLevelId, AlarmDesc, DateTimeCreated, Ac
 VALUES (113001, 1001, 1, 'Door opened', '2026-10-10 08:00:00', NULL, NULL),
        (113002, 1001, 3, 'Battery low', '2026-10-10 12:00:00', NULL, NULL),
        (113003, 1001, 2, 'Harsh braking', '2026-10-11 10:00:00', 1, '2026-10-11 10:05:00');
--- Rows for ConfigurationFacade.9.cs and ConfigurationFacade.10.cs: branch (organisation) 23000 with its
+-- Rows for ConfigurationFacade.VendorsAndUserGroups.cs and ConfigurationFacade.NewsFuelAndImports.cs: branch (organisation) 23000 with its
 -- desk user, two user groups, a fleet of two vehicles, an employee, a vendor, students, news and a tip,
 -- a fuel entry, an app model, a car make and model, two iButton keys (one on a vehicle) and an unread message.
 INSERT INTO Organizations (OrganizationId, OrganizationName) VALUES (23000, 'Campus Transport');
@@ -458,7 +458,7 @@ VALUES (112001, 112001, 112001, UTC_DATE() - INTERVAL 1 DAY + INTERVAL 8 HOUR, '
        (112002, 112001, 112002, UTC_DATE() - INTERVAL 1 DAY + INTERVAL 9 HOUR, 'Cargo Village', 'Logistics', 65.00, 8.00, 15.00, 2.40, 1),
        (112003, 112001, 112001, UTC_DATE() - INTERVAL 1 DAY + INTERVAL 17 HOUR, 'Terminal 3', 'Finance', 38.00, 4.00, 0, 2.40, 0);
 -- Rows for LicensingFacade.cs, TalmelinAdminProcessFacade.cs, ConfigurationFacade.cs,
--- ConfigurationFacade.5.cs and ConfigurationFacade.17.cs: organisation 19001 with a package of
+-- ConfigurationFacade.DriverSettings.cs and ConfigurationFacade.Encryption.cs: organisation 19001 with a package of
 -- modules, a fleet of two vehicles, a driver, its group and assignment.
 INSERT INTO Countries (CountryId, CountryName) VALUES (19001, 'India'), (19002, 'United Arab Emirates');
 INSERT INTO Solutions (SolutionId, SolutionName) VALUES (19001, 'Cold Chain');
@@ -499,7 +499,7 @@ INSERT INTO IncentiveSettings (IncentiveId, OrganizationId, IncentiveName, RateP
 VALUES (19001, 19001, 'Night run', 1.50, 1), (19002, 19001, 'Old rule', 0.50, 0);
 INSERT INTO DriverAssignments (AssignmentId, IButtonId, BoxId, FromDate, ToDate, FromTime, ToTime)
 VALUES (19001, 19001, 19002, '2026-12-01 00:00:00', '2026-12-05 00:00:00', '08:00:00', '16:00:00');
--- Rows for ConfigurationFacade.4.cs and ConfigurationFacade.6.cs
+-- Rows for ConfigurationFacade.DevicesAndDrivers.cs and ConfigurationFacade.DriverImportAndRoutes.cs
 INSERT INTO Organizations (OrganizationId, OrganizationName) VALUES (21000, 'Harbour Haulage'), (21900, 'Closing Couriers');
 INSERT INTO UserGroups (UserGroupId, OrganizationId, UserGroupName) VALUES (21000, 21000, 'Dispatchers'), (21900, 21900, 'Couriers');
 INSERT INTO Users (UserId, OrganizationId, UserName, Password, FirstName, LastName, UserGroupId, DefaultFleetId, MobileNo)
@@ -595,7 +595,7 @@ VALUES (109001, 4, 'RF4 v4.2', 'RF4-4.2.bin'), (109002, 3, 'RF3 v3.9', 'RF3-3.9.
 INSERT INTO CommandTypes (BoxCmdOutTypeCode, BoxcmdTypeDesc, CommandCode)
 VALUES (109001, 'Set report interval', 'F'), (109002, 'Set temperature ranges', 'T'), (109003, 'Set pressure ranges', 'P'),
        (109004, 'Set current ranges', 'E'), (109005, 'Write EEPROM / change APN', 'w'), (109006, 'Add RFID drivers', 'W37');
--- Rows for ConfigurationFacade.12.cs and ConfigurationFacade.16.cs
+-- Rows for ConfigurationFacade.SeverityAndStudents.cs and ConfigurationFacade.AccidentsLeasesAndEsp.cs
 INSERT INTO Packages (PackageId, PackageName) VALUES (26001, 'Gold Tracking'), (26002, 'Silver Tracking');
 INSERT INTO VehicleTypes (VehicleTypeId, VehicleTypeName) VALUES (26001, 'Reefer Truck');
 INSERT INTO Fleets (FleetId, OrganizationId, FleetName) VALUES (26001, 1, 'Reefer Fleet');

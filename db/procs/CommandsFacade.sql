@@ -67,7 +67,7 @@ BEGIN
 END //
 
 -- tiOprType 1 adds an MDT user, 2 updates user bigUserId, 3 deletes it. Without bigUserId and
--- bigOrganizationId (ConfigurationFacade.12), the user is the vehicle's one of id vcMDTUserId and the
+-- bigOrganizationId (ConfigurationFacade.SeverityAndStudents), the user is the vehicle's one of id vcMDTUserId and the
 -- organisation the vehicle's.
 CREATE OR REPLACE PROCEDURE rvlf_sp_SaveMDTUserTable(tiOprType INT, bigVehId BIGINT, vcMDTUserId VARCHAR(50),
     vcMDTUserName VARCHAR(100), vcMDTUserPassword VARCHAR(100), bigUserId BIGINT, bigOrganizationId BIGINT)
@@ -143,7 +143,7 @@ BEGIN
 END //
 
 -- tiOprType 1 assigns the messages of the comma list (or the one message intPrecannedMsgId, which
--- ConfigurationFacade.12 sends without an organisation) to the vehicle, any other unassigns them.
+-- ConfigurationFacade.SeverityAndStudents sends without an organisation) to the vehicle, any other unassigns them.
 CREATE OR REPLACE PROCEDURE rvlf_sp_SaveMDTMessageTable(tiOprType INT, bigVehId BIGINT, tiMsgType INT,
     vcPrecannedMsgId VARCHAR(4000), bigOrganizationId BIGINT, isGarmin BOOLEAN, intPrecannedMsgId BIGINT)
 BEGIN

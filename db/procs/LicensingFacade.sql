@@ -124,8 +124,8 @@ BEGIN
     WHERE o.OrganizationId = bigOrgId;
 END //
 
--- The packages each organisation holds, with the period bought (ConfigurationFacade.12 assigns it):
--- every organisation's for a Talmelin admin or when no user is given (ConfigurationFacade.12), else
+-- The packages each organisation holds, with the period bought (ConfigurationFacade.SeverityAndStudents assigns it):
+-- every organisation's for a Talmelin admin or when no user is given (ConfigurationFacade.SeverityAndStudents), else
 -- the querying user's own organisation's.
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetPackageAssignments(bigQueryingUser BIGINT)
 BEGIN

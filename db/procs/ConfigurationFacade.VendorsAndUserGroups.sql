@@ -1,4 +1,4 @@
--- Procedures called by ConfigurationFacade.9.cs.
+-- Procedures called by ConfigurationFacade.VendorsAndUserGroups.cs.
 DELIMITER //
 
 -- Adds a scheduled vehicle request (no id) or changes it: the period, the service, the approval

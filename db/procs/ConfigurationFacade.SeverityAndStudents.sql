@@ -1,7 +1,7 @@
--- Procedures called by ConfigurationFacade.12.cs.
--- (rvlf_SP_GetStudentInfo and rvlf_SP_GetSchoolInfo are in ConfigurationFacade.11.sql,
+-- Procedures called by ConfigurationFacade.SeverityAndStudents.cs.
+-- (rvlf_SP_GetStudentInfo and rvlf_SP_GetSchoolInfo are in ConfigurationFacade.FleetAndRouteAssignments.sql,
 -- rvlf_sp_SaveMDTUserTable, rvlf_sp_SaveMDTMessageTable and rvlf_sp_GenerateMDTMsgID in CommandsFacade.sql,
--- rvlf_sp_SaveGarminWayOrStopPoint in ConfigurationFacade.13.sql, rvlf_sp_GetPackageAssignments in
+-- rvlf_sp_SaveGarminWayOrStopPoint in ConfigurationFacade.SchoolsAndVendors.sql, rvlf_sp_GetPackageAssignments in
 -- LicensingFacade.sql.)
 DELIMITER //
 

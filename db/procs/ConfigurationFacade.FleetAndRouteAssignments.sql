@@ -1,4 +1,4 @@
--- Procedures called by ConfigurationFacade.11.cs.
+-- Procedures called by ConfigurationFacade.FleetAndRouteAssignments.cs.
 DELIMITER //
 
 -- IntFlag 1 gives the user of that name the key (iButton) BigIntIbuttonId; any other flag is the
@@ -269,7 +269,7 @@ BEGIN
 END //
 
 -- The students of an organisation, by Mode: 1 the student StudentMasterID (every student when 0);
--- 2 deletes the students of a comma list (also the student import of ConfigurationFacade.13);
+-- 2 deletes the students of a comma list (also the student import of ConfigurationFacade.SchoolsAndVendors);
 -- 3 adds a student (the next StudentMasterID when none is given), 4 updates one; 5 Result: how many
 -- other students have StudentID; 6 sets Active; 7 Result: how many other students have RFID;
 -- 8 RFID_Existence: how many students have RFID; 9 sets AllowmobAccess of a parent's students.

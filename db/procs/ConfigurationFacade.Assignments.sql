@@ -1,4 +1,4 @@
--- Procedures called by ConfigurationFacade.3.cs.
+-- Procedures called by ConfigurationFacade.Assignments.cs.
 DELIMITER //
 
 -- Saves a vehicle's information, by bigVehicleId or (new or known) intBoxId, with its alert
@@ -80,14 +80,14 @@ BEGIN
     WHERE v.BoxId = VehicleId;
 END //
 
--- The vehicles in the fleet (as ConfigurationFacade.2.cs's rvlf_sp_GetAllVehicles gives them).
+-- The vehicles in the fleet (as ConfigurationFacade.Fleets.cs's rvlf_sp_GetAllVehicles gives them).
 CREATE OR REPLACE PROCEDURE RVLT_SP_getassignedvechiles(FleetId BIGINT)
 BEGIN
     CALL rvlf_sp_GetAllVehicles(FleetId);
 END //
 
 -- The vehicles of the fleet's organisation (or of none) that are not in the fleet (as
--- ConfigurationFacade.2.cs's rvlf_sp_GetUnassignedFleetVehicles gives them).
+-- ConfigurationFacade.Fleets.cs's rvlf_sp_GetUnassignedFleetVehicles gives them).
 CREATE OR REPLACE PROCEDURE RVLT_SP_getunassignedvechiles(FleetId BIGINT)
 BEGIN
     CALL rvlf_sp_GetUnassignedFleetVehicles(FleetId);

@@ -1,5 +1,5 @@
--- Procedures called by ConfigurationFacade.13.cs.
--- (rvlf_SP_GetSchoolInfo, which ConfigurationFacade.12.cs also calls, is in ConfigurationFacade.11.sql
+-- Procedures called by ConfigurationFacade.SchoolsAndVendors.cs.
+-- (rvlf_SP_GetSchoolInfo, which ConfigurationFacade.SeverityAndStudents.cs also calls, is in ConfigurationFacade.FleetAndRouteAssignments.sql
 -- with every mode.)
 DELIMITER //
 

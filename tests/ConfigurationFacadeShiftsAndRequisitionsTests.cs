@@ -8,7 +8,7 @@ using Xunit;
 
 /// <summary>Vehicles, localities, trip sheets, requisitions, shifts and leave of branch 22000 (db/seed.sql).</summary>
 [Collection("Database")]
-public class ConfigurationFacade8Tests
+public class ConfigurationFacadeShiftsAndRequisitionsTests
 {
     private const long Branch = 22000;
 

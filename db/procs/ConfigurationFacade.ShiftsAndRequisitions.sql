@@ -1,7 +1,7 @@
--- Procedures called by configurationFacade.8.cs.
+-- Procedures called by ConfigurationFacade.ShiftsAndRequisitions.cs.
 DELIMITER //
 
--- Result: how many other vehicles of the organisation (bigOrganizationID from ConfigurationFacade.3,
+-- Result: how many other vehicles of the organisation (bigOrganizationID from ConfigurationFacade.Assignments,
 -- bigBranchId from this file) have the same name, VIN, licence plate, display name, engine or chassis
 -- number (0: none). Both files call this procedure; each sends its own parameter names.
 CREATE OR REPLACE PROCEDURE rvlf_sp_CheckVehicleInfo(bigVehicleId BIGINT, vcVehicleDescription VARCHAR(100),
@@ -32,7 +32,7 @@ BEGIN
 END //
 
 -- The organisation's vehicles with their fleet and details, narrowed to one vehicle and one fleet when
--- given. ConfigurationFacade.11 calls it too, with VehicleID, bigOrganizationId, bigUserId and
+-- given. ConfigurationFacade.FleetAndRouteAssignments calls it too, with VehicleID, bigOrganizationId, bigUserId and
 -- bigFleetId; this file with bigVehicleID and bigBranchId.
 CREATE OR REPLACE PROCEDURE rvlf_sp_GetVehiclesInfo(VehicleID BIGINT, bigOrganizationId BIGINT, bigUserId BIGINT,
     bigFleetId BIGINT, bigVehicleID BIGINT, bigBranchId BIGINT)

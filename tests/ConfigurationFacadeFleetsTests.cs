@@ -7,7 +7,7 @@ using BusinessFacade;
 using Xunit;
 
 [Collection("Database")]
-public class ConfigurationFacade2Tests
+public class ConfigurationFacadeFleetsTests
 {
     internal static Dictionary<string, string> Of(params string[] keysAndValues)
     {

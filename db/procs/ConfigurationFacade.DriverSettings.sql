@@ -1,4 +1,4 @@
--- Procedures called by ConfigurationFacade.5.cs. A driver is an RFIDDrivers row: the driver id
+-- Procedures called by ConfigurationFacade.DriverSettings.cs. A driver is an RFIDDrivers row: the driver id
 -- is its IButtonId.
 DELIMITER //
 

@@ -1,4 +1,4 @@
--- Procedures called by ConfigurationFacade.2.cs.
+-- Procedures called by ConfigurationFacade.Fleets.cs.
 DELIMITER //
 
 -- Removes the alert recipients of one fleet and turns its alert levels off.

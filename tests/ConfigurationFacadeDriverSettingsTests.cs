@@ -8,7 +8,7 @@ using Xunit;
 /// <summary>Drivers (RFIDDrivers rows) of organisation 19001 of db/seed.sql: driver 19001 'Ravi' of group 19001,
 /// assigned vehicle 19002 from 2026-12-01 to 12-05; vehicles 19001 and 19002, landmark 19001, shift 19001.</summary>
 [Collection("Database")]
-public class ConfigurationFacade5Tests
+public class ConfigurationFacadeDriverSettingsTests
 {
     private static readonly DateTime From = new DateTime(2026, 12, 1), To = new DateTime(2026, 12, 31);
 

@@ -1,4 +1,4 @@
--- Procedures called by ConfigurationFacade.6.cs.
+-- Procedures called by ConfigurationFacade.DriverImportAndRoutes.cs.
 DELIMITER //
 
 -- Deletes a driver's assignment to a vehicle (bitType 1) or a vehicle's schedule (bitType 0).
@@ -73,7 +73,7 @@ BEGIN
     DROP TEMPORARY TABLE tmpBoxes;
 END //
 
--- Deletes a driver of the organisation (bigDriverId, as ConfigurationFacade.5.cs's DeleteDriver
+-- Deletes a driver of the organisation (bigDriverId, as ConfigurationFacade.DriverSettings.cs's DeleteDriver
 -- asks) or the drivers named in vcDriverName (a comma list, before a driver import), with their
 -- vehicles, assignments and notified people.
 CREATE OR REPLACE PROCEDURE rvlf_sp_DeleteDriverInfo(bigDriverId BIGINT, bigOrganizationID BIGINT, vcDriverName VARCHAR(8000))

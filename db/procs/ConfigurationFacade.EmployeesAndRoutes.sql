@@ -1,4 +1,4 @@
--- Procedures called by ConfigurationFacade.7.cs.
+-- Procedures called by ConfigurationFacade.EmployeesAndRoutes.cs.
 DELIMITER //
 
 -- The user with this name and password, with the details the pages read; then the user group's

@@ -7,7 +7,7 @@ using BusinessFacade;
 using Xunit;
 
 [Collection("Database")]
-public class ConfigurationFacade12Tests
+public class ConfigurationFacadeSeverityAndStudentsTests
 {
     private static DataRow Row(DataTable table, string filter)
     {

@@ -1,4 +1,4 @@
--- Procedures called by ConfigurationFacade.14.cs.
+-- Procedures called by ConfigurationFacade.FaresAndTyres.cs.
 DELIMITER //
 
 -- Assigns each vehicle of the comma list (BoxIds of the organisation) to the vendor under one

@@ -9,7 +9,7 @@ using BusinessFacade;
 using Xunit;
 
 [Collection("Database")]
-public class ConfigurationFacade14Tests
+public class ConfigurationFacadeFaresAndTyresTests
 {
     private static Dictionary<string, string> Fares(string tripId, string boxId, string start, string end)
     {

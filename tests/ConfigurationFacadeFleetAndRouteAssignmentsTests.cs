@@ -6,7 +6,7 @@ using BusinessFacade;
 using Xunit;
 
 [Collection("Database")]
-public class ConfigurationFacade11Tests
+public class ConfigurationFacadeFleetAndRouteAssignmentsTests
 {
     private static long[] Ids(DataTable table, string column)
     {

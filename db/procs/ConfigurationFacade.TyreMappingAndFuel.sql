@@ -1,4 +1,4 @@
--- Procedures called by ConfigurationFacade.15.cs.
+-- Procedures called by ConfigurationFacade.TyreMappingAndFuel.cs.
 DELIMITER //
 
 -- Deletes a tyre fitting and its e-mail addresses.

@@ -9,13 +9,13 @@ using Xunit;
 
 /// <summary>News, tips, fuel, imports, firmware, car makes, iButton keys of branch 23000 (db/seed.sql).</summary>
 [Collection("Database")]
-public class ConfigurationFacade10Tests
+public class ConfigurationFacadeNewsFuelAndImportsTests
 {
     private const long Branch = 23000;
 
     private static IEnumerable<string> Column(DataTable table, string column)
     {
-        return ConfigurationFacade2Tests.Column(table, column);
+        return ConfigurationFacadeFleetsTests.Column(table, column);
     }
 
     /// <summary>A sheet as the import pages read it: one table, the given headers, rows of text.</summary>

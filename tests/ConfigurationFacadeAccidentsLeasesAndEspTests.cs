@@ -8,7 +8,7 @@ using BusinessFacade;
 using Xunit;
 
 [Collection("Database")]
-public class ConfigurationFacade16Tests
+public class ConfigurationFacadeAccidentsLeasesAndEspTests
 {
     private static DataRow Row(DataTable table, string filter)
     {

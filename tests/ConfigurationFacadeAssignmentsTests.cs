@@ -6,11 +6,11 @@ using BusinessFacade;
 using Xunit;
 
 [Collection("Database")]
-public class ConfigurationFacade3Tests
+public class ConfigurationFacadeAssignmentsTests
 {
     private static System.Collections.Generic.IEnumerable<string> Column(DataTable table, string column)
     {
-        return ConfigurationFacade2Tests.Column(table, column);
+        return ConfigurationFacadeFleetsTests.Column(table, column);
     }
 
     [Fact]
@@ -25,8 +25,8 @@ public class ConfigurationFacade3Tests
     [Fact]
     public void AssignedVehiclesAndUsersTitlesAndUserStatusAreUpdated()
     {
-        ConfigurationFacade.UpdateAssignedVehicles(ConfigurationFacade2Tests.Of("FleetId", "20002", "VehicleId", "20004"));
-        ConfigurationFacade.UpdateAssignedUsers(ConfigurationFacade2Tests.Of("FleetId", "20002", "UserId", "20003"));
+        ConfigurationFacade.UpdateAssignedVehicles(ConfigurationFacadeFleetsTests.Of("FleetId", "20002", "VehicleId", "20004"));
+        ConfigurationFacade.UpdateAssignedUsers(ConfigurationFacadeFleetsTests.Of("FleetId", "20002", "UserId", "20003"));
         Assert.Equal(new[] { "20004" }, Column(ConfigurationFacade.GetAssignedVehicles(20002).Tables[0], "VehicleId"));
         Assert.DoesNotContain("20004", Column(ConfigurationFacade.GetUnAssignedVehicles(20002).Tables[0], "VehicleId"));
         Assert.Equal(new[] { "guard20" }, Column(ConfigurationFacade.GetAssignedUsers(20002).Tables[0], "UserName"));

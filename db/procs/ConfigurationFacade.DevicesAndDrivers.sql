@@ -1,4 +1,4 @@
--- Procedures called by ConfigurationFacade.4.cs.
+-- Procedures called by ConfigurationFacade.DevicesAndDrivers.cs.
 DELIMITER //
 
 -- The sensors of a box with the severity each raises; then the severities to choose from.

@@ -4,7 +4,7 @@ using BusinessFacade;
 using Xunit;
 
 [Collection("Database")]
-public class ConfigurationFacade17Tests
+public class ConfigurationFacadeEncryptionTests
 {
     [Fact]
     public void AnEncryptedStringIsReadBack()

@@ -8,7 +8,7 @@ using BusinessFacade;
 using Xunit;
 
 [Collection("Database")]
-public class ConfigurationFacade13Tests
+public class ConfigurationFacadeSchoolsAndVendorsTests
 {
     private static long[] Ids(DataTable table, string column)
     {

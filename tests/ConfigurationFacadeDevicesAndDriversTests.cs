@@ -6,10 +6,10 @@ using System.Linq;
 using BusinessFacade;
 using Xunit;
 
-// ConfigurationFacade.4.cs and ConfigurationFacade.6.cs against the stand-in, on the rows of
-// organisation 21000 (db/seed.sql, "Rows for ConfigurationFacade.4.cs and ConfigurationFacade.6.cs").
+// ConfigurationFacade.DevicesAndDrivers.cs and ConfigurationFacade.DriverImportAndRoutes.cs against the stand-in, on the rows of
+// organisation 21000 (db/seed.sql, "Rows for ConfigurationFacade.DevicesAndDrivers.cs and ConfigurationFacade.DriverImportAndRoutes.cs").
 [Collection("Database")]
-public class ConfigurationFacade4Tests
+public class ConfigurationFacadeDevicesAndDriversTests
 {
     private static DataRow Row(DataTable table, string column, long id)
     {

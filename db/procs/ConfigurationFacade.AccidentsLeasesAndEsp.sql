@@ -1,4 +1,4 @@
--- Procedures called by ConfigurationFacade.16.cs.
+-- Procedures called by ConfigurationFacade.AccidentsLeasesAndEsp.cs.
 DELIMITER //
 
 -- The parameters that can be written to a device of this type (the page sends the vehicle type).

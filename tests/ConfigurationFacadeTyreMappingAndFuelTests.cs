@@ -6,7 +6,7 @@ using BusinessFacade;
 using Xunit;
 
 [Collection("Database")]
-public class ConfigurationFacade15Tests
+public class ConfigurationFacadeTyreMappingAndFuelTests
 {
     private static Dictionary<string, string> Fitting(string mapId, string box, string location, string tid, string mode = "", string retread = "0")
     {

@@ -1,4 +1,4 @@
--- Procedures called by ConfigurationFacade.10.cs.
+-- Procedures called by ConfigurationFacade.NewsFuelAndImports.cs.
 DELIMITER //
 
 -- How many other news items of the organisation (not bigNewsId) have this name: 0 when none.

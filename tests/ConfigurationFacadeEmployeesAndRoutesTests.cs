@@ -6,7 +6,7 @@ using Xunit;
 
 /// <summary>Employees, logins, routes, zones and vendor assignments of branch 22000 (db/seed.sql).</summary>
 [Collection("Database")]
-public class ConfigurationFacade7Tests
+public class ConfigurationFacadeEmployeesAndRoutesTests
 {
     private const long Branch = 22000;
     private static readonly DateTime Day = new DateTime(2026, 12, 17);

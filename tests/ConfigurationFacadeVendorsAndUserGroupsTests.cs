@@ -7,14 +7,14 @@ using Xunit;
 
 /// <summary>Scheduled requests, vendors, drivers, user groups, students and news of branch 23000 (db/seed.sql).</summary>
 [Collection("Database")]
-public class ConfigurationFacade9Tests
+public class ConfigurationFacadeVendorsAndUserGroupsTests
 {
     private const long Branch = 23000;
     private static readonly TimeSpan In = new TimeSpan(8, 30, 0), Out = new TimeSpan(17, 0, 0), None = TimeSpan.Zero;
 
     private static IEnumerable<string> Column(DataTable table, string column)
     {
-        return ConfigurationFacade2Tests.Column(table, column);
+        return ConfigurationFacadeFleetsTests.Column(table, column);
     }
 
     [Fact]

@@ -1,4 +1,4 @@
--- Procedures called by ConfigurationFacade.17.cs.
+-- Procedures called by ConfigurationFacade.Encryption.cs.
 DELIMITER //
 
 -- The organisation's users (one when bigUserId is not 0), narrowed by the values sent, with the
