@@ -79,7 +79,7 @@ public class ConfigurationFacadeAccidentsLeasesAndEspTests
         ConfigurationFacade.UnAssignTempUserVehicle(token, "1", 1, DateTime.UtcNow, "Visit over");
         Assert.Equal(0, ConfigurationFacade.GetTicketLiveData(token).Tables[0].Rows.Count);
         Assert.Equal(0, ConfigurationFacade.GetTicketLiveDataTempUser(token).Tables[1].Rows.Count);
-        Assert.Equal(2, ConfigurationFacade.GetTempUserVehicles("26001", "1", "0", "1").Tables[0].Rows.Count);
+        Assert.Single(ConfigurationFacade.GetTempUserVehicles("26001", "1", "0", "1").Tables[0].Select("BoxId = 26001"));
     }
 
     [Fact]

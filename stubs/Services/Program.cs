@@ -1,4 +1,4 @@
-// Stand-ins for two servers that can't be had here, serving the contracts that 006_part holds
+// Stand-ins for two servers that can't be had here, serving the contracts that web/ holds
 // over basicHttpBinding at the addresses Web.config's endpoints name:
 // - the SLS service (ISLSService), which forwards a command to a device: this one parses the
 //   "key=value;..." message, answers "success" when IP, Port, Message and DeviceID are there (an
