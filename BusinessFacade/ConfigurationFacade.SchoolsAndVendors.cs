@@ -99,7 +99,7 @@ namespace BusinessFacade
         /// column is mapped by name, so every DataTable column must exist with the same name in the
         /// destination table.
         /// </summary>
-        public static void InsertInto_AI_Tbl_SchoolMaster(DataTable dtLevelRights, string OrganizationID)
+        public static void InsertInto_AI_Tbl_SchoolMaster(DataTable dtSchools, string OrganizationID)
         {
             try
             {
@@ -112,7 +112,7 @@ namespace BusinessFacade
                 {
                 sqlBulk.DestinationTableName = "rvlfSchoolMaster";
                 sqlBulk.ColumnMappings.Clear();
-                foreach (DataColumn col in dtLevelRights.Columns)
+                foreach (DataColumn col in dtSchools.Columns)
                 {
                     sqlBulk.ColumnMappings.Add(new SqlBulkCopyColumnMapping(col.ColumnName, col.ColumnName));
                 }
@@ -122,11 +122,11 @@ namespace BusinessFacade
                 // The key list is built from the incoming table, so the rows about to be written
                 // are first removed through the school delete procedure; re-importing the same
                 // SchoolID replaces the old row instead of adding a second one.
-                string[] maintainCategoryids = dtLevelRights.Rows.Cast<DataRow>().Select(row => row["SchoolID"].ToString()).ToArray();
-                string StationIDs = string.Join(",", maintainCategoryids);
+                string[] schoolIds = dtSchools.Rows.Cast<DataRow>().Select(row => row["SchoolID"].ToString()).ToArray();
+                string SchoolIDs = string.Join(",", schoolIds);
                 // An empty table joins to an empty string, so no delete runs and WriteToServer
                 // writes nothing.
-                if (StationIDs != string.Empty)
+                if (SchoolIDs != string.Empty)
                 {
                     // The delete runs in the same transaction as the bulk copy, so if
                     // WriteToServer fails the deleted schools are restored.
@@ -134,12 +134,12 @@ namespace BusinessFacade
                     {
                         delCmd.CommandType = CommandType.StoredProcedure;
                         delCmd.Parameters.AddWithValue("@Mode", "2");
-                        delCmd.Parameters.AddWithValue("@SchoolID", StationIDs);
+                        delCmd.Parameters.AddWithValue("@SchoolID", SchoolIDs);
                         delCmd.Parameters.AddWithValue("@OrganizationID", (object)OrganizationID ?? DBNull.Value);
                         delCmd.ExecuteNonQuery();
                     }
                 }
-                sqlBulk.WriteToServer(dtLevelRights);
+                sqlBulk.WriteToServer(dtSchools);
                 tran.Commit();
                 sw.Stop();
                 }
@@ -156,7 +156,7 @@ namespace BusinessFacade
         /// rvlfStudentMaster; every row must carry StudentMasterID or the key lookup throws before
         /// anything is deleted.
         /// </summary>
-        public static void InsertInto_AI_Tbl_UserRights(DataTable dtLevelRights, string OrganizationID)
+        public static void InsertInto_AI_Tbl_StudentMaster(DataTable dtStudents, string OrganizationID)
         {
             try
             {
@@ -169,7 +169,7 @@ namespace BusinessFacade
                 {
                 sqlBulk.DestinationTableName = "rvlfStudentMaster";
                 sqlBulk.ColumnMappings.Clear();
-                foreach (DataColumn col in dtLevelRights.Columns)
+                foreach (DataColumn col in dtStudents.Columns)
                 {
                     sqlBulk.ColumnMappings.Add(new SqlBulkCopyColumnMapping(col.ColumnName, col.ColumnName));
                 }
@@ -178,21 +178,21 @@ namespace BusinessFacade
 
                 // Existing students with these IDs are deleted before the copy, so a repeated
                 // import of the same rows does not duplicate them.
-                string[] maintaincategoryids = dtLevelRights.Rows.Cast<DataRow>().Select(row => row["StudentMasterID"].ToString()).ToArray();
-                string StationIDs = string.Join(",", maintaincategoryids);
-                if (StationIDs != string.Empty)
+                string[] studentIds = dtStudents.Rows.Cast<DataRow>().Select(row => row["StudentMasterID"].ToString()).ToArray();
+                string StudentIDs = string.Join(",", studentIds);
+                if (StudentIDs != string.Empty)
                 {
                     // As with schools, the delete runs in the same transaction as the bulk write.
                     using (var delCmd = new SqlCommand("rvlf_SP_GetStudentInfo", conn, tran))
                     {
                         delCmd.CommandType = CommandType.StoredProcedure;
                         delCmd.Parameters.AddWithValue("@Mode", "2");
-                        delCmd.Parameters.AddWithValue("@StudentMasterID", StationIDs);
+                        delCmd.Parameters.AddWithValue("@StudentMasterID", StudentIDs);
                         delCmd.Parameters.AddWithValue("@OrganizationID", (object)OrganizationID ?? DBNull.Value);
                         delCmd.ExecuteNonQuery();
                     }
                 }
-                sqlBulk.WriteToServer(dtLevelRights);
+                sqlBulk.WriteToServer(dtStudents);
                 tran.Commit();
                 sw.Stop();
                 }

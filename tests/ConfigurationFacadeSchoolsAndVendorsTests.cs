@@ -40,12 +40,12 @@ public class ConfigurationFacadeSchoolsAndVendorsTests
         students.Columns.Add("SchoolID", typeof(long));
         students.Columns.Add("OrganizationID", typeof(long));
         students.Rows.Add(24004L, "ST-004", "Ria", 24004L, 1L);
-        ConfigurationFacade.InsertInto_AI_Tbl_UserRights(students, "1");
+        ConfigurationFacade.InsertInto_AI_Tbl_StudentMaster(students, "1");
 
         schools.Columns.Add("Motto");
         students.Columns.Add("Motto");
         Assert.ThrowsAny<Exception>(() => ConfigurationFacade.InsertInto_AI_Tbl_SchoolMaster(schools, "1"));
-        Assert.ThrowsAny<Exception>(() => ConfigurationFacade.InsertInto_AI_Tbl_UserRights(students, "1"));
+        Assert.ThrowsAny<Exception>(() => ConfigurationFacade.InsertInto_AI_Tbl_StudentMaster(students, "1"));
 
         Assert.Contains(24004L, Ids(ConfigurationFacade.GetSchoolDetails("1").Tables[0], "SchoolID"));
         Assert.Equal("1", ConfigurationFacade.StudentIDExist("ST-004"));
@@ -74,8 +74,8 @@ public class ConfigurationFacadeSchoolsAndVendorsTests
         students.Columns.Add("RFID");
         students.Columns.Add("OrganizationID", typeof(long));
         students.Rows.Add(24002L, "ST-002", "Rory", 24002L, "RF-24002", 1L);
-        ConfigurationFacade.InsertInto_AI_Tbl_UserRights(students, "1");
-        ConfigurationFacade.InsertInto_AI_Tbl_UserRights(students, "1");
+        ConfigurationFacade.InsertInto_AI_Tbl_StudentMaster(students, "1");
+        ConfigurationFacade.InsertInto_AI_Tbl_StudentMaster(students, "1");
         Assert.Equal("1", ConfigurationFacade.StudentIDExist("ST-002"));
         Assert.Equal("Rory", ConfigurationFacade.CheckStudentDataDuplicate("", "1", "RF-24002", "2").Tables[0].Rows[0]["StudentFirstName"]);
 
