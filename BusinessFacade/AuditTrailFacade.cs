@@ -20,7 +20,7 @@ namespace BusinessFacade
         public static Microsoft.Practices.EnterpriseLibrary.Data.Database objDB = new Microsoft.Practices.EnterpriseLibrary.Data.Sql.SqlDatabase(sqlConnection);
         public static System.Data.Common.DbCommand objCMD;
         public static SqlDataReader sqlReader;
-        public static string NotifiationXML;
+        public static string NotificationXML;
 
         /// <summary>
         /// function to fetch the data row - tableName from the database.

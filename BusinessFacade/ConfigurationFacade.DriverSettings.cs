@@ -35,7 +35,7 @@ namespace BusinessFacade
                     // reads the XML built here.
                     notificationList.WriteXml(oSW);
                     strNotificationXml = oSW.ToString();
-                    ConfigurationFacade.NotifiationXML = strNotificationXml;
+                    ConfigurationFacade.NotificationXML = strNotificationXml;
                 }
             }
             // A null long? gives an empty string from ToString(), not a database null. So a new

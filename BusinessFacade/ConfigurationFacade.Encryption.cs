@@ -12,13 +12,13 @@ namespace BusinessFacade
         /// <summary>
         /// Encrypts a value kept in a cookie, such as the page name of the "CheckExport" cookie.
         /// </summary>
-        public static string EncryptSring(string plainText)
+        public static string EncryptString(string plainText)
         {
             return WebConfigEnDecryption.Encrypt(plainText, CookiePassPhrase);
         }
 
         /// <summary>
-        /// Reads back a cookie value written by EncryptSring.
+        /// Reads back a cookie value written by EncryptString.
         /// </summary>
         public static string Decrypt(string cipherText)
         {

@@ -502,10 +502,10 @@ namespace BusinessFacade
             try
             {
                 objCMD = objDB.GetStoredProcCommand("rvlf_sp_InsertUpdateTyreMapping");
-                // NotifiationXML is not a local variable. It is cleared first, so when
+                // NotificationXML is not a local variable. It is cleared first, so when
                 // notificationList is null, this block is skipped and @tblNotificationsList
                 // receives a null value.
-                NotifiationXML = null;
+                NotificationXML = null;
                 if (notificationList != null)
                 {
                     // Each row's XML element takes the table name. Renaming the table here fixes
@@ -514,7 +514,7 @@ namespace BusinessFacade
                     using (StringWriter writer = new StringWriter())
                     {
                         notificationList.WriteXml(writer);
-                        NotifiationXML = writer.ToString();
+                        NotificationXML = writer.ToString();
                     }
                 }
                 // An empty "@TyreMapId" leaves that parameter out; any other value is sent as
@@ -536,7 +536,7 @@ namespace BusinessFacade
                 objDB.AddInParameter(objCMD, "@Notification1", DbType.String, Convert.ToString(htTyre["@Notification1"]));
                 objDB.AddInParameter(objCMD, "@Notification2", DbType.String, Convert.ToString(htTyre["@Notification2"]));
                 objDB.AddInParameter(objCMD, "@Notification3", DbType.String, Convert.ToString(htTyre["@Notification3"]));
-                objDB.AddInParameter(objCMD, "@tblNotificationsList", DbType.Xml, NotifiationXML);                
+                objDB.AddInParameter(objCMD, "@tblNotificationsList", DbType.Xml, NotificationXML);                
                 objDB.AddInParameter(objCMD, "@Mode", DbType.String, Convert.ToString(htTyre["@Mode"]));
                 objDB.AddInParameter(objCMD, "@TyreName", DbType.String, Convert.ToString(htTyre["@TyreName"]));
                 objDB.AddInParameter(objCMD, "@TID", DbType.String, Convert.ToString(htTyre["@TID"]));

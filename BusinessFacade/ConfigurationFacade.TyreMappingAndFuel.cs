@@ -27,9 +27,9 @@ namespace BusinessFacade
             try
             {
                 objCMD = objDB.GetStoredProcCommand("rvlf_sp_InsertUpdateTyreMapping");
-                // When notificationList is null, NotifiationXML is cleared here, so no notification
+                // When notificationList is null, NotificationXML is cleared here, so no notification
                 // XML goes to @tblNotificationsList.
-                NotifiationXML = null;
+                NotificationXML = null;
                 if (notificationList != null)
                 {
                     // WriteXml uses the table name as the row element name, so renaming the table
@@ -39,7 +39,7 @@ namespace BusinessFacade
                     using (StringWriter str = new StringWriter())
                     {
                         notificationList.WriteXml(str);
-                        NotifiationXML = str.ToString();
+                        NotificationXML = str.ToString();
                     }
                 }
 
@@ -64,7 +64,7 @@ namespace BusinessFacade
                 objDB.AddInParameter(objCMD, "@Notification1", DbType.String, Convert.ToString(htTyre["@Notification1"]));
                 objDB.AddInParameter(objCMD, "@Notification2", DbType.String, Convert.ToString(htTyre["@Notification2"]));
                 objDB.AddInParameter(objCMD, "@Notification3", DbType.String, Convert.ToString(htTyre["@Notification3"]));
-                objDB.AddInParameter(objCMD, "@tblNotificationsList", DbType.Xml, NotifiationXML);
+                objDB.AddInParameter(objCMD, "@tblNotificationsList", DbType.Xml, NotificationXML);
                 objDB.AddInParameter(objCMD, "@Mode", DbType.String, Convert.ToString(htTyre["@Mode"]));
                 objDB.AddInParameter(objCMD, "@TyreName", DbType.String, Convert.ToString(htTyre["@TyreName"]));
                 objDB.AddInParameter(objCMD, "@TID", DbType.String, Convert.ToString(htTyre["@TID"]));

@@ -35,7 +35,7 @@ namespace BusinessFacade
         /// </summary>
         [ThreadStatic]
         public static SqlDataReader sqlReader;
-        public static String NotifiationXML;
+        public static String NotificationXML;
 
 
 

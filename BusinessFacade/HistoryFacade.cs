@@ -46,10 +46,10 @@ namespace BusinessFacade
         public static SqlDataReader sqlReader;
 
         /// <summary>
-        /// String NotifiationXML is to get notification xml 
+        /// String NotificationXML is to get notification xml 
         /// </summary>
         [ThreadStatic]
-        private static string NotifiationXML;
+        private static string NotificationXML;
 
         #endregion
         #region Constructor
@@ -923,9 +923,9 @@ namespace BusinessFacade
                     // procedure receives this as its @TableXML value.
                     ds.Tables[1].WriteXml(sw);
 
-                    // NotifiationXML is per-thread static. When the table write is skipped, the XML
+                    // NotificationXML is per-thread static. When the table write is skipped, the XML
                     // left by the previous call on this thread is what gets sent below.
-                    NotifiationXML = sw.ToString();
+                    NotificationXML = sw.ToString();
 
                 }
             }
@@ -933,7 +933,7 @@ namespace BusinessFacade
             objCMD = objDB.GetStoredProcCommand("rvlf_sp_UpdateAddress_BgProcessTest");
 
             // DbType.Xml sends the text as an xml parameter, so malformed XML fails at the server.
-            objDB.AddInParameter(objCMD, "@TableXML", DbType.Xml, NotifiationXML);
+            objDB.AddInParameter(objCMD, "@TableXML", DbType.Xml, NotificationXML);
 
             // ExecuteScalar yields the first column of the first row. Convert.ToString turns a
             // null or DBNull result into an empty string, so affectedCount is empty when the
@@ -961,7 +961,7 @@ namespace BusinessFacade
 
                     // The per-thread static field carries the last written XML. If this block is
                     // skipped, the earlier value on this thread is reused.
-                    NotifiationXML = sw.ToString();
+                    NotificationXML = sw.ToString();
 
                 }
             }
@@ -970,9 +970,9 @@ namespace BusinessFacade
             // TableName goes with the XML so the procedure can tell which table the rows belong
             // to. For example, "Address" for a table created with that name.
             objDB.AddInParameter(objCMD, "@TableName", DbType.String, dt.TableName.ToString());
-            // @TableXML holds whatever NotifiationXML contains at this point. See the note above
+            // @TableXML holds whatever NotificationXML contains at this point. See the note above
             // on a null dt.
-            objDB.AddInParameter(objCMD, "@TableXML", DbType.Xml, NotifiationXML);
+            objDB.AddInParameter(objCMD, "@TableXML", DbType.Xml, NotificationXML);
 
             // An empty string means the procedure returned no row or a null first column.
             affectedCount = Convert.ToString(objDB.ExecuteScalar(objCMD));
@@ -1067,14 +1067,14 @@ namespace BusinessFacade
                 using (StringWriter sw = new StringWriter())
                 {
                     dt.WriteXml(sw);
-                    NotifiationXML = sw.ToString();
+                    NotificationXML = sw.ToString();
                 }
             }
             // The weather update follows the same protocol as UpdateAddress_withBGParallelProcess:
             // a table name plus the rows as XML, and a scalar count back.
             objCMD = objDB.GetStoredProcCommand("rvlf_sp_UpdateWeather_BgProcessTest");
             objDB.AddInParameter(objCMD, "@TableName", DbType.String, dt.TableName.ToString());
-            objDB.AddInParameter(objCMD, "@TableXML", DbType.Xml, NotifiationXML);
+            objDB.AddInParameter(objCMD, "@TableXML", DbType.Xml, NotificationXML);
 
             // affectedCount is the string form of the first column of the first row, or empty when
             // there is none.

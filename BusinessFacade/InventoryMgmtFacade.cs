@@ -29,7 +29,7 @@ namespace BusinessFacade
         [ThreadStatic]
         public static DbCommand objCMD;
         public static SqlDataReader sqlReader;
-        public static string NotifiationXML;
+        public static string NotificationXML;
         public InventoryMgmtFacade()
 		{
             // The static field is still null unless a static method has already assigned it. The

@@ -9,7 +9,7 @@ public class ConfigurationFacadeEncryptionTests
     [Fact]
     public void AnEncryptedStringIsReadBack()
     {
-        string cipher = ConfigurationFacade.EncryptSring("Alerts & Reports");
+        string cipher = ConfigurationFacade.EncryptString("Alerts & Reports");
 
         Assert.NotEqual("Alerts & Reports", cipher);
         Assert.Equal("Alerts & Reports", ConfigurationFacade.Decrypt(cipher));
