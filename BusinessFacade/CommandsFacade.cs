@@ -10,7 +10,7 @@ using System.Data.Common;
 namespace BusinessFacade
 {
     /// <summary>
-    /// Every method builds a fresh stored-procedure command into the shared static objCMD before
+    /// Every method builds a fresh stored-procedure command into the per-thread static objCMD before
     /// adding parameters, so no parameters carry over from an earlier call.
     /// </summary>
     public class CommandsFacade

@@ -142,8 +142,7 @@ namespace BusinessFacade
                 objCMD = objDB.GetStoredProcCommand("RVLT_SP_selectuserauthendication");
                 objDB.AddInParameter(objCMD, "@UserId", DbType.String, UserId.ToString());
                 // The reader is returned still open and the caller owns closing it; objCMD and
-                // sqlReader are shared static fields, so concurrent calls can overwrite each
-                // other's command.
+                // sqlReader are per-thread static fields.
                 sqlReader = (SqlDataReader)((DataReaderWrapper)objDB.ExecuteReader(objCMD)).InnerReader;
                 return sqlReader;
             }

@@ -16,8 +16,7 @@ namespace BusinessFacade
             TimeSpan dtThursdayShiftOut, TimeSpan dtFridayShiftIn, TimeSpan dtFridayShiftOut, TimeSpan dtSaturdayShiftIn,
             TimeSpan dtSaturdayShiftOut, TimeSpan dtSundayShiftIn, TimeSpan dtSundayShiftOut, string vcClosedComments, double nuLatitude, double nuLongitude)
         {
-            // objCMD lives in a static field shared by every method in this class. Concurrent
-            // calls can overwrite each other's command between building it and running it.
+            // objCMD lives in a per-thread static field shared by every method in this class.
             objCMD = objDB.GetStoredProcCommand("weldera_sp_SaveScheduledVehicleReq");
             // Every parameter goes to the procedure as a string, and the procedure must convert
             // each one back. A null long? turns into an empty string, not DBNull, so a missing id
@@ -79,7 +78,7 @@ namespace BusinessFacade
             objDB.AddInParameter(objCMD, "@bigBranchId", DbType.String, bigBranchId.ToString());
 
             // The Enterprise Library reader is unwrapped to its SqlDataReader; this cast holds
-            // only while objDB is a SQL Server database. The reader is kept in the shared
+            // only while objDB is a SQL Server database. The reader is kept in the per-thread
             // sqlReader field and closed once its rows are read.
             sqlReader = (SqlDataReader)((DataReaderWrapper)objDB.ExecuteReader(objCMD)).InnerReader;
             try
