@@ -15,7 +15,7 @@ namespace BusinessFacade
         {
             try
             {
-                DbCommand objCMD = objDB.GetStoredProcCommand("RVLT_SP_SelectSensorDetails");
+                objCMD = objDB.GetStoredProcCommand("RVLT_SP_SelectSensorDetails");
                 // Numeric ids are sent as strings throughout this class, so SQL Server converts
                 // them to the procedure's declared types.
                 objDB.AddInParameter(objCMD, "@VehicleId", DbType.String, vehicleid.ToString());

@@ -18,9 +18,10 @@ namespace BusinessFacade
         /// </summary>
         public static void SaveAndUpdateDriverInfo(long? bigDriverId, string vcDriverName,string vcDisplayName, bool bitGender, string dtDateOfBirth, string vcMailingAddress,string vcMobileNo,string vcLicenseNo, string vcLicenseType, string dtLicenseIssuedOn,string dtLicenseExpiresOn,string dtDateOfJoin, Int16? tintExperiense, long? bigIbuttonId, long? bigDriverGroupId, bool bitActive, string vcPhoto,long? bigOrganizationID, DataTable notificationList, String strKeyType, String strKeyName, String vcDisplayNameAr, String dtInsuranceExpiryDate, String dtInsuranceRenewDate)
         {
-            // Each method builds its own command first and only then adds its parameters.
-            DbCommand objCMD = objDB.GetStoredProcCommand("rvlf_sp_SaveAndUpdateDriverInfo");
-            string strNotificationXml = null;
+            // objCMD is per thread, so each method replaces it first and only then adds its
+            // parameters.
+            objCMD = objDB.GetStoredProcCommand("rvlf_sp_SaveAndUpdateDriverInfo");
+            NotificationXML = null;
             
             // When notificationList is null, no XML is built here, and the parameter at
             // @tblNotificationsList gets a null value.
@@ -32,10 +33,9 @@ namespace BusinessFacade
                 using (StringWriter oSW = new StringWriter())
                 {
                     // This must run before the parameters are added, because @tblNotificationsList
-                    // reads the XML built here.
+                    // reads NotificationXML.
                     notificationList.WriteXml(oSW);
-                    strNotificationXml = oSW.ToString();
-                    ConfigurationFacade.NotificationXML = strNotificationXml;
+                    ConfigurationFacade.NotificationXML = oSW.ToString();
                 }
             }
             // A null long? gives an empty string from ToString(), not a database null. So a new
@@ -62,7 +62,7 @@ namespace BusinessFacade
             objDB.AddInParameter(objCMD, "@bitActive", DbType.String, bitActive);
             objDB.AddInParameter(objCMD, "@vcPhoto", DbType.String, vcPhoto);
             objDB.AddInParameter(objCMD, "@bigOrganizationID", DbType.String, bigOrganizationID);
-            objDB.AddInParameter(objCMD, "@tblNotificationsList", DbType.Xml, strNotificationXml);
+            objDB.AddInParameter(objCMD, "@tblNotificationsList", DbType.Xml, NotificationXML);
             objDB.AddInParameter(objCMD, "@bigIbuttonId", DbType.String, bigIbuttonId);
             objDB.AddInParameter(objCMD, "@vcDisplayNameAr", DbType.String, vcDisplayNameAr);            
             objDB.AddInParameter(objCMD, "@InsuranceExpiryDate", DbType.String, dtInsuranceExpiryDate);
@@ -78,7 +78,7 @@ namespace BusinessFacade
         /// </summary>
         public static DataSet GetDriverIncentiveSettings(long? bigIncentiveId, long? bigOrgId, bool bitOpeation)
         {
-            DbCommand objCMD = objDB.GetStoredProcCommand("rvlf_sp_GetIncentiveSettings");
+            objCMD = objDB.GetStoredProcCommand("rvlf_sp_GetIncentiveSettings");
             // HasValue is checked so that a missing id becomes NULL rather than "".
             objDB.AddInParameter(objCMD, "@bigIncentiveId", DbType.String, !bigIncentiveId.HasValue ? null : bigIncentiveId.ToString());
             objDB.AddInParameter(objCMD, "@bigOrgId", DbType.String, bigOrgId.ToString());
@@ -93,7 +93,7 @@ namespace BusinessFacade
         /// </summary>
         public static void SaveAndUpdateDriverIncentiveSettings(long? bigIncentiveId, string vcVehicleType, Int16? tiNoOfDrivers, string vcIncentiveName, double? nuRatePerKM, double? nuOtherAmt, long bigOrgId, int? intFromRange, int? intToRange, bool bitActive, TimeSpan? tFromTime, TimeSpan? tToTime, Boolean bitIgnition, int? sintViolationPoints, Int16? tintPercentage, bool? bitIsAllowance)
         {
-            DbCommand objCMD = objDB.GetStoredProcCommand("rvlf_sp_SaveIncentiveSettings");
+            objCMD = objDB.GetStoredProcCommand("rvlf_sp_SaveIncentiveSettings");
             objDB.AddInParameter(objCMD, "@bigIncentiveId", DbType.String, !bigIncentiveId.HasValue ? null : bigIncentiveId.ToString());
             objDB.AddInParameter(objCMD, "@vcVehicleType", DbType.String, vcVehicleType == null ? null : vcVehicleType.ToString());
             // The cast to int? only tests for null. tiNoOfDrivers 5 is sent as "5", and null is
@@ -128,7 +128,7 @@ namespace BusinessFacade
         /// </summary>
         public static void DeleteDriver(long? bigDriverId,long? bigOrganizationID)
         {
-            DbCommand objCMD = objDB.GetStoredProcCommand("rvlf_sp_DeleteDriverInfo");
+            objCMD = objDB.GetStoredProcCommand("rvlf_sp_DeleteDriverInfo");
             objDB.AddInParameter(objCMD, "@bigDriverId", DbType.String, bigDriverId.ToString());
             objDB.AddInParameter(objCMD, "@bigOrganizationID", DbType.String, bigOrganizationID.ToString());
             objDB.ExecuteNonQuery(objCMD);
@@ -146,7 +146,7 @@ namespace BusinessFacade
         /// </summary>
         public static void UpdateDriverBattaDetails(long? bigDriverId, long? bigVehicleId, DateTime? dtTripStartDate, DateTime? dtTripEndDate, bool? isPartialAmt, double? partialAmt, double? totalAmt)
         {
-            DbCommand objCMD = objDB.GetStoredProcCommand("rvlf_sp_UpdateBattaAmtIssued");
+            objCMD = objDB.GetStoredProcCommand("rvlf_sp_UpdateBattaAmtIssued");
             objDB.AddInParameter(objCMD, "@bigDriverId", DbType.String, bigDriverId.ToString());
             objDB.AddInParameter(objCMD, "@bigVehicleId", DbType.String,bigVehicleId.ToString());
             // DateTime?.ToString() uses the current culture's short date and long time format, so
@@ -170,7 +170,7 @@ namespace BusinessFacade
         public static void SaveDriverAssignment(long? bigDriverId, long bigVehicleId, DateTime? dtFromDate, DateTime? dtToDate, TimeSpan? tFromTime, TimeSpan? tToTime, long? bigAssignedBy, DateTime? dtAssiedDate,
                                                 int? intHoursToBeAdded, int? intMinsToBeAdded, long? bigFromLandmarkId, long? bigToLandmarkId, bool bitIsSecondDriver)
         {
-            DbCommand objCMD = objDB.GetStoredProcCommand("rvlf_sp_SaveDriverAssignment");
+            objCMD = objDB.GetStoredProcCommand("rvlf_sp_SaveDriverAssignment");
             objDB.AddInParameter(objCMD, "@bigDriverId", DbType.String, bigDriverId.ToString());
             objDB.AddInParameter(objCMD, "@bigVehicleId", DbType.String, bigVehicleId.ToString());
             objDB.AddInParameter(objCMD, "@dtFromDate", DbType.String, dtFromDate.ToString());
@@ -192,7 +192,7 @@ namespace BusinessFacade
         public static void SaveModelScheduleAssignment(long bigVehicleId, DateTime? dtFromDate, DateTime? dtToDate, TimeSpan? tFromTime, TimeSpan? tToTime, long? bigAssignedBy, DateTime? dtAssiedDate,
                                                        int? intHoursToBeAdded, int? intMinsToBeAdded, long? bigFromLandmarkId, long? bigOrganizationId,long? Scheduleid,long? FleetId)
         {
-            DbCommand objCMD = objDB.GetStoredProcCommand("rvlf_sp_SaveScheduleDetails_App");
+            objCMD = objDB.GetStoredProcCommand("rvlf_sp_SaveScheduleDetails_App");
             if (bigVehicleId != null || bigVehicleId != 0)
             {
                 objDB.AddInParameter(objCMD, "@BoxId", DbType.String, bigVehicleId.ToString());
@@ -223,7 +223,7 @@ namespace BusinessFacade
         public static DataTable GetModelScheduleForGrid(string bigVehicleId, string dtFromDate, string dtToDate, TimeSpan? tFromTime, TimeSpan? tToTime, long? bigAssignedBy, DateTime? dtAssiedDate,
                                                        int? intHoursToBeAdded, int? intMinsToBeAdded, long? bigFromLandmarkId, long? bigOrganizationId,int? ScheduledId, long? FleetId)
         {
-            DbCommand objCMD = objDB.GetStoredProcCommand("rvlf_sp_GetScheduleDetails_Grid");
+            objCMD = objDB.GetStoredProcCommand("rvlf_sp_GetScheduleDetails_Grid");
             // An empty string counts as absent here, the same as null.
             if (!string.IsNullOrEmpty(bigVehicleId))
             {
@@ -275,7 +275,7 @@ namespace BusinessFacade
         /// </summary>
         public static void SaveUpdateAndDeleteDriverGroup(Boolean bitIsDelete, long? bigDriverGroupId, String vcGroupName, String vcGroupDesc, long? bigUserId, long bigOrganizationId)
         {
-            DbCommand objCMD = objDB.GetStoredProcCommand("rvlf_sp_SaveAndUpdateAndDeleteDriverGroups");
+            objCMD = objDB.GetStoredProcCommand("rvlf_sp_SaveAndUpdateAndDeleteDriverGroups");
             objDB.AddInParameter(objCMD, "@bitIsDelete", DbType.String, bitIsDelete.ToString());
             objDB.AddInParameter(objCMD, "@bigDriverGroupId", DbType.String, bigDriverGroupId.ToString());
             objDB.AddInParameter(objCMD, "@vcGroupName", DbType.String, vcGroupName);
@@ -295,7 +295,7 @@ namespace BusinessFacade
         /// </summary>
         public static DataSet GetDriverShiftAndGroupDetails(long bigOrganizationId, long? bigShiftId, long? bigDriverGroupId)
         {
-            DbCommand objCMD = objDB.GetStoredProcCommand("rvlf_sp_GetDriverShiftsAndGroups");
+            objCMD = objDB.GetStoredProcCommand("rvlf_sp_GetDriverShiftsAndGroups");
             objDB.AddInParameter(objCMD, "@bigOrganizationId", DbType.String, bigOrganizationId.ToString());
             objDB.AddInParameter(objCMD, "@bigShiftId", DbType.String, bigShiftId.ToString());
             objDB.AddInParameter(objCMD, "@bigDriverGroupId", DbType.String, bigDriverGroupId.ToString());
@@ -311,7 +311,7 @@ namespace BusinessFacade
         /// </summary>
         public static DataSet GetDriverAssignmentDetails(long? bigDriverId, long? bigVehicleId, DateTime? dtFromdate, DateTime? dtTodate,long bigUserId, int? intHoursToBeAdded, int? intMinsToBeAdded)
         {
-            DbCommand objCMD = objDB.GetStoredProcCommand("rvlf_sp_GetDriverAssignmentDetails");
+            objCMD = objDB.GetStoredProcCommand("rvlf_sp_GetDriverAssignmentDetails");
             objDB.AddInParameter(objCMD, "@bigDriverId", DbType.String, bigDriverId.ToString());
             objDB.AddInParameter(objCMD, "@bigVehicleId", DbType.String, bigVehicleId.ToString());
             objDB.AddInParameter(objCMD, "@dtFromdate", DbType.String, dtFromdate.ToString());
@@ -328,7 +328,7 @@ namespace BusinessFacade
         /// </summary>
         public static DataSet GetModelAssignmentDetails(long? bigVehicleId, DateTime? dtFromdate, DateTime? dtTodate, long bigUserId, int? intHoursToBeAdded, int? intMinsToBeAdded)
         {
-            DbCommand objCMD = objDB.GetStoredProcCommand("rvlf_sp_GetModelScheduledDetails_App");
+            objCMD = objDB.GetStoredProcCommand("rvlf_sp_GetModelScheduledDetails_App");
             objDB.AddInParameter(objCMD, "@bigVehicleId", DbType.String, bigVehicleId.ToString());
             objDB.AddInParameter(objCMD, "@dtFromdate", DbType.String, dtFromdate.ToString());
             objDB.AddInParameter(objCMD, "@dtTodate", DbType.String, dtTodate.ToString());
@@ -348,7 +348,7 @@ namespace BusinessFacade
         /// </summary>
         public static DataSet GetDriverOrVehicleSchedules(long? bigDriverId,long? bigVehicleId,long? bigOrganizationID, DateTime? dtFromDate, DateTime? dtTodate,bool bitMode,long bigUserId, int? intHoursToBeAdded, int? intMinsToBeAdded)
         {
-            DbCommand objCMD = objDB.GetStoredProcCommand("rvlf_sp_GetDriverorVehicleSchedules");
+            objCMD = objDB.GetStoredProcCommand("rvlf_sp_GetDriverorVehicleSchedules");
             objDB.AddInParameter(objCMD, "@bigDriverId", DbType.String, bigDriverId.ToString());
             objDB.AddInParameter(objCMD, "@bigVehicleId", DbType.String, bigVehicleId.ToString());
             objDB.AddInParameter(objCMD, "@bigOrganizationID", DbType.String, bigOrganizationID.ToString());

@@ -27,9 +27,9 @@ namespace BusinessFacade
             long userGroupId, string cubicleNumber, string extentionNumber, string building, DateTime createdOn,
             long bigcreatedBy, Nullable<long> bigZoneId, long bigOfficeAddress, Nullable<long> bigLocality, string vcLocalityName, Nullable<double> loclatitude, Nullable<double> loclongitude, string vcEmployeeCode)
         {
-            // objCMD is a local command here, so concurrent calls on this class cannot overwrite
-            // it between building and executing it.
-            DbCommand objCMD = objDB.GetStoredProcCommand("weldera_sp_SaveAndUpdateEmployee");
+            // objCMD is a per-thread static field, so concurrent calls on this class cannot
+            // overwrite one another's command between building and executing it.
+            objCMD = objDB.GetStoredProcCommand("weldera_sp_SaveAndUpdateEmployee");
             // Every value is sent as DbType.String, whatever its .NET type, so the stored
             // procedure converts each one. An empty or badly formatted string fails there, not
             // here.

@@ -35,6 +35,7 @@ namespace BusinessFacade
         /// </summary>
         [ThreadStatic]
         public static SqlDataReader sqlReader;
+        [ThreadStatic]
         public static String NotificationXML;
 
 

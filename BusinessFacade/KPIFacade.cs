@@ -20,6 +20,7 @@ namespace BusinessFacade
         [ThreadStatic]
         public static DbCommand objCMD;
         public static SqlDataReader sqlReader;
+        [ThreadStatic]
         public static string KPIPositionXML;
 
         public KPIFacade()
@@ -207,8 +208,9 @@ namespace BusinessFacade
         public static void SaveKPIPosition(DataTable dtSaveKPIPositions, string UserId)
         {
             objCMD = objDB.GetStoredProcCommand("rvlf_sp_KPIDbdSaveKPIPosition");
-            // The XML is built for this call only. When the table is null, null is sent.
-            string positionXML = null;
+            // KPIPositionXML is per thread and cleared first, so when the table is null, null is
+            // sent.
+            KPIPositionXML = null;
             if (dtSaveKPIPositions != null)
             {
                 // The row element name "rvlfKPIGridPosition" comes from the table name, so the
@@ -217,12 +219,11 @@ namespace BusinessFacade
                 using (StringWriter writer = new StringWriter())
                 {
                     dtSaveKPIPositions.WriteXml(writer);
-                    positionXML = writer.ToString();
-                    KPIPositionXML = positionXML;
+                    KPIPositionXML = writer.ToString();
                 }
             }
 
-            objDB.AddInParameter(objCMD, "@tblKPIPositionXML", DbType.Xml, positionXML);
+            objDB.AddInParameter(objCMD, "@tblKPIPositionXML", DbType.Xml, KPIPositionXML);
             objDB.AddInParameter(objCMD, "@bigUserId", DbType.String, UserId);
             // This is run without reading results, and any rows the procedure returns are
             // discarded.
