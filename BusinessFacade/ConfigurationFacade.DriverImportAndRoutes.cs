@@ -99,52 +99,14 @@ namespace BusinessFacade
         {
             try
             {
-                // Rows are bulk-copied over a connection string read from the "Constring" app
-                // setting and decrypted here, not through objDB. TableLock locks the whole
-                // destination table for the duration of the copy.
-                using (SqlConnection objConn = new SqlConnection(WebConfigEnDecryption.WebConfigDecrypt(ConfigurationManager.AppSettings["Constring"].ToString())))
-                {
-                objConn.Open();
-                using (SqlTransaction objTran = objConn.BeginTransaction())
-                using (SqlBulkCopy objSbc = new SqlBulkCopy(objConn, SqlBulkCopyOptions.TableLock, objTran))
-                {
-                objSbc.DestinationTableName = "rvlfDriverMaster";
-                objSbc.ColumnMappings.Clear();
-                // Each source column maps to a destination column with the same name. Every column
-                // in dtDriverDetails must therefore exist in rvlfDriverMaster under exactly that
-                // name, or WriteToServer fails.
-                foreach (DataColumn objDC in dtDriverDetails.Columns)
-                {
-                    objSbc.ColumnMappings.Add(new SqlBulkCopyColumnMapping(objDC.ColumnName, objDC.ColumnName));
-                }
-                System.Diagnostics.Stopwatch objSw = new System.Diagnostics.Stopwatch();
-                objSw.Start();
-
                 // Every row must have a "DriverName" column. The names are joined with commas into
                 // one string for the delete procedure; for example, rows "Ravi" and "Anil" become
-                // "Ravi,Anil".
-                string[] arrDriverNames = dtDriverDetails.Rows.Cast<DataRow>().Select(row => row["DriverName"].ToString()).ToArray();
-                string DeleteDrivernames = string.Join(",", arrDriverNames);
-
-                // An empty table gives an empty joined string, so the delete is skipped and
-                // WriteToServer copies no rows.
-                // The delete runs in the same transaction as the copy, so a failed copy restores
-                // the deleted drivers.
-                if (DeleteDrivernames != string.Empty)
-                    using (SqlCommand objDelCmd = new SqlCommand("rvlf_sp_DeleteDriverInfo", objConn, objTran))
-                    {
-                        objDelCmd.CommandType = CommandType.StoredProcedure;
-                        objDelCmd.Parameters.AddWithValue("@vcDriverName", DeleteDrivernames);
-                        objDelCmd.Parameters.AddWithValue("@bigOrganizationID", OrganizationID.ToString());
-                        objDelCmd.ExecuteNonQuery();
-                    }
-
-                // This must run after the delete above. Reversing the order would remove the rows
-                // just imported.
-                objSbc.WriteToServer(dtDriverDetails);
-                objTran.Commit();
-                objSw.Stop();
-                }
+                // "Ravi,Anil". The delete and the copy run in one transaction (ReplaceByBulkCopy),
+                // and TableLock locks the whole destination table for the duration of the copy.
+                using (SqlCommand objDelCmd = new SqlCommand("rvlf_sp_DeleteDriverInfo"))
+                {
+                    objDelCmd.Parameters.AddWithValue("@bigOrganizationID", OrganizationID);
+                    ReplaceByBulkCopy(dtDriverDetails, "rvlfDriverMaster", "DriverName", objDelCmd, "@vcDriverName");
                 }
             }
             catch (Exception ex)

@@ -94,55 +94,55 @@ namespace BusinessFacade
         }
 
         /// <summary>
+        /// Replaces rows in one transaction: the delete command, given under keyParameter the comma
+        /// list of the table's keyColumn values, removes the rows about to be written, and the
+        /// table is then bulk-copied into destinationTable. Each column is mapped by name, so every
+        /// DataTable column must exist with the same name in the destination table. An empty table
+        /// deletes and writes nothing; a failed copy restores the deleted rows.
+        /// </summary>
+        private static void ReplaceByBulkCopy(DataTable rows, string destinationTable, string keyColumn, SqlCommand delete, string keyParameter)
+        {
+            using (var conn = new SqlConnection(WebConfigEnDecryption.WebConfigDecrypt(System.Configuration.ConfigurationManager.AppSettings["Constring"].ToString())))
+            {
+                conn.Open();
+                using (var tran = conn.BeginTransaction())
+                using (var sqlBulk = new SqlBulkCopy(conn, SqlBulkCopyOptions.TableLock, tran))
+                {
+                    sqlBulk.DestinationTableName = destinationTable;
+                    foreach (DataColumn col in rows.Columns)
+                    {
+                        sqlBulk.ColumnMappings.Add(new SqlBulkCopyColumnMapping(col.ColumnName, col.ColumnName));
+                    }
+                    string keys = string.Join(",", rows.Rows.Cast<DataRow>().Select(row => row[keyColumn].ToString()));
+                    if (keys != string.Empty)
+                    {
+                        delete.Connection = conn;
+                        delete.Transaction = tran;
+                        delete.CommandType = CommandType.StoredProcedure;
+                        delete.Parameters.AddWithValue(keyParameter, keys);
+                        delete.ExecuteNonQuery();
+                    }
+                    sqlBulk.WriteToServer(rows);
+                    tran.Commit();
+                }
+            }
+        }
+
+        /// <summary>
         /// Replaces school rows for an organization: deletes any existing rows whose SchoolID
-        /// appears in the table, then bulk-copies the whole table into rvlfSchoolMaster. Each
-        /// column is mapped by name, so every DataTable column must exist with the same name in the
-        /// destination table.
+        /// appears in the table, through the school delete procedure, then bulk-copies the whole
+        /// table into rvlfSchoolMaster; re-importing the same SchoolID replaces the old row instead
+        /// of adding a second one.
         /// </summary>
         public static void InsertInto_AI_Tbl_SchoolMaster(DataTable dtSchools, string OrganizationID)
         {
             try
             {
-                using (var conn = new SqlConnection(WebConfigEnDecryption.WebConfigDecrypt(System.Configuration.ConfigurationManager.AppSettings["Constring"].ToString())))
+                using (var delete = new SqlCommand("rvlf_SP_GetSchoolInfo"))
                 {
-                conn.Open();
-                using (var tran = conn.BeginTransaction())
-                using (var sqlBulk = new SqlBulkCopy(conn, 
-                    SqlBulkCopyOptions.TableLock, tran))
-                {
-                sqlBulk.DestinationTableName = "rvlfSchoolMaster";
-                sqlBulk.ColumnMappings.Clear();
-                foreach (DataColumn col in dtSchools.Columns)
-                {
-                    sqlBulk.ColumnMappings.Add(new SqlBulkCopyColumnMapping(col.ColumnName, col.ColumnName));
-                }
-                var sw = new Stopwatch();
-                sw.Start();
-
-                // The key list is built from the incoming table, so the rows about to be written
-                // are first removed through the school delete procedure; re-importing the same
-                // SchoolID replaces the old row instead of adding a second one.
-                string[] schoolIds = dtSchools.Rows.Cast<DataRow>().Select(row => row["SchoolID"].ToString()).ToArray();
-                string SchoolIDs = string.Join(",", schoolIds);
-                // An empty table joins to an empty string, so no delete runs and WriteToServer
-                // writes nothing.
-                if (SchoolIDs != string.Empty)
-                {
-                    // The delete runs in the same transaction as the bulk copy, so if
-                    // WriteToServer fails the deleted schools are restored.
-                    using (var delCmd = new SqlCommand("rvlf_SP_GetSchoolInfo", conn, tran))
-                    {
-                        delCmd.CommandType = CommandType.StoredProcedure;
-                        delCmd.Parameters.AddWithValue("@Mode", "2");
-                        delCmd.Parameters.AddWithValue("@SchoolID", SchoolIDs);
-                        delCmd.Parameters.AddWithValue("@OrganizationID", (object)OrganizationID ?? DBNull.Value);
-                        delCmd.ExecuteNonQuery();
-                    }
-                }
-                sqlBulk.WriteToServer(dtSchools);
-                tran.Commit();
-                sw.Stop();
-                }
+                    delete.Parameters.AddWithValue("@Mode", "2");
+                    delete.Parameters.AddWithValue("@OrganizationID", (object)OrganizationID ?? DBNull.Value);
+                    ReplaceByBulkCopy(dtSchools, "rvlfSchoolMaster", "SchoolID", delete, "@SchoolID");
                 }
             }
             catch (Exception ex)
@@ -160,42 +160,11 @@ namespace BusinessFacade
         {
             try
             {
-                using (var conn = new SqlConnection(WebConfigEnDecryption.WebConfigDecrypt(System.Configuration.ConfigurationManager.AppSettings["Constring"].ToString())))
+                using (var delete = new SqlCommand("rvlf_SP_GetStudentInfo"))
                 {
-                conn.Open();
-                using (var tran = conn.BeginTransaction())
-                using (var sqlBulk = new SqlBulkCopy(conn, 
-                    SqlBulkCopyOptions.TableLock, tran))
-                {
-                sqlBulk.DestinationTableName = "rvlfStudentMaster";
-                sqlBulk.ColumnMappings.Clear();
-                foreach (DataColumn col in dtStudents.Columns)
-                {
-                    sqlBulk.ColumnMappings.Add(new SqlBulkCopyColumnMapping(col.ColumnName, col.ColumnName));
-                }
-                var sw = new Stopwatch();
-                sw.Start();
-
-                // Existing students with these IDs are deleted before the copy, so a repeated
-                // import of the same rows does not duplicate them.
-                string[] studentIds = dtStudents.Rows.Cast<DataRow>().Select(row => row["StudentMasterID"].ToString()).ToArray();
-                string StudentIDs = string.Join(",", studentIds);
-                if (StudentIDs != string.Empty)
-                {
-                    // As with schools, the delete runs in the same transaction as the bulk write.
-                    using (var delCmd = new SqlCommand("rvlf_SP_GetStudentInfo", conn, tran))
-                    {
-                        delCmd.CommandType = CommandType.StoredProcedure;
-                        delCmd.Parameters.AddWithValue("@Mode", "2");
-                        delCmd.Parameters.AddWithValue("@StudentMasterID", StudentIDs);
-                        delCmd.Parameters.AddWithValue("@OrganizationID", (object)OrganizationID ?? DBNull.Value);
-                        delCmd.ExecuteNonQuery();
-                    }
-                }
-                sqlBulk.WriteToServer(dtStudents);
-                tran.Commit();
-                sw.Stop();
-                }
+                    delete.Parameters.AddWithValue("@Mode", "2");
+                    delete.Parameters.AddWithValue("@OrganizationID", (object)OrganizationID ?? DBNull.Value);
+                    ReplaceByBulkCopy(dtStudents, "rvlfStudentMaster", "StudentMasterID", delete, "@StudentMasterID");
                 }
             }
             catch (Exception ex)
