@@ -122,7 +122,7 @@ public class MakcontrolsFacadeTests
         Assert.DoesNotContain(order["OrderId"], Rows(MakcontrolsFacade.GetOrderedSpares("1", "1", 0).Tables[0]).Select(r => r["OrderId"]));
 
         MakcontrolsFacade.SaveUpdateServiceLog(Keys("@FSRID", "0", "@DeviceID", "17001", "@ServiceDate", "12/10/2026 00:00:00", "@Engineer", "Finn", "@Remarks", "Checked"));
-        long report = Convert.ToInt64(MakcontrolsFacade.GetServiceLog("1", "1", 0).Tables[0].Rows[0]["FSRID"]);
+        long report = Convert.ToInt64(Rows(MakcontrolsFacade.GetServiceLog("1", "1", 0).Tables[0]).First(r => r["Remarks"].Equals("Checked"))["FSRID"]);
         MakcontrolsFacade.SaveUpdateServiceLog(Keys("@FSRID", report.ToString(), "@DeviceID", "17001", "@ServiceDate", "12/11/2026 00:00:00", "@Engineer", "Finn", "@Remarks", "Fixed"));
         DataRow updated = MakcontrolsFacade.GetServiceLog("1", "1", report).Tables[0].Rows[0];
         Assert.Equal("Fixed", updated["Remarks"]);
