@@ -71,6 +71,8 @@ namespace BusinessFacade
         public static DataSet GetAuditColumns(long? OrganizationId, long? TableId)
         {
             System.Data.Common.DbCommand objCMD = objDB.GetStoredProcCommand("AuditTA_SP_SelectAllColumnNames");
+            objDB.AddInParameter(objCMD, "@bigOrganizationId", DbType.String, OrganizationId.ToString());
+            objDB.AddInParameter(objCMD, "@bigTableId", DbType.String, TableId.ToString());
             return objDB.ExecuteDataSet(objCMD);
         }
         public static DataSet GetAuditTablesAndColumns(long? OrganizationId)

@@ -530,8 +530,7 @@ namespace BusinessFacade
                 // The sequence number is an int bound with DbType.String, so the provider performs
                 // the conversion to text.
                 objDB.AddInParameter(objCMD, "@bigSequenceNum", DbType.String, sequenceNo);
-                // Commands recorded through this method are always stored as not scheduled.
-                objDB.AddInParameter(objCMD, "@bitScheduled", DbType.String, false);
+                objDB.AddInParameter(objCMD, "@bitScheduled", DbType.String, isScheduled);
 
                 objDB.ExecuteNonQuery(objCMD);
             }

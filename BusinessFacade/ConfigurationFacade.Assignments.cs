@@ -477,7 +477,7 @@ namespace BusinessFacade
         {
             try
             {
-                objCMD = objDB.GetStoredProcCommand("RVLT_SP_deleteassignedusers");
+                objCMD = objDB.GetStoredProcCommand("RVLT_SP_updateassignedusers");
 
                 objDB.AddInParameter(objCMD, "@FleetId", DbType.String, has_user["FleetId"].ToString());
                 objDB.AddInParameter(objCMD, "@UserId", DbType.String, has_user["UserId"].ToString());

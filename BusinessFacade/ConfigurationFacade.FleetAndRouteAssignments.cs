@@ -279,7 +279,7 @@ namespace BusinessFacade
                 if ((!IsTalmelinAdmin) && UserId.HasValue && (UserGroupId.ToString() != "35"))
                     objDB.AddInParameter(objCMD, "@bigUserId", System.Data.DbType.String, UserId);
                 else
-                    objDB.AddInParameter(objCMD, "@bigUserId", System.Data.DbType.String, UserId);
+                    objDB.AddInParameter(objCMD, "@bigUserId", System.Data.DbType.String, DBNull.Value);
 
                
 

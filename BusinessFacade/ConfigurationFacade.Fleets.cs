@@ -352,9 +352,9 @@ namespace BusinessFacade
         {
             try
             {
-                // This uses rvlf_sp_DeleteVehicles with the FleetID, VehicleId, IsActive and
+                // This uses rvlf_sp_SaveAssignedVehicles with the FleetID, VehicleId, IsActive and
                 // AssignedBy keys, all of which must exist in htVehicles.
-                objCMD = objDB.GetStoredProcCommand("rvlf_sp_DeleteVehicles");
+                objCMD = objDB.GetStoredProcCommand("rvlf_sp_SaveAssignedVehicles");
                 objDB.AddInParameter(objCMD, "@FleetID", DbType.String, htVehicles["FleetID"]);
                 objDB.AddInParameter(objCMD, "@VehicleId", DbType.String, htVehicles["VehicleId"]);
                 objDB.AddInParameter(objCMD, "@IsActive", DbType.String, htVehicles["IsActive"]);

@@ -330,7 +330,7 @@ namespace BusinessFacade
             {
                 objCMD = objDB.GetStoredProcCommand("weldera_sp_GetFuelEntry");
                 objDB.AddInParameter(objCMD, "@bigOrganizationId", DbType.String, bigOrganizationId.ToString());
-                objDB.AddInParameter(objCMD, "@bigQueryingUser", DbType.String, FuelId.ToString());
+                objDB.AddInParameter(objCMD, "@bigFuelId", DbType.String, FuelId.ToString());
                 return objDB.ExecuteDataSet(objCMD);
             }
             catch (Exception exp)

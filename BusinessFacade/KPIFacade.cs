@@ -176,9 +176,8 @@ namespace BusinessFacade
         public static DataSet GenerateSelectedKPIs(List<string> KPIIDs, string UserId, string OrganizationId)
         {
             objCMD = objDB.GetStoredProcCommand("rvlf_sp_KPIDbd_GenerateSelectedKPIs_Responsive");
-            // This overload passes a List<string> as the value of an XML parameter. The string
-            // overload below sends the same ids as text to the same procedure.
-            objDB.AddInParameter(objCMD, "@nvAssignmentIDs", DbType.Xml, KPIIDs);
+            // This overload sends the ids comma-separated, as the string overload below does.
+            objDB.AddInParameter(objCMD, "@nvAssignmentIDs", DbType.String, string.Join(",", KPIIDs));
             objDB.AddInParameter(objCMD, "@bigUserId", DbType.String, UserId);
             objDB.AddInParameter(objCMD, "@bigOrganizationId", DbType.String, OrganizationId);
             DataSet ds = objDB.ExecuteDataSet(objCMD);

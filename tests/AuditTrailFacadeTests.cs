@@ -31,5 +31,6 @@ public class AuditTrailFacadeTests
 
         Assert.Equal(new[] { "Users", "Vehicles" }, tables.Tables[0].Rows.Cast<DataRow>().Select(row => (string)row["TableName"]));
         Assert.Equal(4, AuditTrailFacade.GetAuditTablesAndColumns(1).Tables[0].Rows.Count);
+        Assert.Equal(new[] { 2L }, AuditTrailFacade.GetAuditColumns(1, 2).Tables[0].Rows.Cast<DataRow>().Select(row => System.Convert.ToInt64(row["TableId"])).Distinct());
     }
 }

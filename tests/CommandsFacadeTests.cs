@@ -64,6 +64,8 @@ public class CommandsFacadeTests
         Assert.Equal("W38", sent["CommandCode"]);
         Assert.Equal("admin", sent["UserName"]);
         Assert.Equal(false, sent["IsScheduled"]);
+        CommandsFacade.InsertCommandSent("17002", "W38", "0", "0", "37,1,1,17002", 2, "1", null, true);
+        Assert.Equal(true, CommandsFacade.GetHistoryOut(17002, null, "", "", 1, 1).Tables[0].Select("CommandText = '37,1,1,17002'")[0]["IsScheduled"]);
 
         DataRow scheduled = CommandsFacade.GetScheduledHistory(17001, null, "12/01/2026 00:00:00", "12/02/2026 00:00:00", 1, 1).Tables[0].Rows[0];
         Assert.Equal(17001L, scheduled["SchedulingId"]);

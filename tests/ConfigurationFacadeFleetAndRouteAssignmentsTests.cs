@@ -53,7 +53,7 @@ public class ConfigurationFacadeFleetAndRouteAssignmentsTests
         notifications.Rows.Add("ops@demo.example");
         ConfigurationFacade.SaveFleet(null, "Night Fleet 24", "Night shift", true, false, true, 1, 1, new DateTime(2026, 12, 13), notifications, "500kW", "11kV", 2);
         DataSet fleets;
-        ConfigurationFacade.SelectAllFleets(0, 1, true, null, 1, out fleets);
+        ConfigurationFacade.SelectAllFleets(0, 1, true, 24001, 1, out fleets);
         DataRow fleet = fleets.Tables[0].Select("FleetName = 'Night Fleet 24'").Single();
         Assert.True((bool)fleet["IsCritical"]);
         Assert.Equal("11kV", fleet["RatingOfHVREquip"]);

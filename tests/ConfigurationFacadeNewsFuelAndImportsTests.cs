@@ -64,6 +64,7 @@ public class ConfigurationFacadeNewsFuelAndImportsTests
         entry = ConfigurationFacade.GetFuelDetails(id, 23001, Branch).Tables[0].Rows[0];
         Assert.Equal(36m, entry["Fuel"]);
         Assert.Equal(DBNull.Value, entry["FuelCost"]);
+        Assert.Equal(new[] { id.ToString() }, Column(ConfigurationFacade.GetFuel(Branch, id).Tables[0], "FuelEntryId"));
         Assert.Subset(new HashSet<string>(Column(ConfigurationFacade.GetFuelEntry(Branch, 23001).Tables[0], "FuelEntryId")), new HashSet<string> { id.ToString(), "23001" });
         ConfigurationFacade.DeleteManualFuelDetails(id);
         Assert.Empty(ConfigurationFacade.GetFuelDetails(id, 23001, Branch).Tables[0].Rows.Cast<DataRow>());

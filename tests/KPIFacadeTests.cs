@@ -44,6 +44,7 @@ public class KPIFacadeTests
         long vanId = AddKpi(1, "Van 16 only", 16000, "16001");
         DataTable generated = KPIFacade.GenerateSelectedKPIs(vanId + ",16001", "1", "1").Tables[0];
         Assert.Equal(new[] { 1m, 2m }, generated.Rows.Cast<DataRow>().Select(row => (decimal)row["KPIValue"]).OrderBy(v => v));
+        Assert.Equal(2, KPIFacade.GenerateSelectedKPIs(new System.Collections.Generic.List<string> { vanId.ToString(), "16001" }, "1", "1").Tables[0].Rows.Count);
 
         DataRow exported = KPIFacade.ExportSelectedKPIs(vanId.ToString(), "1", "1").Tables[0].Rows.Cast<DataRow>().Single();
         Assert.Equal("Van 16 only", exported["KPI"]);

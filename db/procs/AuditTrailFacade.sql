@@ -7,10 +7,11 @@ BEGIN
     SELECT TableId, TableName FROM AuditTA_Tables ORDER BY TableName;
 END //
 
--- Every column that can be audited.
-CREATE OR REPLACE PROCEDURE AuditTA_SP_SelectAllColumnNames()
+-- The columns of the table bigTableId (of every table when none is sent) that can be audited.
+CREATE OR REPLACE PROCEDURE AuditTA_SP_SelectAllColumnNames(bigOrganizationId BIGINT, bigTableId BIGINT)
 BEGIN
-    SELECT ColumnId, TableId, ColumnName FROM AuditTA_Columns ORDER BY TableId, ColumnName;
+    SELECT ColumnId, TableId, ColumnName FROM AuditTA_Columns
+    WHERE IFNULL(bigTableId, 0) = 0 OR TableId = bigTableId ORDER BY TableId, ColumnName;
 END //
 
 -- Every table and its columns, with the operations audited on each.

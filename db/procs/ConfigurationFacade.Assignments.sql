@@ -142,15 +142,16 @@ BEGIN
     ORDER BY u.UserName;
 END //
 
--- With only FleetId, unlinks every user from the fleet; with UserId (as UpdateAssignedUsers
--- calls it), links that user to the fleet.
-CREATE OR REPLACE PROCEDURE RVLT_SP_deleteassignedusers(FleetId BIGINT, UserId BIGINT)
+-- Unlinks every user from the fleet.
+CREATE OR REPLACE PROCEDURE RVLT_SP_deleteassignedusers(FleetId BIGINT)
 BEGIN
-    IF UserId IS NULL THEN
-        DELETE FROM FleetUsers WHERE FleetUsers.FleetId = FleetId;
-    ELSE
-        INSERT IGNORE INTO FleetUsers (FleetId, UserId, DateTimeAssigned) VALUES (FleetId, UserId, UTC_TIMESTAMP());
-    END IF;
+    DELETE FROM FleetUsers WHERE FleetUsers.FleetId = FleetId;
+END //
+
+-- Links one user to the fleet.
+CREATE OR REPLACE PROCEDURE RVLT_SP_updateassignedusers(FleetId BIGINT, UserId BIGINT)
+BEGIN
+    INSERT IGNORE INTO FleetUsers (FleetId, UserId, DateTimeAssigned) VALUES (FleetId, UserId, UTC_TIMESTAMP());
 END //
 
 -- The users of the organisation in (bitIsAssigned 1) or outside (0) the user group, with their status.

@@ -208,14 +208,17 @@ BEGIN
     SELECT o.OrganizationId, o.OrganizationName FROM Organizations o ORDER BY o.OrganizationName;
 END //
 
--- With only FleetID, takes every vehicle out of the fleet; with VehicleId, puts that vehicle in
--- the fleet (IsActive 1 or none) or takes it out (IsActive 0).
-CREATE OR REPLACE PROCEDURE rvlf_sp_DeleteVehicles(FleetID BIGINT, VehicleId BIGINT, IsActive BOOLEAN, AssignedBy BIGINT)
+-- Takes every vehicle out of the fleet.
+CREATE OR REPLACE PROCEDURE rvlf_sp_DeleteVehicles(FleetID BIGINT)
 BEGIN
-    IF VehicleId IS NULL THEN
-        UPDATE Vehicles v JOIN Fleets f ON f.FleetId = v.FleetId
-        SET v.OrganizationId = f.OrganizationId, v.FleetId = 0 WHERE v.FleetId = FleetID;
-    ELSEIF IFNULL(IsActive, 1) = 1 THEN
+    UPDATE Vehicles v JOIN Fleets f ON f.FleetId = v.FleetId
+    SET v.OrganizationId = f.OrganizationId, v.FleetId = 0 WHERE v.FleetId = FleetID;
+END //
+
+-- Puts the vehicle in the fleet (IsActive 1 or none) or takes it out (IsActive 0).
+CREATE OR REPLACE PROCEDURE rvlf_sp_SaveAssignedVehicles(FleetID BIGINT, VehicleId BIGINT, IsActive BOOLEAN, AssignedBy BIGINT)
+BEGIN
+    IF IFNULL(IsActive, 1) = 1 THEN
         UPDATE Vehicles v JOIN Fleets f ON f.FleetId = FleetID
         SET v.OrganizationId = f.OrganizationId, v.FleetId = FleetID WHERE v.BoxId = VehicleId;
     ELSE
