@@ -386,6 +386,16 @@ INSERT INTO Alarms (AlarmId, BoxId, AlarmLevelId, AlarmDesc, DateTimeCreated, Ac
 VALUES (113001, 1001, 1, 'Door opened', '2026-10-10 08:00:00', NULL, NULL),
        (113002, 1001, 3, 'Battery low', '2026-10-10 12:00:00', NULL, NULL),
        (113003, 1001, 2, 'Harsh braking', '2026-10-11 10:00:00', 1, '2026-10-11 10:05:00');
+-- One day each for AlertsPage's row, mass-close and closed-by cases: two pending alarms, one pending
+-- alarm, and two alarms closed by different users; a second user of the Main Fleet.
+INSERT INTO Users (UserId, OrganizationId, UserName, Password, FirstName, LastName, UserGroupId, DefaultFleetId)
+VALUES (113001, 1, 'watch13', 'Watch@13', 'Wes', 'Watch', 1, 1);
+INSERT INTO Alarms (AlarmId, BoxId, AlarmLevelId, AlarmDesc, DateTimeCreated, ClosedBy, DateTimeClosed)
+VALUES (113004, 1001, 1, 'Fuel drop', '2026-10-20 09:00:00', NULL, NULL),
+       (113005, 1001, 1, 'Overspeed', '2026-10-20 10:00:00', NULL, NULL),
+       (113006, 1001, 2, 'Tamper alert', '2026-10-21 09:00:00', NULL, NULL),
+       (113007, 1001, 1, 'Tow alert', '2026-10-22 09:00:00', 1, '2026-10-22 09:30:00'),
+       (113008, 1001, 1, 'Geofence exit', '2026-10-22 10:00:00', 20002, '2026-10-22 10:30:00');
 -- Rows for ConfigurationFacade.VendorsAndUserGroups.cs and ConfigurationFacade.NewsFuelAndImports.cs: branch (organisation) 23000 with its
 -- desk user, two user groups, a fleet of two vehicles, an employee, a vendor, students, news and a tip,
 -- a fuel entry, an app model, a car make and model, two iButton keys (one on a vehicle) and an unread message.

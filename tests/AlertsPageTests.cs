@@ -28,6 +28,12 @@ public class AlertsPageTests
         return form;
     }
 
+    /// <summary>The form of a search of the one October day given, with the fields given.</summary>
+    private static Dictionary<string, string> OnDay(int day, params string[] fields)
+    {
+        return Form(new[] { "txtStartDate", day + "-Oct-2026 12:00 AM", "txtEndDate", day + "-Oct-2026 11:59 PM" }.Concat(fields).ToArray());
+    }
+
     [Fact]
     public void ThePeriodsAlertsAreListedWithTheirChartsPoints()
     {
@@ -52,6 +58,47 @@ public class AlertsPageTests
         string mail = Directory.GetFiles(maildir).Except(before).Select(File.ReadAllText).Single();
         Assert.Contains("To: admin@localhost", mail);
         Assert.Contains("Battery low", mail);
+    }
+
+    [Fact]
+    public void EachUsersRowButtonClosesTheAlarmOfItsOwnRow()
+    {
+        SiteBrowser other = new SiteBrowser();
+        other.LogIn("watch13", "Watch@13");
+        other.Get(Page);
+        other.PostBack(Page, "lbtViewAlerts", "", OnDay(20));
+        browser.PostBack(Page, "lbtViewAlerts", "", OnDay(20));
+
+        browser.PostBack(Page, "", "", OnDay(20, "gvData$r1c1$imgbtnClose.x", "1", "gvData$r1c1$imgbtnClose.y", "1"));
+        other.PostBack(Page, "", "", OnDay(20, "gvData$r0c1$imgbtnClose.x", "1", "gvData$r0c1$imgbtnClose.y", "1"));
+        browser.PostBack(Page, "UpdateAlarmStatus", "", OnDay(20, "txtComments", "Tank checked"));
+
+        Assert.Equal("113004", FleetDatabase.Query("SELECT AlarmId FROM Alarms WHERE AlarmId IN (113004, 113005) AND ClosedBy IS NOT NULL"));
+    }
+
+    [Fact]
+    public void AlarmsClosedTogetherAreMailedToTheChosenUser()
+    {
+        string maildir = Path.Combine(FleetDatabase.RepositoryRoot, "run", "mail", "new");
+        string[] before = Directory.GetFiles(maildir);
+        browser.PostBack(Page, "lbtViewAlerts", "", OnDay(21));
+
+        browser.PostBack(Page, "btnChangeStatus", "", OnDay(21, "ddlMassUpdateStatus", "2", "gvData$Sel", "113006"));
+        browser.PostBack(Page, "UpdateAlarmStatus", "", OnDay(21, "ddlMassUpdateStatus", "2", "gvData$Sel", "113006",
+            "chk_AlarmSend", "on", "hdnUsersEmail", "1", "txtComments", "Seal checked"));
+
+        Assert.Contains("closed and the email has been sent", browser.Html);
+        Assert.Contains("Tamper alert", Directory.GetFiles(maildir).Except(before).Select(File.ReadAllText).Single());
+    }
+
+    [Fact]
+    public void ClosedAlarmsAreSearchedByTheUserWhoClosedThem()
+    {
+        browser.PostBack(Page, "ddlAlarmStatus", "", OnDay(22, "ddlAlarmStatus", "Closed"));
+        browser.PostBack(Page, "lbtViewAlerts", "", OnDay(22, "ddlAlarmStatus", "Closed", "ddlAcceptedBy", "20002"));
+
+        Assert.Contains("Geofence exit", browser.Html);
+        Assert.DoesNotContain("Tow alert", browser.Html);
     }
 
     [Fact]

@@ -66,9 +66,9 @@ public partial class Forms_AlertsPage : System.Web.UI.Page
     private int AlarmAcknowlegedCount;
     private int AlarmClosedCount;
     private bool AlarmStatus;
-    private static string AlarmackStatus;
-    private static string AlamSts;
-    private static object[] obj = null;
+    private string AlarmackStatus { get { return (string)ViewState["AlarmackStatus"]; } set { ViewState["AlarmackStatus"] = value; } }
+    private string AlamSts { get { return (string)ViewState["AlamSts"]; } set { ViewState["AlamSts"] = value; } }
+    private object[] obj { get { return (object[])ViewState["AlarmRow"]; } set { ViewState["AlarmRow"] = value; } }
     protected System.Web.UI.HtmlControls.HtmlLink stylesheet2;
     protected System.Web.UI.HtmlControls.HtmlLink GridView;
     protected System.Web.UI.HtmlControls.HtmlLink Editors;
@@ -647,9 +647,9 @@ public partial class Forms_AlertsPage : System.Web.UI.Page
                     htParams.Add("@bitIs" + ddlAlarmStatus.SelectedItem.Value, true);
                     strSearch.Append("Status:" + ddlAlarmStatus.SelectedItem.Value + " ,");
                 }
-                if (ddlAlarmStatus.SelectedIndex == 3)
+                if (ddlAlarmStatus.SelectedIndex == 2)
                 {
-                    htParams.Add("@bitIsClosed", true);
+                    htParams["@bitIsClosed"] = true;
                     htParams.Add("@bigClosedBy", ddlAcceptedBy.SelectedIndex == 0 || ddlAcceptedBy.SelectedIndex == -1 ? null : ddlAcceptedBy.SelectedItem.Value.ToString());
                     strSearch.Append("ClosedBy : " + ddlAcceptedBy.SelectedItem.Text);
                 }
@@ -1259,6 +1259,11 @@ public partial class Forms_AlertsPage : System.Web.UI.Page
         {
             ReportsFacade.AcceptOrCloseAlarm(strMapitValue, false, this.ViewState["UserId"].ToString(), System.DateTime.Now.ToUniversalTime(), strComments);
             strMessage = "<script> CyrivioCustomAlerts('" + resourceManagerMultiLang.GetString("Alert_Alerts_Alarms_Closed") + "'); </script>";
+            if (this.chk_AlarmSend.Checked && this.hdnUsersEmail.Value != string.Empty)
+            {
+                SendAlarmAckMail(alarmsToBeProcessed, alarmsVehicle, DateTimeCreated, alarmMsg, alarmType);
+                strMessage = "<script> CyrivioCustomAlerts('" + resourceManagerMultiLang.GetString("Alert_Alerts_Alarms_Closedemail") + "'); </script>";
+            }
             AlarmStatus = true;
             ScriptManager.RegisterStartupScript(this.gvData, this.GetType(), System.Guid.NewGuid().ToString(), strMessage, false);
         }
@@ -1556,9 +1561,9 @@ public partial class Forms_AlertsPage : System.Web.UI.Page
                     else
                     {
                         string dateTimeCreated = dr["DateTimeCreated"].ToString();
-                        string acceptedBy = dr["AcceptedUser"].ToString();
-                        string closedBy = dr["ClosedUser"].ToString();
-                        string Comments = dr["Comments"].ToString();
+                        string acceptedBy = HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(dr["AcceptedUser"].ToString()));
+                        string closedBy = HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(dr["ClosedUser"].ToString()));
+                        string Comments = HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(dr["Comments"].ToString()));
                         result = result + dr["Lat"].ToString() + "~#~" + dr["Long"].ToString() + "~#~" + dr["StreetAddress"].ToString().Replace("'", "\\'") + "~#~0 KMPH~#~A-" + dateTimeCreated + "~#~" + dr["VehicleDescription"].ToString() + "~#~0~#~" + dr["AlarmDesc"].ToString() + "~#~" + (acceptedBy == string.Empty ? "-" : acceptedBy) + "</td></tr><tr><td width=\"50px\"><b>" + resourceManagerMultiLang.GetString("Caption_ClosedBy") + "</b></td><td>" + (closedBy == string.Empty ? "-" : closedBy) + "</td></tr><tr><td width=\"40px\"><b>" + resourceManagerMultiLang.GetString("Caption_Comments") + "</b></td><td>" + (Comments == string.Empty ? "-" : Comments) + "~#~" + dr["DriverName"].ToString() + "~&~";
                     }
                 }
